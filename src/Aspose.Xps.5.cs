@@ -1,0 +1,18 @@
+internal sealed class StoreBindingInitializer : TableBuilderBase {
+    internal StoreBindingInitializer(LayoutOptions options, LayoutState state) : base(options, state) { }
+
+    protected override void InitializeItems() {
+        // Each binding sits at the same index as its item.
+        fza = new IPositionFinder[fyy.qbd().Count];
+
+        for (int index = 0; index < fyy.qbd().Count; index++) {
+            ItemSource source = fyy.qbd()[index] as ItemSource;
+
+            // Null entries also fail the 'as' cast, so they throw too.
+            if (null == source)
+                throw new InvalidTableException(string.Format(StringTable.Lookup(-823277914), fyy.qbb()));
+
+            fza[index] = new ItemBinding(source, fyy);
+        }
+    }
+}

@@ -1,0 +1,3 @@
+using System.Windows;
+
+namespace Aspose.Xps { internal sealed class ChildCollectionBuilder : ChangeTracker { internal ChildCollectionBuilder(OwnerContext context, LayoutState state): base(context, state) { } protected override void CreateChildren() { children = new IPositionFinder[owner.GetItems().Count]; for (int index = 0; index < owner.GetItems().Count; ++index) { IndexedTable2 table = owner.GetItems()[index] as IndexedTable2; if (table == null) { throw new InvalidTableException(string.Format(StringTable.Lookup(-823277914), owner.GetName())); } children[index] = new ChildNode(table, owner); } } } }

@@ -1,0 +1,128 @@
+namespace Aspose.Xps
+{
+    internal sealed class ElementParser : ElementParserBase
+    {
+        private TokenReader reader;
+
+        public ElementParser()
+        {
+        }
+
+        /// <summary>
+        /// Returns null without consuming anything when the current token is not the expected
+        /// element name, so callers can try other parsers.
+        /// </summary>
+        public ElementBuilder ParseElement(TokenReader tokenReader)
+        {
+            if (tokenReader.hix() != StringTable.Lookup(-823302650))
+            {
+                return null;
+            }
+
+            // Stored in a field so the helper methods share it; this makes one instance unsafe for
+            // two parses at once.
+            reader = tokenReader;
+            ElementBuilder element = new ElementBuilder();
+            ParseChildren(element);
+            return element;
+        }
+
+        public ElementWriter ParseWriterElement(TokenReader tokenReader)
+        {
+            if (tokenReader.hix() != StringTable.Lookup(-823302650))
+            {
+                return null;
+            }
+
+            reader = tokenReader;
+            ElementWriter element = new ElementWriter();
+            ParseChildren(element);
+            return element;
+        }
+
+        /// <summary>
+        /// Attributes must be read before child elements, because the reader moves past them once
+        /// children are visited.
+        /// </summary>
+        private void ParseChildren(ElementBuilder element)
+        {
+            ReadAttributes(element);
+            // Loops until the enclosing element closes; each pass handles one child element.
+            while (reader.hiu(StringTable.Lookup(-823302650)))
+            {
+                string name = reader.hix();
+                if (name == StringTable.Lookup(-823298174))
+                {
+                    ReadPrimaryValues(element);
+                    continue;
+                }
+                if (name == StringTable.Lookup(-823298124))
+                {
+                    ReadSecondaryValues(element);
+                    continue;
+                }
+                if (name == StringTable.Lookup(-823298130))
+                {
+                    // Missing attributes default to 0.
+                    element.ewb(reader.hiu(StringTable.Lookup(-823298986), 0d));
+                    element.ewc(reader.hiu(StringTable.Lookup(-823298999), 0d));
+                    continue;
+                }
+                if (name == StringTable.Lookup(-823298142))
+                {
+                    element.ewd(reader.hiu(StringTable.Lookup(-823288305), 0d));
+                    element.ewe(reader.hiu(StringTable.Lookup(-823288297), 0d));
+                    continue;
+                }
+
+                // Unknown children are skipped whole so the loop stays aligned with the element
+                // structure.
+                reader.hiu();
+            }
+        }
+
+        /// <summary>
+        /// The writer version recognises only the two value children; every other child is skipped.
+        /// </summary>
+        private void ParseChildren(ElementWriter element)
+        {
+            ReadAttributes(element);
+            while (reader.hiu(StringTable.Lookup(-823302650)))
+            {
+                string name = reader.hix();
+                if (name == StringTable.Lookup(-823298174))
+                {
+                    ReadPrimaryValues(element);
+                    continue;
+                }
+                if (name == StringTable.Lookup(-823298124))
+                {
+                    ReadSecondaryValues(element);
+                    continue;
+                }
+
+                reader.hiu();
+            }
+        }
+
+        private void ReadAttributes(ElementWriter element)
+        {
+            element.cxe(reader.hiu(StringTable.Lookup(-823299008), false));
+            element.cxi(reader.hiu(StringTable.Lookup(-823298956), false));
+            // Replaces the first setting of cxe with the angle attribute, which defaults to 0.
+            element.cxe(Angle.Create(reader.hiu(StringTable.Lookup(-823301504), 0d)));
+        }
+
+        private void ReadSecondaryValues(ElementWriter element)
+        {
+            element.cxj(reader.hiu(StringTable.Lookup(-823288305), 0d));
+            element.cxk(reader.hiu(StringTable.Lookup(-823288297), 0d));
+        }
+
+        private void ReadPrimaryValues(ElementWriter element)
+        {
+            element.cxe(reader.hiu(StringTable.Lookup(-823298986), 0d));
+            element.cxi(reader.hiu(StringTable.Lookup(-823298999), 0d));
+        }
+    }
+}

@@ -1,0 +1,65 @@
+namespace Aspose.Xps.XpsMetadata
+{
+    public abstract class JobFeature : Feature
+    {
+        /// <summary>
+        /// The options are ignored and the base receives an array holding one null, so each job
+        /// feature begins with a null item.
+        /// </summary>
+        private JobFeature(string name, params Option[] options) : base(name, new Property[1]) { }
+
+        public sealed class JobDuplexAllDocumentsContiguously : JobFeature
+        {
+            public static readonly JobDuplexAllDocumentsContiguously OneSided = new JobDuplexAllDocumentsContiguously(new Option(StringTable.Lookup(-823224131)));
+            public static readonly JobDuplexAllDocumentsContiguously TwoSidedShortEdge = new JobDuplexAllDocumentsContiguously(
+                new Option(StringTable.Lookup(-823224146), ScoredProperty.DuplexMode.Automatic),
+                new Option(StringTable.Lookup(-823224146), ScoredProperty.DuplexMode.Manual),
+                new Option(StringTable.Lookup(-823224131)));
+            public static readonly JobDuplexAllDocumentsContiguously TwoSidedLongEdge = new JobDuplexAllDocumentsContiguously(
+                new Option(StringTable.Lookup(-823223982), ScoredProperty.DuplexMode.Automatic),
+                new Option(StringTable.Lookup(-823223982), ScoredProperty.DuplexMode.Manual),
+                new Option(StringTable.Lookup(-823224131)));
+
+            /// <summary>
+            /// The options are added before the feature is locked; once locked, further additions
+            /// are ignored.
+            /// </summary>
+            private JobDuplexAllDocumentsContiguously(params Option[] options) : base(StringTable.Lookup(-823223902), options)
+            {
+                if (options.Length > 1)
+                {
+                    Add(Property.SelectionType.PickOne);
+                }
+
+                AddItems(options);
+                IsLocked = true;
+            }
+        }
+
+        public sealed class JobInputBin : JobFeature
+        {
+            public static readonly JobInputBin AutoSelect = CreateLockedJobBin(new Option(StringTable.Lookup(-823215376)));
+
+            /// <summary>
+            /// Public and unlocked, so callers can keep adding items.
+            /// </summary>
+            public JobInputBin(params Option[] options) : base(StringTable.Lookup(-823215395), options)
+            {
+                if (options.Length > 1)
+                {
+                    Add(Property.SelectionType.PickOne);
+                }
+
+                AddItems(options);
+            }
+
+            /// <summary>
+            /// Locks the one-option bin behind the shared AutoSelect instance.
+            /// </summary>
+            internal static JobInputBin CreateLockedJobBin(Option option)
+            {
+                return new JobInputBin(option) {IsLocked = true};
+            }
+        }
+    }
+}

@@ -1,0 +1,93 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Writes values to a stream most significant byte first. By default the writer owns the stream and
+/// closes it on Dispose.
+/// </summary>
+internal sealed class BigEndianWriter2 : IDisposable
+{
+    private Stream stream;
+    private bool ownsStream;
+
+    public BigEndianWriter2(Stream stream) : this(stream, true)
+    {
+    }
+
+    public BigEndianWriter2(Stream stream, bool ownsStream)
+    {
+        this.stream = stream;
+        this.ownsStream = ownsStream;
+    }
+
+    public long GetPosition()
+    {
+        return stream.Position;
+    }
+
+    public long GetLength()
+    {
+        return stream.Length;
+    }
+
+    /// <summary>
+    /// True when the position is at or past the length. For an empty stream this is always true.
+    /// </summary>
+    public bool IsAtEnd()
+    {
+        return GetPosition() > GetLength() - 1L;
+    }
+
+    public void SetPosition(long position)
+    {
+        stream.Seek(position, SeekOrigin.Begin);
+    }
+
+    public void WriteByte(byte value)
+    {
+        stream.WriteByte(value);
+    }
+
+    public void WriteUInt16(ushort value)
+    {
+        stream.WriteByte((byte)(value >> 8));
+        stream.WriteByte((byte)value);
+    }
+
+    public void WriteUInt16Copy(ushort value)
+    {
+        stream.WriteByte((byte)(value >> 8));
+        stream.WriteByte((byte)value);
+    }
+
+    public void WriteByteCopy(byte value)
+    {
+        stream.WriteByte(value);
+    }
+
+    /// <summary>
+    /// Writes the low count bytes of value, high byte first. For example, count 3 and value
+    /// 0x010203 gives bytes 01 02 03. A count above 4 repeats bytes because the shift count wraps.
+    /// </summary>
+    public void WriteBigEndian(int count, int value)
+    {
+        int index = count;
+        while (index-- > 0)
+        {
+            stream.WriteByte((byte)(value >> 8 * index));
+        }
+    }
+
+    public void WriteBytes(byte[] data)
+    {
+        stream.Write(data, 0, data.Length);
+    }
+
+    void IDisposable.Dispose()
+    {
+        if (ownsStream)
+        {
+            stream.Close();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Named list type for ResultPair entries.
+/// </summary>
+internal sealed class BnxList: System.Collections.Generic.List<ResultPair>
+{
+  internal BnxList()
+  {
+  }
+}

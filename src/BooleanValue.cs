@@ -1,0 +1,7 @@
+internal sealed class BooleanValue : AtomBase
+{
+    /// <summary>
+    /// The value is only stored here.
+    /// </summary>
+    private bool value;
+}

@@ -1,0 +1,42 @@
+internal sealed class BoundItemsInitializer : TableBuilderBase
+{
+    private IFinderFactory finderFactory;
+    internal BoundItemsInitializer(LayoutOptions options, LayoutState state, IFinderFactory factory)
+        : base(options, state)
+    {
+        this.finderFactory = factory;
+    }
+
+    /// <summary>
+    /// Builds one finder per subtable, at matching indexes. Any subtable with an unsupported
+    /// version or the wrong type aborts the whole build.
+    /// </summary>
+    protected override void CreateSubtables()
+    {
+        this.fza = new IPositionFinder[this.fyy.qbd().Count];
+        for (int i = 0; i < this.fyy.qbd().Count; i++)
+        {
+            // Only version 2 is accepted. The message tells callers to treat the font as having no
+            // sequential hardcoded text.
+            if (this.fyy.qbd()[i].kcl() != 2)
+            {
+                throw new CorruptDataException(string.Format("{0} table has unsupported subtable version {1} - assuming font has no sequential hardcoded text", new object[]
+                {
+                    this.fyy.qbb(),
+                    this.fyy.qbd()[i].kcl()
+                }));
+            }
+            // The cast goes through object, so a non-EntryRecord gives null here and leads to the
+            // type error below.
+            EntryRecord entry = (object)this.fyy.qbd()[i] as EntryRecord;
+            if (entry == null)
+            {
+                throw new InvalidTableException(string.Format("{0} table has incorrect subtable type", new object[]
+                {
+                    this.fyy.qbb()
+                }));
+            }
+            this.fza[i] = new EntryBinding(entry, this.fyy, this.fyz, this.finderFactory);
+        }
+    }
+}

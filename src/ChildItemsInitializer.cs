@@ -1,0 +1,12 @@
+internal sealed class ChildItemsInitializer : ChangeTracker {
+    internal ChildItemsInitializer(OwnerContext owner, LayoutState state) : base(owner, state) { }
+    protected override void InitializeChildren() {
+        fza = new IPositionFinder[fyy.qbd().Count];
+        for (var i = 0; i < fyy.qbd().Count; i++) {
+            var entry = fyy.qbd()[i] as ListEntry;
+            // The first item that is not a ListEntry aborts setup, leaving fza only partly filled.
+            if (entry == null) { throw new InvalidTableException(string.Format(StringTable.Lookup(-823277914), fyy.qbb())); }
+            fza[i] = new ChildWrapper(entry, fyy);
+        }
+    }
+}

@@ -1,0 +1,21 @@
+/// <summary>
+/// Decoration whose pen setting applies only its line cap.
+/// </summary>
+internal sealed class CopyableNode : ArrowDecoration
+{
+    public CopyableNode()
+    {
+    }
+
+    public override void ApplyPen(StrokeStyle rend)
+    {
+        rend.ckm(GetLineCap());
+    }
+
+    public override ArrowDecoration Clone()
+    {
+        CopyableNode part = new CopyableNode();
+        CopyTo(part);
+        return part;
+    }
+}

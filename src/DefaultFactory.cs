@@ -1,0 +1,16 @@
+/// <summary>
+/// Default factory whose documents start with a fresh AffineMatrix2.
+/// </summary>
+internal sealed class DefaultFactory : ahp
+{
+    public DefaultFactory()
+    {
+    }
+
+    protected override ShapeContainer CreateDocument()
+    {
+        AppearanceStream item = new AppearanceStream();
+        item.lhe(new AffineMatrix2());
+        return item;
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Options with no settings.
+/// </summary>
+internal sealed class DefaultOptions
+{
+    public DefaultOptions()
+    {
+    }
+}

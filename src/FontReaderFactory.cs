@@ -1,0 +1,82 @@
+/// <summary>
+/// Creates finders and writers over the tables of a font file.
+/// </summary>
+internal sealed class FontReaderFactory : IFinderFactory, IWriterFactory
+{
+    private FontFile2 fontFile;
+    private al firstWriter;
+    private al secondWriter;
+
+    public FontReaderFactory(FontFile2 fontFile)
+    { 
+        this.fontFile = fontFile;
+    }
+
+    IExtendedFinder IFinderFactory.CreateFinder(LayoutState state, int index)
+    { 
+        // Any state that is not the default, whatever its value, goes to the second table set.
+        if (state == default(LayoutState))
+            return CreateFirstFinder(index, state);
+        return CreateSecondFinder(index, state);
+    }
+
+    /// <summary>
+    /// Creates the writer for the given state, once per state.
+    /// </summary>
+    public IGlyphWriter CreateWriter(LayoutState state)
+    {
+        if (state == default(LayoutState))
+        {
+            if (firstWriter == null)
+                firstWriter = new al(fontFile.ivc().hfy().rll(), state, this);
+            return firstWriter;
+        }
+        if (secondWriter == null)
+            secondWriter = new al(fontFile.ivc().qse().rll(), state, this);
+        return secondWriter;
+    }
+
+    private IExtendedFinder CreateFirstFinder(int index, LayoutState state)
+    {
+        // The index must be within the lookup list; the subtable type code chooses the reader.
+        zn entry = fontFile.ivc().hfy().ihi()[index];
+        switch (entry.qbb())
+        {
+            case 1:
+                return new avr(entry, state);
+            case 2:
+                return new nh(entry, state);
+            case 4:
+            // Types 4 and 6 share one reader.
+            case 6:
+                return new bra(entry, state);
+            case 8:
+                return new BoundItemsInitializer(entry, state, this);
+            default:
+                // An unknown type code is treated as a damaged font and reports the code.
+                throw new CorruptDataException(string.Format(StringTable.Lookup(-823276922), entry.qbb()));
+        }
+    }
+
+    private IExtendedFinder CreateSecondFinder(int index, LayoutState state)
+    {
+        azm entry = fontFile.ivc().qse().muq()[index];
+        switch (entry.qbb())
+        {
+            case 1:
+                return new bjq(entry, state);
+            case 2:
+                return new ayr(entry, state);
+            case 3:
+                return new aaj(entry, state);
+            case 4:
+                return new ew(entry, state);
+            case 5:
+                return new ea(entry, state, this);
+            case 6:
+                return new btn(entry, state, this);
+            default:
+                throw new CorruptDataException(string.Format(StringTable.Lookup(-823276922), entry.qbb()));
+        }
+    }
+}

@@ -1,0 +1,182 @@
+/// <summary>
+/// Writes a font component together with its tables.
+/// </summary>
+internal sealed class FontTableWriter : FontComponent
+{
+    private PaintStyle cffTable;
+    private FontFamilyClass fontFamily;
+    private AlignmentKind weightClass;
+    private readonly NameTable nameTable;
+    private readonly HeadTable2 headerTable;
+    private GlyphTable glyphTable;
+    private LocaTable locaTable;
+    private PostTable postTable;
+
+    /// <summary>
+    /// Initializes a new instance for the specified document context.
+    /// </summary>
+    internal FontTableWriter(DocumentContext3 a) : base(a)
+    {
+        nameTable = new NameTable(a);
+        headerTable = new HeadTable2(a);
+        // Glyph and location tables exist only when glyph data is included; the writing later
+        // depends on the same setting.
+        if (SettingsProvider.IncludesGlyphData())
+        {
+            glyphTable = new GlyphTable(SettingsProvider);
+            locaTable = new LocaTable(SettingsProvider);
+        }
+    }
+
+    /// <summary>Writes the component and its tables.</summary>
+    public override void WriteTables(ContentWriter a)
+    {
+        a.StartElement(GetElementName());
+        // Registration happens before any content is written.
+        a.RegisterComponent(this);
+        a.OpenContent();
+
+        a.WriteValue(StringTable.Lookup(-823297371), StringTable.Lookup(-823297625));
+        a.WriteValue(StringTable.Lookup(-823296428), nameTable.GetReference());
+        a.WriteValue(StringTable.Lookup(-823296437), headerTable.GetVersion());
+
+        if (!headerTable.IsDefault())
+            a.WriteValue(StringTable.Lookup(-823296389), StringTable.Lookup(-823296405));
+
+        if (cffTable != null)
+            a.WriteValue(StringTable.Lookup(-823296492), cffTable.GetReference());
+
+        if (fontFamily != FontFamilyClass.None)
+            a.WriteValue(StringTable.Lookup(-823296449), EnumLabels.GetLabel(fontFamily));
+
+        if (weightClass != AlignmentKind.None)
+        {
+            // The same key as the non-default header value is written here too, so both may be
+            // present.
+            a.WriteValue(StringTable.Lookup(-823296389), EnumLabels.GetLabel(weightClass));
+            // A Justify weight class sets alignment on the CFF table, creating it if needed; this
+            // happens after the CFF reference check above, so that reference is not written for a
+            // table created here.
+            if (GetWeightClass() == AlignmentKind.Justify)
+                GetCffTable().SetHasAlignment(true);
+        }
+
+        // HasPostTable is checked instead of calling GetPostTable, which would create an empty
+        // table.
+        if (HasPostTable())
+            a.WriteValue(StringTable.Lookup(-823296471), GetPostTable().GetReference());
+
+        if (SettingsProvider.IncludesGlyphData())
+        {
+            a.WriteValue(StringTable.Lookup(-823296295), locaTable.GetReference());
+            a.WriteValue(StringTable.Lookup(-823296311), StringTable.Lookup(-823263954));
+
+            a.StartElement(StringTable.Lookup(-823263962));
+            a.OpenContent();
+            a.WriteValue(StringTable.Lookup(-823297371), StringTable.Lookup(-823296268));
+            a.StartElement(StringTable.Lookup(-823296288), StringTable.Lookup(-823296364), true);
+            a.WriteValue(StringTable.Lookup(-823297201), StringTable.Lookup(-823296324));
+            a.StartElement(StringTable.Lookup(-823296337), StringTable.Lookup(-823296178), true);
+            a.WriteValue(StringTable.Lookup(-823296131), glyphTable.GetReference());
+            a.EndElement();
+            a.StartElement(StringTable.Lookup(-823263753));
+        }
+
+        // The referenced tables are written only after the main element is closed and flushed.
+        a.EndElement();
+        a.Flush();
+
+        if (cffTable != null)
+            cffTable.WriteProperties(a);
+
+        if (HasPostTable())
+            GetPostTable().WriteTables(a);
+
+        nameTable.WriteTables(a);
+        headerTable.WriteTo(a);
+
+        if (SettingsProvider.IncludesGlyphData())
+        {
+            glyphTable.WriteTables(a);
+            locaTable.WriteTables(a);
+        }
+    }
+    /// <summary>
+    /// Gets the name table.
+    /// </summary>
+    internal NameTable GetNameTable()
+    {
+        return nameTable;
+    }
+    /// <summary>
+    /// Gets the header table.
+    /// </summary>
+    internal HeadTable2 GetHeaderTable()
+    {
+        return headerTable;
+    }
+    /// <summary>
+    /// Gets the font family class.
+    /// </summary>
+    internal FontFamilyClass GetFontFamily()
+    {
+        return fontFamily;
+    }
+    /// <summary>
+    /// Sets the font family class.
+    /// </summary>
+    internal void SetFontFamily(FontFamilyClass a)
+    {
+        fontFamily = a;
+    }
+
+    /// <summary>
+    /// Gets the post table, creating it on first use.
+    /// </summary>
+    internal PostTable GetPostTable()
+    {
+        // The post table is created on first request, so a call to this getter alone causes the
+        // table to be written.
+        if (postTable == null)
+        {
+            postTable = new PostTable(SettingsProvider);
+        }
+
+        return postTable;
+    }
+
+    /// <summary>
+    /// Gets a value indicating whether the post table has been created.
+    /// </summary>
+    private bool HasPostTable()
+    {
+        return postTable != null;
+    }
+
+    /// <summary>
+    /// Gets the CFF table, creating it on first use.
+    /// </summary>
+    internal PaintStyle GetCffTable()
+    {
+        if (cffTable == null)
+        {
+            cffTable = new PaintStyle(SettingsProvider);
+        }
+
+        return cffTable;
+    }
+    /// <summary>
+    /// Gets the weight class.
+    /// </summary>
+    internal AlignmentKind GetWeightClass()
+    {
+        return weightClass;
+    }
+    /// <summary>
+    /// Sets the weight class.
+    /// </summary>
+    internal void SetWeightClass(AlignmentKind a)
+    {
+        weightClass = a;
+    }
+}

@@ -1,0 +1,138 @@
+/// <summary>
+/// Base for measured glyph steps; metrics are converted from points to rounded EMU.
+/// </summary>
+internal abstract class GlyphBase : LayoutStep, Dimensions
+{
+    protected FontInfo metrics;
+    protected string glyphName;
+    protected double baseValue;
+    private double ascent;
+    private double descent;
+    private double leftBearing;
+    private TextRun owner;
+    private StepKind kind;
+    private double offset;
+
+    BuildContext context;
+
+    //'''''''''''''''''''''''''''''''''''''''''''''''''''''
+	// Abstract operations
+	//'''''''''''''''''''''''''''''''''''''''''''''''''''''
+	protected abstract string GetDisplayName();
+	protected abstract void Initialize();
+	#region Construction
+    /// <summary>
+    /// InitializeGlyph calls the abstract Initialize, so a subclass's override runs before its own
+    /// constructor body.
+    /// </summary>
+    protected GlyphBase(BuildContext aFont, TextRun owner, dx mcGlyph)
+	{
+        context = aFont;
+        this.owner = owner;
+        glyphName = mcGlyph.cuk();
+        kind = mcGlyph.cuk();
+		InitializeGlyph();
+	}
+
+	#endregion
+	public override string ToString() 
+	{
+		return GetDisplayName();
+	}
+    public TextBlock2 CreateTextBlock()
+    {
+        double angle;
+        Color2 sStyle, eStyle;
+        System.Drawing.SizeF size = new System.Drawing.SizeF((float)GetBaseValue(), (float)GetAscent());
+        angle = UnitConverter.PointsToRoundedEmu(GetFont().GetSpacing().rhf());
+        System.Drawing.PointF p = new System.Drawing.PointF((float)GetOffset(), (float)0.0);
+        og resources = context.lxa();
+        sStyle = resources.eoe(GetFont());
+        eStyle = resources.eof(GetFont());
+
+        return new TextBlock2(metrics, sStyle, eStyle, p, GetDisplayName(), size, (float)angle);
+        
+    }
+
+	private void InitializeGlyph()
+	{
+		LoadMetrics();
+		Initialize();
+	}
+	
+	private void LoadMetrics()
+	{
+        metrics = context.lxa().mjr(GetFont());
+		// If no font metrics are found, the bearing, ascent and descent stay 0, and Initialize
+		// still runs.
+		if (metrics == null)
+			return;
+
+        leftBearing = UnitConverter.PointsToRoundedEmu(metrics.lvq());
+        ascent = UnitConverter.PointsToRoundedEmu(metrics.lvm());
+		descent = UnitConverter.PointsToRoundedEmu(metrics.lvn());
+	}
+	#region Properties
+	public StepKind GetKind()
+	{
+		return kind;
+	}
+	
+	public double GetBaseValue()
+	{
+		return baseValue;
+	}
+
+	public TextRun GetOwner()
+	{
+		return owner;
+	}
+
+	public void SetOwner(TextRun value)
+	{
+		owner = value;
+	}
+
+	public double GetOffset()
+	{
+		return offset;
+	}
+	
+	public void SetOffset(double value)
+	{
+		offset = value;
+	}
+
+	public double GetLeftBearing()
+	{
+		return leftBearing;
+	}
+
+	public double GetAscent()
+	{
+		return ascent;
+	}
+
+	public double GetDescent()
+	{
+		return descent;
+	}
+
+	/// <summary>
+	/// The advance here is the vertical extent, ascent plus descent, not a horizontal width.
+	/// </summary>
+	public double GetAdvance()
+	{
+		return ascent + descent;
+	}
+
+	/// <summary>
+	/// Requires the owner to be an adg, or the cast throws.
+	/// </summary>
+	protected RunProperties GetFont()
+	{
+		return ((adg)owner).fay();
+	}
+	#endregion
+	
+}

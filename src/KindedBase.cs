@@ -1,0 +1,14 @@
+internal class KindedBase : ContentStreamBuilder
+{
+    internal KindedBase(DocumentContext3 paramDirEntry) :
+        base(paramDirEntry)
+    {}
+
+    /// <summary>
+    /// Reports the fftMicrosoft format kind for this builder.
+    /// </summary>
+    internal override akk cam()
+    {
+        return akk.fftMicrosoft;
+    }
+}

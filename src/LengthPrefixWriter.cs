@@ -1,0 +1,28 @@
+using System.IO;
+
+internal sealed class LengthPrefixWriter : ContentWriter2
+{
+    private long blockStart;
+
+    public LengthPrefixWriter(PackageContext context) : base(context)
+    {
+    }
+
+    /// <summary>
+    /// Reserves 6 bytes for the header that EndBlock fills in.
+    /// </summary>
+    public void BeginBlock()
+    {
+        blockStart = mus().rms().BaseStream.Position;
+        mus().kyz(new byte[6]);
+    }
+
+    public void EndBlock(DataChunk chunk)
+    {
+        // The block length excludes the 6-byte header, and the stream is then returned to its end.
+        int length = (int)(mus().rms().BaseStream.Position - blockStart - 6L);
+        mus().rms().Seek((int)blockStart, SeekOrigin.Begin);
+        mus().kyz(chunk, length);
+        mus().rms().Seek(0, SeekOrigin.End);
+    }
+}

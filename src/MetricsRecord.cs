@@ -1,0 +1,20 @@
+/// <summary>
+/// A plain holder of ten integer fields with no behavior.
+/// </summary>
+internal sealed class MetricsRecord
+{
+    public MetricsRecord()
+    {
+    }
+
+    public int Value1;
+    public int Value2;
+    public int Value3;
+    public int Value4;
+    public int Value5;
+    public int Value6;
+    public int Value7;
+    public int Value8;
+    public int Value9;
+    public int Value10;
+}

@@ -1,0 +1,1 @@
+using System;internal sealed class OpacityTransform:BoundsTransformer{public OpacityTransform():base(){}public override Color2 ApplyOpacity(Color2 a){return new Color2(a.qvf(),a.hub(),(int)Math.Round(255.0*gjv().lth()),a.hud());}protected override BoundsTransformer CloneTransform(){return new OpacityTransform();}}

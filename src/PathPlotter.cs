@@ -1,0 +1,153 @@
+using System.Drawing;
+
+/// <summary>
+/// Turns outline visits into target path commands. Coordinates go through dpp, and the target
+/// tracks the current point.
+/// </summary>
+internal sealed class PathPlotter : ElementVisitor
+{
+    /// <summary>
+    /// Start of the current figure. ClosePath draws back to it.
+    /// </summary>
+    private PointF startPoint = PointF.Empty;
+    /// <summary>
+    /// Field denoting coordinate system.
+    /// </summary>
+    private readonly PathTarget target;
+
+    /// <summary>
+    /// Field denoting wherever new contour section should be created.
+    /// </summary>
+    private bool startNewFigure;
+
+    /// <summary>
+    /// Initializes a new instance of the <see cref="PathPlotter"/> class.
+    /// </summary>
+    /// <param name="shapeGeometryDocument">The package context.</param>
+    public PathPlotter(PackageContext shapeGeometryDocument) : this(new PathTarget(shapeGeometryDocument))
+    {
+    }
+    public PathPlotter(PathTarget coordinateSystem)
+    {
+        this.target = coordinateSystem;
+    }
+
+    public void Accept(GlyphPath path)
+    {
+        path.Render(this);
+    }
+
+    /// <summary>
+    /// Starts a new figure at the given point.
+    /// </summary>
+    /// <param name="newPt">Start point.</param>
+    private void MoveTo(PointF newPt)
+    {
+        // Only the figure start uses absolute coordinates. Later segments are deltas from the
+        // point the target tracks.
+        target.hkq(ImageStreamHelper.dpp(newPt.X), ImageStreamHelper.dpp(newPt.Y));
+    }
+
+    /// <summary>
+    /// Adds a line segment relative to the current point.
+    /// </summary>
+    /// <param name="newPt">End point.</param>
+    private void LineTo(PointF newPt)
+    {
+        int newXDelta = ImageStreamHelper.dpp(newPt.X) - target.quu();
+        int newYDelta = ImageStreamHelper.dpp(newPt.Y) - target.quv();
+        // A segment that rounds to zero length in integer units is dropped.
+        if ((newXDelta == 0) && (newYDelta == 0))
+            return; // skipping zero-length segments
+
+        target.hkr(newXDelta, newYDelta);
+    }
+
+    /// <summary>
+    /// Adds a curve segment.
+    /// </summary>
+    /// <param name="lastPt">Control point.</param>
+    /// <param name="newPt">End point.</param>
+    private void CurveTo(PointF lastPt, PointF newPt)
+    {
+        // convert points to integer system
+        int lastX = ImageStreamHelper.dpp(lastPt.X);
+        int lastY = ImageStreamHelper.dpp(lastPt.Y);
+
+        // get point deltas
+        int newXDelta = ImageStreamHelper.dpp(newPt.X) - lastX;
+        int newYDelta = ImageStreamHelper.dpp(newPt.Y) - lastY;
+
+        // adding segment
+        target.hkq(lastX - target.quu(), lastY - target.quv(), newXDelta, newYDelta);
+    }
+
+    /// <summary>
+    /// Closes the figure back to its start point.
+    /// </summary>
+    private void ClosePath()
+    {
+        // Closing adds a line back to the figure start, even when the current point already sits
+        // there.
+        target.hkr(
+            ImageStreamHelper.dpp(startPoint.X) - target.quu(),
+            ImageStreamHelper.dpp(startPoint.Y) - target.quv());
+    }
+
+    public override void Enter(BezierSegment mo)
+    {
+        // The next polyline or curve begins a new figure with a move.
+        startNewFigure = true;
+    }
+
+    public override void Leave(BezierSegment e)
+    {
+        if (e.hnm())
+        {
+            ClosePath();
+        }
+    }
+
+    public override void Enter(Polyline contour)
+    {
+        if (contour.GetPoints().Count == 0)
+        {
+            return;
+        }
+
+        if (startNewFigure)
+        {
+            // The first point is both the move target and the first LineTo. That LineTo has zero
+            // length, so it is skipped.
+            startPoint = contour.GetPoints()[0];
+            MoveTo(startPoint);
+            startNewFigure = false;
+        }
+
+        for (int i = 0; i < contour.GetPoints().Count; i++)
+        {
+            PointF point = contour.GetPoints()[i];
+            LineTo(point);
+        }
+    }
+
+    public override void Enter(QuadPath curve)
+    {
+        if (startNewFigure)
+        {
+            startPoint = curve.GetQuad().msx();
+            MoveTo(startPoint);
+            startNewFigure = false;
+        }
+        else
+        {
+            // When a curve continues an open figure, a line joins the current point to the curve's
+            // start.
+            LineTo(curve.GetQuad().msx());
+        }
+        foreach (CurveSegment m in curve.GetQuad().rwa())
+        {
+            CurveTo(m.jvi(), m.jvj());
+        }
+    }
+}

@@ -1,0 +1,64 @@
+using System.Drawing.Drawing2D;
+
+internal sealed class PathSerializer : ElementSerializer
+{
+    public PathSerializer() { }
+    
+    [System.Runtime.CompilerServices.SpecialName]
+    protected override string ElementName() {
+        return StringTable.kup(-823220990);
+    }
+    
+    public override bool CanSerialize(ContentNode a) {
+        return a is GlyphPath;
+    }
+
+    protected override void WriteProperties(ContentNode a, CodecWriter b) {
+        GlyphPath path = a as GlyphPath;
+        // The fill mode is always written, even when it is the default.
+        b.rxe().olj(StringTable.kup(-823214117), path.GetFillMode());
+        // The same dmw value is written under two different keys, once as a matrix and once as a
+        // resource, so a reader can restore both the transform and the parent shape.
+        if (path.dmw() != null) {
+            b.rxe().olj(StringTable.kup(-823221002), path.dmw());
+        }
+        if (path.GetFontSource() != null) {
+            b.rxe().oli(StringTable.kup(-823215693), path.GetFontSource());
+        }
+        if (path.dmw() != null) {
+            b.rxe().oli(StringTable.kup(-823221120), path.dmw());
+        }
+        if (path.GetBrush() != null) {
+            b.rxe().oli(StringTable.kup(-823214136), path.GetBrush());
+        }
+        if (path.GetClipRegion() != null) {
+            b.rxe().oli(StringTable.kup(-823215913), path.GetClipRegion());
+        }
+    }
+    
+    protected override ContentNode ReadProperties(ContentReader a) {
+        GlyphPath path = new GlyphPath();
+        // Every property is optional on read; only those present are set on the new path.
+        if (a.TryGetMatrix(StringTable.kup(-823221002), out AffineMatrix2 matrix)) {
+            path.SetTransform(matrix);
+        }
+        if (a.TryGetResource(StringTable.kup(-823221120), out GlyphPath parent)) {
+            path.SetParentShape(parent);
+        }
+        if (a.TryGetJump(StringTable.kup(-823215913), out ClipRegion clipRegion)) {
+            path.SetClipRegion(clipRegion);
+        }
+        if (a.TryGetPen(StringTable.kup(-823214136), out StrokeStyle brush)) {
+            path.SetBrush(brush);
+        }
+        if (a.TryGetTransform(StringTable.kup(-823215693), out FontSource2 fontSource)) {
+            path.SetFontSource(fontSource);
+        }
+        // Alternate is used when no fill mode is stored.
+        FillMode fillMode = FillMode.Alternate;
+        if (a.TryGetEnum<FillMode>(StringTable.kup(-823214117), ref fillMode)) {
+            path.SetFillMode(fillMode);
+        }
+        return path;
+    }
+}

@@ -1,0 +1,235 @@
+/// <summary>
+/// Writes stroke, fill and image settings for a path into the content stream, in terms of the line
+/// width, cap, join and dash data of a stroke style.
+/// </summary>
+internal sealed class PathStrokeWriter
+{
+    private readonly DocumentContext3 context;
+    private readonly ContentStreamBuilder builder;
+    private readonly ResourceStore resources;
+
+    #region Constructors and Destructors
+    internal PathStrokeWriter(DocumentContext3 a, ResourceStore b, ContentStreamBuilder c)
+    {
+        context = a;
+        resources = b;
+        builder = c;
+    }
+    #endregion
+
+    #region Static Fields
+    /// <summary>
+    /// Dash patterns are in units of line width; they are cloned and scaled before use, so these
+    /// shared arrays stay unchanged.
+    /// </summary>
+    private static readonly float[] SolidPattern = new float[0];
+
+    private static readonly float[] DashPattern = new float[]
+        {3f, 1f};
+
+    private static readonly float[] DotPattern = new float[]
+        {1f, 1f};
+
+    private static readonly float[] DashDotPattern = new float[]
+        {3f, 1f, 1f, 1f};
+
+    private static readonly float[] DashDotDotPattern = new float[]
+        {3f, 1f, 1f, 1f, 1f, 1f};
+    #endregion
+
+    #region Methods
+    /// <summary>
+    /// Order matters: colour, width, cap, join, then miter limit and dash. The miter limit is
+    /// written only for clipped miter joins.
+    /// </summary>
+    internal void WriteStrokeStyle(StrokeStyle a)
+    {
+        this.WriteBrushFill(a.pjt(), true);
+        context.rfd().fwa(a.pjq(), builder);
+        int num1 = GetLineCapCode(a);
+        context.rfd().fvz(num1, builder);
+        int val = GetLineJoinCode(a);
+        context.rfd().fwa(val, builder);
+        if (a.pjs() == System.Drawing.Drawing2D.LineJoin.MiterClipped)
+            context.rfd().fwb(a.pjx(), builder);
+        if (a.pjv() != System.Drawing.Drawing2D.DashStyle.Solid)
+        {
+            int val1 = 0;
+            // A dash cap is written only when the line itself has a flat cap, so a line cap is
+            // never overridden.
+            if (num1 == 0)
+            {
+                val1 = GetDashCapCode(a);
+                context.rfd().fvz(val1, builder);
+            }
+            // When the caps are round or square, dashes are lengthened and gaps shortened to make
+            // room for the cap extending past each dash end.
+            WriteDashPattern(GetDashPattern(a, num1 != 0 || val1 != 0), a.ckn(), builder);
+        }
+    }
+
+    private static void WriteDashPattern(float[] afValues, float num, ContentStreamBuilder page)
+    {
+        page.cah(afValues);
+        page.cah(StringTable.Lookup(-823263954));
+        page.cah(NumberFormatter.sbm(num));
+        page.cah(StringTable.Lookup(-823310405));
+    }
+
+    /// <summary>
+    /// Solid brushes become a plain colour; any other brush is registered as a pattern resource and
+    /// selected by name, as stroke or fill according to flag.
+    /// </summary>
+    internal void WriteBrushFill(FontSource2 source, bool flag)
+    {
+        if (source.GetFont() == BrushType.Solid)
+        {
+            WriteSolidFill((BrushSource)source, flag);
+            return;
+        }
+        brx patternBrush = this.resources.nyq(source);
+        this.context.rfd().fvy(PaintColor.hbj(), flag, this.builder);
+        this.builder.cai(StringTable.Lookup(-823310568), patternBrush.jaa(), flag ? StringTable.Lookup(-823310425) : StringTable.Lookup(-823310419));
+    }
+
+    private void WriteSolidFill(BrushSource brush, bool flag)
+    {
+        Color2 color = brush.gai();
+        // When the context asks for it, a partly transparent colour is combined with opaque white
+        // instead of being written with its alpha.
+        if (this.context.rfe() && brush.gai().qvf() < byte.MaxValue)
+        {
+            color = Color2.hua(color, new Color2(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue));
+        }
+        this.context.rfd().fvy(color, flag, this.builder);
+    }
+
+    internal void WriteImage(byte[] imageData, ImageData imageFormat, System.Drawing.RectangleF baseRect, bwp interpolationMode, bool flag)
+    {
+        // The state save and restore around the matrix keep the image placement out of the drawing
+        // that follows.
+        this.context.rfd().fvy(this.builder);
+        AffineMatrix2 valMatrix;
+        // With flag set, the image is flipped vertically by a negative height scale and moved up
+        // by its height, so the rectangle it fills stays the same.
+        if (flag)
+            valMatrix = new AffineMatrix2(baseRect.Width, 0f, 0f, -baseRect.Height, baseRect.X, baseRect.Y + baseRect.Height);
+        else
+            valMatrix = new AffineMatrix2(baseRect.Width, 0f, 0f, baseRect.Height, baseRect.X, baseRect.Y);
+        this.context.rfd().fvy(valMatrix, this.builder);
+        bfb imageBrush = this.resources.nyq(imageData, imageFormat, interpolationMode);
+        this.builder.cai(StringTable.Lookup(-823311271), imageBrush.jaa());
+        this.context.rfd().fvz(this.builder);
+    }
+
+    /// <summary>
+    /// Maps a start cap, or failing that the end cap, to 0 flat, 1 round or 2 square.
+    /// </summary>
+    private static int GetLineCapCode(StrokeStyle a)
+    {
+        switch (a.pjr())
+        {
+            case System.Drawing.Drawing2D.LineCap.Square:
+                return 2;
+            case System.Drawing.Drawing2D.LineCap.Round:
+                return 1;
+            default:
+                switch (a.ckm())
+                {
+                    case System.Drawing.Drawing2D.LineCap.Square:
+                        return 2;
+                    case System.Drawing.Drawing2D.LineCap.Round:
+                        return 1;
+                    default:
+                        return 0;
+                }
+        }
+    }
+
+    private static int GetLineJoinCode(StrokeStyle a)
+    {
+        switch (a.pjs())
+        {
+            case System.Drawing.Drawing2D.LineJoin.Bevel:
+                return 2;
+            case System.Drawing.Drawing2D.LineJoin.Round:
+                return 1;
+            default:
+                return 0;
+        }
+    }
+
+    private static int GetDashCapCode(StrokeStyle a)
+    {
+        System.Drawing.Drawing2D.DashCap dashCap = a.pju();
+        if (dashCap == System.Drawing.Drawing2D.DashCap.Round)
+            return 1;
+        return 0;
+    }
+
+    private static float[] GetDashPattern(StrokeStyle a, bool flag)
+    {
+        float[] afValues;
+        switch (a.pjv())
+        {
+            case System.Drawing.Drawing2D.DashStyle.Solid:
+                afValues = SolidPattern;
+                break;
+
+            case System.Drawing.Drawing2D.DashStyle.Dash:
+                afValues = DashPattern;
+                break;
+
+            case System.Drawing.Drawing2D.DashStyle.Dot:
+                afValues = DotPattern;
+                break;
+
+            case System.Drawing.Drawing2D.DashStyle.DashDot:
+                afValues = DashDotPattern;
+                break;
+
+            case System.Drawing.Drawing2D.DashStyle.DashDotDot:
+                afValues = DashDotDotPattern;
+                break;
+
+            case System.Drawing.Drawing2D.DashStyle.Custom:
+                afValues = a.pjw();
+                break;
+
+            default:
+                throw new System.InvalidOperationException(StringTable.Lookup(-823316668));
+        }
+
+        float[] numArray = (float[])afValues.Clone();
+        ScaleDashPattern(a, numArray, flag);
+        return numArray;
+    }
+
+    /// <summary>
+    /// Even entries (dashes) grow by one and odd entries (gaps) shrink by one when c is set; then
+    /// all are scaled by the line width, never less than 1. E.g. dash 3, gap 1 at width 2 with caps
+    /// gives 8 and 0.
+    /// </summary>
+    private static void ScaleDashPattern(StrokeStyle a, float[] b, bool c)
+    {
+        float num1 = System.Math.Max(a.pjq(), 1f);
+        for (int index = 0; index < b.Length; ++index)
+        {
+            if (ImageStreamHelper.dpp((long)index))
+            {
+                float num2 = b[index];
+                if (c)
+                    ++num2;
+                b[index] = num2 * num1;
+            }
+            else
+            {
+                float num2 = b[index];
+                if (c)
+                    --num2;
+                b[index] = num2 * num1;
+            }
+        }
+    }
+    #endregion
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Adds no behaviour to WriterBase.
+/// </summary>
+internal sealed class PlainWriter : WriterBase
+{
+	public PlainWriter() : base()
+	{
+	}
+}

@@ -1,0 +1,169 @@
+using System;
+
+internal sealed class ProcessorFactory : IResolver
+{
+    public ProcessorFactory()
+    {
+    }
+
+    public IScoreCalculator Resolve(string program)
+    {
+        // The first space-separated token is the operator name; the rest are passed on as
+        // operands.
+        string[] operands = SplitOperands(program);
+        string name = operands[0];
+        // The hash only narrows the search. Each case still compares the full name, so a hash
+        // collision with a different name falls through to the exception.
+        switch (FnvHasher.ComputeFnvHash(name))
+        {
+            case 585001302u:
+                if (!(name == StringTable.kup(-823299490)))
+                {
+                    break;
+                }
+                return new baw(operands, new ProportionCalculator());
+            case 1580017519u:
+                if (!(name == StringTable.kup(-823299476)))
+                {
+                    break;
+                }
+                return new baw(operands, new AngularProjector());
+            case 1866532500u:
+                if (!(name == StringTable.kup(-823299527)))
+                {
+                    break;
+                }
+                return new baw(operands, new ClampProcessor());
+            case 2112764879u:
+                if (!(name == StringTable.kup(-823269564)))
+                {
+                    break;
+                }
+                return new aef(operands, new agr());
+            case 2485516156u:
+                if (!(name == StringTable.kup(-823322131)))
+                {
+                    break;
+                }
+                return new aef(operands, new ux());
+            case 2633446552u:
+                if (!(name == StringTable.kup(-823299362)))
+                {
+                    break;
+                }
+                return new BearingProvider(operands, new TangentScaler());
+            case 3381609815u:
+                if (!(name == StringTable.kup(-823299571)))
+                {
+                    break;
+                }
+                return new BearingProvider(operands, new MinimumCalculator());
+            case 3617776409u:
+                if (!(name == StringTable.kup(-823299557)))
+                {
+                    break;
+                }
+                return new BearingProvider(operands, new afx());
+            case 3751703171u:
+                if (!(name == StringTable.kup(-823299577)))
+                {
+                    break;
+                }
+                return new baw(operands, new VectorMagnitude());
+            case 3761252941u:
+                if (!(name == StringTable.kup(-823299548)))
+                {
+                    break;
+                }
+                return new BearingProvider(operands, new SineFunction());
+            case 3915461582u:
+                if (!(name == StringTable.kup(-823299462)))
+                {
+                    break;
+                }
+                return new BearingProvider(operands, new AngleCalculator());
+            case 4093329023u:
+                if (!(name == StringTable.kup(-823299533)))
+                {
+                    break;
+                }
+                return new baw(operands, new kd());
+            case 4220379804u:
+                if (!(name == StringTable.kup(-823299487)))
+                {
+                    break;
+                }
+                return new BearingProvider(operands, new bxo());
+        }
+        // A second switch on the same hash covers the remaining names; order between the two
+        // switches does not matter because hashes are distinct.
+        switch (FnvHasher.ComputeFnvHash(name))
+        {
+            case 47970399u:
+                if (!(name == StringTable.kup(-823299512)))
+                {
+                    break;
+                }
+                return new baw(operands, new ub());
+            case 81525637u:
+                if (!(name == StringTable.kup(-823299503)))
+                {
+                    break;
+                }
+                return new baw(operands, new afb());
+            case 368716636u:
+                if (!(name == StringTable.kup(-823299517)))
+                {
+                    break;
+                }
+                return new baw(operands, new jh());
+            case 709362235u:
+                if (!(name == StringTable.kup(-823269690)))
+                {
+                    break;
+                }
+                return new aef(operands, new bws());
+        }
+        // Unknown names end up here, so every name that can be resolved must appear in one of the
+        // two switches.
+        throw new ArgumentOutOfRangeException(StringTable.kup(-823299376), string.Format(StringTable.kup(-823299387), name));
+    }
+
+    private static string[] SplitOperands(string program)
+    {
+        string[] operands = RemoveEmptyOperands(program.Split(new char[]
+		{
+			' '
+		}));
+        if (operands.Length == 0)
+        {
+            // A program that is blank or only spaces leaves no tokens and is rejected.
+            throw new ArgumentOutOfRangeException(StringTable.kup(-823299353), string.Format(StringTable.kup(-823299432), program));
+        }
+        return operands;
+    }
+
+    private static string[] RemoveEmptyOperands(string[] operands)
+    {
+        // The first pass counts the tokens that are kept so the result array can be sized exactly.
+        // The second pass must apply the same filter.
+        int length = 0;
+        foreach (string text in operands)
+        {
+            if (ImageStreamHelper.psj(text))
+            {
+                length++;
+            }
+        }
+        string[] result = new string[length];
+        int num = 0;
+        foreach (string text2 in operands)
+        {
+            if (ImageStreamHelper.psj(text2))
+            {
+                result[num++] = text2;
+            }
+        }
+        return result;
+    }
+}

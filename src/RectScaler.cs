@@ -1,0 +1,17 @@
+/// <summary>
+/// Scales only the width, rounding to the nearest integer; position and height stay as given.
+/// </summary>
+sealed class RectScaler : BoundsTransformer
+{
+ public RectScaler ( )
+ {
+ }
+ public override Color2 ScaleRectangle ( Color2 bounds )
+ {
+  return new Color2(bounds.X(), bounds.Y(), (int)System.Math.Round(bounds.Width() * Scaler().ScaleFactor()), bounds.Height());
+ }
+ protected override BoundsTransformer CreateClone ( )
+ {
+  return new RectScaler();
+ }
+}

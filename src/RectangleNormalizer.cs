@@ -1,0 +1,1 @@
+using System.Drawing;internal sealed class RectangleNormalizer:BoundsCalculator{public RectangleNormalizer():base(){}protected override RectangleF Normalize(RectangleF a){if(a.Top>a.Bottom){a.Y=a.Bottom;a.Height=a.Top-a.Bottom;}if(a.Left>a.Right){a.X=a.Right;a.Width=a.Left-a.Right;}return a;}}

@@ -1,0 +1,57 @@
+using System.IO;
+using System.Text;
+
+internal sealed class ReportWriter : ContentWriter2
+{
+    public ReportWriter(PackageContext context) : base(context)
+    {
+    }
+
+    /// <summary>
+    /// Writes the document information.
+    /// </summary>
+    /// <param name="frameProperties">document properties</param>
+    public void WriteReport(DocumentInfo frameProperties)
+    {
+        LengthPrefixWriter rootElem = new LengthPrefixWriter(rwo());
+        // The block must be opened before the XML is written so that EndBlock can close the length
+        // prefix around it.
+        rootElem.BeginBlock();
+
+        mus().kyz(BuildXml(frameProperties));
+
+        rootElem.EndBlock(DataChunk.Close);
+    }
+
+    private static string BuildXml(DocumentInfo frameProperties)
+    {
+        using (var textOut = new MemoryStream())
+        {
+            // UTF-8 without a byte-order mark, so the decoded string does not begin with a BOM
+            // character.
+            Encoding utf8WithoutBom = new UTF8Encoding(false);
+            ElementWriter3 xw = new ElementWriter3(textOut, utf8WithoutBom, false);
+            xw.fjn("frame");
+
+            xw.fjp("type", "chart");
+            xw.fjo("properties");
+            xw.fjp("bold", string.Empty);
+
+            xw.fjp("underline", "false");
+            xw.fjn("scriptType", "normal");
+            xw.fjn("caption", frameProperties.GetDescription());
+            xw.fjn("name", frameProperties.GetNotes());
+            xw.fjn("italic", frameProperties.GetName());
+            xw.fjn("fontname", frameProperties.GetSource());
+            // ToShortDateString follows the current culture, so the text written here differs from
+            // machine to machine.
+            xw.fjn("created", frameProperties.GetEndDate().ToShortDateString());
+            xw.fjo();
+            xw.qgk();
+
+            // Decoding with the same encoding that wrote the stream turns the bytes back into the
+            // exact text.
+            return utf8WithoutBom.GetString(textOut.ToArray());
+        }
+    }
+}

@@ -1,0 +1,344 @@
+using System;
+using System.Drawing;
+
+/// <summary>
+/// Run formatting kept in a property bag. Each getter casts the stored object, so it needs a value
+/// of the matching type (set directly or supplied by the bag's layering); a null there makes the
+/// value-type casts throw.
+/// </summary>
+internal sealed class RunProperties
+{
+    /// <summary>
+    /// Every instance starts layered over the shared defaults set in the constructor.
+    /// </summary>
+    private PropertyBag holder = new PropertyBag();
+    public  RunProperties() { 
+        holder.Property(defaultSettings);
+    }
+
+    /// <summary>
+    /// Static and shared by all instances, so it must not be changed through one of them.
+    /// </summary>
+    private static IStateHolder defaultSettings = new agq((IPropertyBag)aei.hee());
+    /// <summary>
+    /// Layers this run over the properties of the other run instead of copying each value.
+    /// </summary>
+    public void CopyFrom(RunProperties lower)
+    {
+        holder.Property(new agq((IPropertyBag)lower.holder));
+    }
+
+    /// <summary>
+    /// Only the four script slots are valid; any other value throws ArgumentOutOfRangeException.
+    /// </summary>
+    public ContentHandlerBase GetFont(fl font)
+    {
+        switch (font)
+        {
+            case fl.LatinFont:
+                return GetLatinFont();
+            case fl.EastAsianFont:
+                return GetEastAsianFont();
+            case fl.SymbolFont:
+                return GetSymbolFont();
+            case fl.ComplexScriptFont:
+                return GetComplexScriptFont();
+            default:
+                throw new ArgumentOutOfRangeException("font");
+        }
+    }
+
+    /// <summary>
+    /// Reduces the richer settings to GDI+ flags. Any underline style other than None maps to
+    /// Underline, and any strike level other than None maps to Strikeout.
+    /// </summary>
+    internal System.Drawing.FontStyle GetFontStyle() { 
+        System.Drawing.FontStyle fontStyle = System.Drawing.FontStyle.Regular;
+        if (GetBold())
+            fontStyle |= System.Drawing.FontStyle.Bold;
+        if (GetUnderline() != UnderlineStyle.None)
+            fontStyle |= System.Drawing.FontStyle.Underline;
+        if (GetItalics())
+            fontStyle |= System.Drawing.FontStyle.Italic;
+        if (GetStrikethrough() != EmphasisLevel.None)
+            fontStyle |= System.Drawing.FontStyle.Strikeout;
+        return fontStyle;
+    }
+    /// <summary>
+    /// Replaces the backing layer with the given settings. It can be called after construction.
+    /// </summary>
+    internal void SetStore(aei settings)
+    {
+        holder.Property(new agq((IPropertyBag)settings));      
+    }
+
+    /// <summary>
+    /// Binds the run to a container value through a ValueBinding layer.
+    /// </summary>
+    internal void SetBinding(RunContainer container, va value)
+    {
+        holder.Property(new ValueBinding(container, value));
+    }
+
+    /// <summary>
+    /// All setters go through here, so the stored type must match what the getter casts to.
+    /// </summary>
+    private void Set(RunProperty prop, object value)
+    {
+        holder.Property(prop, value);
+    }
+
+    private object Get(RunProperty prop)
+    {
+        return holder.Property(prop);
+    }
+
+    public string GetAlternativeLanguage()
+    {
+        return (string)Get(RunProperty.AlternativeLanguage);
+    }
+    public void SetAlternativeLanguage(string value)
+    {
+        Set(RunProperty.AlternativeLanguage, value);
+    }
+
+    public bool GetBold()
+    {
+        return (bool)Get(RunProperty.Bold);
+    }
+    public void SetBold(bool value)
+    {
+        Set(RunProperty.Bold, value);
+    }
+
+    public FixedDecimal GetBaseline()
+    {
+        return (FixedDecimal)Get(RunProperty.Baseline);
+    }
+    public void SetBaseline(FixedDecimal value)
+    {
+        Set(RunProperty.Baseline, value);
+    }
+
+    public string GetBookmarkLinkTarget()
+    {
+        return (string)Get(RunProperty.BookmarkLinkTarget);
+    }
+    public void SetBookmarkLinkTarget(string value)
+    {
+        Set(RunProperty.BookmarkLinkTarget, value);
+    }
+
+    public py GetCapitalization()
+    {
+        return (py)Get(RunProperty.Capitalization);
+    }
+    public void SetCapitalization(py value)
+    {
+        Set(RunProperty.Capitalization, value);
+    }
+
+    public bool GetIsDirty()
+    {
+        return (bool)Get(RunProperty.IsDirty);
+    }
+    public void SetIsDirty(bool value)
+    {
+        Set(RunProperty.IsDirty, value);
+    }
+
+    public bool GetHasSpellingError()
+    {
+        return (bool)Get(RunProperty.HasSpellingError);
+    }
+    public void SetHasSpellingError(bool value)
+    {
+        Set(RunProperty.HasSpellingError, value);
+    }
+
+    public bool GetItalics()
+    {
+        return (bool)Get(RunProperty.Italics);
+    }
+    public void SetItalics(bool value)
+    {
+        Set(RunProperty.Italics, value);
+    }
+
+    public asj GetKerning()
+    {
+        return (asj)Get(RunProperty.Kerning);
+    }
+    public void SetKerning(asj value)
+    {
+        Set(RunProperty.Kerning, value);
+    }
+
+    public bool GetKumimoji()
+    {
+        return (bool)Get(RunProperty.Kumimoji);
+    }
+    public void SetKumimoji(bool value)
+    {
+        Set(RunProperty.Kumimoji, value);
+    }
+
+    public string GetLanguage()
+    {
+        return (string)Get(RunProperty.Language);
+    }
+    public void SetLanguage(string value)
+    {
+        Set(RunProperty.Language, value);
+    }
+
+    public bool GetNoProofing()
+    {
+        return (bool)Get(RunProperty.NoProofing);
+    }
+    public void SetNoProofing(bool value)
+    {
+        Set(RunProperty.NoProofing, value);
+    }
+
+    public bool GetNormalizeHeights()
+    {
+        return (bool)Get(RunProperty.NormalizeHeights);
+    }
+    public void SetNormalizeHeights(bool value)
+    {
+        Set(RunProperty.NormalizeHeights, value);
+    }
+
+    public bool GetSmartTagsClean()
+    {
+        return (bool)Get(RunProperty.SmartTagsClean);
+    }
+    public void SetSmartTagsClean(bool value)
+    {
+        Set(RunProperty.SmartTagsClean, value);
+    }
+
+    public int GetSmartTagId()
+    {
+        return (int)Get(RunProperty.SmartTagID);
+    }
+    public void SetSmartTagId(int value)
+    {
+        Set(RunProperty.SmartTagID, value);
+    }
+
+    public asj GetSpacing()
+    {
+        return (asj)Get(RunProperty.Spacing);
+    }
+    public void SetSpacing(asj value)
+    {
+        Set(RunProperty.Spacing, value);
+    }
+
+    public EmphasisLevel GetStrikethrough()
+    {
+        return (EmphasisLevel)Get(RunProperty.Strikethrough);
+    }
+    public void SetStrikethrough(EmphasisLevel value)
+    {
+        Set(RunProperty.Strikethrough, value);
+    }
+
+    public asj GetFontSize()
+    {
+        return (asj)Get(RunProperty.FontSize);
+    }
+    public void SetFontSize(asj value)
+    {
+        Set(RunProperty.FontSize, value);
+    }
+
+    public UnderlineStyle GetUnderline()
+    {
+        return (UnderlineStyle)Get(RunProperty.Underline);
+    }
+    public void SetUnderline(UnderlineStyle value)
+    {
+        Set(RunProperty.Underline, value);
+    }
+
+    public RenderNodeBase GetFill()
+    {
+        return (RenderNodeBase)Get(RunProperty.Fill);
+    }
+    public void SetFill(RenderNodeBase value)
+    {
+        Set(RunProperty.Fill, value);
+    }
+
+    public le GetOutline()
+    {
+        return (le)Get(RunProperty.Outline);
+    }
+    public void SetOutline(le value)
+    {
+        Set(RunProperty.Outline, value);
+    }
+
+    public IRenderTarget GetHighlightColor()
+    {
+        return (IRenderTarget)Get(RunProperty.HighlightColor);
+    }
+    public void SetHighlightColor(IRenderTarget value)
+    {
+        Set(RunProperty.HighlightColor, value);
+    }
+
+    public RecordDefaults GetLatinFont()
+    {
+        return (RecordDefaults)Get(RunProperty.LatinFont);
+    }
+    public void SetLatinFont(RecordDefaults value)
+    {
+        Set(RunProperty.LatinFont, value);
+    }
+
+    public EmptyHandler GetEastAsianFont()
+    {
+        return (EmptyHandler)Get(RunProperty.EastAsianFont);
+    }
+    public void SetEastAsianFont(EmptyHandler value)
+    {
+        Set(RunProperty.EastAsianFont, value);
+    }
+
+    public bmg GetSymbolFont()
+    {
+        return (bmg)Get(RunProperty.SymbolFont);
+    }
+    public void SetSymbolFont(bmg value)
+    {
+        Set(RunProperty.SymbolFont, value);
+    }
+
+    public aym GetComplexScriptFont()
+    {
+        return (aym)Get(RunProperty.ComplexScriptFont);
+    }
+    public void SetComplexScriptFont(aym value)
+    {
+        Set(RunProperty.ComplexScriptFont, value);
+    }
+
+    /// <summary>
+    /// Holds a container and value as a state layer for the property bag.
+    /// </summary>
+    internal sealed class ValueBinding : IStateHolder
+    {
+        private readonly RunContainer container;
+        private readonly va value;
+        public ValueBinding(RunContainer container, va value)
+        {
+            this.container = container;
+            this.value = value;
+        }
+    }
+
+}

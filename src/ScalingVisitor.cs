@@ -1,0 +1,312 @@
+using System.Collections.Generic;
+
+using System.Linq;
+using System.Windows.Forms;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Drawing.Printing;
+using System.Drawing.Drawing2D;
+using System.Xml.XPath;
+
+/// <summary>
+/// Visitor that multiplies page geometry, brush geometry and stroke widths by one factor, walking
+/// the content tree through Render.
+/// </summary>
+internal sealed class ScalingVisitor : ElementVisitor
+{
+	private float GetScale() 
+	{
+		return this.scale;
+	}
+
+	
+	private void SetScale(float value)
+	{
+		this.scale = value;
+	}
+
+	
+	public override void Enter(BoxSize element)
+	{
+	}
+
+	
+	public override void Enter(BezierSegment element)
+	{
+	}
+
+	
+	/// <summary>
+	/// Scales by the ratio of two dimensions. For example, from 96 to 192 gives a factor of 2.0.
+	/// Both are cast to int before dividing, so a zero "from" divides by zero in double arithmetic
+	/// and does not throw.
+	/// </summary>
+	public void ApplyRatio(ContentNode node, Dimension from, Dimension to)
+	{
+		this.ApplyScale(node, (double)(int)to / (double)(int)from);
+	}
+
+	
+	/// <summary>
+	/// The factor is stored as a float before rendering, so every Scale helper below uses the same
+	/// rounded value.
+	/// </summary>
+	public void ApplyScale(ContentNode node, double factor)
+	{
+		this.SetScale((float)factor);
+		node.Render(this);
+	}
+
+	
+	public override void Enter(AppearanceStream element)
+	{
+		if (element.dmw() != null)
+		{
+			this.Scale(element.dmw());
+		}
+		if (element.lhe() != null)
+		{
+			element.lhe(this.Scale(element.lhe()));
+		}
+		if (element.dmw() != null)
+		{
+			element.dmw().Render(this);
+		}
+	}
+
+	
+	/// <summary>
+	/// Scales the origin as well as the size, so a rectangle at (10,10) with factor 2 moves to
+	/// (20,20).
+	/// </summary>
+	public RectangleF ScaleRectangle(RectangleF rect)
+	{
+		return new RectangleF(rect.X * this.GetScale(), rect.Y * this.GetScale(), rect.Width * this.GetScale(), rect.Height * this.GetScale());
+	}
+
+	
+	public override void Enter(TextBlock2 element)
+	{
+		if (element.GetFillStyle() != null)
+		{
+			element.GetFillStyle().Render(this);
+		}
+		if (element.GetFillStyle() != null)
+		{
+			this.Scale(element.GetFillStyle());
+		}
+		if (element.GetContainer() != null)
+		{
+			this.Scale(element.GetContainer());
+		}
+		element.SetLocation(this.Scale(element.GetLocation()));
+		element.SetSize(this.Scale(element.GetSize()));
+	}
+
+	
+	public override void Enter(GlyphPath element)
+	{
+		if (element.dmw() != null)
+		{
+			this.Scale(element.dmw());
+		}
+		if (element.GetBrush() != null)
+		{
+			this.Scale(element.GetBrush());
+		}
+		if (element.GetFontSource() != null)
+		{
+			this.Scale(element.GetFontSource());
+		}
+		if (element.dmw() != null)
+		{
+			element.dmw().Render(this);
+		}
+	}
+
+	
+	/// <summary>
+	/// Replaces each point in place, so the list keeps its count and order.
+	/// </summary>
+	public override void Enter(Polyline element)
+	{
+		for (int i = 0; i < element.GetPoints().Count; i++)
+		{
+			element.GetPoints()[i] = this.Scale(element.GetPoints()[i]);
+		}
+	}
+
+	
+	public override void Enter(QuadPath element)
+	{
+		// Builds a fresh value, then assigns it back, because a struct returned by a getter is a
+		// copy.
+		ControlPointSet quad = default(ControlPointSet);
+		quad.msy(this.Scale(element.GetQuad().msy()));
+		quad.msz(this.Scale(element.GetQuad().msz()));
+		quad.mta(this.Scale(element.GetQuad().mta()));
+		quad.msx(this.Scale(element.GetQuad().msx()));
+		element.SetQuad(quad);
+	}
+
+	
+	public override void Enter(ImageTile element)
+	{
+		if (element.quo() != null)
+		{
+			element.hjs(this.Scale(element.quo()));
+		}
+		element.hjs(this.Scale(element.qui()));
+		element.hjs(this.Scale(element.quj()));
+	}
+
+	
+	public override void Enter(LineElement element)
+	{
+		element.lax(this.Scale(element.lax()));
+	}
+
+	
+	public override void Enter(LabeledPoint2 element)
+	{
+		element.SetLocation(this.Scale(element.GetLocation()));
+	}
+
+	
+	public override void Enter(ResourceEntry4 element)
+	{
+		element.okc(this.ScaleRectangle(element.sip()));
+		element.fuc(this.Scale(element.qim()));
+	}
+
+	
+	public override void Enter(CheckBoxData element)
+	{
+		element.okc(this.ScaleRectangle(element.sip()));
+		element.jlr(element.rfw() * (double)this.GetScale());
+	}
+
+	
+	public override void Enter(ArcOperation element)
+	{
+		element.okc(this.ScaleRectangle(element.sip()));
+	}
+
+	
+	/// <summary>
+	/// Returning true lets the walk go on into the container's children.
+	/// </summary>
+	public override bool Enter(StateContainer element)
+	{
+		return true;
+	}
+
+	
+	private ClipRegion Scale(ClipRegion region)
+	{
+		return new ClipRegion(this.ScaleRectangle(region.dqh()), region.pst());
+	}
+
+	
+	/// <summary>
+	/// Appending the scale and prepending its inverse turns M into S⁻¹·M·S, a conjugation of the
+	/// transform in the scaled space. A zero scale makes the inverse infinite.
+	/// </summary>
+	private void Scale(AffineMatrix2 matrix)
+	{
+		matrix.mby(this.GetScale(), this.GetScale(), MatrixOrder.Append);
+		matrix.mby((float)(1.0 / (double)this.GetScale()), (float)(1.0 / (double)this.GetScale()), MatrixOrder.Prepend);
+	}
+
+	
+	/// <summary>
+	/// Each font is scaled only once per visitor, even if many elements share it. A second visit
+	/// would otherwise multiply its size again.
+	/// </summary>
+	private void Scale(FontInfo font)
+	{
+		if (this.scaledFonts.ContainsKey(font))
+		{
+			return;
+		}
+		this.scaledFonts.Add(font, font);
+		// The font value changes only when stroke scaling is on, but the font is still recorded as
+		// seen either way.
+		if (this.scaleStrokes)
+		{
+			font.lvk(font.rrt() * this.GetScale());
+		}
+	}
+
+	
+	/// <summary>
+	/// Only wrapped brushes carry geometry here. Any other source is left unchanged.
+	/// </summary>
+	private void Scale(FontSource2 source)
+	{
+		WrappedBrush wrapped = source as WrappedBrush;
+		if (wrapped == null)
+		{
+			return;
+		}
+		this.Scale(wrapped.InnerBrush());
+		switch (source.GetFont())
+		{
+			case BrushType.LinearGradient:
+			{
+				LinearGradientBrush2 linear = (LinearGradientBrush2)source;
+				linear.hxt(this.ScaleRectangle(linear.hxt()));
+				break;
+			}
+			case BrushType.PathGradient:
+			{
+				PathGradientBrush2 path = (PathGradientBrush2)source;
+				path.nno(this.Scale(path.sbo()));
+				path.nno().Render(this);
+				break;
+			}
+		}
+	}
+
+	
+	private void Scale(StrokeStyle stroke)
+	{
+		stroke.ckl(stroke.pjq() * this.GetScale());
+	}
+
+	
+	private PointF Scale(PointF point)
+	{
+		return new PointF(point.X * this.GetScale(), point.Y * this.GetScale());
+	}
+
+	
+	private SizeF Scale(SizeF size)
+	{
+		return new SizeF(size.Width * this.GetScale(), size.Height * this.GetScale());
+	}
+
+	
+	public bool GetScaleStrokes()
+	{
+		return this.scaleStrokes;
+	}
+
+	
+	public void SetScaleStrokes(bool value)
+	{
+		this.scaleStrokes = value;
+	}
+
+	/// <summary>
+	/// When false, font values keep their size while positions are scaled.
+	/// </summary>
+	private bool scaleStrokes;
+
+	private float scale;
+
+	/// <summary>
+	/// Reference set of fonts already handled, used as a set. The value is unused.
+	/// </summary>
+	private Dictionary<FontInfo, FontInfo> scaledFonts = new Dictionary<FontInfo, FontInfo>();
+}

@@ -1,0 +1,34 @@
+using Aspose.Xps;
+
+/// <summary>
+/// Holds the font provider and builds the layout helpers from it.
+/// </summary>
+internal sealed class ServiceContainer : BuildContext
+{
+  private readonly IFontProvider fontProvider;
+  private readonly bgn xmlSource;
+  private LayoutPass layoutPass;
+  private og options;
+  private bhl handler;
+
+  public ServiceContainer(IFontProvider resource, bgn xml)
+  {
+    this.fontProvider = resource;
+    this.xmlSource = xml;
+    this.handler = (bhl) new bsp(this.fontProvider);
+    this.layoutPass = (LayoutPass) new brt(this);
+    this.options = (og) new zk(xml.ruf());
+  }
+
+  public yo CreateProcessor() => (yo) new avn();
+
+  public SubtableBuilderBase CreateSubtableBuilder() => (SubtableBuilderBase) new SegmentListBuilder(this);
+
+  public IFontProvider GetFontProvider() => this.fontProvider;
+
+  public bhl GetHandler() => this.handler;
+
+  public LayoutPass GetLayoutPass() => this.layoutPass;
+
+  public og GetOptions() => this.options;
+}

@@ -1,0 +1,15 @@
+internal static class ServiceLocator
+{
+    private static IEnableable provider;
+    static ServiceLocator()
+    {
+        // The provider is created once, in the static constructor, and shared by every caller.
+        provider = new azi();
+    }
+
+
+    public static IEnableable GetProvider()
+    {
+        return provider;
+    }
+}

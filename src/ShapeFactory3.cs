@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using System.Windows.Media;
+
+/// <summary>
+///		Splits a glyph run into fill and stroke nodes.
+/// </summary>
+internal sealed class ShapeFactory3
+{
+	/// <summary>
+	/// Font that processed with this class.
+	/// </summary>
+	protected DocumentContext host;
+
+	/// <summary>
+	/// 	A constructor
+	/// </summary>
+	public ShapeFactory3(DocumentContext font)
+	{
+		this.host = font;
+	}
+
+	/// <summary>
+	/// 	Gets the fill nodes of the given glyph run.
+	/// </summary>
+	public ContentNode[] GetSubShapes( Block glyphRun) {
+		List<ContentNode> scenes = new List<ContentNode>();
+	    gs brush = glyphRun.mpb();
+
+	    // Produces nothing when the run has no brush or the brush has no fill source.
+	    if (brush != null && brush.dis != null) {
+	        scenes.AddRange(
+	            brush.dis.mvk((ImageElementBase) glyphRun)
+	            );
+	    }
+	    return scenes.ToArray();
+	}
+
+	/// <summary>
+	/// 	 Gets nodes according with a given font and a Stroke brush type .
+	/// </summary>
+	public ContentNode[] GetOutlineShapes(Block glyphRun) {
+		gs brush = glyphRun.mpb();
+		List<ContentNode> scenes = new List<ContentNode>();
+
+		// Skipped when the stroke colour is missing or equals Color2.hty.
+		if (brush != null && brush.dir != Color2.hty  && brush.dir != null) {
+			// The rectangle is built from cvm() twice; each call is passed as one argument of a
+			// RectangleF.
+			GlyphPath shape = GlyphPath.CreateFromRectangle(new System.Drawing.RectangleF(glyphRun.cvm(), glyphRun.cvm()));
+			shape.SetFontSource( new BrushSource (brush.dir) );
+			StateContainer scene = new StateContainer();
+			scene.AddChild(shape);
+			scenes.Add(scene);
+		}
+
+		return scenes.ToArray();
+	}
+}

@@ -1,0 +1,68 @@
+using System;
+
+internal sealed class StatusReportWriter : FontComponent
+{
+	private readonly FontSubsetElement subset;
+    private readonly PageStructureWriter structureWriter;
+
+	internal StatusReportWriter(DocumentContext3 font, FontSubsetElement glyph)
+        : base(font)
+	{
+		subset = glyph;
+	    structureWriter = new PageStructureWriter(font, glyph);
+	}
+
+	public override void WriteReport(ContentWriter saver)
+	{
+        // The writes nest. Each nna opens a level that a later nnb closes, so adding an entry
+        // means keeping those pairs balanced.
+        saver.nmx(rdb());
+
+        saver.cin(this);
+
+        saver.nna();
+
+        saver.nmz(StringTable.kup(-823297371), StringTable.kup(-823297037));
+        saver.nmz(StringTable.kup(-823297955), GetRenderModeName());
+	    saver.nmz(StringTable.kup(-823296156), string.Format(StringTable.kup(-823297049), this.subset.rzg()));
+        saver.nmz(StringTable.kup(-823296236), StringTable.kup(-823296255));
+        saver.nmz(StringTable.kup(-823296207), this.structureWriter.rcz());
+
+        // Widths use a scale of 1000, which matches the 0x3e8 passed to BuildWidthsArray; the two
+        // must stay equal.
+        saver.nmx(StringTable.kup(-823296033), 1000);
+	    saver.nmz(StringTable.kup(-823296047), this.subset.BuildWidthsArray(0x3e8));
+        saver.nmx(StringTable.kup(-823296056));
+
+        saver.nna();
+
+        saver.nmx(StringTable.kup(-823296010), StringTable.kup(-823296026), true);
+        saver.nmx(StringTable.kup(-823296105), StringTable.kup(-823296121), true);
+        saver.nmx(StringTable.kup(-823296069), 0);
+
+        saver.nnb();
+
+		saver.nnb();
+
+        saver.pjn();
+
+        // The structure writer's output goes after this entry is closed with pjn.
+        this.structureWriter.cam(saver);
+	}
+
+    private string GetRenderModeName()
+    {
+        TextRenderState state = subset.rzk();
+        // States below mrk share one name and mrk has its own. Any other value, including
+        // negatives, throws.
+        if (state >= 0 && state < TextRenderState.mrk)
+        {
+            return StringTable.kup(-823296091);
+        }
+        else if (state == TextRenderState.mrk)
+        {
+            return StringTable.kup(-823296943);
+        }
+        throw new InvalidOperationException(StringTable.kup(-823296899));
+    }
+}

@@ -1,0 +1,25 @@
+internal sealed class StoreSlot : TableBase2
+{
+	private Handle<OwnerContext> store;
+
+	internal StoreSlot(FontFileInfo a, FontFile2 b)
+		: base(a, b)
+	{
+	}
+
+	internal StoreSlot(FontFace a, uint b, uint g, uint i)
+		: base(a, b, g, i)
+	{
+	}
+
+	public Handle<OwnerContext> GetStore()
+	{
+		return store;
+	}
+
+	internal override void ReadEntries(ushort a, BinaryInput b)
+	{
+		// Offset a is relative to the table's start, so the table offset is added.
+		store = BinaryRecord.ReadRecord<Handle<OwnerContext>>(new Handle<OwnerContext>(GetTableOffset() + a), b);
+	}
+}

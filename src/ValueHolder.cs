@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// A plain holder of two objects and an index.
+/// </summary>
+sealed class ValueHolder
+{
+    public object First;
+    public object Second;
+    public int Index;
+}

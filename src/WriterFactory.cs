@@ -1,0 +1,7 @@
+internal sealed class WriterFactory : IContextFactory
+{
+    public ILayoutSink CreateContext(GlyphBody port)
+    {
+        return new uz(port);
+    }
+}
