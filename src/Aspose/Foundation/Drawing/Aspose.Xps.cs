@@ -68,7 +68,6 @@ internal enum UnderlineStyle : int {
 internal enum FontKind : int {
 	TTF = 0, Type1 = 1, CFF = 2, OTF = 3,
 }
-internal delegate void ResultHandler(object sender, ans args);
 internal interface IStringMapper {
 	string Map(string value);
 }
@@ -76,42 +75,14 @@ internal interface IEnableable {
 	bool Enabled();
 	void Enabled(bool value);
 }
-internal interface IPathDrawer {
-	void Draw(agu target, int index);
-	void Draw(agu target, int index, AffineMatrix transform);
-	void Draw(agu target, CodePoint codePoint);
-	void Draw(agu target, CodePoint codePoint, AffineMatrix transform);
-	void Draw(agu target, CodePoint codePoint, LayerItem layer, AffineMatrix transform);
-	void DrawOverlay(agu target, CodePoint codePoint, LayerItem layer, AffineMatrix transform);
-}
-internal interface IPatchApplier {
-	void Apply(AffineMatrix2 matrix);
-}
-internal interface ISourceProvider {
-	ContentNode GetSource();
-}
 internal interface IResolver {
 	IScoreCalculator Resolve(string name);
-}
-internal interface IFontCatalog {
-	azz FindFont(string familyName, string styleName);
-	System.Collections.Generic.IList<azz> FindFont();
 }
 internal interface IMeasurer {
 	double Measure(string text);
 }
 internal interface IContextProvider {
 	IResettable GetContext();
-}
-internal interface IVisitor {
-	void Accept(GlyphRange range);
-}
-internal interface ILayoutPass {
-	void Layout(RunContainer container);
-}
-internal interface IGeometryMeasurer {
-	double Measure(RunContainer container);
-	Dimensions Transform(Dimensions dimensions);
 }
 internal interface IInterpolator {
 	double Interpolate(double start, double end, double fraction);
@@ -133,9 +104,6 @@ internal interface IResettable {
 	object GetState();
 	void Reset();
 }
-internal interface IContextFactory {
-	ILayoutSink CreateContext(GlyphBody body);
-}
 internal interface ILayoutFlags {
 	bool IsLocked();
 	bool IsVisible();
@@ -152,35 +120,8 @@ internal interface IFlagProvider {
 internal interface IFlushable {
 	void Flush();
 }
-internal interface IBuilder {
-	bsq Build();
-}
-/// <summary>
-/// Finders add matching on top of TryFind; the overload with a limit advances position by reference
-/// and should not read past the limit.
-/// </summary>
-internal interface IExtendedFinder : IPositionFinder {
-	bool TryMatch(GlyphRun run);
-	bool TryMatch(GlyphRun run, ref int position, int limit);
-}
-internal interface IPositionFinder {
-	bool TryFind(GlyphRun run, ref int position);
-}
-internal interface IFinderFactory {
-	IExtendedFinder CreateFinder(LayoutState state, int index);
-}
 internal interface ICommitable {
 	void Commit();
-}
-internal interface ISegmentSource {
-	bbi[] GetSegments(bxe source);
-}
-internal interface IGlyphWriter {
-	void Write(int code, GlyphRun run);
-	void Write(string text, GlyphRun run);
-}
-internal interface IWriterFactory {
-	IGlyphWriter CreateWriter(LayoutState state);
 }
 internal interface IPreviewable {
 	void SetPreview(bool preview);
@@ -194,20 +135,9 @@ internal interface IPropertyBag {
 	IStateHolder Property();
 	void Property(IStateHolder holder);
 }
-internal interface IPresenter {
-	FontFile4 Present(ContentSource source);
-}
-internal interface IConverter {
-	FontFile4 Convert(FontLoader loader);
-}
 internal interface ITextSplitter {
 	string Split(char character, int count);
 	char Split(string text, int index);
-}
-internal interface ILayoutSink {
-	void Emit(double x, double y);
-	void Emit(AffineMatrix matrix);
-	GlyphBody Emit();
 }
 internal interface ITextSetter {
 	void SetPrimaryName(string name);
@@ -222,13 +152,6 @@ internal interface IHandlerRegistry {
 }
 internal interface IWriter {
 	void Write(object value, string text);
-}
-internal interface IFontProvider {
-	string MapName(string name);
-	byte[] LoadData(string name);
-	[TableLoad(true)]
-	byte[] GetFontBytes(string name);
-	FontInfo FindFont(string name, float size, System.Drawing.FontStyle style);
 }
 namespace Aspose.Foundation.Drawing {
 	internal enum DrPenAlignment : int {
@@ -341,65 +264,5 @@ namespace Aspose.Xps.XpsModel {
 	}
 	public enum XpsTileMode : int {
 		None = 0, Tile = 1, FlipX = 2, FlipY = 3, FlipXY = 4,
-	}
-}
-internal sealed partial class FieldValueReader {
-	private sealed partial class FieldValueEnumerator : System.Collections.Generic.IEnumerable<bic>, System.Collections.IEnumerable, System.Collections.Generic.IEnumerator<bic>, System.IDisposable, System.Collections.IEnumerator {
-		[System.Diagnostics.DebuggerHidden]
-		public FieldValueEnumerator(int initialState) {
-			state = initialState;
-			// The creating thread's id is recorded with the starting state so a later call can
-			// tell whether this instance may be handed out directly or a fresh copy is needed.
-			threadId = System.Threading.Thread.CurrentThread.ManagedThreadId;
-		}
-		bool System.Collections.IEnumerator.MoveNext() {
-			FieldValueReader reader = owner;
-			switch (state) {
-			case 0:
-				// State is set to -1 before any work, so an exception during reflection or a cast
-				// leaves the enumerator finished rather than retrying the same step.
-				state = -1;
-				// Only public instance fields declared on FieldValueReader itself are listed;
-				// inherited and non-public fields are skipped, and GetFields guarantees no
-				// particular order.
-				fields = typeof(FieldValueReader).GetFields(System.Reflection.BindingFlags.DeclaredOnly | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public);
-				index = 0;
-				break;
-			case 1:
-				state = -1;
-				// State 1 means the previous call returned a field value; resuming advances to the
-				// next field before reading it.
-				index++;
-				break;
-			default:
-				// Any other state, including -1 after completion or failure, ends enumeration, so
-				// further MoveNext calls keep returning false.
-				return false;
-			}
-			if (index < fields.Length) {
-				// Every listed field must hold a bic, or be null; any other field type throws
-				// InvalidCastException here and leaves the enumerator finished.
-				current = (bic)fields[index].GetValue(reader);
-				state = 1;
-				return true;
-			}
-			// The field array is dropped once the end is reached, and state is already -1, so a
-			// finished enumerator never reads fields again.
-			fields = null;
-			return false;
-		}
-	}
-}
-internal static partial class FieldEnumeration {
-	private static partial class Enumerators {
-		internal sealed partial class RangeEnumerator : System.Collections.Generic.IEnumerable<FieldEnumeration.Enumerators.aax>, System.Collections.IEnumerable, System.Collections.Generic.IEnumerator<FieldEnumeration.Enumerators.aax>, System.IDisposable, System.Collections.IEnumerator {
-			[System.Diagnostics.DebuggerHidden]
-			public RangeEnumerator(int initialState) {
-				// The starting state is stored alongside the thread id; the enumeration logic keys
-				// entirely off this value.
-				state = initialState;
-				threadId = System.Threading.Thread.CurrentThread.ManagedThreadId;
-			}
-		}
 	}
 }

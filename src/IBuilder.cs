@@ -1,0 +1,3 @@
+internal interface IBuilder {
+	bsq Build();
+}

@@ -1,0 +1,3 @@
+internal interface IContextFactory {
+	ILayoutSink CreateContext(GlyphBody body);
+}

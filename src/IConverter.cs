@@ -1,0 +1,3 @@
+internal interface IConverter {
+	FontFile4 Convert(FontLoader loader);
+}

@@ -1,0 +1,3 @@
+internal interface IFinderFactory {
+	IExtendedFinder CreateFinder(LayoutState state, int index);
+}

@@ -1,0 +1,4 @@
+internal interface IGeometryMeasurer {
+	double Measure(RunContainer container);
+	Dimensions Transform(Dimensions dimensions);
+}

@@ -1,0 +1,4 @@
+internal interface IGlyphWriter {
+	void Write(int code, GlyphRun run);
+	void Write(string text, GlyphRun run);
+}

@@ -1,0 +1,3 @@
+internal interface ILayoutPass {
+	void Layout(RunContainer container);
+}

@@ -1,0 +1,3 @@
+internal interface IPatchApplier {
+	void Apply(AffineMatrix2 matrix);
+}

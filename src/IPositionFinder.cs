@@ -1,0 +1,3 @@
+internal interface IPositionFinder {
+	bool TryFind(GlyphRun run, ref int position);
+}

@@ -1,0 +1,3 @@
+internal interface IPresenter {
+	FontFile4 Present(ContentSource source);
+}

@@ -1,0 +1,3 @@
+internal interface ISegmentSource {
+	bbi[] GetSegments(bxe source);
+}

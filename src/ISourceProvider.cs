@@ -1,0 +1,3 @@
+internal interface ISourceProvider {
+	ContentNode GetSource();
+}

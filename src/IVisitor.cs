@@ -1,0 +1,3 @@
+internal interface IVisitor {
+	void Accept(GlyphRange range);
+}

@@ -1,0 +1,3 @@
+internal interface IWriterFactory {
+	IGlyphWriter CreateWriter(LayoutState state);
+}

@@ -1,0 +1,1 @@
+internal delegate void ResultHandler(object sender, ans args);
