@@ -602,7 +602,7 @@ internal sealed class TrueTypeFont
                     int tableOffset = record.Length;
                     reader.GetStream().Position = tableOffset;
                     ParseNameTable(tableOffset);
-                    foreach (string fullName in names.GetNames(NameId.FullName))
+                    foreach (string fullName in names.GetAllNames(NameId.FullName))
                     {
                         fontOffsets[fullName] = collectionOffsets[fontIndex];
                     }

@@ -1,3 +1,4 @@
+using Aspose.Xps;
 /// <summary>
 /// Page box size in points, with pixel sizes derived from it and an id and lock flag.
 /// </summary>

@@ -192,7 +192,7 @@ internal static class BrushSerializer
                 }
                 using (MemoryStream m = new MemoryStream())
                 {
-                    image.Save((Stream) m, ImageFormat2.bmp);
+                    image.Save((Stream) m, ImageFormat2.Bmp);
                     Byte[] imageData = m.ToArray();
                     ImageBrush z = new ImageBrush(imageData);
                     z.SetTransform(transformInBrush);
@@ -264,7 +264,7 @@ internal static class BrushSerializer
                         // is moved onto the image brush, so it is applied only once.
                         gdiBrush.Transform = new Matrix();
                         graphics.GetGraphics().FillRectangle(gdiBrush, 0, 0, image.GetWidth(), image.GetHeight());
-                        image.Save((Stream) m, ImageFormat2.bmp);
+                        image.Save((Stream) m, ImageFormat2.Bmp);
                         ImageBrush z = new ImageBrush(m.ToArray());
                         transformInBrush.Translate(roundedBounds.X, roundedBounds.Y, MatrixOrder.Append);
                         transformInBrush.Scale(1/xScale, 1/yScale, MatrixOrder.Append);

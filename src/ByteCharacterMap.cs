@@ -5,14 +5,14 @@ internal sealed class ByteCharacterMap : CharMapBase {
  }
 
  [TableLoad(true)]
- internal override void Load(FontReader reader) {
+ internal override void ReadTable(FontReader reader) {
   reader.ReadUInt16();
   reader.ReadUInt16();
   glyphIndices = new byte[256];
   for (int index = 0; index < glyphIndices.Length; index++) {
    glyphIndices[index] = reader.ReadByte();
   }
-  base.Load(reader);
+  base.ReadTable(reader);
  }
 
  public override int GetGlyphIndex(char character) {
@@ -22,15 +22,15 @@ internal sealed class ByteCharacterMap : CharMapBase {
   return 0;
  }
 
- internal override GlyphMap BuildGlyphMap(GlyphSource source) {
-  GlyphMap map = new GlyphMap(((CharacterMapTable)GetParentTable()).HasSymbolSubtable());
+ internal override GlyphMap BuildCharMap(GlyphSource source) {
+  GlyphMap map = new GlyphMap(((CharacterMapTable)GetCharacterMapTable()).HasSymbolSubtable());
   for (char character = '\0'; character <= 255; character++) {
    int glyphIndex = GetGlyphIndex(character);
    if (glyphIndex != 0) {
     GlyphInfo info = source.GetGlyph(glyphIndex);
-    GlyphMetrics2 metrics = new GlyphMetrics2(character, glyphIndex, info.Advance, info.LeftBearing);
+    GlyphMetrics2 metrics = new GlyphMetrics2(character, glyphIndex, info.AdvanceWidth, info.LeftSideBearing);
     map.AddGlyph(metrics);
-    if (metrics.Width == 0) {
+    if (metrics.Width() == 0) {
      map.SetDefaultGlyph(metrics);
     }
    }

@@ -34,7 +34,7 @@ sealed class CanvasElement : XpsElement
         base.Finish(a);
     }
 
-    internal override XpsElement CreateChild(bool deep, DocumentContext2 context, XpsElement parent, int index)
+    internal override XpsElement CreateCopy(bool deep, DocumentContext2 context, XpsElement parent, int index)
     {
         CanvasElement copy = new CanvasElement(context);
         copy.CopyFrom(this, true);

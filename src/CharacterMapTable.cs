@@ -134,11 +134,11 @@ internal sealed partial class CharacterMapTable : FontOptions
         CharMapBase subtable = this.FindPreferredSubtable();
         if (subtable != null)
         {
-            ((Format4Subtable)(object)subtable).gdb(mappings);
+            ((Format4Subtable)(object)subtable).LoadFromMap(mappings);
             return;
         }
         Format4Subtable format4 = new Format4Subtable(3, 1, this);
-        format4.gdb(mappings);
+        format4.LoadFromMap(mappings);
         SubtableRecord record = new SubtableRecord(3, 1, 4, this);
         record.Subtable = format4;
         string key = this.MakeKey(3, 1);
@@ -311,6 +311,17 @@ internal sealed partial class CharacterMapTable : FontOptions
             // Every record starts out with a new format 4 subtable; callers then replace it
             // through Subtable.
             this.Subtable = new Format4Subtable(platformId, encodingId, owner);
+        }
+
+        /// <summary>
+        /// Writes the subtable into Data and sets Length to its size in bytes.
+        /// </summary>
+        public void iba()
+        {
+            System.IO.MemoryStream stream = new System.IO.MemoryStream();
+            this.Subtable.Save(new FontWriter(stream));
+            this.Data = stream.ToArray();
+            this.Length = (uint)this.Data.Length;
         }
     }
 }

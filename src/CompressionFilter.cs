@@ -7,7 +7,7 @@ internal sealed class CompressionFilter : FilterDescriptor
     /// </summary>
     /// <param name="backStream">The base stream.</param>
     /// <returns></returns>
-    internal override Stream WrapStream(Stream backStream)
+    internal override Stream Wrap(Stream backStream)
     {
         // Writes pass through RunLengthStream before reaching the base stream.
         return new RunLengthStream(backStream);
@@ -17,10 +17,8 @@ internal sealed class CompressionFilter : FilterDescriptor
     /// Writes the header options.
     /// </summary>
     /// <param name="resultDoc">The result document.</param>
-    internal override void WriteHeader(ContentWriter resultDoc)
+    internal override void WriteOptions(ContentWriter resultDoc)
     {
-        // The header names "rc4" as the encryption option even though WrapStream applies
-        // RunLengthStream.
-        resultDoc.nmz("encryption", "rc4");
+        resultDoc.nmz("/Filter", "/RunLengthDecode");
     }
 }

@@ -34,26 +34,26 @@ internal sealed class CompressionOptions : FilterDescriptor
 	internal override void WriteOptions(ContentWriter writer)
 	{
 		this.UpdateFormat();
-		writer.WriteEntry(StringTable.Lookup(-823312285), StringTable.Lookup(-823312198));
+		writer.nmz(StringTable.Lookup(-823312285), StringTable.Lookup(-823312198));
 		// Parameters are written only for a real format, and each only when it was explicitly set.
 		if (this.format != CompressionFormat.None)
 		{
-			writer.WriteKey(StringTable.Lookup(-823312219));
-			writer.BeginDictionary();
-			writer.WriteKey(StringTable.Lookup(-823312042), (int)this.format);
+			writer.nmx(StringTable.Lookup(-823312219));
+			writer.nna();
+			writer.nmx(StringTable.Lookup(-823312042), (int)this.format);
 			if (this.windowBitsSet)
 			{
-				writer.WriteKey(StringTable.Lookup(-823312063), this.windowBits);
+				writer.nmx(StringTable.Lookup(-823312063), this.windowBits);
 			}
 			if (this.memoryLevelSet)
 			{
-				writer.WriteKey(StringTable.Lookup(-823312164), this.memoryLevel);
+				writer.nmx(StringTable.Lookup(-823312164), this.memoryLevel);
 			}
 			if (this.chunkBitsSet)
 			{
-				writer.WriteKey(StringTable.Lookup(-823312009), this.chunkBits);
+				writer.nmx(StringTable.Lookup(-823312009), this.chunkBits);
 			}
-			writer.EndDictionary();
+			writer.nnb();
 		}
 	}
 

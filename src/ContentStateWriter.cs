@@ -38,7 +38,7 @@ internal sealed class ContentStateWriter
     /// </summary>
     internal void SaveState(ContentStreamBuilder builder)
     {
-        builder.WriteOperator(StringTable.Lookup(-823288105));
+        builder.cai(StringTable.Lookup(-823288105));
         graphicsStateStack.Push(graphicsState.Clone());
     }
 
@@ -47,7 +47,7 @@ internal sealed class ContentStateWriter
     /// </summary>
     internal void RestoreState(ContentStreamBuilder builder)
     {
-        builder.WriteOperator(StringTable.Lookup(-823287837));
+        builder.cai(StringTable.Lookup(-823287837));
         graphicsState = graphicsStateStack.Pop();
     }
 
@@ -84,7 +84,7 @@ internal sealed class ContentStateWriter
         builder.WriteMatrix(transform, StringTable.Lookup(-823310495));
         // Prepend keeps the tracked matrix in step with the operator just written, so
         // TransformPoint and TransformRectangle see what the content stream sees.
-        graphicsState.GetTransform().Multiply(transform, MatrixOrder.Prepend);
+        graphicsState.GetTransform().MultiplyWithOrder(transform, MatrixOrder.Prepend);
     }
 
     /// <summary>
@@ -112,7 +112,7 @@ internal sealed class ContentStateWriter
         }
         // The state is updated before the operator is written; both branches fall through to this
         // single write.
-        builder.WriteFormat(StringTable.Lookup(-823310568), paint.GetName(), isStroking ? StringTable.Lookup(-823310583) : StringTable.Lookup(-823301740));
+        builder.cai(StringTable.Lookup(-823310568), paint.GetName(), isStroking ? StringTable.Lookup(-823310583) : StringTable.Lookup(-823301740));
     }
 
     /// <summary>
@@ -178,7 +178,7 @@ internal sealed class ContentStateWriter
             stateEntry.SetStrokeAlpha(graphicsState.GetStrokeAlpha());
             WriteStateEntry(stateEntry, builder);
         }
-        builder.WriteFormat(StringTable.Lookup(-823353218), NumberFormatter.FormatColor(color), isStroking ? StringTable.Lookup(-823310533) : StringTable.Lookup(-823310592));
+        builder.cai(StringTable.Lookup(-823353218), NumberFormatter.FormatColor(color), isStroking ? StringTable.Lookup(-823310533) : StringTable.Lookup(-823310592));
     }
 
     /// <summary>
@@ -192,7 +192,7 @@ internal sealed class ContentStateWriter
             return;
         }
         graphicsState.SetLineWidth(width);
-        builder.WriteFormat(StringTable.Lookup(-823310542), NumberFormatter.FormatNumber(width));
+        builder.cai(StringTable.Lookup(-823310542), NumberFormatter.FormatNumber(width));
     }
 
     /// <summary>
@@ -208,7 +208,7 @@ internal sealed class ContentStateWriter
         }
         graphicsState.SetFont(font);
         graphicsState.SetFontSize(size);
-        builder.WriteFormat(StringTable.Lookup(-823310559), font.GetName(), NumberFormatter.FormatNumber(size));
+        builder.cai(StringTable.Lookup(-823310559), font.GetName(), NumberFormatter.FormatNumber(size));
     }
 
     /// <summary>
@@ -221,7 +221,7 @@ internal sealed class ContentStateWriter
             return;
         }
         graphicsState.SetRenderingIntent(intent);
-        builder.WriteFormat(StringTable.Lookup(-823310381), NumberFormatter2.FormatNumber(intent));
+        builder.cai(StringTable.Lookup(-823310381), NumberFormatter2.FormatNumber(intent));
     }
 
     /// <summary>
@@ -234,7 +234,7 @@ internal sealed class ContentStateWriter
             return;
         }
         graphicsState.SetCharacterSpacing(spacing);
-        builder.WriteFormat(StringTable.Lookup(-823310394), NumberFormatter.FormatNumber(spacing));
+        builder.cai(StringTable.Lookup(-823310394), NumberFormatter.FormatNumber(spacing));
     }
 
     /// <summary>
@@ -247,7 +247,7 @@ internal sealed class ContentStateWriter
             return;
         }
         graphicsState.SetWordSpacing(spacing);
-        builder.WriteFormat(StringTable.Lookup(-823310347), NumberFormatter.FormatNumber(spacing));
+        builder.cai(StringTable.Lookup(-823310347), NumberFormatter.FormatNumber(spacing));
     }
 
     /// <summary>
@@ -260,7 +260,7 @@ internal sealed class ContentStateWriter
             return;
         }
         graphicsState.SetTextRenderingMode(mode);
-        builder.WriteFormat(StringTable.Lookup(-823310359), NumberFormatter2.FormatNumber(mode));
+        builder.cai(StringTable.Lookup(-823310359), NumberFormatter2.FormatNumber(mode));
     }
 
     /// <summary>
@@ -273,7 +273,33 @@ internal sealed class ContentStateWriter
             return;
         }
         graphicsState.SetLineCapStyle(style);
-        builder.WriteFormat(StringTable.Lookup(-823310435), NumberFormatter2.FormatNumber(style));
+        builder.cai(StringTable.Lookup(-823310435), NumberFormatter2.FormatNumber(style));
+    }
+
+    /// <summary>
+    /// Sets the line join style: 0 miter, 1 round, 2 bevel.
+    /// </summary>
+    internal void SetLineJoinStyle(int style, ContentStreamBuilder builder)
+    {
+        if (style == graphicsState.GetLineJoinStyle())
+        {
+            return;
+        }
+        graphicsState.SetLineJoinStyle(style);
+        builder.cai(NumberFormatter.FormatNumber(style) + " j");
+    }
+
+    /// <summary>
+    /// Sets the miter limit.
+    /// </summary>
+    internal void SetMiterLimit(float limit, ContentStreamBuilder builder)
+    {
+        if (limit == graphicsState.GetMiterLimit())
+        {
+            return;
+        }
+        graphicsState.SetMiterLimit(limit);
+        builder.cai(NumberFormatter.FormatNumber(limit) + " M");
     }
 
     /// <summary>
@@ -286,7 +312,7 @@ internal sealed class ContentStateWriter
             return;
         }
         graphicsState.SetHorizontalScale(scale);
-        builder.WriteFormat(StringTable.Lookup(-823310447), NumberFormatter.FormatNumber(scale));
+        builder.cai(StringTable.Lookup(-823310447), NumberFormatter.FormatNumber(scale));
     }
 
     /// <summary>
@@ -294,7 +320,7 @@ internal sealed class ContentStateWriter
     /// </summary>
     private static void WriteStateEntry(ShadingPattern stateEntry, ContentStreamBuilder builder)
     {
-        builder.WriteFormat(StringTable.Lookup(-823310459), stateEntry.GetName());
+        builder.cai(StringTable.Lookup(-823310459), stateEntry.GetName());
     }
 
     /// <summary>
@@ -307,7 +333,7 @@ internal sealed class ContentStateWriter
         PointF[] points = new PointF[2];
         points[0] = new PointF(rect.Left, rect.Top);
         points[1] = new PointF(rect.Right, rect.Bottom);
-        graphicsState.GetTransform().TransformPoints(points);
+        graphicsState.GetTransform().TransformPointArray(points);
         // Min and Abs normalise the rectangle when the transform flips an axis, so the width and
         // height are never negative.
         return new RectangleF(Math.Min(points[0].X, points[1].X), Math.Min(points[0].Y, points[1].Y), Math.Abs(points[0].X - points[1].X), Math.Abs(points[0].Y - points[1].Y));
@@ -320,7 +346,7 @@ internal sealed class ContentStateWriter
     {
         PointF[] points = new PointF[1];
         points[0] = point;
-        graphicsState.GetTransform().TransformPoints(points);
+        graphicsState.GetTransform().TransformPointArray(points);
         return points[0];
     }
 

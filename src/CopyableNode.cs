@@ -9,7 +9,7 @@ internal sealed class CopyableNode : ArrowDecoration
 
     public override void ApplyPen(StrokeStyle rend)
     {
-        rend.ckm(GetLineCap());
+        rend.SetEndCap(GetLineCap());
     }
 
     public override ArrowDecoration Clone()

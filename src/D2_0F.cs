@@ -43,7 +43,7 @@ internal sealed class TextLineLayout : TextLineBase {
   AppearanceStream stream = new AppearanceStream();
   for (int index = 0; index < spans.GetCount(); index++) {
    SegmentNode segment = spans.GetItem(index);
-   stream.Add((ContentNode)segment.GetContent());
+   stream.AddChild((ContentNode)segment.GetContent());
   }
   stream.SetTransform(new AffineMatrix2());
   stream.GetTransform().Translate((float)OffsetX, (float)OffsetY);

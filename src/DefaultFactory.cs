@@ -10,7 +10,7 @@ internal sealed class DefaultFactory : ahp
     protected override ShapeContainer CreateDocument()
     {
         AppearanceStream item = new AppearanceStream();
-        item.lhe(new AffineMatrix2());
+        item.SetTransform(new AffineMatrix2());
         return item;
     }
 }

@@ -46,7 +46,7 @@ internal static class DocumentWriter
         int yEmu = isOrientationPortrait ? UnitConverter.CentimetresToRoundedUnits((double)size.Width) : UnitConverter.CentimetresToRoundedUnits((double)size.Height);
 
         BeginFirstElement(writer, StringTable.Lookup(-823216705));
-        BeginSecondElement(writer, MediaSizeConverter.gfa(size));
+        BeginSecondElement(writer, MediaSizeConverter.Convert(size));
         BeginThirdElement(writer, StringTable.Lookup(-823216729));
         WriteValueElement(writer, StringTable.Lookup(-823215538), xEmu.ToString());
         // Closes the third-level element opened just before; lines 120 and 121 then close the

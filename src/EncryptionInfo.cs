@@ -6,10 +6,10 @@ using Aspose.Rendering.Pdf;
 internal sealed class EncryptionInfo
 {
     /// <summary>
-    /// Plain holder: the values are stored as given, with no check on key length or algorithm.
+    /// Plain holder: the values are stored as given, with no check on permissions or algorithm.
     /// </summary>
     PdfEncryptionAlgorithmCore encryptionAlgorithm;
-    int keyLength;
+    int permissions;
     /// <summary>
     /// Both passwords are kept as plain strings for as long as the object lives.
     /// </summary>
@@ -21,14 +21,14 @@ internal sealed class EncryptionInfo
     /// </summary>
     /// <param name="userPassword">The user password.</param>
     /// <param name="ownerPassword">The owner password.</param>
-    /// <param name="keyLength">The key length.</param>
+    /// <param name="permissions">The permission flags.</param>
     /// <param name="encryptionAlgorithm">The PDF encryption algorithm.</param>
-    public EncryptionInfo(string userPassword, string ownerPassword, int keyLength,
+    public EncryptionInfo(string userPassword, string ownerPassword, int permissions,
         PdfEncryptionAlgorithmCore encryptionAlgorithm)
     {
         this.userPassword = userPassword;
         this.ownerPassword = ownerPassword;
-        this.keyLength = keyLength;
+        this.permissions = permissions;
         this.encryptionAlgorithm = encryptionAlgorithm;
     }
 
@@ -65,19 +65,19 @@ internal sealed class EncryptionInfo
     }
 
     /// <summary>
-    /// Gets the key length.
+    /// Gets the permission flags.
     /// </summary>
-    public int GetKeyLength()
+    public int GetPermissions()
     {
-        return keyLength;
+        return permissions;
     }
 
     /// <summary>
-    /// Sets the key length.
+    /// Sets the permission flags.
     /// </summary>
-    public void SetKeyLength(int value)
+    public void SetPermissions(int value)
     {
-        keyLength = value;
+        permissions = value;
     }
 
     /// <summary>

@@ -13,7 +13,7 @@ internal sealed class FileExporter : ImageLoader
         destinationFolder = destination;
     }
 
-    internal override void Export()
+    internal override void ExportAll()
     {
         // When both collections are empty, nothing is written and no folder is created.
         if (rri().Count <= 0 && rrk().Count <= 0)

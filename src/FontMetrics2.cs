@@ -308,7 +308,7 @@ internal sealed class FontMetrics2
 
     private int GetCharAdvance(char character)
     {
-        return charMap.GetGlyph(character).GetAdvanceWidth();
+        return charMap.GetGlyph(character).Height();
     }
 
     /// <summary>

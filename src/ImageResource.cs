@@ -16,9 +16,9 @@ internal sealed class ImageResource : KindedBase
     {
     }
 
-    internal override void WriteAttributes(ContentWriter writer)
+    internal override void WriteParameters(ContentWriter writer)
     {
-        base.WriteAttributes(writer);
+        base.WriteParameters(writer);
         writer.nmz(StringTable.Lookup(-823297371), StringTable.Lookup(-823310806));
         writer.nmz(StringTable.Lookup(-823297955), StringTable.Lookup(-823310629));
         writer.nmx(StringTable.Lookup(-823310641), 1);
@@ -28,18 +28,18 @@ internal sealed class ImageResource : KindedBase
         {
             writer.nmx(StringTable.Lookup(-823310605), brushSettings);
         }
-        SettingsProvider.rfb().mrn(writer, StringTable.Lookup(-823310623));
+        SettingsProvider.GetResources().mrn(writer, StringTable.Lookup(-823310623));
     }
 
     /// <summary>
     /// GetBuffer can be longer than the data it holds, so only the first Length bytes are passed.
     /// The image stream must be set before this call.
     /// </summary>
-    public override void WriteContent(ContentWriter saver)
+    public override void WriteTo(ContentWriter saver)
     {
         byte[] buffer = imageStream.GetBuffer();
         cah(buffer, 0, (int)imageStream.Length);
-        base.WriteContent(saver);
+        base.WriteTo(saver);
     }
 
     internal RectangleF Bounds()

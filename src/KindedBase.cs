@@ -7,7 +7,7 @@ internal class KindedBase : ContentStreamBuilder
     /// <summary>
     /// Reports the fftMicrosoft format kind for this builder.
     /// </summary>
-    internal override akk cam()
+    internal override akk GetCategory()
     {
         return akk.fftMicrosoft;
     }

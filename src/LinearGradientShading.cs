@@ -123,9 +123,9 @@ internal sealed class LinearGradientShading : ShadingBase
     /// <summary>
     /// Creates a copy of this shading with its scale multiplied by the given factor.
     /// </summary>
-    internal LinearGradientBrush2 CreateScaledShading(float factor)
+    internal LinearGradientShading CreateScaledShading(float factor)
     {
-        LinearGradientBrush2 linearGradientBrushCopy = new LinearGradientBrush2(
+        LinearGradientShading linearGradientBrushCopy = new LinearGradientShading(
            new PointF(GetStartPoint().X, GetStartPoint().Y),
            new PointF(GetEndPoint().X, GetEndPoint().Y),
            startColor,

@@ -11,9 +11,9 @@ internal sealed class LocalizedStringCommand : ContentNode2
     }
 
     [TableLoadAttribute(true)]
-    internal override void Apply(ContentWriter a)
+    internal override void WriteParameters(ContentWriter a)
     {
-        a.WriteAttribute(StringTable.Lookup(-823297955), this.value);
+        a.nmz(StringTable.Lookup(-823297955), this.value);
     }
 
     [SpecialName]

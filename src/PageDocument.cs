@@ -26,7 +26,7 @@ sealed class PageDocument : PageBase
  {
   this.context = context;
   // A page from the same context is shared; from another context it is copied.
-  if (this.context == source.OwnerContext)
+  if (this.context == source.Context)
   {
    page = source;
   }
@@ -34,14 +34,14 @@ sealed class PageDocument : PageBase
   {
    page = new Aspose.Xps.XpsModel.XpsPage(this, this.context, source);
   }
-  if (this.context != source.OwnerContext)
+  if (this.context != source.Context)
   {
    registry = new ElementRegistry();
   }
   else
   {
    // In the same context the registry is shared with the source's owner document as well.
-   registry = source.OwnerDocument().registry;
+   registry = source.GetData().registry;
   }
   loaded = true;
  }
@@ -57,12 +57,12 @@ sealed class PageDocument : PageBase
   // When the path finds an empty part, it is retried relative to the document's directory.
   if (stream.Length == 0L)
   {
-   resolvedPath = text + resolvedPath;
+   resolvedPath = text + '/' + resolvedPath;
    stream = package.GetStream(resolvedPath, null);
   }
   if (stream == null || stream.Length == 0L)
   {
-   new System.ArgumentException(string.Format(StringTable.Lookup(-823203853), resolvedPath));
+   throw new System.ArgumentException(string.Format(StringTable.Lookup(-823203853), resolvedPath));
   }
   // Base directory is everything before the last backslash, or failing that the last slash; empty
   // if neither.

@@ -54,51 +54,51 @@ internal sealed class PageStructureWriter: FontComponent
 
   private void WriteDescriptor(ContentWriter writer)
   {
-    writer.BeginObject(this);
-    writer.BeginDictionary();
-    writer.WriteName(
+    writer.cin(this);
+    writer.nna();
+    writer.nmz(
       StringTable.Lookup(
         -823297371),
       StringTable.Lookup(
         -823296207));
-    writer.WriteName(
+    writer.nmz(
       StringTable.Lookup(
         -823311904),
       string.Format(
         StringTable.Lookup(
           -823297049),
         font.GetDisplayName()));
-    writer.WriteNumber(
+    writer.nmx(
       StringTable.Lookup(
         -823311984),
       80);
-    writer.WriteNumber(
+    writer.nmx(
       StringTable.Lookup(
         -823311993),
       font.GetAscent());
-    writer.WriteNumber(
+    writer.nmx(
       StringTable.Lookup(
         -823311948),
       font.GetDescent());
-    writer.WriteNumber(
+    writer.nmx(
       StringTable.Lookup(
         -823311958),
       font.GetLeading());
-    writer.WriteNumber(
+    writer.nmx(
       StringTable.Lookup(
         -823310763),
       font.GetStyleFlags());
-    writer.WriteNumber(
+    writer.nmx(
       StringTable.Lookup(
         -823310776),
       font.GetRatio());
-    writer.WriteNumber(
+    writer.nmx(
       StringTable.Lookup(
         -823310731),
       font.GetBounds());
     if (SettingsProvider.IsEnabled())
     {
-      writer.WriteName(
+      writer.nmz(
         StringTable.Lookup(
           -823310747),
         extraStream.GetReference());
@@ -107,11 +107,11 @@ internal sealed class PageStructureWriter: FontComponent
     // file.
     if (fontFile != null)
     {
-      writer.WriteName(
+      writer.nmz(
         fontFile.GetKey(),
         fontFile.GetReference());
     }
-    writer.EndDictionary();
-    writer.EndObject();
+    writer.nnb();
+    writer.pjn();
   }
 }

@@ -44,14 +44,14 @@ internal sealed class PathStrokeWriter
     /// </summary>
     internal void WriteStrokeStyle(StrokeStyle a)
     {
-        this.WriteBrushFill(a.pjt(), true);
-        context.rfd().fwa(a.pjq(), builder);
+        this.WriteBrushFill(a.GetBrush(), true);
+        context.rfd().SetLineWidth(a.GetWidth(), builder);
         int num1 = GetLineCapCode(a);
-        context.rfd().fvz(num1, builder);
+        context.rfd().SetLineCapStyle(num1, builder);
         int val = GetLineJoinCode(a);
-        context.rfd().fwa(val, builder);
+        context.rfd().SetLineJoinStyle(val, builder);
         if (a.pjs() == System.Drawing.Drawing2D.LineJoin.MiterClipped)
-            context.rfd().fwb(a.pjx(), builder);
+            context.rfd().SetMiterLimit(a.pjx(), builder);
         if (a.pjv() != System.Drawing.Drawing2D.DashStyle.Solid)
         {
             int val1 = 0;
@@ -60,7 +60,7 @@ internal sealed class PathStrokeWriter
             if (num1 == 0)
             {
                 val1 = GetDashCapCode(a);
-                context.rfd().fvz(val1, builder);
+                context.rfd().SetLineCapStyle(val1, builder);
             }
             // When the caps are round or square, dashes are lengthened and gaps shortened to make
             // room for the cap extending past each dash end.
@@ -72,7 +72,7 @@ internal sealed class PathStrokeWriter
     {
         page.cah(afValues);
         page.cah(StringTable.Lookup(-823263954));
-        page.cah(NumberFormatter.sbm(num));
+        page.cah(NumberFormatter.FormatNumber(num));
         page.cah(StringTable.Lookup(-823310405));
     }
 
@@ -88,7 +88,7 @@ internal sealed class PathStrokeWriter
             return;
         }
         brx patternBrush = this.resources.nyq(source);
-        this.context.rfd().fvy(PaintColor.hbj(), flag, this.builder);
+        this.context.rfd().SetPaintColor(PaintColor.hbj(), flag, this.builder);
         this.builder.cai(StringTable.Lookup(-823310568), patternBrush.jaa(), flag ? StringTable.Lookup(-823310425) : StringTable.Lookup(-823310419));
     }
 
@@ -101,14 +101,14 @@ internal sealed class PathStrokeWriter
         {
             color = Color2.hua(color, new Color2(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue));
         }
-        this.context.rfd().fvy(color, flag, this.builder);
+        this.context.rfd().SetColorWithAlpha(color, flag, this.builder);
     }
 
     internal void WriteImage(byte[] imageData, ImageData imageFormat, System.Drawing.RectangleF baseRect, bwp interpolationMode, bool flag)
     {
         // The state save and restore around the matrix keep the image placement out of the drawing
         // that follows.
-        this.context.rfd().fvy(this.builder);
+        this.context.rfd().SaveState(this.builder);
         AffineMatrix2 valMatrix;
         // With flag set, the image is flipped vertically by a negative height scale and moved up
         // by its height, so the rectangle it fills stays the same.
@@ -116,10 +116,10 @@ internal sealed class PathStrokeWriter
             valMatrix = new AffineMatrix2(baseRect.Width, 0f, 0f, -baseRect.Height, baseRect.X, baseRect.Y + baseRect.Height);
         else
             valMatrix = new AffineMatrix2(baseRect.Width, 0f, 0f, baseRect.Height, baseRect.X, baseRect.Y);
-        this.context.rfd().fvy(valMatrix, this.builder);
+        this.context.rfd().ApplyTransform(valMatrix, this.builder);
         bfb imageBrush = this.resources.nyq(imageData, imageFormat, interpolationMode);
         this.builder.cai(StringTable.Lookup(-823311271), imageBrush.jaa());
-        this.context.rfd().fvz(this.builder);
+        this.context.rfd().RestoreState(this.builder);
     }
 
     /// <summary>
@@ -212,7 +212,7 @@ internal sealed class PathStrokeWriter
     /// </summary>
     private static void ScaleDashPattern(StrokeStyle a, float[] b, bool c)
     {
-        float num1 = System.Math.Max(a.pjq(), 1f);
+        float num1 = System.Math.Max(a.GetWidth(), 1f);
         for (int index = 0; index < b.Length; ++index)
         {
             if (ImageStreamHelper.dpp((long)index))

@@ -95,7 +95,7 @@ internal sealed class Polyline : ContentNode, IPatchApplier, ISourceProvider
         {
             pointlist[i] = m_pts[i];
         }
-        t.mby(pointlist);
+        t.TransformPointArray(pointlist);
 
         for (int i = 0; i < pointlist.Length; i++)
         {

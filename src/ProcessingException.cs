@@ -5,7 +5,7 @@ using System.Runtime.Serialization;
 /// Exists only to forward to the StoreException constructors. The protected overload supports
 /// serialization.
 /// </summary>
-internal sealed class ProcessingException : StoreException
+internal class ProcessingException : StoreException
 {
     public ProcessingException()
     {

@@ -20,8 +20,8 @@ internal sealed class RunLengthStream : WriteOnlyStreamWrapper
 	}
 
 	/// <summary>
-	/// Each call is encoded on its own, since no state survives between calls. The byte 129 is
-	/// appended after every call, even when count is 0.
+	/// Each call is encoded on its own, since no state survives between calls. The end marker 128
+	/// is written once, when the stream is closed.
 	/// </summary>
 	public override void Write(byte[] buffer, int offset, int count)
 	{
@@ -35,9 +35,9 @@ internal sealed class RunLengthStream : WriteOnlyStreamWrapper
 			int index = offset + i;
 			// Compares each byte with the one before it. In Start the current byte only opens a
 			// new group.
+			current = (int)buffer[index];
 			if (state != RunLengthStream.State.Start)
 			{
-				current = (int)buffer[index];
 				previous = (int)buffer[index - 1];
 			}
 			switch (state)
@@ -120,8 +120,19 @@ internal sealed class RunLengthStream : WriteOnlyStreamWrapper
 		default:
 			throw new InvalidOperationException(StringTable.Lookup(-823312124));
 		}
-		innerStream.WriteByte(129);
 	}
+
+	public override void Close()
+	{
+		if (!ended)
+		{
+			ended = true;
+			innerStream.WriteByte(128);
+		}
+		base.Close();
+	}
+
+	private bool ended;
 
 	private void WriteLiteral(byte[] data, int length)
 	{

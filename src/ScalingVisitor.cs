@@ -175,28 +175,27 @@ internal sealed class ScalingVisitor : ElementVisitor
 	
 	public override void Enter(ResourceEntry4 element)
 	{
-		element.okc(this.ScaleRectangle(element.sip()));
-		element.fuc(this.Scale(element.qim()));
+		element.SetRectangle(this.ScaleRectangle(element.GetRectangle()));
 	}
 
 	
 	public override void Enter(CheckBoxData element)
 	{
-		element.okc(this.ScaleRectangle(element.sip()));
-		element.jlr(element.rfw() * (double)this.GetScale());
+		element.SetRectangle(this.ScaleRectangle(element.GetRectangle()));
+		element.SetSize(element.GetSize() * this.GetScale());
 	}
 
 	
 	public override void Enter(ArcOperation element)
 	{
-		element.okc(this.ScaleRectangle(element.sip()));
+		element.SetRectangle(this.ScaleRectangle(element.GetRectangle()));
 	}
 
 	
 	/// <summary>
 	/// Returning true lets the walk go on into the container's children.
 	/// </summary>
-	public override bool Enter(StateContainer element)
+	public override bool CanEnter(StateContainer element)
 	{
 		return true;
 	}
@@ -249,13 +248,13 @@ internal sealed class ScalingVisitor : ElementVisitor
 		{
 			return;
 		}
-		this.Scale(wrapped.InnerBrush());
+		this.Scale(wrapped.GetTransform());
 		switch (source.GetFont())
 		{
 			case BrushType.LinearGradient:
 			{
-				LinearGradientBrush2 linear = (LinearGradientBrush2)source;
-				linear.hxt(this.ScaleRectangle(linear.hxt()));
+				LinearGradientShading linear = (LinearGradientShading)source;
+				linear.SetViewbox(this.ScaleRectangle(linear.GetViewbox()));
 				break;
 			}
 			case BrushType.PathGradient:
@@ -271,7 +270,7 @@ internal sealed class ScalingVisitor : ElementVisitor
 	
 	private void Scale(StrokeStyle stroke)
 	{
-		stroke.ckl(stroke.pjq() * this.GetScale());
+		stroke.SetWidth(stroke.GetWidth() * this.GetScale());
 	}
 
 	

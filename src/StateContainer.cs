@@ -12,7 +12,7 @@ internal sealed class StateContainer : ShapeContainer
 	/// </summary>
 	public override void Render(ElementVisitor visitor)
 	{
-		if (visitor.Enter(this))
+		if (visitor.CanEnter(this))
 		{
 			base.Render(visitor);
 			visitor.Enter(this);

@@ -1,3 +1,4 @@
+using Aspose.Xps;
 using System;
 
 internal sealed class StatusReportWriter : FontComponent
@@ -12,11 +13,11 @@ internal sealed class StatusReportWriter : FontComponent
 	    structureWriter = new PageStructureWriter(font, glyph);
 	}
 
-	public override void WriteReport(ContentWriter saver)
+	public override void WriteTo(ContentWriter saver)
 	{
         // The writes nest. Each nna opens a level that a later nnb closes, so adding an entry
         // means keeping those pairs balanced.
-        saver.nmx(rdb());
+        saver.nmx(GetElementName());
 
         saver.cin(this);
 
@@ -24,9 +25,9 @@ internal sealed class StatusReportWriter : FontComponent
 
         saver.nmz(StringTable.kup(-823297371), StringTable.kup(-823297037));
         saver.nmz(StringTable.kup(-823297955), GetRenderModeName());
-	    saver.nmz(StringTable.kup(-823296156), string.Format(StringTable.kup(-823297049), this.subset.rzg()));
+	    saver.nmz(StringTable.kup(-823296156), string.Format(StringTable.kup(-823297049), this.subset.GetDisplayName()));
         saver.nmz(StringTable.kup(-823296236), StringTable.kup(-823296255));
-        saver.nmz(StringTable.kup(-823296207), this.structureWriter.rcz());
+        saver.nmz(StringTable.kup(-823296207), this.structureWriter.GetReference());
 
         // Widths use a scale of 1000, which matches the 0x3e8 passed to BuildWidthsArray; the two
         // must stay equal.
@@ -47,12 +48,12 @@ internal sealed class StatusReportWriter : FontComponent
         saver.pjn();
 
         // The structure writer's output goes after this entry is closed with pjn.
-        this.structureWriter.cam(saver);
+        this.structureWriter.WriteTo(saver);
 	}
 
     private string GetRenderModeName()
     {
-        TextRenderState state = subset.rzk();
+        TextRenderState state = subset.GetKind();
         // States below mrk share one name and mrk has its own. Any other value, including
         // negatives, throws.
         if (state >= 0 && state < TextRenderState.mrk)

@@ -8,18 +8,18 @@ internal sealed class StringNode : ContentNode2
 
 	public override void WriteTo(ContentWriter writer)
 	{
-		this.strings = new StringTable2(this.GetContext());
+		this.strings = new StringTable2(this.izz());
 		this.strings.SetCount((int) this.GetContent().Length);
 		base.WriteTo(writer);
 		this.strings.WriteTo(writer);
 	}
 
-	internal override void WriteValue(ContentWriter writer)
+	internal override void WriteParameters(ContentWriter writer)
 	{
-		writer.WriteAttribute(StringTable.Lookup(-823310821), this.strings.GetReference());
+		writer.nmz(StringTable.Lookup(-823310821), this.strings.GetReference());
 	}
 
-	internal override string GetLabel()
+	internal override string GetKey()
 	{
 		return StringTable.Lookup(-823310840);
 	}

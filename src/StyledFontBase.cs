@@ -1,3 +1,4 @@
+using Aspose.Xps;
 /// <summary>
 /// Base for embeddable fonts. Metrics are scaled to 1000 units per font height.
 /// </summary>
@@ -79,6 +80,12 @@ internal abstract class StyledFontBase : FontComponent {
     [System.Runtime.CompilerServices.SpecialName]
     internal override akk GetCategory() {
         return akk.Font;
+    }
+    /// <summary>
+    /// The font's resource name, under which content streams select it.
+    /// </summary>
+    internal string GetName() {
+        return SettingsProvider.GetResources().AddFont(this);
     }
     internal TextRenderState GetKind() {
         return kind;

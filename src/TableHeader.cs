@@ -55,7 +55,7 @@ internal sealed class TableHeader : FontOptions
     /// Writes 4 bytes followed by sixteen 2-byte fields, 36 bytes in all, which matches what the
     /// constructor consumes.
     /// </summary>
-    internal override void WriteHeader(FontWriter writer)
+    internal override void WriteTo(FontWriter writer)
     {
         writer.WriteUInt32(magic);
         writer.WriteInt16(majorVersion);

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 /// Measures text in points with GDI+. Every call locks syncRoot because one Graphics object is
 /// shared between calls.
 /// </summary>
-internal sealed class TextMeasurer : IDisposable
+internal sealed partial class TextMeasurer : IDisposable
 {
     private bool disposed = false;
     /// <summary>

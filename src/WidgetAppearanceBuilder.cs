@@ -291,7 +291,7 @@ internal sealed class WidgetAppearanceBuilder
         rect.Y = 0f;
         if (button.HasContent())
         {
-            appearance.SetMatrix(new AffineMatrix2(1f, 0f, 0f, 1f, button.GetRectangle().X, button.GetRectangle().Y));
+            appearance.SetTransform(new AffineMatrix2(1f, 0f, 0f, 1f, button.GetRectangle().X, button.GetRectangle().Y));
             appearance.AddChild(button.GetContent());
         }
 

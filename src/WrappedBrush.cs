@@ -15,14 +15,14 @@ internal abstract class WrappedBrush : FontSource2
 
     protected WrappedBrush(WrapMode wrapMode, BrushType type) : this(type)
     {
-        WrapMode(wrapMode);
+        SetWrapMode(wrapMode);
     }
 
     /// <summary>
     /// The transform is created on first access, so this getter never returns null unless null was
     /// set explicitly.
     /// </summary>
-    public AffineMatrix2 InnerBrush()
+    public AffineMatrix2 GetTransform()
     {
         if (innerBrush == null)
         {
@@ -31,7 +31,7 @@ internal abstract class WrappedBrush : FontSource2
         return innerBrush;
     }
 
-    public void InnerBrush(AffineMatrix2 a)
+    public void SetTransform(AffineMatrix2 a)
     {
         innerBrush = a;
     }
@@ -41,7 +41,7 @@ internal abstract class WrappedBrush : FontSource2
         return wrapMode;
     }
 
-    public void WrapMode(WrapMode a)
+    public void SetWrapMode(WrapMode a)
     {
         wrapMode = a;
     }

@@ -363,7 +363,7 @@ internal sealed class FlatteningVisitor : RenderVisitorBase
 		switch (source.GetFont())
 		{
 			case BrushType.Solid:
-				return ((BrushSource)source).gai().qvf() != 255;
+				return ((BrushSource)source).GetColor().GetAlpha() != 255;
 			case BrushType.Texture:
 				using (BitmapCanvas canvas = new BitmapCanvas(((ImageBrush)source).kgj()))
 				{

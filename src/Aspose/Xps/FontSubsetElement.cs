@@ -66,7 +66,7 @@ namespace Aspose.Xps
 
                     if (adjustments != null)
                     {
-                        GlyphMetrics2 glyph = metrics.GetCharMap().fcn(character);
+                        GlyphMetrics2 glyph = metrics.GetCharMap().GetGlyph(character);
                         // int.MinValue marks "no adjustment" and writes a fixed token; other
                         // values are subtracted from the glyph's advance before conversion to
                         // units.
@@ -102,7 +102,7 @@ namespace Aspose.Xps
                 // Keys are characters and values codes; widths come from the character's glyph.
                 char character = (char)encoder.rwq().Keys[index];
                 int code = encoder.rwq().Values[index];
-                GlyphMetrics2 glyph = metrics.GetCharMap().fcn(character);
+                GlyphMetrics2 glyph = metrics.GetCharMap().GetGlyph(character);
                 width = this.ToUnits(glyph.Height());
                 if (width != defaultWidth)
                 {
@@ -117,12 +117,12 @@ namespace Aspose.Xps
             return builder.ToString();
         }
 
-        public override void WriteDocument(ContentWriter writer)
+        public override void WriteTo(ContentWriter writer)
         {
             // The font dictionary refers to the report and the mapping stream, and they are
             // written after it in this order.
             WriteFontDictionary(writer);
-            reportWriter.WriteReport(writer);
+            reportWriter.WriteTo(writer);
             WriteCMap(writer);
         }
 
@@ -149,8 +149,8 @@ namespace Aspose.Xps
             writer.nmz(StringTable.Lookup(-823297955), StringTable.Lookup(-823307996));
             writer.nmz(StringTable.Lookup(-823308197), StringTable.Lookup(-823307813));
             writer.nmz(StringTable.Lookup(-823296156), string.Format(StringTable.Lookup(-823297049), displayName));
-            writer.nmz(StringTable.Lookup(-823307835), string.Format(StringTable.Lookup(-823307790), reportWriter.rcz()));
-            writer.nmz(StringTable.Lookup(-823307802), contentBuilder.rcz());
+            writer.nmz(StringTable.Lookup(-823307835), string.Format(StringTable.Lookup(-823307790), reportWriter.GetReference()));
+            writer.nmz(StringTable.Lookup(-823307802), contentBuilder.GetReference());
             writer.nnb();
             writer.pjn();
         }
@@ -178,7 +178,7 @@ namespace Aspose.Xps
             // nesting opened earlier.
             contentBuilder.cai(StringTable.Lookup(-823274881));
             contentBuilder.cai(StringTable.Lookup(-823274881));
-            contentBuilder.cam(writer);
+            contentBuilder.WriteTo(writer);
         }
 
         private void WriteCodeMappings()

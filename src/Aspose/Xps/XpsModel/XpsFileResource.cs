@@ -170,7 +170,7 @@ namespace Aspose.Xps.XpsModel
 					result = XpsImage.CreateAnXpsImageFromStream(container, stream, ext, false);
 					break;
 				case "icc":
-					result = XpsIccProfile.CreateAnXpsIccProfileFromStream(container, stream, false);
+					result = XpsIccProfile.CreateFromStream(container, stream, false);
 					break;
 				case "odttf":
 				case "ttc":

@@ -65,7 +65,7 @@ namespace Aspose.Xps.XpsModel
                 // same as for embedded fonts.
                 content = new MemoryStream();
                 _Font = FontManager.GetInstance().GetFontFromName(_Name, _Style, string.Empty);
-                using (Stream resourceStream = _Font.GetFontFile().FontFileStream())
+                using (Stream resourceStream = _Font.GetFontFile().OpenStream())
                 {
                     // Only file-backed fonts give a path; otherwise filePath keeps its previous
                     // value.
@@ -276,7 +276,7 @@ namespace Aspose.Xps.XpsModel
                                     int nameTablePos = ot.Length;
                                     dr.GetStream().Position = nameTablePos;
                                     var nameTable = ReadNameTable(nameTablePos, dr);
-                                    var names = nameTable.GetValues(NameId.FullName);
+                                    var names = nameTable.GetAllNames(NameId.FullName);
                                     // Throws if the name table has no full-name entry.
                                     name = names[0];
                                     return true;
@@ -354,7 +354,7 @@ namespace Aspose.Xps.XpsModel
                     dr.GetStream().Position = (int)(tag + stringOffset + offset);
                     byte[] raw = dr.ReadBytes(length);
                     string value = encoding.GetString(raw);
-                    names.Add((NameId)nameID, (int)languageID, value);
+                    names.SetName((NameId)nameID, (int)languageID, value);
                     dr.GetStream().Position = recordOffset;
                 }
             }

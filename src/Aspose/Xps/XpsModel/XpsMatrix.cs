@@ -31,7 +31,7 @@ namespace Aspose.Xps.XpsModel
         internal XpsMatrix(DocumentContext2 package, float m11, float m12, float m21, float m22, float offsetX, float offsetY) : base(package)
         {
             this.matrix = new FloatMatrix(m11, m12, m21, m22, offsetX, offsetY);
-            this.Package = package;
+            this.Context = package;
         }
 
         internal static AffineMatrix2 ParseMatrix(XmlElement element, DocumentContext2 package)
@@ -91,17 +91,17 @@ namespace Aspose.Xps.XpsModel
 
         public void TransformPoints(PointF[] points)
         {
-            this.matrix.TransformPoints(points);
+            this.matrix.TransformPointArray(points);
         }
 
         public RectangleF Transform(RectangleF rect)
         {
-            return this.matrix.Transform(rect);
+            return this.matrix.TransformRectangle(rect);
         }
 
         public void Scale(float scaleX, float scaleY, MatrixOrder matrixOrder)
         {
-            this.matrix.Scale(scaleX, scaleY, matrixOrder);
+            this.matrix.ScaleWithOrder(scaleX, scaleY, matrixOrder);
         }
 
         public void Scale(float scaleX, float scaleY)
@@ -111,7 +111,7 @@ namespace Aspose.Xps.XpsModel
         
         public void Translate(float offsetX, float offsetY, MatrixOrder matrixOrder)
         {
-            this.matrix.Translate(offsetX, offsetY, matrixOrder);
+            this.matrix.TranslateWithOrder(offsetX, offsetY, matrixOrder);
         }
 
         public void Translate(float offsetX, float offsetY)
@@ -125,35 +125,35 @@ namespace Aspose.Xps.XpsModel
         /// </summary>
         public void Multiply(Matrix matrix, MatrixOrder matrixOrder)
         {
-            this.matrix.Multiply(
+            this.matrix.MultiplyWithOrder(
                 new AffineMatrix2(matrix.Elements[0], matrix.Elements[1], matrix.Elements[2], matrix.Elements[3], matrix.OffsetX, matrix.OffsetY), matrixOrder);
         }
 
         public void Multiply(Matrix matrix)
         {
-            this.matrix.Multiply(new AffineMatrix2(matrix.Elements[0], matrix.Elements[1], matrix.Elements[2], matrix.Elements[3], matrix.OffsetX, matrix.OffsetY));
+            this.matrix.MultiplyInPlace(new AffineMatrix2(matrix.Elements[0], matrix.Elements[1], matrix.Elements[2], matrix.Elements[3], matrix.OffsetX, matrix.OffsetY));
         }
 
         public void Multiply(XpsMatrix matrix, MatrixOrder matrixOrder)
         {
             // The argument's own values are passed in, so only this instance changes and the
             // argument stays as it was.
-            this.matrix.Multiply(matrix.GetMatrixValues(), matrixOrder);
+            this.matrix.MultiplyWithOrder(matrix.GetMatrixValues(), matrixOrder);
         }
 
         public void Multiply(XpsMatrix matrix)
         {
-            this.matrix.Multiply(matrix.GetMatrixValues());
+            this.matrix.MultiplyInPlace(matrix.GetMatrixValues());
         }
 
         public void Skew(double skewX, double skewY)
         {
-            this.matrix.Skew(skewX, skewY);
+            this.matrix.SkewByAngles(skewX, skewY);
         }
         
         public void Rotate(float angle, MatrixOrder matrixOrder)
         {
-            this.matrix.Rotate(angle, matrixOrder);
+            this.matrix.RotateWithOrder(angle, matrixOrder);
         }
 
         public void Rotate(float angle)
@@ -163,17 +163,17 @@ namespace Aspose.Xps.XpsModel
 
         public void RotateAround(float angle, PointF pivot, MatrixOrder matrixOrder)
         {
-            this.matrix.RotateAround(angle, pivot, matrixOrder);
+            this.matrix.RotateAtWithOrder(angle, pivot, matrixOrder);
         }
 
         public void RotateAround(float angle, PointF pivot)
         {
-            this.matrix.RotateAround(angle, pivot);
+            this.matrix.RotateAt(angle, pivot);
         }
 
         public void Reset ()
         {
-            this.matrix.Reset();
+            this.matrix.SetIdentity();
         }
 
         /// <summary>
@@ -254,7 +254,7 @@ namespace Aspose.Xps.XpsModel
         {
             // The copy stays in the same package and has no parent; -1 stands for no position in a
             // parent.
-            return (XpsMatrix)this.CreateCopy(true, this.Package, null, -1);
+            return (XpsMatrix)this.CreateCopy(true, this.Context, null, -1);
         }
 
         #region XpsElement Members

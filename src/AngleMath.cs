@@ -1,0 +1,39 @@
+using System;
+
+/// <summary>
+/// Conversions between degrees and radians.
+/// </summary>
+internal static class AngleMath
+{
+    /// <summary>
+    /// Degrees to radians.
+    /// </summary>
+    public static double ToRadians(double degrees)
+    {
+        return degrees * Math.PI / 180d;
+    }
+
+    /// <summary>
+    /// Radians to degrees.
+    /// </summary>
+    public static double ToDegrees(double radians)
+    {
+        return radians * 180d / Math.PI;
+    }
+
+    /// <summary>
+    /// Degrees to radians (the same as <see cref="ToRadians"/>).
+    /// </summary>
+    public static double opm(double degrees)
+    {
+        return ToRadians(degrees);
+    }
+
+    /// <summary>
+    /// Radians to degrees (the same as <see cref="ToDegrees"/>).
+    /// </summary>
+    public static double opn(double radians)
+    {
+        return ToDegrees(radians);
+    }
+}

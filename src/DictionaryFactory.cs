@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// Creates the string-keyed dictionaries used for name lookups; keys compare ordinally.
+/// </summary>
+internal static class DictionaryFactory
+{
+    public static Dictionary<string, T> Create<T>()
+    {
+        return new Dictionary<string, T>(StringComparer.Ordinal);
+    }
+
+    /// <summary>
+    /// The same as <see cref="Create{T}"/>.
+    /// </summary>
+    public static Dictionary<string, T> nrv<T>()
+    {
+        return Create<T>();
+    }
+}

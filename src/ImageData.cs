@@ -1,0 +1,31 @@
+using System.Drawing;
+
+/// <summary>
+/// A rectangle in double precision, used as the source area (viewbox) of an image.
+/// </summary>
+[System.Serializable]
+internal sealed class ImageData
+{
+    private readonly double x;
+    private readonly double y;
+    private readonly double width;
+    private readonly double height;
+
+    public ImageData(double x, double y, double width, double height)
+    {
+        this.x = x;
+        this.y = y;
+        this.width = width;
+        this.height = height;
+    }
+
+    public static bool IsNullOrEmpty(ImageData value)
+    {
+        return value == null || value.width == 0d || value.height == 0d;
+    }
+
+    public RectangleF ToRectangleF()
+    {
+        return new RectangleF((float)x, (float)y, (float)width, (float)height);
+    }
+}

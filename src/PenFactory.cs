@@ -1,0 +1,59 @@
+using System.Drawing;
+using System.Drawing.Drawing2D;
+
+/// <summary>
+/// Builds GDI+ pens from scene stroke styles.
+/// </summary>
+internal static class PenFactory
+{
+    /// <summary>
+    /// A style whose brush gives no GDI+ brush gives null.
+    /// </summary>
+    public static Pen ggp(StrokeStyle style)
+    {
+        Brush brush = BrushCloner.idd(style.GetBrush(), true);
+        if (brush == null)
+        {
+            return null;
+        }
+        Pen pen = new Pen(brush, style.GetWidth());
+        pen.StartCap = style.pjr();
+        pen.EndCap = style.ckm();
+        pen.LineJoin = style.pjs();
+        pen.MiterLimit = style.pjx();
+        if (style.pjv() == DashStyle.Custom)
+        {
+            // GDI+ rejects an empty or zero-length custom pattern, so such a pattern draws solid.
+            float[] pattern = style.pjw();
+            if (pattern != null && pattern.Length > 0 && HasLength(pattern))
+            {
+                pen.DashPattern = pattern;
+                pen.DashOffset = style.ckn();
+                pen.DashCap = style.pju();
+            }
+        }
+        else if (style.pjv() != DashStyle.Solid)
+        {
+            pen.DashStyle = style.pjv();
+            pen.DashOffset = style.ckn();
+            pen.DashCap = style.pju();
+        }
+        if (style.GetCompoundArray() != null && style.GetCompoundArray().Length > 1)
+        {
+            pen.CompoundArray = style.GetCompoundArray();
+        }
+        return pen;
+    }
+
+    private static bool HasLength(float[] pattern)
+    {
+        foreach (float value in pattern)
+        {
+            if (value <= 0f)
+            {
+                return false;
+            }
+        }
+        return true;
+    }
+}

@@ -1,0 +1,113 @@
+using System.Collections.Generic;
+using System.Globalization;
+
+/// <summary>
+/// The resource dictionary shared by all pages and forms of the file: fonts, graphics state
+/// entries, patterns and external objects, each under a name of its own. Written once, after the
+/// pages, together with the objects it alone refers to.
+/// </summary>
+internal sealed class ResourceStore : FontComponent
+{
+    private readonly List<ShadingPattern> stateEntries = new List<ShadingPattern>();
+    private readonly List<KeyValuePair<string, FontComponent>> fonts = new List<KeyValuePair<string, FontComponent>>();
+    private readonly List<KeyValuePair<string, FontComponent>> objects = new List<KeyValuePair<string, FontComponent>>();
+    private readonly List<KeyValuePair<string, FontComponent>> patterns = new List<KeyValuePair<string, FontComponent>>();
+
+    internal ResourceStore(DocumentContext3 context) : base(context)
+    {
+    }
+
+    /// <summary>
+    /// Adds a graphics state entry under a new name.
+    /// </summary>
+    internal ShadingPattern CreateStateEntry()
+    {
+        ShadingPattern entry = new ShadingPattern(stateEntries.Count + 1);
+        stateEntries.Add(entry);
+        return entry;
+    }
+
+    /// <summary>
+    /// Adds a font and returns its resource name.
+    /// </summary>
+    internal string AddFont(FontComponent font)
+    {
+        return Add(fonts, "/F", font);
+    }
+
+    /// <summary>
+    /// Adds an image or form and returns its resource name.
+    /// </summary>
+    internal string AddObject(FontComponent item)
+    {
+        return Add(objects, "/Im", item);
+    }
+
+    /// <summary>
+    /// Adds a pattern and returns its resource name.
+    /// </summary>
+    internal string AddPattern(FontComponent pattern)
+    {
+        return Add(patterns, "/P", pattern);
+    }
+
+    private static string Add(List<KeyValuePair<string, FontComponent>> list, string prefix, FontComponent item)
+    {
+        foreach (KeyValuePair<string, FontComponent> pair in list)
+        {
+            if (ReferenceEquals(pair.Value, item))
+                return pair.Key;
+        }
+        string name = prefix + (list.Count + 1).ToString(CultureInfo.InvariantCulture);
+        list.Add(new KeyValuePair<string, FontComponent>(name, item));
+        return name;
+    }
+
+    /// <summary>
+    /// Writes the key with a reference to this dictionary.
+    /// </summary>
+    internal void mrn(NumberFormatter writer, string key)
+    {
+        writer.nmz(key, GetReference());
+    }
+
+    public override void WriteTo(ContentWriter writer)
+    {
+        writer.cin(this);
+        writer.nna();
+        writer.nmz("/ProcSet", "[/PDF /Text /ImageB /ImageC /ImageI]");
+        WriteGroup(writer, "/Font", fonts);
+        WriteGroup(writer, "/XObject", objects);
+        WriteGroup(writer, "/Pattern", patterns);
+        if (stateEntries.Count > 0)
+        {
+            writer.nmx("/ExtGState");
+            writer.nna();
+            foreach (ShadingPattern entry in stateEntries)
+                entry.WriteTo(writer);
+            writer.nnb();
+        }
+        writer.nnb();
+        writer.pjn();
+        WriteItems(writer, fonts);
+        WriteItems(writer, objects);
+        WriteItems(writer, patterns);
+    }
+
+    private static void WriteGroup(ContentWriter writer, string key, List<KeyValuePair<string, FontComponent>> list)
+    {
+        if (list.Count == 0)
+            return;
+        writer.nmx(key);
+        writer.nna();
+        foreach (KeyValuePair<string, FontComponent> pair in list)
+            writer.nmz(pair.Key, pair.Value.GetReference());
+        writer.nnb();
+    }
+
+    private static void WriteItems(ContentWriter writer, List<KeyValuePair<string, FontComponent>> list)
+    {
+        foreach (KeyValuePair<string, FontComponent> pair in list)
+            pair.Value.WriteTo(writer);
+    }
+}

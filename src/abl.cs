@@ -1,0 +1,54 @@
+using System.Drawing;
+using System.Globalization;
+using System.Text;
+
+/// <summary>
+/// A Type 1 font, written as a simple font with WinAnsi encoding: a width for each code from 32
+/// to 255 and a font descriptor.
+/// </summary>
+internal sealed class abl : StyledFontBase
+{
+    private const int FirstCode = 32;
+    private const int LastCode = 255;
+
+    private readonly PageStructureWriter descriptor;
+
+    internal abl(DocumentContext3 context, FontStyle style, FontMetrics2 metrics, TextRenderState kind) : base(context, style, metrics, kind)
+    {
+        // A Type 1 font is embedded whole, so its name carries no subset tag.
+        SetOutlined(true);
+        displayName = BuildDisplayName();
+        descriptor = new PageStructureWriter(context, this);
+    }
+
+    public override void WriteTo(ContentWriter writer)
+    {
+        writer.cin(this);
+        writer.nna();
+        writer.nmx("/Type", "/Font", false);
+        writer.nmx("/Subtype", "/Type1", false);
+        writer.nmx("/BaseFont", "/" + displayName, false);
+        writer.nmx("/FirstChar", FirstCode);
+        writer.nmx("/LastChar", LastCode);
+        writer.nmz("/Widths", BuildWidths());
+        writer.nmx("/Encoding", "/WinAnsiEncoding", false);
+        writer.nmz("/FontDescriptor", descriptor.GetReference());
+        writer.nnb();
+        writer.pjn();
+        descriptor.WriteTo(writer);
+    }
+
+    private string BuildWidths()
+    {
+        Encoding encoding = Encoding.GetEncoding(1252);
+        StringBuilder builder = new StringBuilder("[");
+        for (int code = FirstCode; code <= LastCode; code++)
+        {
+            char character = encoding.GetChars(new byte[] { (byte)code })[0];
+            GlyphMetrics2 glyph = metrics.GetCharMap().GetGlyph(character);
+            builder.Append(ToUnits(glyph.Height()).ToString(CultureInfo.InvariantCulture));
+            builder.Append(code == LastCode ? ']' : ' ');
+        }
+        return builder.ToString();
+    }
+}

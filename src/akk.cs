@@ -1,0 +1,9 @@
+/// <summary>
+/// Kind of a PDF object written by the document: a plain object, a font, or a form stream.
+/// </summary>
+internal enum akk
+{
+    Object,
+    Font,
+    fftMicrosoft,
+}

@@ -1,0 +1,27 @@
+using System;
+using System.Diagnostics;
+
+/// <summary>
+/// The library's logger: writes each message, and the exception that goes with it, to the trace
+/// listeners.
+/// </summary>
+internal sealed class pz
+{
+    public pz()
+    {
+    }
+
+    public void evv(string message)
+    {
+        Trace.WriteLine(message);
+    }
+
+    public void evv(string message, Exception exception)
+    {
+        Trace.WriteLine(message);
+        if (exception != null)
+        {
+            Trace.WriteLine(exception.ToString());
+        }
+    }
+}
