@@ -190,6 +190,21 @@ internal class AffineMatrix2
         return RectangleF.FromLTRB(topLeft.X, topLeft.Y, bottomRight.X, bottomRight.Y);
     }
 
+    public void Scale(float scaleX, float scaleY, MatrixOrder order)
+    {
+        ScaleWithOrder(scaleX, scaleY, order);
+    }
+
+    public void Translate(float dx, float dy, MatrixOrder order)
+    {
+        TranslateWithOrder(dx, dy, order);
+    }
+
+    public void Multiply(AffineMatrix2 other, MatrixOrder order)
+    {
+        MultiplyWithOrder(other, order);
+    }
+
     public void ScaleWithOrder(float scaleX, float scaleY, MatrixOrder order)
     {
         if (order == MatrixOrder.Prepend)

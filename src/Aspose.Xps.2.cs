@@ -67,7 +67,7 @@ internal sealed class SectionExporter : ImageLoader
         // throws in GetContentType.
         ImageFormat2 format = ImageInspector.DetectFormat(entry.GetData());
         TicketOptions part = new TicketOptions(entry.GetName(), GetContentType(format));
-        part.ria().Write(entry.GetData(), 0, entry.GetData().Length);
+        part.GetStream().Write(entry.GetData(), 0, entry.GetData().Length);
         return part;
     }
 

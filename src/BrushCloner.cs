@@ -88,7 +88,7 @@ internal static class BrushCloner
         {
             image = new Bitmap(decoded);
         }
-        TextureBrush brush = new TextureBrush(image, source.WrapMode());
+        TextureBrush brush = new TextureBrush(image, source.GetWrapMode());
         if (applyTransform && !AffineMatrix2.IsNullOrIdentity(source.GetTransform()))
         {
             brush.MultiplyTransform(MatrixConverter.erc(source.GetTransform()), MatrixOrder.Append);

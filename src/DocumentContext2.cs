@@ -20,6 +20,7 @@ internal sealed class DocumentContext2
     private readonly Dictionary<DocumentEntry, IList<OutlineEntry>> outlineEntries = new Dictionary<DocumentEntry, IList<OutlineEntry>>();
     private readonly Dictionary<string, XpsFileResource> fileResources = new Dictionary<string, XpsFileResource>();
     private readonly Dictionary<string, string> names = new Dictionary<string, string>();
+    private readonly List<PageDocument> registeredPages = new List<PageDocument>();
     private readonly XmlNamespaceManager nsManager = new XmlNamespaceManager(new NameTable());
     private KeyValuePair<int, DocumentEntry> currentDocument;
     private KeyValuePair<int, PageDocument> currentPage;
@@ -133,6 +134,34 @@ internal sealed class DocumentContext2
     {
         string name;
         return names.TryGetValue(key, out name) ? name : null;
+    }
+
+    /// <summary>
+    /// Registers the selected page with all its elements in the group of its element registry,
+    /// for the page writer to find; ixh forgets these registrations.
+    /// </summary>
+    internal void ixc(ElementOptions group)
+    {
+        PageDocument page = currentPage.Value;
+        page.RegisterElementScoped(page.Page(), group, true);
+        if (!registeredPages.Contains(page))
+        {
+            registeredPages.Add(page);
+        }
+    }
+
+    /// <summary>
+    /// Ends a save: empties the content and resource groups of the pages registered with ixc.
+    /// </summary>
+    internal void ixh()
+    {
+        foreach (PageDocument page in registeredPages)
+        {
+            page.ElementRegistry().Clear(ElementOptions.Content);
+            page.ElementRegistry().Clear(ElementOptions.Resources);
+        }
+
+        registeredPages.Clear();
     }
 
     /// <summary>

@@ -45,4 +45,12 @@ internal sealed class ElementRegistry
             Register(child, options, true);
         }
     }
+
+    /// <summary>
+    /// Empties the group.
+    /// </summary>
+    internal void Clear(ElementOptions options)
+    {
+        groups.Remove(options);
+    }
 }

@@ -8,7 +8,7 @@ internal sealed class JumpTypeConverter : EnumConverterBase
     /// </summary>
     /// <param name="jumpString">String jump.</param>
     /// <returns></returns>
-    protected override Enum ParseJumpType(string jumpString)
+    protected override Enum Parse(string jumpString)
     {
         // Matching ignores case. "UNKNOWN" maps to PageNum, while FormatJumpType writes PageNum as
         // "PageNum", which this parser does not accept.
@@ -41,7 +41,7 @@ internal sealed class JumpTypeConverter : EnumConverterBase
     /// </summary>
     /// <param name="apsJumpType">Aps jump type.</param>
     /// <returns></returns>
-    protected override string FormatJumpType(Enum apsJumpType)
+    protected override string Format(Enum apsJumpType)
     {
         // Output strings use mixed case. Parsing upper-cases its input, so most of them read back
         // to the same value.

@@ -60,7 +60,7 @@ internal sealed class PackageSource
         }
 
         Dictionary<string, string> defaults = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-        Dictionary<string, string> overrides = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        Dictionary<string, string> overrides = new Dictionary<string, string>(PackageParts.NameComparer);
         MemoryStream types;
         if (entries.TryGetValue(ToPartName(ContentTypesEntry), out types))
         {
@@ -203,7 +203,7 @@ internal sealed class PackageSource
             foreach (TicketOptions part in parts)
             {
                 XmlElement item = types.CreateElement("Override", ContentTypesNamespace);
-                item.SetAttribute("PartName", part.kdv());
+                item.SetAttribute("PartName", ToPartName(part.kdv()));
                 item.SetAttribute("ContentType", part.GetContentType() ?? string.Empty);
                 root.AppendChild(item);
             }

@@ -17,7 +17,7 @@ internal sealed class PenAlignmentConverter : EnumConverterBase
 	/// <summary>
 	/// Matching ignores case: "inset", "Inset" and "INSET" all map to Inset.
 	/// </summary>
-	protected override System.Enum ParseAlignment(string value)
+	protected override System.Enum Parse(string value)
 	{
 		switch (value.ToUpper())
 		{
@@ -35,7 +35,7 @@ internal sealed class PenAlignmentConverter : EnumConverterBase
 	/// <summary>
 	/// The output uses the mixed-case spelling, and ParseAlignment reads it back.
 	/// </summary>
-	protected override string FormatAlignment(System.Enum value)
+	protected override string Format(System.Enum value)
 	{
 		switch ((DrPenAlignment)((object)value))
 		{

@@ -36,7 +36,7 @@ internal abstract class WrappedBrush : FontSource2
         innerBrush = a;
     }
 
-    public WrapMode WrapMode()
+    public WrapMode GetWrapMode()
     {
         return wrapMode;
     }

@@ -33,9 +33,9 @@ internal sealed class XpsMarkupWriter
         this.writer.WriteFloatAttribute(StringTable.Lookup(-823221199), page.Height);
         if (!string.IsNullOrEmpty(page.Name))
             this.writer.WriteAttribute(StringTable.Lookup(-823221411), this.context.GetNameAttribute(page.Name) ?? page.Name);
-        if (string.IsNullOrEmpty(this.context.GetDocument().GetFileName()))
+        if (string.IsNullOrEmpty(this.context.GetDocument().Path()))
             return;
-        this.writer.GetXmlWriter().WriteComment(string.Format(StringTable.Lookup(-823221030), this.context.GetDocument().GetFileName()));
+        this.writer.GetXmlWriter().WriteComment(string.Format(StringTable.Lookup(-823221030), this.context.GetDocument().Path()));
     }
 
     internal void FinishPage(XpsPage page) => this.EndElement();

@@ -234,7 +234,7 @@ internal sealed class XpsSaveWriter : at
       this.document.SelectActiveDocument(documentIndex + 1);
 
       int idx = 0;
-      while (idx < this.cfv().rbe().Value.jdu().Count)
+      while (idx < this.cfv().GetCurrentDocument().Value.GetPages().Count)
       {
         this.document.SelectActivePage(idx + 1);
 
@@ -243,7 +243,7 @@ internal sealed class XpsSaveWriter : at
 
         this.context.mgf();
         pageCount++;
-        if (!this.cfv().rbi() && pageCount > 4)
+        if (!this.cfv().IsDocInfoInited() && pageCount > 4)
           break;
 
         ++idx;

@@ -315,7 +315,7 @@ namespace Aspose.Xps
                 case ExportFormat.Xps:
                     var writer = new XpsSaveWriter(this, options);
                     writer.ExecuteProcess();
-                    writer.GetStream().Save(stream);
+                    writer.GetResources().Save(stream);
                     break;
                 case ExportFormat.Png:
                 case ExportFormat.Jpeg:

@@ -1,0 +1,47 @@
+using System.Drawing;
+
+internal sealed class ElementRenderer : RenderVisitorBase
+{
+    public override void Render(TextBlock2 textBlock)
+    {
+        // Tiny text returns before the first muf call, so the muf/mug pair around drawing stays
+        // balanced.
+        if (textBlock.GetContainer().rrt() < 0.1f)
+        {
+            return;
+        }
+        this.muf((IVisitable)textBlock);
+        Brush brush = this.muf(textBlock.GetStartNode()) ? BrushCloner.idd(textBlock.GetStartNode(), true) : null;
+        Pen pen = textBlock.GetEndNode() != null && this.muf(textBlock.GetEndNode().GetBrush()) ? PenFactory.ggp(textBlock.GetEndNode()) : null;
+        // Bold is emulated by stroking the glyphs. Without a pen, the fill brush is stroked at 0.4
+        // + 0.01 × rrt(), e.g. 0.6 for rrt() = 20. An existing pen grows by 0.01 × rrt(), e.g.
+        // 0.2. Nothing changes when neither brush nor pen exists.
+        if ((textBlock.GetContainer().rrm() & FontStyle.Bold) == FontStyle.Bold)
+        {
+            if (pen == null && brush != null)
+            {
+                pen = new Pen(brush, 0.4f + 0.01f * textBlock.GetContainer().rrt());
+            }
+            else if (pen != null)
+            {
+                pen.Width += 0.01f * textBlock.GetContainer().rrt();
+            }
+        }
+        GlyphPath outline = textBlock.BuildOutline(true);
+        using (PathRecorder recorder = new PathRecorder())
+        {
+            outline.Render(recorder);
+            // Fill comes before stroke so the outline, including the bold stroke, lies over the
+            // fill.
+            if (brush != null)
+            {
+                this.muf(brush, recorder.kyv());
+            }
+            if (pen != null)
+            {
+                this.muf(pen, recorder.kyv());
+            }
+        }
+        this.mug((IVisitable)textBlock);
+    }
+}

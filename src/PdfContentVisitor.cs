@@ -1,0 +1,269 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.IO;
+
+/// <summary>
+/// Writes the content stream of one page from its scene: groups become saved graphics states
+/// with their transform, clip and opacity; paths are filled and stroked with their solid colours;
+/// images become image objects drawn into their rectangle. The page's y axis points down, as in
+/// the scene.
+/// </summary>
+internal sealed class PdfContentVisitor : ElementVisitor
+{
+    private readonly DocumentContext3 context;
+    private readonly ContentStreamBuilder builder;
+    private readonly ContentStateWriter state;
+    private readonly Stack<PathRecorder> paths = new Stack<PathRecorder>();
+    private readonly Stack<float> opacities = new Stack<float>();
+
+    internal PdfContentVisitor(DocumentContext3 context, ContentStreamBuilder builder)
+    {
+        this.context = context;
+        this.builder = builder;
+        state = context.rfd();
+        opacities.Push(1f);
+    }
+
+    public override void Enter(BoxSize page)
+    {
+        state.ResetState();
+        state.SaveState(builder);
+        state.ApplyTransform(new AffineMatrix2(1f, 0f, 0f, -1f, 0f, page.GetHeight()), builder);
+        uint background = context.rev().GetBackgroundColor();
+        if ((background >> 24) != 0)
+        {
+            state.SetColorWithAlpha(new Color2(unchecked((int)background)), false, builder);
+            builder.cai("0 0 " + NumberFormatter.FormatNumber(page.GetWidth()) + " " + NumberFormatter.FormatNumber(page.GetHeight()) + " re f");
+        }
+    }
+
+    public override void Leave(BoxSize page)
+    {
+        state.RestoreState(builder);
+    }
+
+    public override void Enter(AppearanceStream canvas)
+    {
+        state.SaveState(builder);
+        opacities.Push(opacities.Peek() * System.Math.Max(0f, System.Math.Min(1f, canvas.GetOpacity())));
+        ApplyTransformAndClip(canvas.GetTransform(), canvas.dmw());
+    }
+
+    public override void Leave(AppearanceStream canvas)
+    {
+        opacities.Pop();
+        state.RestoreState(builder);
+    }
+
+    public override void Enter(GlyphPath glyphPath)
+    {
+        paths.Push(new PathRecorder(false));
+        paths.Peek().Enter(glyphPath);
+    }
+
+    /// <summary>
+    /// Fills, then strokes, the figures collected for the path, in one painting operator.
+    /// </summary>
+    public override void Leave(GlyphPath glyphPath)
+    {
+        using (PathRecorder recorder = paths.Pop())
+        {
+            recorder.Leave(glyphPath);
+            GraphicsPath outline = recorder.kyv();
+            if (outline.PointCount == 0)
+                return;
+            bool fill = glyphPath.GetFontSource() != null && SetFill(glyphPath.GetFontSource());
+            bool stroke = glyphPath.GetBrush() != null && SetStroke(glyphPath.GetBrush());
+            if (!fill && !stroke)
+                return;
+            state.SaveState(builder);
+            ApplyTransformAndClip(glyphPath.GetTransform(), glyphPath.GetParentGroup());
+            // The colours are set again inside the saved state, where the path is painted.
+            if (fill)
+                SetFill(glyphPath.GetFontSource());
+            if (stroke)
+                SetStroke(glyphPath.GetBrush());
+            WritePath(outline);
+            bool evenOdd = outline.FillMode == FillMode.Alternate;
+            if (fill && stroke)
+                builder.cai(evenOdd ? "B*" : "B");
+            else if (fill)
+                builder.cai(evenOdd ? "f*" : "f");
+            else
+                builder.cai("S");
+            state.RestoreState(builder);
+        }
+    }
+
+    public override void Enter(BezierSegment segment)
+    {
+        if (paths.Count > 0)
+            paths.Peek().Enter(segment);
+    }
+
+    public override void Leave(BezierSegment segment)
+    {
+        if (paths.Count > 0)
+            paths.Peek().Leave(segment);
+    }
+
+    public override void Enter(Polyline polyline)
+    {
+        if (paths.Count > 0)
+            paths.Peek().Enter(polyline);
+    }
+
+    public override void Enter(QuadPath quadPath)
+    {
+        if (paths.Count > 0)
+            paths.Peek().Enter(quadPath);
+    }
+
+    /// <summary>
+    /// Draws the image, cropped to its source rectangle, into its place on the page.
+    /// </summary>
+    public override void Enter(ImageTile tile)
+    {
+        if (tile.qul() == null || tile.qul().Length == 0 || opacities.Peek() <= 0f)
+            return;
+        PdfImage image;
+        using (MemoryStream stream = new MemoryStream(tile.qul()))
+        using (Image decoded = Image.FromStream(stream))
+        {
+            RectangleF source = ImageData.IsNullOrEmpty(tile.qun())
+                ? new RectangleF(0f, 0f, decoded.Width, decoded.Height)
+                : tile.qun().ToRectangleF();
+            int width = System.Math.Max(1, (int)System.Math.Round(source.Width));
+            int height = System.Math.Max(1, (int)System.Math.Round(source.Height));
+            using (Bitmap bitmap = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+            {
+                using (Graphics graphics = Graphics.FromImage(bitmap))
+                {
+                    graphics.DrawImage(decoded, new RectangleF(0f, 0f, width, height), source, GraphicsUnit.Pixel);
+                }
+                image = PdfImage.Create(context, bitmap);
+            }
+        }
+        string name = context.GetResources().AddObject(image);
+        state.SaveState(builder);
+        if (!AffineMatrix2.IsNullOrIdentity(tile.qup()))
+            state.ApplyTransform(tile.qup(), builder);
+        if (opacities.Peek() < 1f)
+        {
+            ShadingPattern entry = context.GetResources().CreateStateEntry();
+            entry.SetFillAlpha(opacities.Peek());
+            entry.SetStrokeAlpha(opacities.Peek());
+            builder.cai(entry.GetName() + " gs");
+        }
+        RectangleF area = tile.quk();
+        // The image fills the unit square with its first row at the top; the page's y axis points
+        // down, so the square is flipped into the rectangle.
+        builder.WriteMatrix(new AffineMatrix2(area.Width, 0f, 0f, -area.Height, area.X, area.Y + area.Height), "cm");
+        builder.cai(name + " Do");
+        state.RestoreState(builder);
+    }
+
+    /// <summary>
+    /// Sets a solid fill colour, scaled by the group opacity. Other brushes give no fill.
+    /// </summary>
+    private bool SetFill(FontSource2 source)
+    {
+        using (Brush brush = BrushCloner.idd(source, true))
+        {
+            SolidBrush solid = brush as SolidBrush;
+            if (solid == null)
+                return false;
+            Color2 color = ScaleAlpha(solid.Color);
+            if (color.GetAlpha() == 0)
+                return false;
+            state.SetColorWithAlpha(color, false, builder);
+            return true;
+        }
+    }
+
+    /// <summary>
+    /// Sets the stroke colour, width, cap, join and dashes from the pen the stroke style makes.
+    /// </summary>
+    private bool SetStroke(StrokeStyle style)
+    {
+        using (Pen pen = PenFactory.ggp(style))
+        {
+            if (pen == null || pen.PenType != PenType.SolidColor)
+                return false;
+            Color2 color = ScaleAlpha(pen.Color);
+            if (color.GetAlpha() == 0)
+                return false;
+            state.SetColorWithAlpha(color, true, builder);
+            state.SetLineWidth(pen.Width, builder);
+            state.SetLineCapStyle(pen.StartCap == LineCap.Round ? 1 : pen.StartCap == LineCap.Square ? 2 : 0, builder);
+            state.SetLineJoinStyle(pen.LineJoin == LineJoin.Round ? 1 : pen.LineJoin == LineJoin.Bevel ? 2 : 0, builder);
+            if (pen.DashStyle != DashStyle.Solid)
+            {
+                float[] pattern = (float[])pen.DashPattern.Clone();
+                float unit = System.Math.Max(pen.Width, 1f);
+                for (int i = 0; i < pattern.Length; i++)
+                    pattern[i] *= unit;
+                builder.cah(pattern);
+                builder.cai(" " + NumberFormatter.FormatNumber(pen.DashOffset * unit) + " d");
+            }
+            return true;
+        }
+    }
+
+    private Color2 ScaleAlpha(Color color)
+    {
+        return new Color2((int)(color.A * opacities.Peek()), color.R, color.G, color.B);
+    }
+
+    private void ApplyTransformAndClip(AffineMatrix2 transform, GlyphPath clip)
+    {
+        if (!AffineMatrix2.IsNullOrIdentity(transform))
+            state.ApplyTransform(transform, builder);
+        if (clip != null)
+        {
+            using (PathRecorder recorder = new PathRecorder())
+            {
+                clip.Render(recorder);
+                GraphicsPath path = recorder.kyv();
+                WritePath(path);
+                builder.cai(path.FillMode == FillMode.Alternate ? "W* n" : "W n");
+            }
+        }
+    }
+
+    /// <summary>
+    /// Writes the figures of the path as move, line, curve and close operators.
+    /// </summary>
+    private void WritePath(GraphicsPath path)
+    {
+        if (path.PointCount == 0)
+            return;
+        PointF[] points = path.PathPoints;
+        byte[] types = path.PathTypes;
+        for (int i = 0; i < points.Length; i++)
+        {
+            int type = types[i] & (int)PathPointType.PathTypeMask;
+            if (type == (int)PathPointType.Start)
+            {
+                builder.cai(Point(points[i]) + " m");
+            }
+            else if (type == (int)PathPointType.Bezier && i + 2 < points.Length)
+            {
+                builder.cai(Point(points[i]) + " " + Point(points[i + 1]) + " " + Point(points[i + 2]) + " c");
+                i += 2;
+            }
+            else
+            {
+                builder.cai(Point(points[i]) + " l");
+            }
+            if ((types[i] & (int)PathPointType.CloseSubpath) != 0)
+                builder.cai("h");
+        }
+    }
+
+    private static string Point(PointF point)
+    {
+        return NumberFormatter.FormatNumber(point.X) + " " + NumberFormatter.FormatNumber(point.Y);
+    }
+}

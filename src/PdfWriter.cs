@@ -1,0 +1,33 @@
+using System.IO;
+using Aspose.Xps;
+
+/// <summary>
+/// Writes rendered pages to a PDF file: one page per scene, of the scene's size in points, with
+/// the content its scene gives, under the save options.
+/// </summary>
+internal static class PdfWriter
+{
+    internal static void Write(BoxSize[] pages, string path, PdfSaveOptions options)
+    {
+        using (FileStream stream = new FileStream(path, FileMode.Create, FileAccess.Write))
+        {
+            Write(pages, stream, options);
+        }
+    }
+
+    internal static void Write(BoxSize[] pages, Stream stream, PdfSaveOptions options)
+    {
+        PdfDocumentWriter document = new PdfDocumentWriter(stream, options.ToNativeOptions());
+        DocumentContext3 context = document.GetContext();
+        foreach (BoxSize page in pages)
+        {
+            ContentStreamBuilder content = new ContentStreamBuilder(context);
+            using (PdfContentVisitor visitor = new PdfContentVisitor(context, content))
+            {
+                page.Render(visitor);
+            }
+            document.AddPage(page.GetWidth(), page.GetHeight(), content);
+        }
+        document.Close();
+    }
+}

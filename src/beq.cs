@@ -1,0 +1,55 @@
+using System;
+
+/// <summary>
+/// Checks a saved package before it is written out.
+/// </summary>
+internal static class beq
+{
+    /// <summary>
+    /// Every relationship inside the package, of the package itself and of each part, must point
+    /// to a part the package holds; external targets are accepted only when allowed.
+    /// </summary>
+    internal static void lwe(PackageSource package, bool allowExternal)
+    {
+        Check(package, package.phz(), allowExternal);
+        foreach (TicketOptions part in package.phy())
+        {
+            Check(package, part.ric(), allowExternal);
+        }
+    }
+
+    private static void Check(PackageSource package, PartRelationships relationships, bool allowExternal)
+    {
+        foreach (bs relationship in relationships)
+        {
+            if (relationship.IsExternal())
+            {
+                if (!allowExternal)
+                {
+                    throw new InvalidOperationException("The package relates to an external target: " + relationship.clg());
+                }
+
+                continue;
+            }
+
+            if (!Holds(package, relationship.clg()))
+            {
+                throw new InvalidOperationException("The package relates to a part it does not hold: " + relationship.clg());
+            }
+        }
+    }
+
+    private static bool Holds(PackageSource package, string target)
+    {
+        string name = DashArrayFormatter.Normalize(target).TrimStart('/');
+        foreach (TicketOptions part in package.phy())
+        {
+            if (string.Equals(DashArrayFormatter.Normalize(part.kdv()).TrimStart('/'), name, StringComparison.OrdinalIgnoreCase))
+            {
+                return true;
+            }
+        }
+
+        return false;
+    }
+}

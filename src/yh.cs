@@ -1,0 +1,32 @@
+/// <summary>
+/// Package-level relationships of a saved XPS package.
+/// </summary>
+internal static class yh
+{
+    /// <summary>
+    /// Relates the package to its fixed document sequence part, the part a reader starts from.
+    /// </summary>
+    internal static void gaq(PackageSource package, bool external)
+    {
+        TicketOptions sequence = null;
+        foreach (TicketOptions part in package.phy())
+        {
+            if (part.kdv().TrimStart('/') == StringTable.Lookup(-823222267).TrimStart('/'))
+            {
+                sequence = part;
+            }
+        }
+
+        if (sequence == null)
+        {
+            throw new System.InvalidOperationException("The package has no fixed document sequence part.");
+        }
+
+        if (package.phz().eex(StringTable.Lookup(-823221938)) != null)
+        {
+            return;
+        }
+
+        package.phz().eew(StringTable.Lookup(-823221938), sequence.kdv(), external);
+    }
+}
