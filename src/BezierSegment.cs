@@ -107,6 +107,55 @@ internal sealed class BezierSegment : ShapeContainer
         return figure;
     }
 
+    public static BezierSegment hnm(PointF[] points, bool closed)
+    {
+        return FromPoints(points, closed);
+    }
+
+    /// <summary>
+    /// An open figure through the points.
+    /// </summary>
+    public static BezierSegment hnm(PointF[] points)
+    {
+        return FromPoints(points, false);
+    }
+
+    /// <summary>
+    /// Appends the arc as cubic curves of at most 45 degrees each.
+    /// </summary>
+    public void hnm(Aspose.Xps.EllipseArc arc)
+    {
+        foreach (ControlPointSet segment in arc.DefaultSegments())
+        {
+            AddChild(new QuadPath(segment));
+        }
+    }
+
+    public void hnm(bool closed)
+    {
+        SetClosed(closed);
+    }
+
+    /// <summary>
+    /// Appends cubic curves: the first point starts the run and every following three (two
+    /// control points and an end) make one curve; a short tail is dropped.
+    /// </summary>
+    public void hnn(PointF[] points)
+    {
+        for (int i = 0; i + 3 < points.Length; i += 3)
+        {
+            AddChild(new QuadPath(points[i], points[i + 1], points[i + 2], points[i + 3]));
+        }
+    }
+
+    /// <summary>
+    /// Appends straight lines through the points.
+    /// </summary>
+    public void qvc(PointF[] points)
+    {
+        AddChild(new Polyline(points));
+    }
+
     public static BezierSegment FromRectangle(RectangleF rectangle)
     {
         BezierSegment figure = new BezierSegment();

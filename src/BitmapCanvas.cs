@@ -91,6 +91,14 @@ internal sealed class BitmapCanvas : IDisposable
         Save(stream, target);
     }
 
+    /// <summary>
+    /// The format given by its ImageFormat2 number.
+    /// </summary>
+    public void kha(Stream stream, int target)
+    {
+        Save(stream, (ImageFormat2)target);
+    }
+
     private static ImageFormat ToGdiFormat(ImageFormat2 target)
     {
         switch (target)

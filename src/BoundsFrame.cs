@@ -28,27 +28,27 @@ internal sealed class BoundsFrame : RenderableElement
         // checked name here.
         if (isChecked)
         {
-            writer.WriteEntry(StringTable.Lookup(-823297723), isChecked ? StringTable.Lookup(-823297680) : StringTable.Lookup(-823297665));
+            writer.nmz(StringTable.Lookup(-823297723), isChecked ? StringTable.Lookup(-823297680) : StringTable.Lookup(-823297665));
         }
         // The appearance dictionary maps the unchecked and checked names to their stream
         // references. Both streams are always listed, whatever the state.
-        writer.WriteKey(StringTable.Lookup(-823297686));
-        writer.BeginDictionary();
-        writer.WriteKey(StringTable.Lookup(-823297170));
-        writer.BeginDictionary();
-        writer.WriteValue(StringTable.Lookup(-823297665));
-        writer.WriteValue(uncheckedAppearance.GetReference());
-        writer.WriteValue(StringTable.Lookup(-823297680));
-        writer.WriteValue(checkedAppearance.GetReference());
-        writer.EndDictionary();
-        writer.EndDictionary();
-        writer.WriteEntry(StringTable.Lookup(-823297764), isChecked ? StringTable.Lookup(-823297680) : StringTable.Lookup(-823297665));
+        writer.nmx(StringTable.Lookup(-823297686));
+        writer.nna();
+        writer.nmx(StringTable.Lookup(-823297170));
+        writer.nna();
+        writer.nmx(StringTable.Lookup(-823297665));
+        writer.nmx(uncheckedAppearance.GetReference());
+        writer.nmx(StringTable.Lookup(-823297680));
+        writer.nmx(checkedAppearance.GetReference());
+        writer.nnb();
+        writer.nnb();
+        writer.nmz(StringTable.Lookup(-823297764), isChecked ? StringTable.Lookup(-823297680) : StringTable.Lookup(-823297665));
     }
 
     protected override void WriteFooter(ContentWriter writer)
     {
-        checkedAppearance.WriteContent(writer);
-        uncheckedAppearance.WriteContent(writer);
+        checkedAppearance.WriteTo(writer);
+        uncheckedAppearance.WriteTo(writer);
     }
 
     /// <summary>
@@ -58,14 +58,14 @@ internal sealed class BoundsFrame : RenderableElement
     private void CreateAppearances()
     {
         RectangleF bounds = new RectangleF(0f, 0f, GetBounds().Width, GetBounds().Height);
-        uncheckedAppearance = new ImageResource(Settings);
-        uncheckedAppearance.Bounds = bounds;
-        uncheckedAppearance.ImageStream = new MemoryStream();
-        RenderableElement.WriteRectangle(new NumberFormatter(uncheckedAppearance.ImageStream), uncheckedAppearance.Bounds);
-        checkedAppearance = new ImageResource(Settings);
-        checkedAppearance.Bounds = bounds;
-        checkedAppearance.ImageStream = new MemoryStream();
-        NumberFormatter formatter = new NumberFormatter(checkedAppearance.ImageStream);
+        uncheckedAppearance = new ImageResource(SettingsProvider);
+        uncheckedAppearance.Bounds(bounds);
+        uncheckedAppearance.ImageStream(new MemoryStream());
+        RenderableElement.WriteRectangle(new NumberFormatter(uncheckedAppearance.ImageStream()), uncheckedAppearance.Bounds());
+        checkedAppearance = new ImageResource(SettingsProvider);
+        checkedAppearance.Bounds(bounds);
+        checkedAppearance.ImageStream(new MemoryStream());
+        NumberFormatter formatter = new NumberFormatter(checkedAppearance.ImageStream());
         RenderableElement.WriteRectangle(formatter, bounds);
         WriteCross(formatter, bounds);
     }

@@ -192,7 +192,7 @@ internal sealed class GlyphPath : ShapeContainer, IVisitable
 				glyph.GetTransform().TranslateWithOrder(x, 20480f, MatrixOrder.Prepend);
 				path.AddChild(glyph);
 			}
-			x += UnitConverter.PointsToRoundedTwentieths((double) (metrics.GetCharMap().GetEntry(c).GetAdvanceWidth() * 1024 / metrics.GetHeight()));
+			x += UnitConverter.PointsToRoundedTwentieths((double) (metrics.GetCharMap().GetGlyph(c).Height() * 1024 / metrics.GetHeight()));
 		}
 		path.SetFontSource(fontSource);
 		path.SetBrush(brush);

@@ -22,8 +22,16 @@ internal sealed class MarkupWriter
     /// <param name="stream">The stream the UTF-8 markup goes to.</param>
     /// <param name="indent">Whether child elements go on their own indented lines.</param>
     internal MarkupWriter(Stream stream, bool indent)
+        : this(stream, new UTF8Encoding(false), indent)
     {
-        this.writer = new XmlTextWriter(stream, new UTF8Encoding(false));
+    }
+
+    /// <summary>
+    /// Creates a writer over the stream in the given encoding. The stream stays open after the document ends.
+    /// </summary>
+    internal MarkupWriter(Stream stream, Encoding encoding, bool indent)
+    {
+        this.writer = new XmlTextWriter(stream, encoding);
         // Names carry their own prefixes; the writer does no namespace bookkeeping of its own.
         this.writer.Namespaces = false;
         this.writer.Formatting = indent ? Formatting.Indented : Formatting.None;
@@ -83,9 +91,52 @@ internal sealed class MarkupWriter
         this.writer.Flush();
     }
 
+    /// <summary>
+    /// Writes the buffered markup to the stream; open elements stay open.
+    /// </summary>
+    internal void Flush()
+    {
+        this.writer.Flush();
+    }
+
     internal void WriteAttribute(string name, string value)
     {
         this.writer.WriteAttributeString(name, value);
+    }
+
+    /// <summary>
+    /// Writes text content into the open element.
+    /// </summary>
+    internal void WriteText(string text)
+    {
+        this.writer.WriteString(text);
+    }
+
+    /// <summary>
+    /// Writes an element holding the text; no text gives an empty element.
+    /// </summary>
+    internal void WriteElement(string name, string text)
+    {
+        this.StartElement(name);
+        this.WriteText(text);
+        this.EndElement();
+    }
+
+    /// <summary>
+    /// Writes an element holding the moment as W3C date-time text in UTC.
+    /// </summary>
+    internal void WriteElement(string name, DateTime value)
+    {
+        this.WriteElement(name, NumberFormatter2.nwx(value));
+    }
+
+    /// <summary>
+    /// Writes an element holding the text only when there is text; otherwise writes nothing.
+    /// </summary>
+    internal void WriteOptionalElement(string name, string text)
+    {
+        if (!string.IsNullOrEmpty(text))
+            this.WriteElement(name, text);
     }
 
     /// <summary>

@@ -14,7 +14,7 @@ internal sealed class NativeSaveOptions
     private ImageEncodingSettings imageEncoding;
     private EncryptionInfo encryption;
     private SignatureInfo signature;
-    private uint backgroundColor;
+    private uint renderFlags;
     private bool embedFonts = true;
 
     internal NativeSaveOptions()
@@ -67,11 +67,11 @@ internal sealed class NativeSaveOptions
     }
 
     /// <summary>
-    /// Page background as an ARGB value; 0 leaves the page transparent.
+    /// Flags for the fonts the file embeds (see RenderFlags).
     /// </summary>
     internal void kfs(uint value)
     {
-        backgroundColor = value;
+        renderFlags = value;
     }
 
     internal void kfv(bool value)
@@ -130,9 +130,12 @@ internal sealed class NativeSaveOptions
         return signature;
     }
 
-    internal uint GetBackgroundColor()
+    /// <summary>
+    /// The flags for embedded fonts.
+    /// </summary>
+    internal RenderFlags ris()
     {
-        return backgroundColor;
+        return (RenderFlags)renderFlags;
     }
 
     internal bool GetEmbedFonts()

@@ -149,70 +149,70 @@ internal sealed class PaintStyle : FontComponent
 		leftMargin = value;
 	}
 
-	public override void WriteProperties(ContentWriter writer)
+	public override void WriteTo(ContentWriter writer)
 	{
-		writer.BeginElement(this);
-		writer.BeginProperties();
+		writer.cin(this);
+		writer.nna();
 
 		if (leftMargin != DefaultMargin)
 		{
-			writer.WriteProperty(StringTable.Lookup(-823306269), EnumLabels.GetLabel(leftMargin));
+			writer.nmz(StringTable.Lookup(-823306269), EnumLabels.GetLabel(leftMargin));
 		}
 
 		if (rightMargin != DefaultMargin)
 		{
-			writer.WriteProperty(StringTable.Lookup(-823306350), EnumLabels.GetLabel(rightMargin));
+			writer.nmz(StringTable.Lookup(-823306350), EnumLabels.GetLabel(rightMargin));
 		}
 
 		if (topMargin != DefaultMargin)
 		{
-			writer.WriteProperty(StringTable.Lookup(-823306307), EnumLabels.GetLabel(topMargin));
+			writer.nmz(StringTable.Lookup(-823306307), EnumLabels.GetLabel(topMargin));
 		}
 
 		if (bottomMargin != DefaultMargin)
 		{
-			writer.WriteProperty(StringTable.Lookup(-823306323), EnumLabels.GetLabel(bottomMargin));
+			writer.nmz(StringTable.Lookup(-823306323), EnumLabels.GetLabel(bottomMargin));
 		}
 
 		// Alignment is written only when it has been marked as set and differs from the default.
 		// Setting it alone does not cause it to be written.
 		if (hasAlignment && !alignment.Equals(DefaultAlignment))
 		{
-			writer.WriteProperty(StringTable.Lookup(-823307171), EnumLabels.GetLabel(alignment));
+			writer.nmz(StringTable.Lookup(-823307171), EnumLabels.GetLabel(alignment));
 		}
 
 		// Flags are written only when true, so false is the implied value when reading.
 		if (showCaption)
 		{
-			writer.WriteProperty(StringTable.Lookup(-823307200), showCaption);
+			writer.nmx(StringTable.Lookup(-823307200), showCaption);
 		}
 
 		if (showFrame)
 		{
-			writer.WriteProperty(StringTable.Lookup(-823307159), showFrame);
+			writer.nmx(StringTable.Lookup(-823307159), showFrame);
 		}
 
 		if (showLabel)
 		{
-			writer.WriteProperty(StringTable.Lookup(-823307243), showLabel);
+			writer.nmx(StringTable.Lookup(-823307243), showLabel);
 		}
 
 		if (showGrid)
 		{
-			writer.WriteProperty(StringTable.Lookup(-823307260), showGrid);
+			writer.nmx(StringTable.Lookup(-823307260), showGrid);
 		}
 
 		if (showShadow)
 		{
-			writer.WriteProperty(StringTable.Lookup(-823307216), showShadow);
+			writer.nmx(StringTable.Lookup(-823307216), showShadow);
 		}
 
 		if (showBorder)
 		{
-			writer.WriteProperty(StringTable.Lookup(-823307043), showBorder);
+			writer.nmx(StringTable.Lookup(-823307043), showBorder);
 		}
 
-		writer.EndProperties();
-		writer.EndElement();
+		writer.nnb();
+		writer.pjn();
 	}
 }

@@ -30,12 +30,6 @@ internal sealed class PdfContentVisitor : ElementVisitor
         state.ResetState();
         state.SaveState(builder);
         state.ApplyTransform(new AffineMatrix2(1f, 0f, 0f, -1f, 0f, page.GetHeight()), builder);
-        uint background = context.rev().GetBackgroundColor();
-        if ((background >> 24) != 0)
-        {
-            state.SetColorWithAlpha(new Color2(unchecked((int)background)), false, builder);
-            builder.cai("0 0 " + NumberFormatter.FormatNumber(page.GetWidth()) + " " + NumberFormatter.FormatNumber(page.GetHeight()) + " re f");
-        }
     }
 
     public override void Leave(BoxSize page)
@@ -118,6 +112,35 @@ internal sealed class PdfContentVisitor : ElementVisitor
     {
         if (paths.Count > 0)
             paths.Peek().Enter(quadPath);
+    }
+
+    /// <summary>
+    /// Writes the run as text in its embedded font, the characters as codes of the font's subset,
+    /// from its baseline origin; the text matrix turns the glyphs upright on the y-down page.
+    /// </summary>
+    public override void Enter(TextBlock2 textBlock)
+    {
+        FontInfo info = textBlock.GetContainer();
+        if (info == null || info.rrt() < 0.1f || string.IsNullOrEmpty(textBlock.GetText()) || textBlock.GetStartNode() == null)
+            return;
+        if (!SetFill(textBlock.GetStartNode()))
+            return;
+        StyledFontBase font = context.GetResources().nyq(info, false, context.rev().ris());
+        Aspose.Xps.FontSubsetElement subset = font as Aspose.Xps.FontSubsetElement;
+        if (subset == null)
+            return;
+        state.SaveState(builder);
+        ApplyTransformAndClip(textBlock.GetFillStyle(), textBlock.GetLineStyle());
+        SetFill(textBlock.GetStartNode());
+        builder.cai("BT");
+        state.SetFontAndSize(font, info.rrt(), builder);
+        PointF origin = textBlock.GetLocation();
+        builder.cai("1 0 0 -1 " + Point(origin) + " Tm");
+        builder.cah("<");
+        subset.ScanText(textBlock.GetText(), new NumberFormatter(builder.GetStream()));
+        builder.cai("> Tj");
+        builder.cai("ET");
+        state.RestoreState(builder);
     }
 
     /// <summary>

@@ -30,24 +30,24 @@ internal sealed class ReportWriter : ContentWriter2
             // UTF-8 without a byte-order mark, so the decoded string does not begin with a BOM
             // character.
             Encoding utf8WithoutBom = new UTF8Encoding(false);
-            ElementWriter3 xw = new ElementWriter3(textOut, utf8WithoutBom, false);
-            xw.fjn("frame");
+            MarkupWriter xw = new MarkupWriter(textOut, utf8WithoutBom, false);
+            xw.StartRootElement("frame");
 
-            xw.fjp("type", "chart");
-            xw.fjo("properties");
-            xw.fjp("bold", string.Empty);
+            xw.WriteAttribute("type", "chart");
+            xw.StartElement("properties");
+            xw.WriteAttribute("bold", string.Empty);
 
-            xw.fjp("underline", "false");
-            xw.fjn("scriptType", "normal");
-            xw.fjn("caption", frameProperties.GetDescription());
-            xw.fjn("name", frameProperties.GetNotes());
-            xw.fjn("italic", frameProperties.GetName());
-            xw.fjn("fontname", frameProperties.GetSource());
+            xw.WriteAttribute("underline", "false");
+            xw.WriteElement("scriptType", "normal");
+            xw.WriteElement("caption", frameProperties.GetDescription());
+            xw.WriteElement("name", frameProperties.GetNotes());
+            xw.WriteElement("italic", frameProperties.GetName());
+            xw.WriteElement("fontname", frameProperties.GetSource());
             // ToShortDateString follows the current culture, so the text written here differs from
             // machine to machine.
-            xw.fjn("created", frameProperties.GetEndDate().ToShortDateString());
-            xw.fjo();
-            xw.qgk();
+            xw.WriteElement("created", frameProperties.GetEndDate().ToShortDateString());
+            xw.EndElement();
+            xw.EndDocument();
 
             // Decoding with the same encoding that wrote the stream turns the bytes back into the
             // exact text.

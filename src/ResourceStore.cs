@@ -12,6 +12,7 @@ internal sealed class ResourceStore : FontComponent
     private readonly List<KeyValuePair<string, FontComponent>> fonts = new List<KeyValuePair<string, FontComponent>>();
     private readonly List<KeyValuePair<string, FontComponent>> objects = new List<KeyValuePair<string, FontComponent>>();
     private readonly List<KeyValuePair<string, FontComponent>> patterns = new List<KeyValuePair<string, FontComponent>>();
+    private readonly Dictionary<FontMetrics2, Dictionary<int, StyledFontBase>> fontsByFace = new Dictionary<FontMetrics2, Dictionary<int, StyledFontBase>>();
 
     internal ResourceStore(DocumentContext3 context) : base(context)
     {
@@ -33,6 +34,30 @@ internal sealed class ResourceStore : FontComponent
     internal string AddFont(FontComponent font)
     {
         return Add(fonts, "/F", font);
+    }
+
+    /// <summary>
+    /// The embedded TrueType font for a text font, made on first use: one per face, style and
+    /// flags. A whole font (for form fields, whose text may change) is embedded without subsetting.
+    /// </summary>
+    internal StyledFontBase nyq(FontInfo info, bool wholeFont, RenderFlags flags)
+    {
+        if (wholeFont)
+            flags |= RenderFlags.Outlined;
+        Dictionary<int, StyledFontBase> variants;
+        if (!fontsByFace.TryGetValue(info.GetMetrics(), out variants))
+        {
+            variants = new Dictionary<int, StyledFontBase>();
+            fontsByFace.Add(info.GetMetrics(), variants);
+        }
+        int key = ((int)info.GetStyle() << 16) | (int)flags;
+        StyledFontBase font;
+        if (!variants.TryGetValue(key, out font))
+        {
+            font = StyledFontBase.Create(izz(), info.GetStyle(), info.GetMetrics(), TextRenderState.TRETYPE, flags);
+            variants.Add(key, font);
+        }
+        return font;
     }
 
     /// <summary>

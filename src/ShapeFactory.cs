@@ -1,3 +1,4 @@
+using Aspose.Xps;
 using System.Drawing;
 using System.Collections.Generic;
 

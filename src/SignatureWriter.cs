@@ -26,15 +26,15 @@ sealed class SignatureWriter : ContentWriter2
  /// </summary>
  byte[] BuildSignatureXml ( )
  {
-  ElementWriter3 writer;
+  MarkupWriter writer;
   ClipRegion region;
   int index;
   byte[] result;
   using(System.IO.MemoryStream ms = new System.IO.MemoryStream())
   {
    System.Text.Encoding utf8 = new System.Text.UTF8Encoding(false);
-   writer = new ElementWriter3(ms, utf8, false);
-   writer.WriteHeader(StringTable.Lookup(-823305552));
+   writer = new MarkupWriter(ms, utf8, false);
+   writer.StartRootElement(StringTable.Lookup(-823305552));
    writer.WriteStartElement(StringTable.Lookup(-823305567));
    writer.WriteStartElement(StringTable.Lookup(-823305385));
    writer.WriteAttribute(StringTable.Lookup(-823266427), StringTable.Lookup(-823305398));
@@ -73,7 +73,7 @@ sealed class SignatureWriter : ContentWriter2
       writer.WriteAttribute(StringTable.Lookup(-823323296), current.Key.ToString());
       writer.WriteAttribute(StringTable.Lookup(-823305217), region.IsReference().ToString());
       // The reference case writes the looked-up value's ToString rather than the stored key.
-      writer.Writer().WriteCData(region.IsReference() ? Context().References()[text].ToString() : region.Value());
+      writer.GetXmlWriter().WriteCData(region.IsReference() ? Context().References()[text].ToString() : region.Value());
       writer.WriteEndElement();
      }
     }
@@ -88,7 +88,7 @@ sealed class SignatureWriter : ContentWriter2
  /// <summary>
  /// Permission and encryption flags are always written; raw data and comment only when present.
  /// </summary>
- void WriteOptions ( ElementWriter3 writer )
+ void WriteOptions ( MarkupWriter writer )
  {
   writer.WriteStartElement(StringTable.Lookup(-823305235));
   WriteOption(writer, StringTable.Lookup(-823305248), Context().Settings().AllowPrint().ToString(), true);
@@ -113,18 +113,18 @@ sealed class SignatureWriter : ContentWriter2
   }
   writer.WriteEndElement();
  }
- static void WriteOption ( ElementWriter3 writer, string name, string value, bool encoded )
+ static void WriteOption ( MarkupWriter writer, string name, string value, bool encoded )
  {
   writer.WriteStartElement(StringTable.Lookup(-823306015));
   writer.WriteAttribute(StringTable.Lookup(-823266427), name);
   writer.WriteAttribute(StringTable.Lookup(-823306091), encoded.ToString());
-  writer.Writer().WriteCData(value);
+  writer.GetXmlWriter().WriteCData(value);
   writer.WriteEndElement();
  }
  /// <summary>
  /// Empty table elements are still written when no value has text.
  /// </summary>
- static void WriteOptionTable ( ElementWriter3 writer, string name, System.Collections.Generic.Dictionary<string, string> values )
+ static void WriteOptionTable ( MarkupWriter writer, string name, System.Collections.Generic.Dictionary<string, string> values )
  {
   writer.WriteStartElement(StringTable.Lookup(-823306111));
   writer.WriteAttribute(StringTable.Lookup(-823266427), name);

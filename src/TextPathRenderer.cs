@@ -39,7 +39,7 @@ internal sealed class TextPathRenderer : TextRendererBase
 		this.simulateStyles = simulateStyles;
 		// Design units are units-per-em times ten; for 2048 units and a 12 point font the scale is
 		// 12 / 20480.
-		this.designUnits = this.font.GetMetrics().GetUnitsPerEm() * 10f;
+		this.designUnits = this.font.GetMetrics().GetHeight() * 10f;
 		this.unitScale = this.font.GetFontSize() / this.designUnits;
 		GlyphPath paths = new GlyphPath();
 		paths.SetFillMode(FillMode.Winding);
@@ -55,7 +55,7 @@ internal sealed class TextPathRenderer : TextRendererBase
 		bool hasOutline = glyph != null && glyph.GetFigures() != null;
 		// Uses the layout's own outline when present and clones it so the shared entry is not
 		// transformed; a space without an outline draws nothing.
-		GlyphPath path = hasOutline ? glyph.GetFigures().Clone() : (c != ' ' ? this.glyphs[this.encoder.GetUnicodeAt(c)].GetGlyphPath() : null);
+		GlyphPath path = hasOutline ? glyph.GetFigures().Clone() : (c != ' ' ? this.glyphs[this.encoder.GetUnicodeAt(c)].CreatePath() : null);
 		if (path != null)
 		{
 			this.PlaceGlyph(path, hasOutline, glyphIndex);
@@ -79,7 +79,7 @@ internal sealed class TextPathRenderer : TextRendererBase
 		char c = this.GetText()[index];
 		if (c != ' ')
 		{
-			GlyphPath path = this.glyphs[this.encoder.GetUnicodeAt(c)].GetGlyphPath();
+			GlyphPath path = this.glyphs[this.encoder.GetUnicodeAt(c)].CreatePath();
 			this.PlaceGlyph(path, false, 0);
 			this.outline.AppendContainer(path);
 		}

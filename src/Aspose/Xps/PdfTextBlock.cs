@@ -20,7 +20,7 @@ namespace Aspose.Xps
             // selectedIndex must be a valid index into options, because writing and drawing both
             // read options[selectedIndex].
             selectedIndex = field.GetSelectedIndex();
-            options = field.GetOptions();
+            options = field.GetItems();
             font = field.GetFont();
             AdjustBounds();
             // Must run after AdjustBounds, because the appearance size comes from the adjusted
@@ -38,24 +38,24 @@ namespace Aspose.Xps
         }
         protected override void WriteBody(ContentWriter writer)
         {
-            writer.WriteRaw(StringTable.Lookup(-823297743));
+            writer.Write(StringTable.Lookup(-823297743));
             for (int i = 0; i < options.Count; i++)
             {
-                writer.WriteText(options[i]);
+                writer.Write(writer.FormatString(options[i]));
                 writer.WriteSpace();
             }
-            writer.WriteRaw(StringTable.Lookup(-823263753));
-            writer.WriteTextEntry(StringTable.Lookup(-823297756), options[selectedIndex]);
-            writer.WriteEntry(StringTable.Lookup(-823297569), this.DescribeElement(font, color), false);
-            writer.WriteRaw(StringTable.Lookup(-823297686));
-            writer.BeginDictionary();
-            writer.WriteKey(StringTable.Lookup(-823297170));
-            writer.WriteReference(appearance.GetReference());
-            writer.EndDictionary();
+            writer.Write(StringTable.Lookup(-823263753));
+            writer.nmx(StringTable.Lookup(-823297756), options[selectedIndex], true);
+            writer.nmx(StringTable.Lookup(-823297569), this.DescribeElement(font, color), false);
+            writer.Write(StringTable.Lookup(-823297686));
+            writer.nna();
+            writer.nmx(StringTable.Lookup(-823297170));
+            writer.nmx(appearance.GetReference());
+            writer.nnb();
         }
         protected override void WriteFooter(ContentWriter writer)
         {
-            appearance.WriteContent(writer);
+            appearance.WriteTo(writer);
         }
         /// <summary>
         /// Widens the field by 10 and lowers its bottom by 2, both clamped to the owner's width and
@@ -82,7 +82,7 @@ namespace Aspose.Xps
         }
         private void CreateAppearance()
         {
-            appearance = new ImageResource(Settings);
+            appearance = new ImageResource(SettingsProvider);
             appearance.Bounds(new RectangleF(0f, 0f, GetBounds().Width, GetBounds().Height));
             appearance.ImageStream(BuildAppearanceStream());
         }

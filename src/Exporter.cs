@@ -1,0 +1,7 @@
+/// <summary>
+/// An entry that writes itself through a formatter.
+/// </summary>
+internal abstract class Exporter
+{
+    public abstract void Write(NumberFormatter writer);
+}
