@@ -10,6 +10,7 @@ internal sealed class DocumentContext3
     private readonly ContentStateWriter stateWriter;
     private readonly ResourceStore resources;
     private int lastNumber;
+    private System.Drawing.SizeF pageSize;
 
     internal DocumentContext3(NativeSaveOptions options)
     {
@@ -40,20 +41,25 @@ internal sealed class DocumentContext3
     }
 
     /// <summary>
-    /// True when the file follows PDF/A-1, which has no transparency: translucent colours are then
-    /// blended with white instead of written with their alpha.
-    /// </summary>
-    internal bool rfe()
-    {
-        return IsEnabled();
-    }
-
-    /// <summary>
-    /// True for the PDF/A-1 levels, which also ask for the extra font entries (the CID set).
+    /// True for the PDF/A-1 levels, which ask for an output intent, metadata and the font's CID
+    /// set, and have no transparency (translucent colours are blended with white instead).
     /// </summary>
     internal bool IsEnabled()
     {
         return options.rim() != PdfComplianceCore.Pdf15;
+    }
+
+    /// <summary>
+    /// Size in points of the page being written.
+    /// </summary>
+    internal System.Drawing.SizeF GetPageSize()
+    {
+        return pageSize;
+    }
+
+    internal void SetPageSize(System.Drawing.SizeF value)
+    {
+        pageSize = value;
     }
 
     /// <summary>

@@ -21,7 +21,7 @@ internal sealed class FontTableWriter : FontComponent
         headerTable = new HeadTable2(a);
         // Glyph and location tables exist only when glyph data is included; the writing later
         // depends on the same setting.
-        if (SettingsProvider.IncludesGlyphData())
+        if (SettingsProvider.IsEnabled())
         {
             glyphTable = new GlyphTable(SettingsProvider);
             locaTable = new LocaTable(SettingsProvider);
@@ -29,31 +29,31 @@ internal sealed class FontTableWriter : FontComponent
     }
 
     /// <summary>Writes the component and its tables.</summary>
-    public override void WriteTables(ContentWriter a)
+    public override void WriteTo(ContentWriter a)
     {
-        a.StartElement(GetElementName());
+        a.nmx(GetElementName());
         // Registration happens before any content is written.
-        a.RegisterComponent(this);
-        a.OpenContent();
+        a.cin(this);
+        a.nna();
 
-        a.WriteValue(StringTable.Lookup(-823297371), StringTable.Lookup(-823297625));
-        a.WriteValue(StringTable.Lookup(-823296428), nameTable.GetReference());
-        a.WriteValue(StringTable.Lookup(-823296437), headerTable.GetVersion());
+        a.nmz(StringTable.Lookup(-823297371), StringTable.Lookup(-823297625));
+        a.nmz(StringTable.Lookup(-823296428), nameTable.GetReference());
+        a.nmz(StringTable.Lookup(-823296437), headerTable.GetReference());
 
         if (!headerTable.IsDefault())
-            a.WriteValue(StringTable.Lookup(-823296389), StringTable.Lookup(-823296405));
+            a.nmz(StringTable.Lookup(-823296389), StringTable.Lookup(-823296405));
 
         if (cffTable != null)
-            a.WriteValue(StringTable.Lookup(-823296492), cffTable.GetReference());
+            a.nmz(StringTable.Lookup(-823296492), cffTable.GetReference());
 
         if (fontFamily != FontFamilyClass.None)
-            a.WriteValue(StringTable.Lookup(-823296449), EnumLabels.GetLabel(fontFamily));
+            a.nmz(StringTable.Lookup(-823296449), EnumLabels.GetLabel(fontFamily));
 
         if (weightClass != AlignmentKind.None)
         {
             // The same key as the non-default header value is written here too, so both may be
             // present.
-            a.WriteValue(StringTable.Lookup(-823296389), EnumLabels.GetLabel(weightClass));
+            a.nmz(StringTable.Lookup(-823296389), EnumLabels.GetLabel(weightClass));
             // A Justify weight class sets alignment on the CFF table, creating it if needed; this
             // happens after the CFF reference check above, so that reference is not written for a
             // table created here.
@@ -64,41 +64,41 @@ internal sealed class FontTableWriter : FontComponent
         // HasPostTable is checked instead of calling GetPostTable, which would create an empty
         // table.
         if (HasPostTable())
-            a.WriteValue(StringTable.Lookup(-823296471), GetPostTable().GetReference());
+            a.nmz(StringTable.Lookup(-823296471), GetPostTable().GetReference());
 
-        if (SettingsProvider.IncludesGlyphData())
+        if (SettingsProvider.IsEnabled())
         {
-            a.WriteValue(StringTable.Lookup(-823296295), locaTable.GetReference());
-            a.WriteValue(StringTable.Lookup(-823296311), StringTable.Lookup(-823263954));
+            a.nmz(StringTable.Lookup(-823296295), locaTable.GetReference());
+            a.nmz(StringTable.Lookup(-823296311), StringTable.Lookup(-823263954));
 
-            a.StartElement(StringTable.Lookup(-823263962));
-            a.OpenContent();
-            a.WriteValue(StringTable.Lookup(-823297371), StringTable.Lookup(-823296268));
-            a.StartElement(StringTable.Lookup(-823296288), StringTable.Lookup(-823296364), true);
-            a.WriteValue(StringTable.Lookup(-823297201), StringTable.Lookup(-823296324));
-            a.StartElement(StringTable.Lookup(-823296337), StringTable.Lookup(-823296178), true);
-            a.WriteValue(StringTable.Lookup(-823296131), glyphTable.GetReference());
-            a.EndElement();
-            a.StartElement(StringTable.Lookup(-823263753));
+            a.nmx(StringTable.Lookup(-823263962));
+            a.nna();
+            a.nmz(StringTable.Lookup(-823297371), StringTable.Lookup(-823296268));
+            a.nmx(StringTable.Lookup(-823296288), StringTable.Lookup(-823296364), true);
+            a.nmz(StringTable.Lookup(-823297201), StringTable.Lookup(-823296324));
+            a.nmx(StringTable.Lookup(-823296337), StringTable.Lookup(-823296178), true);
+            a.nmz(StringTable.Lookup(-823296131), glyphTable.GetReference());
+            a.nnb();
+            a.nmx(StringTable.Lookup(-823263753));
         }
 
         // The referenced tables are written only after the main element is closed and flushed.
-        a.EndElement();
-        a.Flush();
+        a.nnb();
+        a.pjn();
 
         if (cffTable != null)
-            cffTable.WriteProperties(a);
+            cffTable.WriteTo(a);
 
         if (HasPostTable())
-            GetPostTable().WriteTables(a);
+            GetPostTable().WriteTo(a);
 
-        nameTable.WriteTables(a);
+        nameTable.WriteTo(a);
         headerTable.WriteTo(a);
 
-        if (SettingsProvider.IncludesGlyphData())
+        if (SettingsProvider.IsEnabled())
         {
-            glyphTable.WriteTables(a);
-            locaTable.WriteTables(a);
+            glyphTable.WriteTo(a);
+            locaTable.WriteTo(a);
         }
     }
     /// <summary>

@@ -94,10 +94,10 @@ internal sealed class PathStrokeWriter
 
     private void WriteSolidFill(BrushSource brush, bool flag)
     {
-        Color2 color = brush.gai();
+        Color2 color = brush.GetColor();
         // When the context asks for it, a partly transparent colour is combined with opaque white
         // instead of being written with its alpha.
-        if (this.context.rfe() && brush.gai().qvf() < byte.MaxValue)
+        if (this.context.IsEnabled() && brush.GetColor().qvf() < byte.MaxValue)
         {
             color = Color2.hua(color, new Color2(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue));
         }

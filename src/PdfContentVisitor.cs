@@ -16,10 +16,14 @@ internal sealed class PdfContentVisitor : ElementVisitor
     private readonly ContentStateWriter state;
     private readonly Stack<PathRecorder> paths = new Stack<PathRecorder>();
     private readonly Stack<float> opacities = new Stack<float>();
+    private readonly PdfDocumentWriter document;
+    private readonly ParentContext page;
 
-    internal PdfContentVisitor(DocumentContext3 context, ContentStreamBuilder builder)
+    internal PdfContentVisitor(PdfDocumentWriter document, ContentStreamBuilder builder, ParentContext page)
     {
-        this.context = context;
+        this.document = document;
+        this.page = page;
+        context = document.GetContext();
         this.builder = builder;
         state = context.rfd();
         opacities.Push(1f);
@@ -27,6 +31,7 @@ internal sealed class PdfContentVisitor : ElementVisitor
 
     public override void Enter(BoxSize page)
     {
+        context.SetPageSize(new SizeF(page.GetWidth(), page.GetHeight()));
         state.ResetState();
         state.SaveState(builder);
         state.ApplyTransform(new AffineMatrix2(1f, 0f, 0f, -1f, 0f, page.GetHeight()), builder);
@@ -185,6 +190,24 @@ internal sealed class PdfContentVisitor : ElementVisitor
         builder.WriteMatrix(new AffineMatrix2(area.Width, 0f, 0f, -area.Height, area.X, area.Y + area.Height), "cm");
         builder.cai(name + " Do");
         state.RestoreState(builder);
+    }
+
+    /// <summary>
+    /// Form fields go into the document's form, with their widgets on this page.
+    /// </summary>
+    public override void Enter(CheckBoxData field)
+    {
+        document.GetForm().Add(field, page);
+    }
+
+    public override void Enter(ArcOperation field)
+    {
+        document.GetForm().Add(field, page);
+    }
+
+    public override void Enter(ResourceEntry4 field)
+    {
+        document.GetForm().Add(field, page);
     }
 
     /// <summary>

@@ -15,6 +15,7 @@ internal sealed class PdfImage : ContentStreamBuilder
     private readonly bool isJpeg;
     private readonly bool isMask;
     private readonly PdfImage softMask;
+    private bool interpolate;
 
     private PdfImage(DocumentContext3 context, int width, int height, bool isJpeg, bool isMask, PdfImage softMask) : base(context)
     {
@@ -81,6 +82,14 @@ internal sealed class PdfImage : ContentStreamBuilder
     }
 
     /// <summary>
+    /// Asks readers to smooth the image when they scale it.
+    /// </summary>
+    internal void SetInterpolate(bool value)
+    {
+        interpolate = value;
+    }
+
+    /// <summary>
     /// JPEG data passes through under DCTDecode; samples are always Flate-compressed, whatever the
     /// text compression.
     /// </summary>
@@ -101,6 +110,8 @@ internal sealed class PdfImage : ContentStreamBuilder
         writer.nmx("/BitsPerComponent", 8);
         if (softMask != null)
             writer.nmz("/SMask", softMask.GetReference());
+        if (interpolate)
+            writer.nmx("/Interpolate", true);
     }
 
     public override void WriteTo(ContentWriter writer)

@@ -22,11 +22,12 @@ internal static class PdfWriter
         foreach (BoxSize page in pages)
         {
             ContentStreamBuilder content = new ContentStreamBuilder(context);
-            using (PdfContentVisitor visitor = new PdfContentVisitor(context, content))
+            ParentContext annotations = new ParentContext(context, page.GetWidth(), page.GetHeight());
+            using (PdfContentVisitor visitor = new PdfContentVisitor(document, content, annotations))
             {
                 page.Render(visitor);
             }
-            document.AddPage(page.GetWidth(), page.GetHeight(), content);
+            document.AddPage(page.GetWidth(), page.GetHeight(), content, annotations);
         }
         document.Close();
     }

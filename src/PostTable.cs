@@ -1,3 +1,4 @@
+using Aspose.Xps;
 internal sealed class PostTable : FontComponent
 {
     private bool hasFileName;
@@ -7,7 +8,7 @@ internal sealed class PostTable : FontComponent
     internal PostTable(DocumentContext3 context) : base(context)
     {
     }
-    public override void Serialize(ContentWriter writer)
+    public override void WriteTo(ContentWriter writer)
     {
         writer.cin(this);
         writer.nna();
@@ -41,7 +42,7 @@ internal sealed class PostTable : FontComponent
         formatter.nna();
         foreach (StyledFontBase font in this.fonts.Values)
         {
-            formatter.nmz(string.Format(StringTable.Lookup(-823297049), font.jaa()), font.rcz());
+            formatter.nmz(string.Format(StringTable.Lookup(-823297049), font.GetName()), font.GetReference());
         }
         formatter.nnb();
         formatter.nnb();
@@ -61,7 +62,7 @@ internal sealed class PostTable : FontComponent
     public void SetFileName(OutputName name)
     {
         this.hasFileName = true;
-        this.fileName = name.rcz();
+        this.fileName = name.GetReference();
     }
     /// <summary>
     /// The owner is notified before the duplicate-name check, so a rejected item has already been
@@ -81,7 +82,7 @@ internal sealed class PostTable : FontComponent
         System.Text.StringBuilder builder = new System.Text.StringBuilder(StringTable.Lookup(-823297092));
         foreach (RenderableElement item in this.items.Values)
         {
-            builder.Append(item.rcz());
+            builder.Append(item.GetReference());
             builder.Append(' ');
         }
         if (this.hasFileName)
@@ -94,10 +95,10 @@ internal sealed class PostTable : FontComponent
     }
     internal StyledFontBase AddReference(FontInfo info)
     {
-        StyledFontBase font = SettingsProvider.rew().nyq(info, true, izz().rev().ris());
+        StyledFontBase font = SettingsProvider.GetResources().nyq(info, true, izz().rev().ris());
         // Fonts are keyed by the same value used in their section entry. Adding a font with the
         // same key replaces the earlier one instead of throwing.
-        this.fonts[font.jaa()] = font;
+        this.fonts[font.GetName()] = font;
         return font;
     }
 }

@@ -14,7 +14,7 @@ internal class RenderVisitorBase : ElementVisitor
 {
     private readonly AppearanceOptions options;
     private Graphics graphics;
-    private readonly Stack<GraphicsState> states = new Stack<GraphicsState>();
+    private readonly Stack<System.Drawing.Drawing2D.GraphicsState> states = new Stack<System.Drawing.Drawing2D.GraphicsState>();
     private readonly Stack<float> opacities = new Stack<float>();
     private readonly Stack<PathRecorder> paths = new Stack<PathRecorder>();
 

@@ -61,6 +61,42 @@ internal sealed class ResourceStore : FontComponent
     }
 
     /// <summary>
+    /// A pattern that paints the brush over the page being written.
+    /// </summary>
+    internal brx nyq(FontSource2 source)
+    {
+        return new brx(izz(), source, izz().GetPageSize());
+    }
+
+    /// <summary>
+    /// An image object for encoded image bytes, cropped to the source rectangle when one is given,
+    /// and smoothed when scaled if the mode asks for it.
+    /// </summary>
+    internal bfb nyq(byte[] data, ImageData source, bwp interpolation)
+    {
+        PdfImage image;
+        using (System.IO.MemoryStream stream = new System.IO.MemoryStream(data))
+        using (System.Drawing.Image decoded = System.Drawing.Image.FromStream(stream))
+        {
+            System.Drawing.RectangleF area = ImageData.IsNullOrEmpty(source)
+                ? new System.Drawing.RectangleF(0f, 0f, decoded.Width, decoded.Height)
+                : source.ToRectangleF();
+            int width = System.Math.Max(1, (int)System.Math.Round(area.Width));
+            int height = System.Math.Max(1, (int)System.Math.Round(area.Height));
+            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+            {
+                using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap))
+                {
+                    graphics.DrawImage(decoded, new System.Drawing.RectangleF(0f, 0f, width, height), area, System.Drawing.GraphicsUnit.Pixel);
+                }
+                image = PdfImage.Create(izz(), bitmap);
+            }
+        }
+        image.SetInterpolate(interpolation == bwp.Smooth);
+        return new bfb(image, AddObject(image));
+    }
+
+    /// <summary>
     /// Adds an image or form and returns its resource name.
     /// </summary>
     internal string AddObject(FontComponent item)

@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+
+/// <summary>
+/// The document outline. Entries come in document order with a level (1 for the top); an entry
+/// becomes a child of the latest entry above its level. Entries deeper than the outline height
+/// are left out (a height of 0 keeps every level), and entries above the expansion level are
+/// shown open.
+/// </summary>
+internal sealed class HeadTable2 : FontComponent
+{
+    private sealed class OutlineItem
+    {
+        internal int Number;
+        internal string Title;
+        internal int Level;
+        internal int PageNumber;
+        internal float Top;
+        internal readonly List<OutlineItem> Children = new List<OutlineItem>();
+    }
+
+    private readonly List<OutlineItem> top = new List<OutlineItem>();
+    private readonly List<OutlineItem> chain = new List<OutlineItem>();
+
+    internal HeadTable2(DocumentContext3 context) : base(context)
+    {
+    }
+
+    /// <summary>
+    /// Adds an entry pointing at a page object, with top the height on the page (in page space)
+    /// the view goes to.
+    /// </summary>
+    internal void AddEntry(string title, int level, int pageNumber, float top)
+    {
+        int height = SettingsProvider.rev().GetOutlineTreeHeight();
+        level = Math.Max(1, level);
+        if (height > 0 && level > height)
+            return;
+        OutlineItem item = new OutlineItem();
+        item.Number = SettingsProvider.AllocateNumber();
+        item.Title = title ?? string.Empty;
+        item.Level = level;
+        item.PageNumber = pageNumber;
+        item.Top = top;
+        while (chain.Count > 0 && chain[chain.Count - 1].Level >= level)
+            chain.RemoveAt(chain.Count - 1);
+        if (chain.Count == 0)
+            this.top.Add(item);
+        else
+            chain[chain.Count - 1].Children.Add(item);
+        chain.Add(item);
+    }
+
+    /// <summary>
+    /// True while the outline has no entries.
+    /// </summary>
+    internal bool IsDefault()
+    {
+        return top.Count == 0;
+    }
+
+    public override void WriteTo(ContentWriter writer)
+    {
+        writer.cin(this);
+        writer.nna();
+        writer.nmx("/Type", "/Outlines", false);
+        if (top.Count > 0)
+        {
+            writer.nmz("/First", Reference(top[0].Number));
+            writer.nmz("/Last", Reference(top[top.Count - 1].Number));
+        }
+        writer.nmx("/Count", CountVisible(top));
+        writer.nnb();
+        writer.pjn();
+        WriteLevel(writer, top, rcy());
+    }
+
+    private bool IsOpen(OutlineItem item)
+    {
+        return item.Level < SettingsProvider.rev().GetOutlineTreeExpansionLevel();
+    }
+
+    private int CountVisible(List<OutlineItem> items)
+    {
+        int count = items.Count;
+        foreach (OutlineItem item in items)
+        {
+            if (IsOpen(item))
+                count += CountVisible(item.Children);
+        }
+        return count;
+    }
+
+    private void WriteLevel(ContentWriter writer, List<OutlineItem> items, int parentNumber)
+    {
+        for (int i = 0; i < items.Count; i++)
+        {
+            OutlineItem item = items[i];
+            writer.cin(item.Number);
+            writer.nna();
+            writer.nmx("/Title", item.Title, true);
+            writer.nmz("/Parent", Reference(parentNumber));
+            if (i > 0)
+                writer.nmz("/Prev", Reference(items[i - 1].Number));
+            if (i < items.Count - 1)
+                writer.nmz("/Next", Reference(items[i + 1].Number));
+            if (item.Children.Count > 0)
+            {
+                writer.nmz("/First", Reference(item.Children[0].Number));
+                writer.nmz("/Last", Reference(item.Children[item.Children.Count - 1].Number));
+                writer.nmx("/Count", IsOpen(item) ? CountVisible(item.Children) : -item.Children.Count);
+            }
+            writer.nmz("/Dest", "[" + Reference(item.PageNumber) + " /XYZ 0 " + NumberFormatter.FormatNumber(item.Top) + " 0]");
+            writer.nnb();
+            writer.pjn();
+            WriteLevel(writer, item.Children, item.Number);
+        }
+    }
+
+    private static string Reference(int number)
+    {
+        return number.ToString(CultureInfo.InvariantCulture) + " 0 R";
+    }
+}

@@ -1,0 +1,27 @@
+/// <summary>
+/// An image placed through the page resources: the image object and the name it is drawn by.
+/// </summary>
+internal sealed class bfb
+{
+    private readonly PdfImage image;
+    private readonly string name;
+
+    internal bfb(PdfImage image, string name)
+    {
+        this.image = image;
+        this.name = name;
+    }
+
+    internal PdfImage GetImage()
+    {
+        return image;
+    }
+
+    /// <summary>
+    /// The resource name.
+    /// </summary>
+    internal string jaa()
+    {
+        return name;
+    }
+}
