@@ -82,7 +82,7 @@ internal sealed class NameTable : FontComponent
             if (page.Annotations != null && page.Annotations.GetAnnotations().Count > 0)
             {
                 StringBuilder annotations = new StringBuilder("[");
-                foreach (RenderableElement annotation in page.Annotations.GetAnnotations())
+                foreach (FontComponent annotation in page.Annotations.GetAnnotations())
                 {
                     if (annotations.Length > 1)
                         annotations.Append(' ');

@@ -124,7 +124,7 @@ internal sealed class PageRenderer : at
         }
         StrokeStyle pen = CreatePen(path);
         GlyphPath filled = CreateGeometry(path.Data, true);
-        filled.SetFontSource(CreateFill(path.Fill, path.Data));
+        filled.SetFontSource(CreateFill(path.Fill, AreaFor(path.Fill, path.Data, 0f)));
         filled.SetBrush(pen);
         PlaceContent(filled, path);
         parent.AddChild(filled);
@@ -165,7 +165,8 @@ internal sealed class PageRenderer : at
         }
         SizeF size = new SizeF(width, font.GetAscent() + font.GetDescent());
         PointF origin = new PointF(glyphs.OriginX, glyphs.OriginY);
-        TextBlock2 text = new TextBlock2(font, CreateFill(glyphs.Fill, null), (StrokeStyle)null, origin, glyphs.UnicodeString, size, 0f);
+        RectangleF area = new RectangleF(origin.X, origin.Y - font.GetAscent(), size.Width, size.Height);
+        TextBlock2 text = new TextBlock2(font, CreateFill(glyphs.Fill, area), (StrokeStyle)null, origin, glyphs.UnicodeString, size, 0f);
         if (glyphs.RenderTransform != null)
         {
             text.SetFillStyle(glyphs.RenderTransform.GetMatrixValues().Clone());
@@ -387,7 +388,7 @@ internal sealed class PageRenderer : at
         {
             return null;
         }
-        FontSource2 brush = CreateFill(path.Stroke, path.Data);
+        FontSource2 brush = CreateFill(path.Stroke, AreaFor(path.Stroke, path.Data, path.StrokeThickness / 2f));
         if (brush == null)
         {
             return null;
@@ -447,9 +448,10 @@ internal sealed class PageRenderer : at
 
     /// <summary>
     /// The scene fill of a model brush, with the brush opacity folded into its colours; null for
-    /// no brush or a kind the scene cannot draw.
+    /// no brush or a kind the scene cannot draw. The area (element coordinates) is what a radial
+    /// gradient must cover.
     /// </summary>
-    private FontSource2 CreateFill(XpsBrush brush, XpsPathGeometry area)
+    private FontSource2 CreateFill(XpsBrush brush, RectangleF area)
     {
         XpsSolidColorBrush solid = brush as XpsSolidColorBrush;
         if (solid != null)
@@ -460,6 +462,11 @@ internal sealed class PageRenderer : at
         if (linear != null)
         {
             return CreateLinearGradient(linear);
+        }
+        XpsRadialGradientBrush radial = brush as XpsRadialGradientBrush;
+        if (radial != null)
+        {
+            return CreateRadialGradient(radial, area);
         }
         XpsImageBrush image = brush as XpsImageBrush;
         if (image != null)
@@ -507,6 +514,87 @@ internal sealed class PageRenderer : at
             shading.SetTransform(brush.Transform.GetMatrixValues().Clone());
         }
         return shading;
+    }
+
+    /// <summary>
+    /// For a radial gradient (the only fill that needs it), the box around the geometry (all its
+    /// figures, transform applied) grown by a margin on each side; empty for other brushes.
+    /// </summary>
+    private static RectangleF AreaFor(XpsBrush brush, XpsPathGeometry geometry, float margin)
+    {
+        if (!(brush is XpsRadialGradientBrush))
+        {
+            return RectangleF.Empty;
+        }
+        GlyphPath all = CreateGeometry(geometry, true);
+        all.AppendContainer(CreateGeometry(geometry, false));
+        RectangleF bounds = new BoundsCalculator().CalculateBounds(all);
+        bounds.Inflate(margin, margin);
+        return bounds;
+    }
+
+    /// <summary>
+    /// The scene has no radial fill, so the gradient is drawn into an image covering the area, at
+    /// two pixels per unit: the ellipse (through the brush transform) is filled with GDI+'s path
+    /// gradient from the origin outwards, and the rest of the area with the last stop colour.
+    /// </summary>
+    private static ImageBrush CreateRadialGradient(XpsRadialGradientBrush brush, RectangleF area)
+    {
+        if (brush.GradientStops == null || brush.GradientStops.Count == 0 || area.Width <= 0f || area.Height <= 0f
+            || brush.RadiusX <= 0f || brush.RadiusY <= 0f)
+        {
+            return null;
+        }
+        const float PixelsPerUnit = 2f;
+        List<ColorStop> stops = new List<ColorStop>();
+        foreach (XpsGradientStop stop in brush.GradientStops)
+        {
+            stops.Add(new ColorStop(ToColor2(stop.Color, brush.Opacity), Math.Max(0f, Math.Min(1f, stop.Offset))));
+        }
+        stops.Sort((x, y) => x.GetOffset().CompareTo(y.GetOffset()));
+        // GDI+ counts blend positions from the edge (0) to the centre (1), the reverse of the
+        // stop offsets, and wants both ends present.
+        ColorBlend blend = new ColorBlend(stops.Count + 2);
+        blend.Colors[0] = stops[stops.Count - 1].GetColor().ToColor();
+        blend.Positions[0] = 0f;
+        for (int i = 0; i < stops.Count; i++)
+        {
+            ColorStop stop = stops[stops.Count - 1 - i];
+            blend.Colors[i + 1] = stop.GetColor().ToColor();
+            blend.Positions[i + 1] = 1f - stop.GetOffset();
+        }
+        blend.Colors[stops.Count + 1] = stops[0].GetColor().ToColor();
+        blend.Positions[stops.Count + 1] = 1f;
+        int width = Math.Max(1, (int)Math.Ceiling(area.Width * PixelsPerUnit));
+        int height = Math.Max(1, (int)Math.Ceiling(area.Height * PixelsPerUnit));
+        using (Bitmap bitmap = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+        using (MemoryStream stream = new MemoryStream())
+        {
+            using (Graphics graphics = Graphics.FromImage(bitmap))
+            using (GraphicsPath ellipse = new GraphicsPath())
+            {
+                graphics.SmoothingMode = SmoothingMode.HighQuality;
+                graphics.Clear(blend.Colors[0]);
+                graphics.ScaleTransform(PixelsPerUnit, PixelsPerUnit);
+                graphics.TranslateTransform(-area.X, -area.Y);
+                if (brush.Transform != null && !brush.Transform.IsIdentity)
+                {
+                    graphics.MultiplyTransform(MatrixConverter.erc(brush.Transform.GetMatrixValues()));
+                }
+                ellipse.AddEllipse(brush.Center.X - brush.RadiusX, brush.Center.Y - brush.RadiusY, 2f * brush.RadiusX, 2f * brush.RadiusY);
+                using (PathGradientBrush gradient = new PathGradientBrush(ellipse))
+                {
+                    gradient.CenterPoint = brush.GradientOrigin;
+                    gradient.InterpolationColors = blend;
+                    graphics.FillPath(gradient, ellipse);
+                }
+            }
+            bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+            ImageBrush fill = new ImageBrush(stream.ToArray());
+            fill.SetTransform(new AffineMatrix2(1f / PixelsPerUnit, 0f, 0f, 1f / PixelsPerUnit, area.X, area.Y));
+            fill.SetWrapMode(WrapMode.Clamp);
+            return fill;
+        }
     }
 
     private static ImageBrush CreateImageFill(XpsImageBrush brush)

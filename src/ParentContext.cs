@@ -9,7 +9,7 @@ internal sealed class ParentContext
     private readonly DocumentContext3 context;
     private readonly float width;
     private readonly float height;
-    private readonly List<RenderableElement> annotations = new List<RenderableElement>();
+    private readonly List<FontComponent> annotations = new List<FontComponent>();
 
     internal ParentContext(DocumentContext3 context, float width, float height)
     {
@@ -36,12 +36,12 @@ internal sealed class ParentContext
     /// <summary>
     /// Places the field's annotation on the page.
     /// </summary>
-    internal void cml(RenderableElement item)
+    internal void cml(FontComponent item)
     {
         annotations.Add(item);
     }
 
-    internal List<RenderableElement> GetAnnotations()
+    internal List<FontComponent> GetAnnotations()
     {
         return annotations;
     }

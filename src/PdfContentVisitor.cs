@@ -18,6 +18,7 @@ internal sealed class PdfContentVisitor : ElementVisitor
     private readonly Stack<float> opacities = new Stack<float>();
     private readonly PdfDocumentWriter document;
     private readonly ParentContext page;
+    private readonly List<KeyValuePair<LabeledPoint2, float>> outlineMarkers = new List<KeyValuePair<LabeledPoint2, float>>();
 
     internal PdfContentVisitor(PdfDocumentWriter document, ContentStreamBuilder builder, ParentContext page)
     {
@@ -190,6 +191,24 @@ internal sealed class PdfContentVisitor : ElementVisitor
         builder.WriteMatrix(new AffineMatrix2(area.Width, 0f, 0f, -area.Height, area.X, area.Y + area.Height), "cm");
         builder.cai(name + " Do");
         state.RestoreState(builder);
+    }
+
+    /// <summary>
+    /// An outline marker: its label and level, and how far below the page's top edge its place
+    /// lies once the current transforms are applied.
+    /// </summary>
+    public override void Enter(LabeledPoint2 marker)
+    {
+        PointF place = state.TransformPoint(marker.GetLocation());
+        outlineMarkers.Add(new KeyValuePair<LabeledPoint2, float>(marker, context.GetPageSize().Height - place.Y));
+    }
+
+    /// <summary>
+    /// The outline markers met on the page, each with its distance from the top edge.
+    /// </summary>
+    internal List<KeyValuePair<LabeledPoint2, float>> GetOutlineMarkers()
+    {
+        return outlineMarkers;
     }
 
     /// <summary>

@@ -3,7 +3,8 @@ using Aspose.Xps;
 
 /// <summary>
 /// Writes rendered pages to a PDF file: one page per scene, of the scene's size in points, with
-/// the content its scene gives, under the save options.
+/// the content its scene gives and an outline entry for each outline marker, under the save
+/// options.
 /// </summary>
 internal static class PdfWriter
 {
@@ -26,8 +27,12 @@ internal static class PdfWriter
             using (PdfContentVisitor visitor = new PdfContentVisitor(document, content, annotations))
             {
                 page.Render(visitor);
+                int index = document.AddPage(page.GetWidth(), page.GetHeight(), content, annotations);
+                foreach (System.Collections.Generic.KeyValuePair<LabeledPoint2, float> marker in visitor.GetOutlineMarkers())
+                {
+                    document.AddOutline(marker.Key.GetLabel(), marker.Key.GetIndex(), index, marker.Value);
+                }
             }
-            document.AddPage(page.GetWidth(), page.GetHeight(), content, annotations);
         }
         document.Close();
     }

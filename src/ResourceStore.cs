@@ -61,14 +61,6 @@ internal sealed class ResourceStore : FontComponent
     }
 
     /// <summary>
-    /// A pattern that paints the brush over the page being written.
-    /// </summary>
-    internal brx nyq(FontSource2 source)
-    {
-        return new brx(izz(), source, izz().GetPageSize());
-    }
-
-    /// <summary>
     /// An image object for encoded image bytes, cropped to the source rectangle when one is given,
     /// and smoothed when scaled if the mode asks for it.
     /// </summary>

@@ -32,7 +32,7 @@ internal sealed class TextPathRenderer : TextRendererBase
 		this.encoder = encoder;
 		// The fallback glyph table is loaded only when the font metrics are not defined; otherwise
 		// later lookups into it would fail.
-		if (!this.font.GetMetrics().IsDefined())
+		if (!this.font.GetMetrics().IsFixedPitch())
 		{
 			this.glyphs = this.encoder.GetGlyphs();
 		}
@@ -114,9 +114,9 @@ internal sealed class TextPathRenderer : TextRendererBase
 		{
 			i.Translate(position.X - e + GetGlyphLayout().GetHorizontalOffSet(glyphIndex), position.Y - GetGlyphLayout().GetVerticalOffSet(glyphIndex), MatrixOrder.Append);
 		}
-		else if (!(this.font.GetUnderlineOffset() - this.font.GetFontSize()).Equals(0f))
+		else if (!(this.font.GetAscent() - this.font.GetFontSize()).Equals(0f))
 		{
-			i.Translate(position.X - e, position.Y + this.font.GetUnderlineOffset() - this.font.GetFontSize(), MatrixOrder.Append);
+			i.Translate(position.X - e, position.Y + this.font.GetAscent() - this.font.GetFontSize(), MatrixOrder.Append);
 		}
 		path.ApplyTransform(i);
 	}

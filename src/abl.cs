@@ -21,6 +21,20 @@ internal sealed class abl : StyledFontBase
         descriptor = new PageStructureWriter(context, this);
     }
 
+    /// <summary>
+    /// Embeds the font program as its file holds it.
+    /// </summary>
+    public override void WriteData(System.IO.Stream stream)
+    {
+        FontData file = metrics.GetFontFile();
+        if (file == null || !file.Exists())
+            return;
+        using (System.IO.Stream source = file.OpenStream())
+        {
+            source.CopyTo(stream);
+        }
+    }
+
     public override void WriteTo(ContentWriter writer)
     {
         writer.cin(this);

@@ -57,11 +57,11 @@ internal sealed class LzwEncodedContent : ContentStreamBuilder
 		this.height = height;
 	}
 
-	public override void WriteData(ContentWriter writer)
+	public override void WriteTo(ContentWriter writer)
 	{
 		// The whole buffer is queued before the base class writes the stream.
 		cah(data, 0, data.Length);
-		base.WriteData(writer);
+		base.WriteTo(writer);
 	}
 
 	internal override void WriteParameters(ContentWriter writer)
