@@ -5,9 +5,10 @@ using System.IO;
 
 /// <summary>
 /// Writes the content stream of one page from its scene: groups become saved graphics states
-/// with their transform, clip and opacity; paths are filled and stroked with their solid colours;
-/// images become image objects drawn into their rectangle. The page's y axis points down, as in
-/// the scene.
+/// with their transform, clip and opacity; paths are filled (solid colours directly, other brushes
+/// through patterns) and stroked with their solid colours; text is shown in embedded fonts;
+/// images become image objects drawn into their rectangle; form fields go into the form. The
+/// page's y axis points down, as in the scene.
 /// </summary>
 internal sealed class PdfContentVisitor : ElementVisitor
 {
@@ -73,13 +74,12 @@ internal sealed class PdfContentVisitor : ElementVisitor
             GraphicsPath outline = recorder.kyv();
             if (outline.PointCount == 0)
                 return;
-            bool fill = glyphPath.GetFontSource() != null && SetFill(glyphPath.GetFontSource());
-            bool stroke = glyphPath.GetBrush() != null && SetStroke(glyphPath.GetBrush());
+            bool fill = CanFill(glyphPath.GetFontSource());
+            bool stroke = CanStroke(glyphPath.GetBrush());
             if (!fill && !stroke)
                 return;
             state.SaveState(builder);
             ApplyTransformAndClip(glyphPath.GetTransform(), glyphPath.GetParentGroup());
-            // The colours are set again inside the saved state, where the path is painted.
             if (fill)
                 SetFill(glyphPath.GetFontSource());
             if (stroke)
@@ -127,9 +127,7 @@ internal sealed class PdfContentVisitor : ElementVisitor
     public override void Enter(TextBlock2 textBlock)
     {
         FontInfo info = textBlock.GetContainer();
-        if (info == null || info.rrt() < 0.1f || string.IsNullOrEmpty(textBlock.GetText()) || textBlock.GetStartNode() == null)
-            return;
-        if (!SetFill(textBlock.GetStartNode()))
+        if (info == null || info.rrt() < 0.1f || string.IsNullOrEmpty(textBlock.GetText()) || !CanFill(textBlock.GetStartNode()))
             return;
         StyledFontBase font = context.GetResources().nyq(info, false, context.rev().ris());
         Aspose.Xps.FontSubsetElement subset = font as Aspose.Xps.FontSubsetElement;
@@ -230,36 +228,57 @@ internal sealed class PdfContentVisitor : ElementVisitor
     }
 
     /// <summary>
-    /// Sets a solid fill colour, scaled by the group opacity. Other brushes give no fill.
+    /// True when the fill gives ink: a brush can be made from it, and a solid colour stays visible
+    /// under the group opacity.
     /// </summary>
-    private bool SetFill(FontSource2 source)
+    private bool CanFill(FontSource2 source)
+    {
+        if (source == null)
+            return false;
+        using (Brush brush = BrushCloner.idd(source, true))
+        {
+            SolidBrush solid = brush as SolidBrush;
+            return brush != null && (solid == null || ScaleAlpha(solid.Color).GetAlpha() > 0);
+        }
+    }
+
+    /// <summary>
+    /// True when the stroke gives ink: a solid pen that stays visible under the group opacity.
+    /// </summary>
+    private bool CanStroke(StrokeStyle style)
+    {
+        if (style == null)
+            return false;
+        using (Pen pen = PenFactory.ggp(style))
+        {
+            return pen != null && pen.PenType == PenType.SolidColor && ScaleAlpha(pen.Color).GetAlpha() > 0;
+        }
+    }
+
+    /// <summary>
+    /// Sets a solid fill colour, scaled by the group opacity. Any other brush fills through a
+    /// pattern that paints the brush over the page.
+    /// </summary>
+    private void SetFill(FontSource2 source)
     {
         using (Brush brush = BrushCloner.idd(source, true))
         {
             SolidBrush solid = brush as SolidBrush;
             if (solid == null)
-                return false;
-            Color2 color = ScaleAlpha(solid.Color);
-            if (color.GetAlpha() == 0)
-                return false;
-            state.SetColorWithAlpha(color, false, builder);
-            return true;
+                new PathStrokeWriter(context, context.GetResources(), builder).WriteBrushFill(source, false);
+            else
+                state.SetColorWithAlpha(ScaleAlpha(solid.Color), false, builder);
         }
     }
 
     /// <summary>
     /// Sets the stroke colour, width, cap, join and dashes from the pen the stroke style makes.
     /// </summary>
-    private bool SetStroke(StrokeStyle style)
+    private void SetStroke(StrokeStyle style)
     {
         using (Pen pen = PenFactory.ggp(style))
         {
-            if (pen == null || pen.PenType != PenType.SolidColor)
-                return false;
-            Color2 color = ScaleAlpha(pen.Color);
-            if (color.GetAlpha() == 0)
-                return false;
-            state.SetColorWithAlpha(color, true, builder);
+            state.SetColorWithAlpha(ScaleAlpha(pen.Color), true, builder);
             state.SetLineWidth(pen.Width, builder);
             state.SetLineCapStyle(pen.StartCap == LineCap.Round ? 1 : pen.StartCap == LineCap.Square ? 2 : 0, builder);
             state.SetLineJoinStyle(pen.LineJoin == LineJoin.Round ? 1 : pen.LineJoin == LineJoin.Bevel ? 2 : 0, builder);
@@ -272,7 +291,6 @@ internal sealed class PdfContentVisitor : ElementVisitor
                 builder.cah(pattern);
                 builder.cai(" " + NumberFormatter.FormatNumber(pen.DashOffset * unit) + " d");
             }
-            return true;
         }
     }
 
