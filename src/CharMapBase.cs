@@ -55,11 +55,6 @@ internal abstract class CharMapBase
         loaded = true;
     }
 
-    internal bool IsLoaded()
-    {
-        return loaded;
-    }
-
     /// <summary>
     /// Glyph index of the character, or 0 when the subtable does not map it.
     /// </summary>

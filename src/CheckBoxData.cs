@@ -74,9 +74,4 @@ internal class CheckBoxData : ContentNode
     {
         return isChecked;
     }
-
-    public void SetChecked(bool value)
-    {
-        isChecked = value;
-    }
 }

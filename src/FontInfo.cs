@@ -78,11 +78,6 @@ internal sealed class FontInfo
         return metrics.ScaleToPoints(metrics.GetAdvance(), size);
     }
 
-    public float GetUnderlineOffset()
-    {
-        return metrics.ScaleToPoints(metrics.GetUnderlinePos(), size);
-    }
-
     /// <summary>
     /// Advance of the character; text in capitals measures the upper-case letter.
     /// </summary>

@@ -14,11 +14,6 @@ internal sealed partial class ImageData2
         return pathCodecs;
     }
 
-    public void SetPathCodecs(PathStreamCodec[] value)
-    {
-        pathCodecs = value;
-    }
-
     /// <summary>
     /// An effect applies only when it holds at least one figure codec.
     /// </summary>
@@ -28,11 +23,6 @@ internal sealed partial class ImageData2
     }
 
     private PointF[] glyphOffsets;
-
-    public void SetGlyphOffsets(PointF[] value)
-    {
-        glyphOffsets = value;
-    }
 
     /// <summary>The codec at a glyph position, or null when the position has none.</summary>
     public PathStreamCodec TryGetGlyphEntry(int index)

@@ -58,7 +58,7 @@ internal abstract class ImageLoader
     {
         foreach (ResourceEntry3 entry in images.Values)
         {
-            if (SameBytes(entry.GetData(), data))
+            if (ArrayHelper.SequenceEquals(entry.GetData(), data))
             {
                 return entry;
             }
@@ -78,20 +78,4 @@ internal abstract class ImageLoader
     /// Outputs every collected font and image.
     /// </summary>
     internal abstract void ExportAll();
-
-    private static bool SameBytes(byte[] first, byte[] second)
-    {
-        if (first.Length != second.Length)
-        {
-            return false;
-        }
-        for (int i = 0; i < first.Length; i++)
-        {
-            if (first[i] != second[i])
-            {
-                return false;
-            }
-        }
-        return true;
-    }
 }

@@ -37,11 +37,6 @@ internal sealed class PdfDocumentWriter
         return context;
     }
 
-    internal StandardSecurityHandler GetSecurity()
-    {
-        return security;
-    }
-
     /// <summary>
     /// The interactive form, made on first use; its fields are placed on their pages' annotation
     /// lists.

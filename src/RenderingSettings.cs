@@ -10,9 +10,4 @@ internal sealed class RenderingSettings
     {
         return decorationEnabled;
     }
-
-    public void SetDecorationEnabled(bool value)
-    {
-        decorationEnabled = value;
-    }
 }

@@ -12,9 +12,4 @@ internal sealed class TableLoadAttribute : Attribute
     {
         this.required = required;
     }
-
-    internal bool IsRequired()
-    {
-        return required;
-    }
 }
