@@ -13,6 +13,33 @@ using Aspose.Xps.XpsModel;
 /// </summary>
 internal sealed class AbbreviatedGeometryParser
 {
+    /// <summary>
+    /// The command tokens XpsMarkupWriter writes, under the same string ids, so that path data this
+    /// library saved reads back (shared/STRINGS.md: the ids' texts stay hidden).
+    /// </summary>
+    private static readonly KeyValuePair<string, char>[] WrittenCommands =
+    {
+        new KeyValuePair<string, char>(StringTable.Lookup(-823287933), 'M'),
+        new KeyValuePair<string, char>(StringTable.Lookup(-823288073), 'm'),
+        new KeyValuePair<string, char>(StringTable.Lookup(-823287877), 'L'),
+        new KeyValuePair<string, char>(StringTable.Lookup(-823288081), 'l'),
+        new KeyValuePair<string, char>(StringTable.Lookup(-823288741), 'V'),
+        new KeyValuePair<string, char>(StringTable.Lookup(-823288177), 'v'),
+        new KeyValuePair<string, char>(StringTable.Lookup(-823287861), 'H'),
+        new KeyValuePair<string, char>(StringTable.Lookup(-823288257), 'h'),
+        new KeyValuePair<string, char>(StringTable.Lookup(-823288717), 'C'),
+        new KeyValuePair<string, char>(StringTable.Lookup(-823288153), 'c'),
+        new KeyValuePair<string, char>(StringTable.Lookup(-823287837), 'Q'),
+        new KeyValuePair<string, char>(StringTable.Lookup(-823288105), 'q'),
+        new KeyValuePair<string, char>(StringTable.Lookup(-823288733), 'A'),
+        new KeyValuePair<string, char>(StringTable.Lookup(-823287977), 'a'),
+    };
+
+    /// <summary>
+    /// The non-zero fill rule prefix XpsMarkupWriter writes.
+    /// </summary>
+    private static readonly string WrittenNonZero = StringTable.Lookup(-823219275);
+
     private readonly DocumentContext2 context;
     private readonly string text;
     private int position;
@@ -46,11 +73,16 @@ internal sealed class AbbreviatedGeometryParser
                 throw Error();
             fillRule = rule == 1 ? XpsFillRule.NonZero : XpsFillRule.EvenOdd;
         }
+        else if (string.CompareOrdinal(text, position, WrittenNonZero, 0, WrittenNonZero.Length) == 0)
+        {
+            position += WrittenNonZero.Length;
+            fillRule = XpsFillRule.NonZero;
+        }
         bool closed = false;
         SkipSeparators();
         while (position < text.Length)
         {
-            char command = text[position++];
+            char command = ReadCommand();
             bool relative = char.IsLower(command);
             char upper = char.ToUpperInvariant(command);
             if (upper == 'M')
@@ -98,6 +130,25 @@ internal sealed class AbbreviatedGeometryParser
             SkipSeparators();
         }
         return fillRule;
+    }
+
+    /// <summary>
+    /// The command at the current position: a letter, or a token XpsMarkupWriter writes.
+    /// </summary>
+    private char ReadCommand()
+    {
+        int length = 0;
+        char command = text[position];
+        foreach (KeyValuePair<string, char> token in WrittenCommands)
+        {
+            if (token.Key.Length > length && string.CompareOrdinal(text, position, token.Key, 0, token.Key.Length) == 0)
+            {
+                length = token.Key.Length;
+                command = token.Value;
+            }
+        }
+        position += Math.Max(length, 1);
+        return command;
     }
 
     /// <summary>

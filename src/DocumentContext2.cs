@@ -21,7 +21,7 @@ internal sealed class DocumentContext2
     private readonly Dictionary<string, XpsFileResource> fileResources = new Dictionary<string, XpsFileResource>();
     private readonly Dictionary<string, string> names = new Dictionary<string, string>();
     private readonly List<PageDocument> registeredPages = new List<PageDocument>();
-    private readonly XmlNamespaceManager nsManager = new XmlNamespaceManager(new NameTable());
+    private readonly XmlNamespaceManager nsManager = new XmlNamespaceManager(new System.Xml.NameTable());
     private KeyValuePair<int, DocumentEntry> currentDocument;
     private KeyValuePair<int, PageDocument> currentPage;
     private KeyValuePair<int, DocumentEntry> savedDocument;

@@ -22,6 +22,7 @@ internal sealed class PackageSource
 
     private readonly PackageParts parts = new PackageParts();
     private readonly PartRelationships relationships = new PartRelationships();
+    private readonly DynamicPackaging packaging = new DynamicPackaging();
 
     /// <summary>
     /// An empty package.
@@ -121,6 +122,14 @@ internal sealed class PackageSource
             }
             ReadRelationships(LoadXml(entries[name]), target);
         }
+    }
+
+    /// <summary>
+    /// The protection runtime's storage for this package (a stand-in: stubs/DynamicPackaging.cs).
+    /// </summary>
+    internal DynamicPackaging GetPackaging()
+    {
+        return packaging;
     }
 
     /// <summary>

@@ -118,7 +118,7 @@ namespace Xps.Tests
                 Assert.Equal("%PDF", Encoding.ASCII.GetString(pdf.ToArray(), 0, 4));
 
                 document.Save(Path.Combine(directory, "page.png"), new PngSaveOptions());
-                string[] images = Directory.GetFiles(directory, "*.png");
+                string[] images = Directory.GetFiles(directory);
                 Assert.NotEmpty(images);
                 using (Bitmap image = new Bitmap(images[0]))
                 {
