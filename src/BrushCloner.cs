@@ -26,6 +26,8 @@ internal static class BrushCloner
                 return CreateLinear(source as LinearGradientShading, applyTransform);
             case BrushType.Texture:
                 return CreateTexture(source as ImageBrush, applyTransform);
+            case BrushType.PathGradient:
+                return CreatePathGradient(source as PathGradientBrush2, applyTransform);
             default:
                 return null;
         }
@@ -74,6 +76,49 @@ internal static class BrushCloner
             brush.MultiplyTransform(MatrixConverter.erc(shading.GetTransform()), MatrixOrder.Append);
         }
         return brush;
+    }
+
+    /// <summary>
+    /// A path without figures, like a gradient without stops, gives null.
+    /// </summary>
+    private static Brush CreatePathGradient(PathGradientBrush2 shading, bool applyTransform)
+    {
+        if (shading == null || shading.GetGradientStops().Length == 0)
+        {
+            return null;
+        }
+        ColorStop[] stops = (ColorStop[])shading.GetGradientStops().Clone();
+        Array.Sort(stops, (x, y) => x.GetOffset().CompareTo(y.GetOffset()));
+        using (PathRecorder recorder = new PathRecorder())
+        {
+            shading.GetPath().Render(recorder);
+            if (recorder.kyv().PointCount == 0)
+            {
+                return null;
+            }
+            PathGradientBrush brush = new PathGradientBrush(recorder.kyv());
+            brush.CenterPoint = shading.GetCenter();
+            // GDI+ blend positions run from the outline (0) to the centre (1), the reverse of the
+            // stop offsets; the end colours are repeated at 0 and 1, which a blend must hold.
+            ColorBlend blend = new ColorBlend(stops.Length + 2);
+            blend.Colors[0] = stops[stops.Length - 1].GetColor().ToColor();
+            blend.Positions[0] = 0f;
+            for (int i = 0; i < stops.Length; i++)
+            {
+                float offset = Math.Min(1f, Math.Max(0f, stops[stops.Length - 1 - i].GetOffset()));
+                blend.Colors[i + 1] = stops[stops.Length - 1 - i].GetColor().ToColor();
+                blend.Positions[i + 1] = 1f - offset;
+            }
+            blend.Colors[stops.Length + 1] = stops[0].GetColor().ToColor();
+            blend.Positions[stops.Length + 1] = 1f;
+            brush.InterpolationColors = blend;
+            brush.WrapMode = shading.GetWrapMode();
+            if (applyTransform && !AffineMatrix2.IsNullOrIdentity(shading.GetTransform()))
+            {
+                brush.MultiplyTransform(MatrixConverter.erc(shading.GetTransform()), MatrixOrder.Append);
+            }
+            return brush;
+        }
     }
 
     private static Brush CreateTexture(ImageBrush source, bool applyTransform)

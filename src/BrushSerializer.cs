@@ -24,7 +24,7 @@ internal static class BrushSerializer
                 WriteHatchBrush(writer, imageLoader, (HatchBrush) brush);
                 return;
             case BrushType.LinearGradient:
-                WriteLinearGradientBrush(writer, imageLoader, (LinearGradientBrush2) brush);
+                WriteLinearGradientBrush(writer, imageLoader, (LinearGradientShading) brush);
                 return;
             case BrushType.PathGradient:
                 WriteImageBrush(writer, imageLoader, ConvertToImageBrush((PathGradientBrush2) brush));
@@ -74,7 +74,7 @@ internal static class BrushSerializer
         writer.WriteEndElement();
     }
 
-    private static void WriteLinearGradientBrush(MarkupWriter writer, ImageLoader imageLoader, LinearGradientBrush2 brush)
+    private static void WriteLinearGradientBrush(MarkupWriter writer, ImageLoader imageLoader, LinearGradientShading brush)
     {
         // A nonzero variation value cannot be written as a plain gradient element, so the gradient
         // is rendered to a bitmap. It is written only if it has both end points or non-empty
@@ -124,14 +124,14 @@ internal static class BrushSerializer
             }
             writer.WriteStartElement(StringTable.Lookup(-823304975));
             // Without explicit stops, the start and end colours map to offsets 0 and 1.
-            if (brush.GetColorStops() == null)
+            if (brush.GetGradientStops().Length == 0)
             {
                 WriteGradientStop(writer, brush.GetStartColor(), 0f);
                 WriteGradientStop(writer, brush.GetEndColor(), 1f);
             }
             else
             {
-                foreach (ColorStop stopItem in brush.GetColorStops())
+                foreach (ColorStop stopItem in brush.GetGradientStops())
                 {
                     WriteGradientStop(writer, stopItem.GetColor(), stopItem.GetOffset());
                 }
@@ -173,13 +173,13 @@ internal static class BrushSerializer
     private static ImageBrush ConvertToImageBrush(PathGradientBrush2 brush)
     {
         BoundsCalculator boundsCalculator = new BoundsCalculator();
-        RectangleF areaEnclosingPath = boundsCalculator.GetBounds(brush.GetPath());
+        RectangleF areaEnclosingPath = boundsCalculator.CalculateBounds(brush.GetPath());
         // Replace the path gradient with an image covering the area enclosing its path.
         using (BitmapCanvas image = new BitmapCanvas((int)areaEnclosingPath.Width, (int)areaEnclosingPath.Height))
         {
-            using (PathGradientBrush gdiBrush = (PathGradientBrush) BrushCloner.ToGdiBrush(brush, true))
+            using (PathGradientBrush gdiBrush = (PathGradientBrush) BrushCloner.idd(brush, true))
             {
-                AffineMatrix2 transformInBrush = MatrixConverter.FromGdiMatrix(gdiBrush.Transform);
+                AffineMatrix2 transformInBrush = MatrixConverter.erc(gdiBrush.Transform);
                 // The path is drawn into a bitmap whose origin is the top-left of the path bounds,
                 // so a positive offset is subtracted here and added back below with a prepended
                 // translation. Negative offsets are left as 0 on both sides, which keeps the two
@@ -208,12 +208,12 @@ internal static class BrushSerializer
         }
     }
 
-    private static ImageBrush ConvertToImageBrush(LinearGradientBrush2 brush)
+    private static ImageBrush ConvertToImageBrush(LinearGradientShading brush)
     {
         // Replace the gradient with a covering image of the same size and position and a positioning matrix.
 
         // Round bounds outward, so that the rendered area is a little bit larger than the gradient area.
-        LinearGradientBrush2 b = brush;
+        LinearGradientShading b = brush;
         RectangleF imageBounds = b.GetBounds();
         AffineMatrix2 oldBrushMatrix = b.GetTransform();
         // Floor on the origin and ceiling on the size: bounds of (2.4, 3.7, 10.2, 5.1) become (2,
@@ -225,7 +225,7 @@ internal static class BrushSerializer
         float yScale;
         xScale = yScale = 1;
 
-        using (LinearGradientBrush linearBrush = (LinearGradientBrush) BrushCloner.ToGdiBrush(b, true))
+        using (LinearGradientBrush linearBrush = (LinearGradientBrush) BrushCloner.idd(b, true))
         {
             PointF[] points = new[]
             {
@@ -255,11 +255,11 @@ internal static class BrushSerializer
         {
             using (CanvasGraphics graphics = new CanvasGraphics(image))
             {
-                using (LinearGradientBrush gdiBrush = (LinearGradientBrush) BrushCloner.ToGdiBrush(b, true))
+                using (LinearGradientBrush gdiBrush = (LinearGradientBrush) BrushCloner.idd(b, true))
                 {
                     using (MemoryStream m = new MemoryStream())
                     {
-                        AffineMatrix2 transformInBrush = MatrixConverter.FromGdiMatrix(gdiBrush.Transform);
+                        AffineMatrix2 transformInBrush = MatrixConverter.erc(gdiBrush.Transform);
                         // The gradient is drawn untransformed into the bitmap. Its original matrix
                         // is moved onto the image brush, so it is applied only once.
                         gdiBrush.Transform = new Matrix();

@@ -6,5 +6,6 @@ internal enum BrushType
     Solid = 0,
     LinearGradient = 1,
     PathGradient = 2,
-    Texture = 3
+    Texture = 3,
+    Hatch = 4
 }

@@ -10,7 +10,7 @@ using Ft = Aspose.Foundation.Drawing;
 /// Rebuilds content nodes from nested pages of stored attributes. Reads resolve against the
 /// innermost active RenderScope if there is one, and against the current page otherwise.
 /// </summary>
-internal sealed class ContentReader : ContentReaderBase, IDisposable
+internal sealed class ContentReader : LocaleProvider, IDisposable
 {
 	private readonly Stack<AttributeValue> pageStack = new Stack<AttributeValue>();
 	private readonly Dictionary<int, FontInfo> fontCache = new Dictionary<int, FontInfo>();
@@ -91,7 +91,7 @@ internal sealed class ContentReader : ContentReaderBase, IDisposable
 	{
 		if (currentPage != null)
 		{
-			currentPage.SetName(name);
+			currentPage.SetText(name);
 		}
 	}
 
@@ -594,13 +594,13 @@ internal sealed class ContentReader : ContentReaderBase, IDisposable
 					// name.
 					if (TryGetInt(StringTable.Lookup(-823214469), out dataIndex))
 					{
-						ByteArrayFontSource source = new ByteArrayFontSource(GetResources().GetData(dataIndex));
+						ByteArrayFontSource source = new ByteArrayFontSource(Context().GetData(dataIndex));
 						FontMetrics2 metrics = new TrueTypeFont().ReadFont(source, string.Empty);
-						value = new FontInfo(size, style, metrics, capitals);
+						value = new FontInfo(size, style, metrics, capitals == Ft.FontCapitals.SmallCaps);
 					}
 					else
 					{
-						value = FontManager.GetInstance().GetFont(family, size, style, capitals);
+						value = FontManager.GetInstance().GetFont(family, size, style, capitals == Ft.FontCapitals.SmallCaps);
 					}
 
 					fontCache.Add(key, value);
@@ -624,7 +624,7 @@ internal sealed class ContentReader : ContentReaderBase, IDisposable
 				int dataIndex;
 				if (TryGetInt(StringTable.Lookup(-823214469), out dataIndex))
 				{
-					value = GetResources().GetData(dataIndex);
+					value = Context().GetData(dataIndex);
 					return true;
 				}
 			}
@@ -675,7 +675,7 @@ internal sealed class ContentReader : ContentReaderBase, IDisposable
 			}
 			else
 			{
-				using (BinaryReader reader = new BinaryReader(new MemoryStream(GetResources().GetData(image.GetPathCodecs()[i].GetOffset()))))
+				using (BinaryReader reader = new BinaryReader(new MemoryStream(Context().GetData(image.GetPathCodecs()[i].GetOffset()))))
 				{
 					image.GetPathCodecs()[i].ReadFigures(reader);
 				}

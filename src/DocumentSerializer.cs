@@ -41,7 +41,7 @@ internal sealed class DocumentSerializer
 		// The writer is not closed here, so the caller's stream stays open.
 		CodecWriter writer = new CodecWriter(stream);
 		writer.SetFormatted(formatted);
-		writer.Writer().WriteNode(node);
+		writer.Writer().WriteTree(node);
 	}
 
 	public ContentNode Read(Stream stream)

@@ -9,9 +9,9 @@ internal sealed class ElementSerializer2 : NodeSerializer
     {
     }
 
-    protected override string ElementName
+    protected override string ElementName()
     {
-        get { return StringTable.Lookup(-823214994); }
+        return StringTable.Lookup(-823214994);
     }
 
     public override bool CanHandle(ContentNode node)
@@ -25,11 +25,11 @@ internal sealed class ElementSerializer2 : NodeSerializer
         ResourceEntry4 entry = shape as ResourceEntry4;
         // Attribute names must match the ones ReadBody looks up, or the values are not restored on
         // load.
-        writer.GetAttributes().Write(StringTable.Lookup(-823215074), entry.IsEnabled());
-        writer.GetAttributes().WriteInt32(StringTable.Lookup(-823215095), entry.GetIndex());
-        writer.GetAttributes().Write(StringTable.Lookup(-823215047), entry.GetColor());
-        writer.GetAttributes().Write(StringTable.Lookup(-823215063), entry.IsVisible());
-        writer.GetAttributes().Write(StringTable.Lookup(-823214885), entry.GetScale());
+        writer.Output().Write(StringTable.Lookup(-823215074), entry.IsEnabled());
+        writer.Output().Write(StringTable.Lookup(-823215095), entry.GetIndex());
+        writer.Output().Write(StringTable.Lookup(-823215047), entry.GetColor());
+        writer.Output().Write(StringTable.Lookup(-823215063), entry.IsVisible());
+        writer.Output().Write(StringTable.Lookup(-823214885), entry.GetScale());
     }
 
     protected override void WriteTrailer(PositionedShape shape, CodecWriter writer)
@@ -37,10 +37,10 @@ internal sealed class ElementSerializer2 : NodeSerializer
         ResourceEntry4 entry = shape as ResourceEntry4;
         // Trailer attributes are written apart from the body, but ReadBody reads all of them in
         // one pass.
-        writer.GetAttributes().Write(StringTable.Lookup(-823216080), entry.GetExtent());
-        writer.GetAttributes().Write(StringTable.Lookup(-823215884), entry.GetName());
-        writer.GetAttributes().Write(StringTable.Lookup(-823214902), entry.GetText());
-        writer.GetAttributes().Write(StringTable.Lookup(-823216091), entry.GetFont());
+        writer.Output().Write(StringTable.Lookup(-823216080), entry.GetExtent());
+        writer.Output().Write(StringTable.Lookup(-823215884), entry.GetName());
+        writer.Output().Write(StringTable.Lookup(-823214902), entry.GetText());
+        writer.Output().Write(StringTable.Lookup(-823216091), entry.GetFont());
     }
 
     protected override void ReadBody(PositionedShape shape, ContentReader reader)

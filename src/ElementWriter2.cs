@@ -17,7 +17,7 @@ sealed class ElementWriter2 : ElementSerializer
         return node is TextBlock2;
     }
 
-    protected override void WriteElement(ContentNode node, CodecWriter writer)
+    protected override void WriteProperties(ContentNode node, CodecWriter writer)
     {
         TextBlock2 block = node as TextBlock2;
         writer.Output().Write(StringTable.Lookup(-823214393), block.GetRatio());
@@ -25,12 +25,12 @@ sealed class ElementWriter2 : ElementSerializer
 
         if (block.GetZOrder() != 0)
         {
-            writer.Output().WriteReference(StringTable.Lookup(-823219468), block.GetZOrder());
+            writer.Output().Write(StringTable.Lookup(-823219468), block.GetZOrder());
         }
 
         if (block.GetFillStyle() != null)
         {
-            writer.Output().WriteReference(StringTable.Lookup(-823221002), block.GetFillStyle());
+            writer.Output().Write(StringTable.Lookup(-823221002), block.GetFillStyle());
         }
 
         writer.Output().Write(StringTable.Lookup(-823309130), block.GetContainer());
@@ -80,7 +80,7 @@ sealed class ElementWriter2 : ElementSerializer
         }
     }
 
-    protected override ContentNode ReadElement(ContentReader reader)
+    protected override ContentNode ReadProperties(ContentReader reader)
     {
         FontInfo font;
         System.Drawing.PointF location;

@@ -14,9 +14,9 @@ internal sealed class FillReader
     public bool TryRead(out FontSource2 fill)
     {
         // The scope is disposed before returning, including on the early returns.
-        using (RenderScope scope = new RenderScope(RenderScope.GetCurrent().GetContext().fjd(0)))
+        using (RenderScope scope = new RenderScope(RenderScope.GetCurrent().GetContext().GetItem(0)))
         {
-            string kind = scope.GetContext().fjd();
+            string kind = scope.GetContext().GetName();
 
             if (kind == StringTable.Lookup(-823214854))
                 return TryReadSolid(out fill);
@@ -53,23 +53,23 @@ internal sealed class FillReader
         {
             // The image index is the only required value; the other settings are applied only when
             // present.
-            ImageBrush brush = new ImageBrush(reader.rvw().jjh(imageIndex));
+            ImageBrush brush = new ImageBrush(reader.Context().GetData(imageIndex));
             AffineMatrix2 matrix;
             if (reader.TryGetMatrix(StringTable.Lookup(-823304316), out matrix))
-                brush.nmb(matrix);
+                brush.SetTransform(matrix);
             // Tile is used as the wrap mode when the value is absent.
             System.Drawing.Drawing2D.WrapMode wrapMode = System.Drawing.Drawing2D.WrapMode.Tile;
             if (reader.TryGetEnum<System.Drawing.Drawing2D.WrapMode>(StringTable.Lookup(-823214935), ref wrapMode))
-                brush.nmb(wrapMode);
+                brush.SetWrapMode(wrapMode);
             float scale;
             if (reader.TryGetFloat(StringTable.Lookup(-823304283), out scale))
                 brush.SetScale(scale);
             RectangleF rect;
             if (reader.TryGetRectangleF(StringTable.Lookup(-823214754), out rect))
-                brush.kgj(rect);
+                brush.SetBounds(rect);
             Color2[] colors;
             if (reader.TryGetHandleArray(StringTable.Lookup(-823214770), out colors))
-                brush.kgj(colors);
+                brush.SetColors(colors);
             fill = brush;
             return true;
         }

@@ -5,6 +5,10 @@ internal sealed class ImageBrush : WrappedBrush
 {
     private readonly byte[] data;
 
+    private System.Drawing.RectangleF bounds;
+
+    private Color2[] colors;
+
     public ImageBrush(byte[] data) : base(BrushType.Texture)
     {
         this.data = data;
@@ -14,5 +18,17 @@ internal sealed class ImageBrush : WrappedBrush
     public byte[] kgj()
     {
         return data;
+    }
+
+    /// <summary>The part of the image the brush shows.</summary>
+    public void SetBounds(System.Drawing.RectangleF value)
+    {
+        bounds = value;
+    }
+
+    /// <summary>The colours the image is drawn with, as read from a scene document.</summary>
+    public void SetColors(Color2[] value)
+    {
+        colors = value;
     }
 }

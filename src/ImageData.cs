@@ -28,4 +28,16 @@ internal sealed class ImageData
     {
         return new RectangleF((float)x, (float)y, (float)width, (float)height);
     }
+
+    /// <summary>
+    /// Where a brush's viewport goes so that this area of the image lands on the given bounds: the
+    /// bounds are moved back by the area's offset, scaled from image units to the bounds, and
+    /// keep their size.
+    /// </summary>
+    public RectangleF TransformRectangle(RectangleF bounds)
+    {
+        float scaleX = bounds.Width / (float)width;
+        float scaleY = bounds.Height / (float)height;
+        return new RectangleF(bounds.X - (float)x * scaleX, bounds.Y - (float)y * scaleY, bounds.Width, bounds.Height);
+    }
 }

@@ -24,6 +24,12 @@ internal sealed class LinearGradientShading : ShadingBase
     // End color value.
     private Color2 endColor;
 
+    // Area the gradient covers.
+    private RectangleF bounds = RectangleF.Empty;
+
+    // Angle of the gradient axis, in degrees; 0 runs along the top edge of the bounds.
+    private double gradientVariation;
+
     /// <summary>
     /// Creates new object for the specified start and end points and with start and end colors.
     /// </summary>
@@ -118,6 +124,21 @@ internal sealed class LinearGradientShading : ShadingBase
     internal void SetGammaCorrection(bool value)
     {
         gammaCorrection = value;
+    }
+
+    internal RectangleF GetBounds()
+    {
+        return bounds;
+    }
+
+    internal void SetBounds(RectangleF value)
+    {
+        bounds = value;
+    }
+
+    internal double GetGradientVariation()
+    {
+        return gradientVariation;
     }
 
     /// <summary>

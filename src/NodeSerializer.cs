@@ -19,25 +19,25 @@ internal abstract class NodeSerializer : ElementSerializer
     /// the location attribute, then the trailer. The node is cast without a check, so a node that
     /// is not a PositionedShape fails on the first property read.
     /// </summary>
-    protected override void WriteNode(ContentNode node, CodecWriter writer)
+    protected override void WriteProperties(ContentNode node, CodecWriter writer)
     {
         PositionedShape shape = node as PositionedShape;
-        writer.Output.WriteAttribute(StringTable.Lookup(-823221411), shape.Label);
-        writer.Output.WriteAttribute(StringTable.Lookup(-823214565), shape.IsVisible);
-        writer.Output.WriteAttribute(StringTable.Lookup(-823214581), shape.Text);
-        writer.Output.WriteAttribute(StringTable.Lookup(-823214530), shape.HasFill);
-        writer.Output.WriteAttribute(StringTable.Lookup(-823214550), shape.Rotation);
+        writer.Output().WriteAttribute(StringTable.Lookup(-823221411), shape.Label);
+        writer.Output().Write(StringTable.Lookup(-823214565), shape.IsVisible);
+        writer.Output().WriteAttribute(StringTable.Lookup(-823214581), shape.Text);
+        writer.Output().Write(StringTable.Lookup(-823214530), shape.HasFill);
+        writer.Output().Write(StringTable.Lookup(-823214550), shape.Rotation);
 
         this.WriteBody(shape, writer);
         // The fill element is written only when the flag is set and a fill exists. A fill whose
         // flag is false is dropped from the output.
         if (shape.HasFill && shape.Fill != null)
         {
-            writer.Output.StartElement(StringTable.Lookup(-823214380));
+            writer.Output().StartElement(StringTable.Lookup(-823214380));
             this.WriteChild(shape.Fill, writer);
-            writer.Output.EndElement();
+            writer.Output().EndElement();
         }
-        writer.Output.WriteAttribute(StringTable.Lookup(-823216104), shape.Location);
+        writer.Output().Write(StringTable.Lookup(-823216104), shape.Location);
         this.WriteTrailer(shape, writer);
     }
 
@@ -53,7 +53,7 @@ internal abstract class NodeSerializer : ElementSerializer
         {
             this.WriteChildren(container, writer);
         }
-        writer.Output.EndElement();
+        writer.Output().EndElement();
     }
 
     private void WriteChildren(ShapeContainer container, CodecWriter writer)
@@ -71,9 +71,9 @@ internal abstract class NodeSerializer : ElementSerializer
     internal void ReadChildNode(PositionedShape shape, ContentReader reader)
     {
         AttributeValue value;
-        if (reader.TryGetPage(StringTable.Lookup(-823214380), out value) && value.HasValue())
+        if (reader.TryGetPage(StringTable.Lookup(-823214380), out value) && value.HasChildren())
         {
-            shape.Fill = value.GetValue() as AppearanceStream;
+            shape.Fill = value.GetContent() as AppearanceStream;
         }
     }
 
@@ -82,7 +82,7 @@ internal abstract class NodeSerializer : ElementSerializer
     /// CreateNode. HasFill is written but never read back here. The fill is read before ReadBody,
     /// so a subclass body sees Fill already set.
     /// </summary>
-    protected override ContentNode ReadNode(ContentReader reader)
+    protected override ContentNode ReadProperties(ContentReader reader)
     {
         PositionedShape shape = this.CreateNode();
         string label;

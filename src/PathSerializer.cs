@@ -9,30 +9,30 @@ internal sealed class PathSerializer : ElementSerializer
         return StringTable.kup(-823220990);
     }
     
-    public override bool CanSerialize(ContentNode a) {
+    public override bool CanHandle(ContentNode a) {
         return a is GlyphPath;
     }
 
     protected override void WriteProperties(ContentNode a, CodecWriter b) {
         GlyphPath path = a as GlyphPath;
         // The fill mode is always written, even when it is the default.
-        b.rxe().olj(StringTable.kup(-823214117), path.GetFillMode());
+        b.Output().Write(StringTable.kup(-823214117), path.GetFillMode());
         // The same dmw value is written under two different keys, once as a matrix and once as a
         // resource, so a reader can restore both the transform and the parent shape.
         if (path.dmw() != null) {
-            b.rxe().olj(StringTable.kup(-823221002), path.dmw());
+            b.Output().Write(StringTable.kup(-823221002), path.dmw());
         }
         if (path.GetFontSource() != null) {
-            b.rxe().oli(StringTable.kup(-823215693), path.GetFontSource());
+            b.Output().Write(StringTable.kup(-823215693), path.GetFontSource());
         }
         if (path.dmw() != null) {
-            b.rxe().oli(StringTable.kup(-823221120), path.dmw());
+            b.Output().Write(StringTable.kup(-823221120), path.dmw());
         }
         if (path.GetBrush() != null) {
-            b.rxe().oli(StringTable.kup(-823214136), path.GetBrush());
+            b.Output().Write(StringTable.kup(-823214136), path.GetBrush());
         }
         if (path.GetClipRegion() != null) {
-            b.rxe().oli(StringTable.kup(-823215913), path.GetClipRegion());
+            b.Output().Write(StringTable.kup(-823215913), path.GetClipRegion());
         }
     }
     

@@ -6,7 +6,7 @@ sealed class SizedShapeSerializer : ElementSerializer
  public SizedShapeSerializer ( )
  {
  }
- protected override string Name ( )
+ protected override string ElementName ( )
  {
   return StringTable.Lookup(-823313603);
  }
@@ -14,17 +14,17 @@ sealed class SizedShapeSerializer : ElementSerializer
  {
   return node is BoxSize;
  }
- protected override void WriteContent ( ContentNode node, CodecWriter writer )
+ protected override void WriteProperties ( ContentNode node, CodecWriter writer )
  {
   BoxSize box = node as BoxSize;
-  writer.Attributes().WriteFloat(StringTable.Lookup(-823221187), box.GetSize().Width);
-  writer.Attributes().WriteFloat(StringTable.Lookup(-823221199), box.GetSize().Height);
-  writer.Attributes().WriteInt(StringTable.Lookup(-823214325), box.GetId());
+  writer.Output().Write(StringTable.Lookup(-823221187), box.GetSize().Width);
+  writer.Output().Write(StringTable.Lookup(-823221199), box.GetSize().Height);
+  writer.Output().Write(StringTable.Lookup(-823214325), box.GetId());
  }
  /// <summary>
  /// Returns null unless both width and height are present; the id is optional.
  /// </summary>
- protected override ContentNode ReadContent ( ContentReader reader )
+ protected override ContentNode ReadProperties ( ContentReader reader )
  {
   float width;
   float height;

@@ -13,10 +13,10 @@ internal sealed class TreeWriter
 
     public void WriteTree(ContentNode root)
     {
-        writer.Output.StartDocument(StringTable.Lookup(-823215206));
+        writer.Output().StartDocument(StringTable.Lookup(-823215206));
         WriteNode(root);
-        writer.Resources.WriteAll();
-        writer.Output.EndDocument();
+        writer.Context().WriteAll(writer.Output());
+        writer.Output().EndDocument();
     }
 
     /// <summary>
@@ -30,7 +30,7 @@ internal sealed class TreeWriter
         {
             WriteChildren(container);
         }
-        writer.Output.EndElement();
+        writer.Output().EndElement();
     }
 
     private void WriteChildren(ShapeContainer container)

@@ -1,0 +1,27 @@
+using System.Drawing;
+
+/// <summary>
+/// A gradient that runs from a centre point out to the outline of a path: stop offset 0 is at the
+/// centre and 1 on the outline.
+/// </summary>
+internal sealed class PathGradientBrush2 : ShadingBase
+{
+    private readonly GlyphPath path;
+    private readonly PointF center;
+
+    public PathGradientBrush2(GlyphPath path, PointF center) : base(BrushType.PathGradient)
+    {
+        this.path = path;
+        this.center = center;
+    }
+
+    public GlyphPath GetPath()
+    {
+        return path;
+    }
+
+    public PointF GetCenter()
+    {
+        return center;
+    }
+}
