@@ -190,21 +190,6 @@ internal class AffineMatrix2
         return RectangleF.FromLTRB(topLeft.X, topLeft.Y, bottomRight.X, bottomRight.Y);
     }
 
-    public void Scale(float scaleX, float scaleY, MatrixOrder order)
-    {
-        ScaleWithOrder(scaleX, scaleY, order);
-    }
-
-    public void Translate(float dx, float dy, MatrixOrder order)
-    {
-        TranslateWithOrder(dx, dy, order);
-    }
-
-    public void Multiply(AffineMatrix2 other, MatrixOrder order)
-    {
-        MultiplyWithOrder(other, order);
-    }
-
     public void ScaleWithOrder(float scaleX, float scaleY, MatrixOrder order)
     {
         if (order == MatrixOrder.Prepend)
@@ -775,8 +760,8 @@ internal class AffineMatrix2
 
     public void SkewByAngles(double angleX, double angleY)
     {
-        double radiansX = AngleMath.opm(angleX);
-        double radiansY = AngleMath.opm(angleY);
+        double radiansX = AngleMath.ToRadians(angleX);
+        double radiansY = AngleMath.ToRadians(angleY);
         AffineMatrix2 skew = new AffineMatrix2(1f, (float)Math.Tan(radiansY), (float)Math.Tan(radiansX), 1f, 0f, 0f);
         MultiplyWithOrder(skew, MatrixOrder.Append);
     }
@@ -811,7 +796,7 @@ internal class AffineMatrix2
             AppendRotate180();
             return;
         }
-        double radians = AngleMath.opm(angle);
+        double radians = AngleMath.ToRadians(angle);
         double sin = Math.Sin(radians);
         double cos = Math.Cos(radians);
         if (cos != 1d)
@@ -855,7 +840,7 @@ internal class AffineMatrix2
             Rotate180();
             return;
         }
-        double radians = AngleMath.opm(angle);
+        double radians = AngleMath.ToRadians(angle);
         double sin = Math.Sin(radians);
         double cos = Math.Cos(radians);
         if (cos != 1d)

@@ -20,20 +20,4 @@ internal static class AngleMath
     {
         return radians * 180d / Math.PI;
     }
-
-    /// <summary>
-    /// Degrees to radians (the same as <see cref="ToRadians"/>).
-    /// </summary>
-    public static double opm(double degrees)
-    {
-        return ToRadians(degrees);
-    }
-
-    /// <summary>
-    /// Radians to degrees (the same as <see cref="ToDegrees"/>).
-    /// </summary>
-    public static double opn(double radians)
-    {
-        return ToDegrees(radians);
-    }
 }

@@ -107,11 +107,6 @@ internal sealed class BezierSegment : ShapeContainer
         return figure;
     }
 
-    public static BezierSegment hnm(PointF[] points, bool closed)
-    {
-        return FromPoints(points, closed);
-    }
-
     /// <summary>
     /// An open figure through the points.
     /// </summary>
@@ -129,11 +124,6 @@ internal sealed class BezierSegment : ShapeContainer
         {
             AddChild(new QuadPath(segment));
         }
-    }
-
-    public void hnm(bool closed)
-    {
-        SetClosed(closed);
     }
 
     /// <summary>

@@ -20,14 +20,6 @@ internal static class BitFlags
     }
 
     /// <summary>
-    /// The same swap as SwapBytes, under the name some callers use.
-    /// </summary>
-    public static ushort fmu(ushort value)
-    {
-        return SwapBytes(value);
-    }
-
-    /// <summary>
     /// True when every bit of flag is set in value.
     /// </summary>
     public static bool fmu(int value, int flag)

@@ -57,11 +57,6 @@ internal sealed class BitmapCanvas : IDisposable
         return bitmap;
     }
 
-    public Bitmap rjf()
-    {
-        return GetBitmap();
-    }
-
     /// <summary>The format of the bytes the canvas was decoded from.</summary>
     public ImageFormat2 rjd()
     {
@@ -84,11 +79,6 @@ internal sealed class BitmapCanvas : IDisposable
     public void Save(Stream stream, ImageFormat2 target)
     {
         bitmap.Save(stream, ToGdiFormat(target));
-    }
-
-    public void kha(Stream stream, ImageFormat2 target)
-    {
-        Save(stream, target);
     }
 
     /// <summary>

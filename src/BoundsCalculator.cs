@@ -22,11 +22,6 @@ internal class BoundsCalculator
         }
     }
 
-    public RectangleF jfk(GlyphPath path)
-    {
-        return CalculateBounds(path);
-    }
-
     protected virtual RectangleF Normalize(RectangleF bounds)
     {
         return bounds;

@@ -98,6 +98,7 @@ internal static class BrushCloner
             }
             PathGradientBrush brush = new PathGradientBrush(recorder.kyv());
             brush.CenterPoint = shading.GetCenter();
+            brush.FocusScales = shading.GetFocusScales();
             // GDI+ blend positions run from the outline (0) to the centre (1), the reverse of the
             // stop offsets; the end colours are repeated at 0 and 1, which a blend must hold.
             ColorBlend blend = new ColorBlend(stops.Length + 2);

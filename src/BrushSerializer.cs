@@ -36,9 +36,9 @@ internal static class BrushSerializer
 
     internal static void WriteImageBrush(MarkupWriter writer, ImageLoader imageLoader, Byte[] imageBytes, ImageData imageData, RectangleF bounds, WrapMode wrapMode, AffineMatrix2 transform, float scale)
     {
-        ResourceEntry3 imageInfo = imageLoader.AddImage(imageBytes, imageData);
+        ResourceEntry3 imageInfo = imageLoader.ExportBinary(imageBytes, imageData);
 
-        writer.WriteStartElement(StringTable.Lookup(-823304386));
+        writer.StartElement(StringTable.Lookup(-823304386));
         writer.WriteAttribute(StringTable.Lookup(-823304407), imageInfo.GetName());
         FontFile5 imageSize = imageInfo.GetCategory();
         RectangleF viewbox = new RectangleF(0, 0, Convert.ToSingle(EnumConverter.ToValue(imageSize.GetWidth())), Convert.ToSingle(EnumConverter.ToValue(imageSize.GetHeight())));
@@ -62,16 +62,16 @@ internal static class BrushSerializer
         // when it is below 1.
         if (scale != Single.MinValue && scale < 1)
         {
-            writer.WriteValueAttribute(StringTable.Lookup(-823304283), scale);
+            writer.WriteFloatAttribute(StringTable.Lookup(-823304283), scale);
         }
-        writer.WriteEndElement();
+        writer.EndElement();
     }
 
     private static void WriteSolidBrush(MarkupWriter writer, BrushSource brush)
     {
-        writer.WriteStartElement(StringTable.Lookup(-823305125));
+        writer.StartElement(StringTable.Lookup(-823305125));
         writer.WriteValueAttribute(StringTable.Lookup(-823305151), brush.GetColor());
-        writer.WriteEndElement();
+        writer.EndElement();
     }
 
     private static void WriteLinearGradientBrush(MarkupWriter writer, ImageLoader imageLoader, LinearGradientShading brush)
@@ -90,7 +90,7 @@ internal static class BrushSerializer
         }
         else
         {
-            writer.WriteStartElement(StringTable.Lookup(-823305099));
+            writer.StartElement(StringTable.Lookup(-823305099));
             writer.WriteAttribute(StringTable.Lookup(-823305185), StringTable.Lookup(-823304213));
             if (!brush.GetStartPoint().IsEmpty && !brush.GetEndPoint().IsEmpty)
             {
@@ -122,7 +122,7 @@ internal static class BrushSerializer
             {
                 writer.WriteValueAttribute(StringTable.Lookup(-823304316), brush.GetTransform());
             }
-            writer.WriteStartElement(StringTable.Lookup(-823304975));
+            writer.StartElement(StringTable.Lookup(-823304975));
             // Without explicit stops, the start and end colours map to offsets 0 and 1.
             if (brush.GetGradientStops().Length == 0)
             {
@@ -136,17 +136,17 @@ internal static class BrushSerializer
                     WriteGradientStop(writer, stopItem.GetColor(), stopItem.GetOffset());
                 }
             }
-            writer.WriteEndElement();
-            writer.WriteEndElement();
+            writer.EndElement();
+            writer.EndElement();
         }
     }
 
     private static void WriteGradientStop(MarkupWriter writer, Color2 color, float offset)
     {
-        writer.WriteStartElement(StringTable.Lookup(-823305079));
+        writer.StartElement(StringTable.Lookup(-823305079));
         writer.WriteValueAttribute(StringTable.Lookup(-823305151), color);
-        writer.WriteValueAttribute(StringTable.Lookup(-823305030), offset);
-        writer.WriteEndElement();
+        writer.WriteFloatAttribute(StringTable.Lookup(-823305030), offset);
+        writer.EndElement();
     }
 
     private static void WriteHatchBrush(MarkupWriter writer, ImageLoader imageLoader, HatchBrush brush)
@@ -198,7 +198,7 @@ internal static class BrushSerializer
                     z.SetTransform(transformInBrush);
                     // The prepend puts the bounds offset before the brush's own matrix, so the
                     // bitmap moves into place in brush space first.
-                    z.GetTransform().Multiply(new AffineMatrix2(1, 0, 0, 1,
+                    z.GetTransform().MultiplyWithOrder(new AffineMatrix2(1, 0, 0, 1,
                         areaEnclosingPath.Left > 0 ? areaEnclosingPath.Left : 0,
                         areaEnclosingPath.Top > 0 ? areaEnclosingPath.Top : 0), MatrixOrder.Prepend);
                     z.SetWrapMode(brush.GetWrapMode());
@@ -266,13 +266,13 @@ internal static class BrushSerializer
                         graphics.GetGraphics().FillRectangle(gdiBrush, 0, 0, image.GetWidth(), image.GetHeight());
                         image.Save((Stream) m, ImageFormat2.Bmp);
                         ImageBrush z = new ImageBrush(m.ToArray());
-                        transformInBrush.Translate(roundedBounds.X, roundedBounds.Y, MatrixOrder.Append);
-                        transformInBrush.Scale(1/xScale, 1/yScale, MatrixOrder.Append);
+                        transformInBrush.TranslateWithOrder(roundedBounds.X, roundedBounds.Y, MatrixOrder.Append);
+                        transformInBrush.ScaleWithOrder(1/xScale, 1/yScale, MatrixOrder.Append);
                         // The three appended steps run in this order on purpose: shift the
                         // rendered bitmap to the rounded origin, undo the width stretch, then
                         // shift back by the original origin. Reordering them changes where the
                         // image lands.
-                        transformInBrush.Translate(-imageBounds.X, -imageBounds.Y, MatrixOrder.Append);
+                        transformInBrush.TranslateWithOrder(-imageBounds.X, -imageBounds.Y, MatrixOrder.Append);
                         z.SetTransform(transformInBrush);
                         // Restores the caller's brush. This step is skipped if rendering throws,
                         // which leaves the rounded bounds in place.

@@ -15,28 +15,28 @@ internal sealed partial class CharacterMapTable : FontOptions
     {
         // Subtable offsets in the encoding records are relative to where the table starts, so that
         // position is saved before any reads.
-        int tableStart = (int)reader.osf().Position;
+        int tableStart = (int)reader.GetStream().Position;
         // The first field must be zero; any other version is rejected before any records are read.
-        if (reader.skp() != 0)
+        if (reader.ReadUInt16() != 0)
         {
             throw new InvalidOperationException("Unsupported CMap version.");
         }
-        int tableCount = reader.skp();
+        int tableCount = reader.ReadUInt16();
         for (int i = 0; i < tableCount; i++)
         {
-            ushort platform = reader.skp();
-            ushort encoding = reader.skp();
-            int offset = reader.skm();
+            ushort platform = reader.ReadUInt16();
+            ushort encoding = reader.ReadUInt16();
+            int offset = reader.ReadInt32();
             // The reader jumps to each subtable and back, so the record position is saved here and
             // restored after every entry.
-            int position = (int)reader.osf().Position;
-            reader.osf().Position = (long)(tableStart + offset);
-            ushort fmt = reader.skp();
+            int position = (int)reader.GetStream().Position;
+            reader.GetStream().Position = (long)(tableStart + offset);
+            ushort fmt = reader.ReadUInt16();
             // Format numbers above 6 have an extra field after the format, so it is skipped to
             // keep later reads aligned.
             if (fmt > 6)
             {
-                reader.skp();
+                reader.ReadUInt16();
             }
             CharMapBase cmap = null;
             switch (fmt)
@@ -77,7 +77,7 @@ internal sealed partial class CharacterMapTable : FontOptions
                 }
                 this.subtablesByKey[key].Add(record);
             }
-            reader.osf().Position = (long)position;
+            reader.GetStream().Position = (long)position;
         }
         // A table with no usable subtable is an error, so later lookups can rely on at least one
         // entry.
@@ -241,25 +241,25 @@ internal sealed partial class CharacterMapTable : FontOptions
         {
             this.FindRecord(preferred)
         };
-        writer.dsb(0);
-        writer.dsb((ushort)records.Length);
+        writer.WriteUInt16(0);
+        writer.WriteUInt16((ushort)records.Length);
         int dataOffset = 0;
         for (int i = 0; i < records.Length; i++)
         {
             // This call has to run before Length and Data are read below.
             records[i].iba();
-            writer.dsb(records[i].PlatformId);
-            writer.dsb(records[i].EncodingId);
+            writer.WriteUInt16(records[i].PlatformId);
+            writer.WriteUInt16(records[i].EncodingId);
             // Offsets count from the table start: a 4-byte header plus 8 bytes per record. With
             // one record, the first subtable starts at offset 12.
             int offset = 4 + records.Length * 8 + dataOffset;
-            writer.dsa(offset);
+            writer.WriteInt32(offset);
             dataOffset += (int)records[i].Length;
         }
         // Subtable bodies follow the whole record array, in the same order as their offsets.
         for (int i = 0; i < records.Length; i++)
         {
-            writer.dsa(records[i].Data, 0, records[i].Data.Length);
+            writer.Write(records[i].Data, 0, records[i].Data.Length);
         }
     }
 

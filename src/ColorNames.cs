@@ -16,7 +16,7 @@ internal static class ColorNames
     {
         // Every name is added with Add, so a repeated name would throw and stop the type from
         // loading.
-        namesToColors = DictionaryFactory.nrv<Color2>();
+        namesToColors = DictionaryFactory.Create<Color2>();
         colorsToNames = new SmDictionary();
         namesToColors.Clear();
         namesToColors.Add(StringTable.Lookup(-823318952), Color2.hon);
@@ -173,10 +173,10 @@ internal static class ColorNames
     /// </summary>
     public static Color2 ParseColor(string name)
     {
-        if (ImageStreamHelper.pso(name, StringTable.Lookup(-823316949)))
+        if (ImageStreamHelper.NamesMatch(name, StringTable.Lookup(-823316949)))
         {
             name = StringTable.Lookup(-823316772);
-        } else if (ImageStreamHelper.pso(name, StringTable.Lookup(-823316783)))
+        } else if (ImageStreamHelper.NamesMatch(name, StringTable.Lookup(-823316783)))
         {
             name = StringTable.Lookup(-823316793);
         }

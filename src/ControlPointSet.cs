@@ -62,34 +62,4 @@ internal struct ControlPointSet
     {
         end = value;
     }
-
-    public PointF GetStart()
-    {
-        return msx();
-    }
-
-    public void SetStart(PointF value)
-    {
-        msx(value);
-    }
-
-    public void SetControl1(PointF value)
-    {
-        msy(value);
-    }
-
-    public void SetControl2(PointF value)
-    {
-        msz(value);
-    }
-
-    public PointF GetEnd()
-    {
-        return mta();
-    }
-
-    public void SetEnd(PointF value)
-    {
-        mta(value);
-    }
 }

@@ -66,22 +66,6 @@ internal static class DashArrayFormatter
     }
 
     /// <summary>
-    /// The same as <see cref="Normalize(string)"/>.
-    /// </summary>
-    public static string NormalizeURI(string path)
-    {
-        return Normalize(path);
-    }
-
-    /// <summary>
-    /// The same as <see cref="Normalize(string)"/>.
-    /// </summary>
-    public static string hcm(string path)
-    {
-        return Normalize(path);
-    }
-
-    /// <summary>
     /// Prepares a new document for loading or building markup: nothing external is resolved and
     /// insignificant whitespace is not kept.
     /// </summary>
@@ -89,14 +73,6 @@ internal static class DashArrayFormatter
     {
         document.XmlResolver = null;
         document.PreserveWhitespace = false;
-    }
-
-    /// <summary>
-    /// The same as <see cref="Normalize(XmlDocument)"/>.
-    /// </summary>
-    public static void hcm(XmlDocument document)
-    {
-        Normalize(document);
     }
 
     /// <summary>

@@ -10,12 +10,4 @@ internal static class DictionaryFactory
     {
         return new Dictionary<string, T>(StringComparer.Ordinal);
     }
-
-    /// <summary>
-    /// The same as <see cref="Create{T}"/>.
-    /// </summary>
-    public static Dictionary<string, T> nrv<T>()
-    {
-        return Create<T>();
-    }
 }

@@ -6,7 +6,7 @@ internal sealed class ElementRenderer : RenderVisitorBase
     {
         // Tiny text returns before the first muf call, so the muf/mug pair around drawing stays
         // balanced.
-        if (textBlock.GetContainer().rrt() < 0.1f)
+        if (textBlock.GetContainer().GetSize() < 0.1f)
         {
             return;
         }
@@ -16,15 +16,15 @@ internal sealed class ElementRenderer : RenderVisitorBase
         // Bold is emulated by stroking the glyphs. Without a pen, the fill brush is stroked at 0.4
         // + 0.01 × rrt(), e.g. 0.6 for rrt() = 20. An existing pen grows by 0.01 × rrt(), e.g.
         // 0.2. Nothing changes when neither brush nor pen exists.
-        if ((textBlock.GetContainer().rrm() & FontStyle.Bold) == FontStyle.Bold)
+        if ((textBlock.GetContainer().GetStyle() & FontStyle.Bold) == FontStyle.Bold)
         {
             if (pen == null && brush != null)
             {
-                pen = new Pen(brush, 0.4f + 0.01f * textBlock.GetContainer().rrt());
+                pen = new Pen(brush, 0.4f + 0.01f * textBlock.GetContainer().GetSize());
             }
             else if (pen != null)
             {
-                pen.Width += 0.01f * textBlock.GetContainer().rrt();
+                pen.Width += 0.01f * textBlock.GetContainer().GetSize();
             }
         }
         GlyphPath outline = textBlock.BuildOutline(true);

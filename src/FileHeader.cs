@@ -30,9 +30,9 @@ internal sealed class FileHeader
             // Each character is written as one byte, so characters above 255 are truncated.
             writer.Write((byte)this.Signature[i]);
         }
-        writer.Write(this.Version);
-        writer.Write(this.Length);
-        writer.Write(this.Flags);
+        writer.WriteInt32(this.Version);
+        writer.WriteInt32(this.Length);
+        writer.WriteInt32(this.Flags);
     }
 
     /// <summary>

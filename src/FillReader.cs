@@ -95,7 +95,7 @@ internal sealed class FillReader
 
     private bool TryReadLinearGradient(out FontSource2 fill)
     {
-        LinearGradientBrush2 brush;
+        LinearGradientShading brush;
         Color2 color;
         System.Drawing.Drawing2D.WrapMode wrapMode;
         float[] values;
@@ -108,30 +108,30 @@ internal sealed class FillReader
             && reader.TryGetDouble(StringTable.Lookup(-823214798), out angle)
             && reader.TryGetBool(StringTable.Lookup(-823214810), out scalable))
         {
-            brush = new LinearGradientBrush2(rect, angle, scalable);
+            brush = new LinearGradientShading(rect, angle, scalable);
             if (reader.TryGetHandle(StringTable.Lookup(-823214633), out color))
-                brush.hxt(color);
+                brush.SetStartColor(color);
             if (reader.TryGetHandle(StringTable.Lookup(-823214650), out color))
-                brush.hxu(color);
+                brush.SetEndColor(color);
             AffineMatrix2 matrix;
             if (reader.TryGetMatrix(StringTable.Lookup(-823304316), out matrix))
-                brush.nmb(matrix);
+                brush.SetTransform(matrix);
             wrapMode = System.Drawing.Drawing2D.WrapMode.Tile;
             if (reader.TryGetEnum<System.Drawing.Drawing2D.WrapMode>(StringTable.Lookup(-823214935), ref wrapMode))
-                brush.nmb(wrapMode);
+                brush.SetWrapMode(wrapMode);
             if (reader.TryGetFloatArray(StringTable.Lookup(-823214601), out values))
-                brush.cfu(values);
+                brush.SetBlendFactors(values);
             if (reader.TryGetFloatArray(StringTable.Lookup(-823214624), out values))
-                brush.cft(values);
+                brush.SetBlendPositions(values);
             ColorStop[] stops;
             if (reader.TryGetXfArray(StringTable.Lookup(-823214705), out stops))
-                brush.cft(stops);
+                brush.SetGradientStops(stops);
             PointF startPoint;
             if (reader.TryGetPointF(StringTable.Lookup(-823305207), out startPoint))
-                brush.hxt(startPoint);
+                brush.SetStartPoint(startPoint);
             PointF endPoint;
             if (reader.TryGetPointF(StringTable.Lookup(-823305160), out endPoint))
-                brush.hxu(endPoint);
+                brush.SetEndPoint(endPoint);
             reader.TryGetPointF(StringTable.Lookup(-823305160), out endPoint);
             fill = brush;
             return true;
@@ -153,21 +153,21 @@ internal sealed class FillReader
         {
             brush = new PathGradientBrush2((GlyphPath)(object)path[0], center);
             if (reader.TryGetFloatArray(StringTable.Lookup(-823214601), out values))
-                brush.cfu(values);
+                brush.SetBlendFactors(values);
             if (reader.TryGetFloatArray(StringTable.Lookup(-823214624), out values))
-                brush.cft(values);
+                brush.SetBlendPositions(values);
             AffineMatrix2 matrix;
             if (reader.TryGetMatrix(StringTable.Lookup(-823304316), out matrix))
-                brush.nmb(matrix);
+                brush.SetTransform(matrix);
             wrapMode = System.Drawing.Drawing2D.WrapMode.Tile;
             if (reader.TryGetEnum<System.Drawing.Drawing2D.WrapMode>(StringTable.Lookup(-823214935), ref wrapMode))
-                brush.nmb(wrapMode);
+                brush.SetWrapMode(wrapMode);
             ColorStop[] stops;
             if (reader.TryGetXfArray(StringTable.Lookup(-823214705), out stops))
-                brush.cft(stops);
+                brush.SetGradientStops(stops);
             PointF focus;
             if (reader.TryGetPointF(StringTable.Lookup(-823214685), out focus))
-                brush.nnp(focus);
+                brush.SetFocusScales(focus);
             fill = brush;
             return true;
         }

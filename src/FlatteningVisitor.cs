@@ -170,7 +170,7 @@ internal sealed class FlatteningVisitor : RenderVisitorBase
 			case BrushType.Texture:
 				using (BitmapCanvas canvas = new BitmapCanvas(((ImageBrush)source).kgj()))
 				{
-					if (!Image.IsAlphaPixelFormat(canvas.rjf().PixelFormat))
+					if (!Image.IsAlphaPixelFormat(canvas.GetBitmap().PixelFormat))
 						return false;
 					return canvas.kha(false, false).pwb();
 				}
@@ -189,7 +189,7 @@ internal sealed class FlatteningVisitor : RenderVisitorBase
 		ImageBrush brush = (ImageBrush)path.GetFontSource();
 		using (BitmapCanvas source = new BitmapCanvas(brush, true))
 		{
-			if (!Image.IsAlphaPixelFormat(source.rjf().PixelFormat))
+			if (!Image.IsAlphaPixelFormat(source.GetBitmap().PixelFormat))
 				return;
 			if (!source.kha(false, false).pwb())
 				return;
@@ -279,7 +279,7 @@ internal sealed class FlatteningVisitor : RenderVisitorBase
 				int height = (int)((maxY - minY) * scaleY * 1f);
 
 				using (BitmapCanvas result = new BitmapCanvas(width, height))
-				using (Graphics graphics = Graphics.FromImage(result.rjf()))
+				using (Graphics graphics = Graphics.FromImage(result.GetBitmap()))
 				{
 					graphics.PageUnit = GraphicsUnit.Point;
 					graphics.PageScale = 1f;
@@ -301,8 +301,8 @@ internal sealed class FlatteningVisitor : RenderVisitorBase
 
 					using (MemoryStream stream = new MemoryStream())
 					{
-						result.kha(stream, source.rjd());
-						ImageBrush flattened = new ImageBrush(ImageStreamHelper.psi(stream));
+						result.Save(stream, source.rjd());
+						ImageBrush flattened = new ImageBrush(ImageStreamHelper.ReadAllBytes(stream));
 						flattened.SetScale(brush.GetScale());
 						// Prepending 1/scale cancels the upsampling when the bitmap is placed, so
 						// a 4× bitmap draws at its original size. This changes the original
@@ -324,7 +324,7 @@ internal sealed class FlatteningVisitor : RenderVisitorBase
 	private void FlattenSolid(GlyphPath path)
 	{
 		BoundsCalculator calculator = new BoundsCalculator();
-		RectangleF bounds = calculator.jfk(path);
+		RectangleF bounds = calculator.CalculateBounds(path);
 
 		ContentNode root = path;
 		while (root.GetParent() != null)

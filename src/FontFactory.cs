@@ -10,7 +10,7 @@ internal static class FontFactory
     /// </summary>
     public static Font CreateFont(FontInfo info, FontResources resources)
     {
-        Font font = new Font(info.GetFamilyName(), info.GetFontSize(), info.GetStyle(), GraphicsUnit.Point);
+        Font font = new Font(info.GetFamilyName(), info.GetSize(), info.GetStyle(), GraphicsUnit.Point);
         resources.Add(font);
         return font;
     }

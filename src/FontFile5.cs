@@ -74,16 +74,6 @@ internal sealed class FontFile5
         return bottom - top;
     }
 
-    public int fkl()
-    {
-        return GetPixelWidth();
-    }
-
-    public int fkm()
-    {
-        return GetPixelHeight();
-    }
-
     /// <summary>
     /// Width in 1/96 inch: 300 pixels at 300 dpi give 96. Without a resolution the pixel count is
     /// returned.

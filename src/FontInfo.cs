@@ -93,41 +93,4 @@ internal sealed class FontInfo
     {
         return metrics.MeasureText(capitals ? text.ToUpperInvariant() : text, size);
     }
-
-    // Some callers use these names for the same values.
-
-    public float GetFontSize()
-    {
-        return GetSize();
-    }
-
-    public float rrt()
-    {
-        return GetSize();
-    }
-
-    public void lvk(float value)
-    {
-        SetSize(value);
-    }
-
-    public FontStyle rrm()
-    {
-        return GetStyle();
-    }
-
-    public float lvm()
-    {
-        return GetAscent();
-    }
-
-    public float lvn()
-    {
-        return GetDescent();
-    }
-
-    public float lvq()
-    {
-        return GetLineSpacing();
-    }
 }

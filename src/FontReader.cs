@@ -73,38 +73,6 @@ internal sealed class FontReader
         return (uint)ReadInt32();
     }
 
-    // Some callers use these names for the same reads.
-
-    public Stream osf()
-    {
-        return GetStream();
-    }
-
-    public char[] osg(int count)
-    {
-        return ReadChars(count);
-    }
-
-    public int skm()
-    {
-        return ReadInt32();
-    }
-
-    public uint skn()
-    {
-        return ReadUInt32();
-    }
-
-    public ushort skp()
-    {
-        return ReadUInt16();
-    }
-
-    public byte skt()
-    {
-        return ReadByte();
-    }
-
     private void Fill(byte[] target, int count)
     {
         int offset = 0;

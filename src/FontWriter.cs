@@ -22,11 +22,6 @@ internal sealed class FontWriter
         stream.WriteByte(value);
     }
 
-    public void Write(int value)
-    {
-        WriteInt32(value);
-    }
-
     public void Write(byte[] data, int offset, int count)
     {
         stream.Write(data, offset, count);
@@ -57,22 +52,5 @@ internal sealed class FontWriter
     public void WriteUInt32(uint value)
     {
         WriteInt32((int)value);
-    }
-
-    // Some callers use these names for the same writes.
-
-    public void dsa(int value)
-    {
-        WriteInt32(value);
-    }
-
-    public void dsa(byte[] data, int offset, int count)
-    {
-        Write(data, offset, count);
-    }
-
-    public void dsb(int value)
-    {
-        WriteUInt16(value);
     }
 }

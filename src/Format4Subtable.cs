@@ -99,23 +99,23 @@ internal sealed class Format4Subtable : CharMapBase
   [TableLoadAttribute(true)]
   internal override void ReadTable(FontReader reader)
   {
-    ushort length = reader.skp(); // Length
-    language = reader.skp();
-    segmentCount = (ushort)(reader.skp() / 2); // SegCount
+    ushort length = reader.ReadUInt16(); // Length
+    language = reader.ReadUInt16();
+    segmentCount = (ushort)(reader.ReadUInt16() / 2); // SegCount
 
-    SearchRange = (int)reader.skp();
-    EntrySelector = (int)reader.skp();
-    RangeShift = (int)reader.skp();
+    SearchRange = (int)reader.ReadUInt16();
+    EntrySelector = (int)reader.ReadUInt16();
+    RangeShift = (int)reader.ReadUInt16();
     
     // Read a array of end character codes.
     this.endCodes = new int[segmentCount];
     for (int i = 0; i < this.endCodes.Length; ++i)
     {
-      this.endCodes[i] = reader.skp(); // EndCount
+      this.endCodes[i] = reader.ReadUInt16(); // EndCount
     }
 
     // Skip the short that must be zero to align on 32bits boundary.
-    reader.skp();
+    reader.ReadUInt16();
 
     // Read a array of start character codes.
     this.startCodes = new int[segmentCount];
@@ -123,19 +123,19 @@ internal sealed class Format4Subtable : CharMapBase
     this.idRangeOffsets = new int[segmentCount];
     for (int i = 0; i < this.startCodes.Length; ++i)
     {
-      this.startCodes[i] = reader.skp(); // StartCount
+      this.startCodes[i] = reader.ReadUInt16(); // StartCount
     }
 
     // Read a array of deltas.
     for (int i = 0; i < this.idDeltas.Length; ++i)
     {
-      this.idDeltas[i] = reader.skp();
+      this.idDeltas[i] = reader.ReadUInt16();
     }
 
     // Read a array of range offsets.
     for (int i = 0; i < this.idRangeOffsets.Length; ++i)
     {
-      this.idRangeOffsets[i] = reader.skp();
+      this.idRangeOffsets[i] = reader.ReadUInt16();
     }
 
     // Read a array of glyph indices.
@@ -143,7 +143,7 @@ internal sealed class Format4Subtable : CharMapBase
     this.glyphIds = new int[glyphIdCount];
     for (int i = 0; i < this.glyphIds.Length; ++i)
     {
-      this.glyphIds[i] = reader.skp();
+      this.glyphIds[i] = reader.ReadUInt16();
     }
 
     base.ReadTable(reader);
@@ -205,19 +205,19 @@ internal sealed class Format4Subtable : CharMapBase
   /// <param name="writer">Target stream writer</param>
   internal override void Save(FontWriter writer)
   {
-    writer.dsb(4); // Segment Mapping in Arrays...To Delta Values: Format 4:
+    writer.WriteUInt16(4); // Segment Mapping in Arrays...To Delta Values: Format 4:
 
     int size = 16 + this.GetSegmentCount() * 8 + this.glyphIds.Length * 2;
-    writer.dsb(size);
+    writer.WriteUInt16(size);
 
-    writer.dsb(this.language);
-    writer.dsb(this.GetSegmentCount() * 2);
-    writer.dsb(this.SearchRange);
-    writer.dsb(this.EntrySelector);
-    writer.dsb(this.RangeShift);
+    writer.WriteUInt16(this.language);
+    writer.WriteUInt16(this.GetSegmentCount() * 2);
+    writer.WriteUInt16(this.SearchRange);
+    writer.WriteUInt16(this.EntrySelector);
+    writer.WriteUInt16(this.RangeShift);
 
     WriteArray(this.endCodes, writer);
-    writer.dsb(0);
+    writer.WriteUInt16(0);
     WriteArray(this.startCodes, writer);
     WriteArray(this.idDeltas, writer);
     WriteArray(this.idRangeOffsets, writer);
@@ -233,7 +233,7 @@ internal sealed class Format4Subtable : CharMapBase
   {
     foreach (int value in values)
     {
-      writer.dsb(value);
+      writer.WriteUInt16(value);
     }
   }
 

@@ -68,9 +68,9 @@ internal abstract class GlyphBase : LayoutStep, Dimensions
 		if (metrics == null)
 			return;
 
-        leftBearing = UnitConverter.PointsToRoundedEmu(metrics.lvq());
-        ascent = UnitConverter.PointsToRoundedEmu(metrics.lvm());
-		descent = UnitConverter.PointsToRoundedEmu(metrics.lvn());
+        leftBearing = UnitConverter.PointsToRoundedEmu(metrics.GetLineSpacing());
+        ascent = UnitConverter.PointsToRoundedEmu(metrics.GetAscent());
+		descent = UnitConverter.PointsToRoundedEmu(metrics.GetDescent());
 	}
 	#region Properties
 	public StepKind GetKind()

@@ -82,7 +82,7 @@ internal static class ImageInspector
         string extension = Path.GetExtension(path);
         // The extension is only compared once this helper accepts it; otherwise the result is
         // Unknown.
-        if (!ImageStreamHelper.psj(extension))
+        if (!ImageStreamHelper.HasText(extension))
             return ImageFormat2.Unknown;
         
         // Substring(1) drops the leading dot, and ToLower makes the comparison case-insensitive.
@@ -256,11 +256,11 @@ internal static class ImageInspector
             binaryReader.ReadUInt16();
             // Skips five 16-bit words, then reads a byte-swapped version word. 17 needs a second
             // matching word; 273 matches by itself.
-            int version = BitFlags.fmu(binaryReader.ReadUInt16());
+            int version = BitFlags.SwapBytes(binaryReader.ReadUInt16());
             switch (version)
             {
                 case 17:
-                    return BitFlags.fmu(binaryReader.ReadUInt16()) == 767;
+                    return BitFlags.SwapBytes(binaryReader.ReadUInt16()) == 767;
                 case 273:
                     return true;
                 default:
@@ -600,21 +600,21 @@ internal static class ImageInspector
             bool done = false;
             while (!done && input.Position < input.Length)
             {
-                uint chunkLength = reader.skn();
-                string chunkType = new string(reader.osg(4));
+                uint chunkLength = reader.ReadUInt32();
+                string chunkType = new string(reader.ReadChars(4));
                 if (chunkType == StringTable.Lookup(-823325238))
                 {
-                    width = reader.skm();
-                    height = reader.skm();
+                    width = reader.ReadInt32();
+                    height = reader.ReadInt32();
                     // After the 8 bytes of width and height are read, the stream steps back so the
                     // common seek below skips the whole chunk.
                     input.Seek(-8L, SeekOrigin.Current);
                 }
                 else if (chunkType == StringTable.Lookup(-823325185))
                 {
-                    int pixelsPerUnitX = (int)reader.skn();
-                    int pixelsPerUnitY = (int)reader.skn();
-                    if ((int)reader.skt() == 1)
+                    int pixelsPerUnitX = (int)reader.ReadUInt32();
+                    int pixelsPerUnitY = (int)reader.ReadUInt32();
+                    if ((int)reader.ReadByte() == 1)
                     {
                         dpiX = ImageInspector.PixelsPerMeterToDpi(pixelsPerUnitX);
                         dpiY = ImageInspector.PixelsPerMeterToDpi(pixelsPerUnitY);
@@ -645,8 +645,8 @@ internal static class ImageInspector
         try
         {
             FontReader reader = new FontReader((Stream)memoryStream);
-            reader.skp();
-            ushort marker = reader.skp();
+            reader.ReadUInt16();
+            ushort marker = reader.ReadUInt16();
             PointF resolution = PointF.Empty;
             // Walks segments until a start-of-frame marker (FFC0-FFCF), excluding FFC4 and FFCC,
             // which share that range but are not frames.
@@ -654,15 +654,15 @@ internal static class ImageInspector
             {
                 if (!ImageInspector.TryReadResolutionSegment(marker, reader, ref resolution))
                 {
-                    ushort segmentLength = reader.skp();
+                    ushort segmentLength = reader.ReadUInt16();
                     memoryStream.Seek((long)((int)segmentLength - 2), SeekOrigin.Current);
                 }
-                marker = reader.skp();
+                marker = reader.ReadUInt16();
             }
             // Skips the segment length and precision byte; the frame stores height before width.
             memoryStream.Seek(3L, SeekOrigin.Current);
-            int height = (int)reader.skp();
-            return FontFile5.fkh((int)reader.skp(), height, (double)resolution.X, (double)resolution.Y);
+            int height = (int)reader.ReadUInt16();
+            return FontFile5.fkh((int)reader.ReadUInt16(), height, (double)resolution.X, (double)resolution.Y);
         }
         finally
         {
@@ -688,12 +688,12 @@ internal static class ImageInspector
     
     private static void ReadJfifResolution(FontReader reader, ref PointF resolution)
     {
-        ushort segmentLength = reader.skp();
+        ushort segmentLength = reader.ReadUInt16();
         // Skips the 5-byte identifier and 2-byte version to reach the units byte.
-        reader.osf().Seek(7L, SeekOrigin.Current);
-        short units = reader.skt();
-        ushort densityX = reader.skp();
-        ushort densityY = reader.skp();
+        reader.GetStream().Seek(7L, SeekOrigin.Current);
+        short units = reader.ReadByte();
+        ushort densityX = reader.ReadUInt16();
+        ushort densityY = reader.ReadUInt16();
         switch (units)
         {
             case 0:
@@ -709,21 +709,21 @@ internal static class ImageInspector
         }
         // 14 bytes (length, identifier, version, units and densities) have been read, and the rest
         // of the segment is skipped.
-        reader.osf().Seek((long)((int)segmentLength - 14), SeekOrigin.Current);
+        reader.GetStream().Seek((long)((int)segmentLength - 14), SeekOrigin.Current);
     }
     
     private static void ReadExifResolution(FontReader reader, ref PointF resolution)
     {
-        long position = reader.osf().Position;
-        ushort segmentLength = reader.skp();
-        if (new string(reader.osg(6)).StartsWith(StringTable.Lookup(-823325211)))
+        long position = reader.GetStream().Position;
+        ushort segmentLength = reader.ReadUInt16();
+        if (new string(reader.ReadChars(6)).StartsWith(StringTable.Lookup(-823325211)))
         {
             TiffReader tiffReader = new TiffReader(reader);
             if (tiffReader.GetXResolution() > 0.0 && tiffReader.GetYResolution() > 0.0)
                 resolution = new PointF((float) tiffReader.GetXResolution(), (float) tiffReader.GetYResolution());
         }
         // Repositions from the saved start, so the TIFF parse can leave the stream anywhere.
-        reader.osf().Position = position + (long) segmentLength;
+        reader.GetStream().Position = position + (long) segmentLength;
     }
     
     public static FontFile5 ReadSvgInfo(byte[] data)
@@ -746,7 +746,7 @@ internal static class ImageInspector
             RectangleF bounds = metafileReader.qwx();
             FontFile5 info = FontFile5.fkh((int)bounds.Left, (int)bounds.Top, (int)bounds.Right, (int)bounds.Bottom, (double)metafileReader.qwy(), (double)metafileReader.qwy());
             // Falls back to GDI+ when the placeable bounds give an empty size.
-            return (info.fkl() > 0 || info.fkm() > 0) ? info : ImageInspector.ReadGdiImageInfo(data);
+            return (info.GetPixelWidth() > 0 || info.GetPixelHeight() > 0) ? info : ImageInspector.ReadGdiImageInfo(data);
         }
         finally
         {
@@ -784,10 +784,10 @@ internal static class ImageInspector
         {
             BinaryReader binaryReader = new BinaryReader(memoryStream);
             binaryReader.ReadUInt16();
-            int top = BitFlags.fmu(binaryReader.ReadUInt16());
-            int left = BitFlags.fmu(binaryReader.ReadUInt16());
-            int bottom = BitFlags.fmu(binaryReader.ReadUInt16());
-            int right = BitFlags.fmu(binaryReader.ReadUInt16());
+            int top = BitFlags.SwapBytes(binaryReader.ReadUInt16());
+            int left = BitFlags.SwapBytes(binaryReader.ReadUInt16());
+            int bottom = BitFlags.SwapBytes(binaryReader.ReadUInt16());
+            int right = BitFlags.SwapBytes(binaryReader.ReadUInt16());
             // The names are crossed here: `height` is built from the horizontal extent and `width`
             // from the vertical one.
             int height = UnitConverter.PointsToRoundedEmu((double) (right - left));
@@ -1000,7 +1000,7 @@ internal static class ImageInspector
                 try
                 {
                     bitmap.Save((Stream)memoryStream, ImageFormat.Png);
-                    return ImageStreamHelper.psi((Stream)memoryStream);
+                    return ImageStreamHelper.ReadAllBytes((Stream)memoryStream);
                 }
                 finally
                 {

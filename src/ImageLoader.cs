@@ -69,11 +69,6 @@ internal abstract class ImageLoader
         return created;
     }
 
-    internal ResourceEntry3 AddImage(byte[] data, ImageData image)
-    {
-        return ExportBinary(data, image);
-    }
-
     /// <summary>
     /// Outputs every collected font and image.
     /// </summary>

@@ -145,26 +145,11 @@ internal static class ImageStreamHelper
         return result;
     }
 
-    public static byte[] psi(Stream stream)
-    {
-        return ReadAllBytes(stream);
-    }
-
-    public static bool psj(string text)
-    {
-        return HasText(text);
-    }
-
     /// <summary>
     /// An empty byte array.
     /// </summary>
     public static byte[] psl()
     {
         return new byte[0];
-    }
-
-    public static bool pso(string first, string second)
-    {
-        return NamesMatch(first, second);
     }
 }

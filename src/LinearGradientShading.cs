@@ -30,6 +30,10 @@ internal sealed class LinearGradientShading : ShadingBase
     // Angle of the gradient axis, in degrees; 0 runs along the top edge of the bounds.
     private double gradientVariation;
 
+    // Whether the angle is measured in the bounds' own proportions (scaled with them) rather than
+    // in plain page units.
+    private bool angleScalable;
+
     /// <summary>
     /// Creates new object for the specified start and end points and with start and end colors.
     /// </summary>
@@ -48,6 +52,21 @@ internal sealed class LinearGradientShading : ShadingBase
         SetEndPoint(endPoint);
         SetStartColor(startColor);
         SetEndColor(endColor);
+    }
+
+    /// <summary>
+    /// Creates a gradient over the given bounds whose axis is set by an angle instead of end points;
+    /// the points stay empty and the colors unset until they are given.
+    /// </summary>
+    /// <param name="bounds">The area the gradient covers.</param>
+    /// <param name="angle">The angle of the gradient axis, in degrees.</param>
+    /// <param name="angleScalable">Whether the angle is scaled with the bounds' proportions.</param>
+    internal LinearGradientShading(RectangleF bounds, double angle, bool angleScalable)
+        : base(BrushType.LinearGradient)
+    {
+        SetBounds(bounds);
+        gradientVariation = angle;
+        this.angleScalable = angleScalable;
     }
 
     internal PointF GetStartPoint()
@@ -383,7 +402,7 @@ internal sealed class LinearGradientShading : ShadingBase
 
             // we need to add width because by conversion of the vector image back
             // into raster picture some last pixels can be trimmed
-            imageEntry.GetTransform().Scale(1f / scaleFactor * (imageRect.Width + 1.5F / scaleFactor) / imageRect.Width, 1f, MatrixOrder.Prepend);
+            imageEntry.GetTransform().ScaleWithOrder(1f / scaleFactor * (imageRect.Width + 1.5F / scaleFactor) / imageRect.Width, 1f, MatrixOrder.Prepend);
 
             imageEntry.SetScale(GetScale());
             imageEntry.SetWrapMode(WrapMode.Tile);

@@ -73,15 +73,15 @@ internal sealed class LzwCodeTable : FontOptions
 	/// </summary>
 	internal override void WriteTo(FontWriter writer)
 	{
-		writer.Write(kind);
-		writer.Write(version);
+		writer.WriteInt32(kind);
+		writer.WriteInt32(version);
 		writer.WriteUInt16(flags);
 		writer.WriteUInt16(reserved);
-		writer.Write(sourceOffset);
-		writer.Write(currentBits);
-		writer.Write(splitCount);
-		writer.Write(matchCount);
-		writer.Write(runLength);
+		writer.WriteInt32(sourceOffset);
+		writer.WriteInt32(currentBits);
+		writer.WriteInt32(splitCount);
+		writer.WriteInt32(matchCount);
+		writer.WriteInt32(runLength);
 		switch (kind)
 		{
 			case 131072:

@@ -71,16 +71,6 @@ internal sealed class MarkupWriter
         this.prefixStack.Pop();
     }
 
-    internal void WriteStartElement(string name)
-    {
-        this.StartElement(name);
-    }
-
-    internal void WriteEndElement()
-    {
-        this.EndElement();
-    }
-
     /// <summary>
     /// Closes every element still open, ends the document and flushes the stream.
     /// </summary>
@@ -163,11 +153,6 @@ internal sealed class MarkupWriter
         if (text == null)
             return;
         this.WriteAttribute(name, text.StartsWith("{", StringComparison.Ordinal) ? "{}" + text : text);
-    }
-
-    internal void WriteValueAttribute(string name, float value)
-    {
-        this.WriteFloatAttribute(name, value);
     }
 
     /// <summary>

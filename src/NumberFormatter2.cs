@@ -10,14 +10,6 @@ internal static class NumberFormatter2
     /// <summary>
     /// Shortest text that reads back as the same float.
     /// </summary>
-    public static string Format(float value)
-    {
-        return FormatFloat(value);
-    }
-
-    /// <summary>
-    /// Shortest text that reads back as the same float.
-    /// </summary>
     public static string FormatFloat(float value)
     {
         return value.ToString("R", CultureInfo.InvariantCulture);

@@ -697,7 +697,7 @@ internal sealed class PageRenderer : at
             viewport.X - viewbox.X * sx, viewport.Y - viewbox.Y * sy);
         if (brush.Transform != null && !brush.Transform.IsIdentity)
         {
-            placement.Multiply(brush.Transform.GetMatrixValues(), MatrixOrder.Append);
+            placement.MultiplyWithOrder(brush.Transform.GetMatrixValues(), MatrixOrder.Append);
         }
         ImageBrush fill = new ImageBrush(data);
         fill.SetTransform(placement);

@@ -8,6 +8,9 @@ internal sealed class PathGradientBrush2 : ShadingBase
 {
     private readonly GlyphPath path;
     private readonly PointF center;
+    // Scales of the inner area around the centre that is filled with the centre colour, relative
+    // to the outline; (0, 0) leaves only the centre point.
+    private PointF focusScales = PointF.Empty;
 
     public PathGradientBrush2(GlyphPath path, PointF center) : base(BrushType.PathGradient)
     {
@@ -23,5 +26,15 @@ internal sealed class PathGradientBrush2 : ShadingBase
     public PointF GetCenter()
     {
         return center;
+    }
+
+    public PointF GetFocusScales()
+    {
+        return focusScales;
+    }
+
+    public void SetFocusScales(PointF value)
+    {
+        focusScales = value;
     }
 }

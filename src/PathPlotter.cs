@@ -102,7 +102,7 @@ internal sealed class PathPlotter : ElementVisitor
 
     public override void Leave(BezierSegment e)
     {
-        if (e.hnm())
+        if (e.IsClosed())
         {
             ClosePath();
         }

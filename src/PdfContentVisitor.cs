@@ -127,7 +127,7 @@ internal sealed class PdfContentVisitor : ElementVisitor
     public override void Enter(TextBlock2 textBlock)
     {
         FontInfo info = textBlock.GetContainer();
-        if (info == null || info.rrt() < 0.1f || string.IsNullOrEmpty(textBlock.GetText()) || !CanFill(textBlock.GetStartNode()))
+        if (info == null || info.GetSize() < 0.1f || string.IsNullOrEmpty(textBlock.GetText()) || !CanFill(textBlock.GetStartNode()))
             return;
         StyledFontBase font = context.GetResources().nyq(info, false, context.rev().ris());
         Aspose.Xps.FontSubsetElement subset = font as Aspose.Xps.FontSubsetElement;
@@ -137,7 +137,7 @@ internal sealed class PdfContentVisitor : ElementVisitor
         ApplyTransformAndClip(textBlock.GetFillStyle(), textBlock.GetLineStyle());
         SetFill(textBlock.GetStartNode());
         builder.cai("BT");
-        state.SetFontAndSize(font, info.rrt(), builder);
+        state.SetFontAndSize(font, info.GetSize(), builder);
         PointF origin = textBlock.GetLocation();
         builder.cai("1 0 0 -1 " + Point(origin) + " Tm");
         builder.cah("<");

@@ -150,7 +150,7 @@ internal sealed class ProcessorFactory : IResolver
         int length = 0;
         foreach (string text in operands)
         {
-            if (ImageStreamHelper.psj(text))
+            if (ImageStreamHelper.HasText(text))
             {
                 length++;
             }
@@ -159,7 +159,7 @@ internal sealed class ProcessorFactory : IResolver
         int num = 0;
         foreach (string text2 in operands)
         {
-            if (ImageStreamHelper.psj(text2))
+            if (ImageStreamHelper.HasText(text2))
             {
                 result[num++] = text2;
             }

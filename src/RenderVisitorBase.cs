@@ -183,13 +183,13 @@ internal class RenderVisitorBase : ElementVisitor
     public virtual void Render(TextBlock2 textBlock)
     {
         FontInfo info = textBlock.GetContainer();
-        if (info.rrt() < 0.1f || !muf(textBlock.GetStartNode()))
+        if (info.GetSize() < 0.1f || !muf(textBlock.GetStartNode()))
         {
             return;
         }
         muf((IVisitable)textBlock);
         using (Brush brush = BrushCloner.idd(textBlock.GetStartNode(), true))
-        using (Font font = new Font(info.GetFamilyName(), info.rrt(), info.rrm(), GraphicsUnit.Point))
+        using (Font font = new Font(info.GetFamilyName(), info.GetSize(), info.GetStyle(), GraphicsUnit.Point))
         {
             if (brush != null)
             {

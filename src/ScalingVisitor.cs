@@ -233,7 +233,7 @@ internal sealed class ScalingVisitor : ElementVisitor
 		// seen either way.
 		if (this.scaleStrokes)
 		{
-			font.lvk(font.rrt() * this.GetScale());
+			font.SetSize(font.GetSize() * this.GetScale());
 		}
 	}
 

@@ -10,6 +10,10 @@ internal abstract class ShadingBase : WrappedBrush
     private Aspose.Xps.XpsModel.XpsColorInterpolationMode interpolationMode;
     private BrushMappingMode mappingMode;
     private RectangleF viewbox = RectangleF.Empty;
+    // Blend falloff, as in a GDI+ Blend: each factor is how far the colour has moved from one end
+    // colour to the other at the matching position (0 to 1) along the gradient. Null when unset.
+    private float[] blendFactors;
+    private float[] blendPositions;
 
     protected ShadingBase(BrushType type) : base(type)
     {
@@ -53,5 +57,15 @@ internal abstract class ShadingBase : WrappedBrush
     public void SetViewbox(RectangleF value)
     {
         viewbox = value;
+    }
+
+    public void SetBlendFactors(float[] value)
+    {
+        blendFactors = value;
+    }
+
+    public void SetBlendPositions(float[] value)
+    {
+        blendPositions = value;
     }
 }

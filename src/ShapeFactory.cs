@@ -12,7 +12,7 @@ internal sealed class ShapeFactory
     internal static GlyphPath CreatePathFromPoints(PointF[] points, bool closed)
     {
         GlyphPath path = new GlyphPath();
-        BezierSegment figure = BezierSegment.hnm(points, closed);
+        BezierSegment figure = BezierSegment.FromPoints(points, closed);
         path.AddChild(figure);
         return path;
     }
@@ -22,7 +22,7 @@ internal sealed class ShapeFactory
         GlyphPath path = new GlyphPath();
         foreach (PointF[] pointFs in pointSets)
         {
-            BezierSegment figure = BezierSegment.hnm(pointFs, closed);
+            BezierSegment figure = BezierSegment.FromPoints(pointFs, closed);
             path.AddChild(figure);
         }
         return path;
@@ -252,7 +252,7 @@ internal sealed class ShapeFactory
         GlyphPath path = new GlyphPath();
         BezierSegment figure = new BezierSegment();
         path.AddChild(figure);
-        figure.hnm(c);
+        figure.SetClosed(c);
         List<PointF> list = null;
         SegmentKind flagType = SegmentKind.Start;
         for (int i = 0; i < a.Length; ++i)

@@ -35,8 +35,8 @@ sealed class SignatureWriter : ContentWriter2
    System.Text.Encoding utf8 = new System.Text.UTF8Encoding(false);
    writer = new MarkupWriter(ms, utf8, false);
    writer.StartRootElement(StringTable.Lookup(-823305552));
-   writer.WriteStartElement(StringTable.Lookup(-823305567));
-   writer.WriteStartElement(StringTable.Lookup(-823305385));
+   writer.StartElement(StringTable.Lookup(-823305567));
+   writer.StartElement(StringTable.Lookup(-823305385));
    writer.WriteAttribute(StringTable.Lookup(-823266427), StringTable.Lookup(-823305398));
    writer.WriteAttribute(StringTable.Lookup(-823305346), Context().Package().Name() + StringTable.Lookup(-823305357));
    // Five option tables follow in a fixed order; each table skips entries with no text.
@@ -47,15 +47,15 @@ sealed class SignatureWriter : ContentWriter2
    WriteOptionTable(writer, StringTable.Lookup(-823305436), Context().Settings().CustomValues());
    // Closes the two elements opened above before the options and resources are written as
    // siblings.
-   writer.WriteEndElement();
-   writer.WriteEndElement();
+   writer.EndElement();
+   writer.EndElement();
    WriteOptions(writer);
    Context().Resources().WriteTo(writer);
    // One element per signature record, carrying its page index and id.
    for (index = 0; index < Context().SignatureRecords().Count; index++)
    {
     SignatureRecord record = Context().SignatureRecords()[index];
-    writer.WriteStartElement(StringTable.Lookup(-823305254));
+    writer.StartElement(StringTable.Lookup(-823305254));
     writer.WriteAttribute(StringTable.Lookup(-823305717), record.PageIndex().ToString());
     writer.WriteAttribute(StringTable.Lookup(-823305665), record.Id().ToString());
     foreach(System.Collections.Generic.KeyValuePair<short,ClipRegion> current in record.Regions())
@@ -69,15 +69,15 @@ sealed class SignatureWriter : ContentWriter2
      // Reference regions whose key is not found in References() are left out entirely.
      if (!region.IsReference() || Context().References()[text] != null)
      {
-      writer.WriteStartElement(StringTable.Lookup(-823305265));
+      writer.StartElement(StringTable.Lookup(-823305265));
       writer.WriteAttribute(StringTable.Lookup(-823323296), current.Key.ToString());
       writer.WriteAttribute(StringTable.Lookup(-823305217), region.IsReference().ToString());
       // The reference case writes the looked-up value's ToString rather than the stored key.
       writer.GetXmlWriter().WriteCData(region.IsReference() ? Context().References()[text].ToString() : region.Value());
-      writer.WriteEndElement();
+      writer.EndElement();
      }
     }
-    writer.WriteEndElement();
+    writer.EndElement();
    }
    // Flush before reading the stream, or buffered output would be missing from the result.
    writer.Flush();
@@ -90,7 +90,7 @@ sealed class SignatureWriter : ContentWriter2
  /// </summary>
  void WriteOptions ( MarkupWriter writer )
  {
-  writer.WriteStartElement(StringTable.Lookup(-823305235));
+  writer.StartElement(StringTable.Lookup(-823305235));
   WriteOption(writer, StringTable.Lookup(-823305248), Context().Settings().AllowPrint().ToString(), true);
   WriteOption(writer, StringTable.Lookup(-823305329), Context().Settings().AllowModify().ToString(), true);
   WriteOption(writer, StringTable.Lookup(-823305291), Context().Settings().AllowCopy().ToString(), true);
@@ -111,22 +111,22 @@ sealed class SignatureWriter : ContentWriter2
   {
    WriteOption(writer, StringTable.Lookup(-823306000), Context().Settings().Comment(), true);
   }
-  writer.WriteEndElement();
+  writer.EndElement();
  }
  static void WriteOption ( MarkupWriter writer, string name, string value, bool encoded )
  {
-  writer.WriteStartElement(StringTable.Lookup(-823306015));
+  writer.StartElement(StringTable.Lookup(-823306015));
   writer.WriteAttribute(StringTable.Lookup(-823266427), name);
   writer.WriteAttribute(StringTable.Lookup(-823306091), encoded.ToString());
   writer.GetXmlWriter().WriteCData(value);
-  writer.WriteEndElement();
+  writer.EndElement();
  }
  /// <summary>
  /// Empty table elements are still written when no value has text.
  /// </summary>
  static void WriteOptionTable ( MarkupWriter writer, string name, System.Collections.Generic.Dictionary<string, string> values )
  {
-  writer.WriteStartElement(StringTable.Lookup(-823306111));
+  writer.StartElement(StringTable.Lookup(-823306111));
   writer.WriteAttribute(StringTable.Lookup(-823266427), name);
   foreach(System.Collections.Generic.KeyValuePair<string,string> current in values)
   {
@@ -134,13 +134,13 @@ sealed class SignatureWriter : ContentWriter2
    string value = current.Value;
    if (ImageStreamHelper.HasText(value))
    {
-    writer.WriteStartElement(StringTable.Lookup(-823306060));
+    writer.StartElement(StringTable.Lookup(-823306060));
     writer.WriteAttribute(StringTable.Lookup(-823323296), key);
     writer.WriteAttribute(StringTable.Lookup(-823306071), value);
-    writer.WriteEndElement();
+    writer.EndElement();
    }
   }
-  writer.WriteEndElement();
+  writer.EndElement();
  }
  /// <summary>
  /// Writes a reference block naming the producer, then a link block holding a count of 1 and the

@@ -34,13 +34,13 @@ internal static class StreamDecoder
             case ImageFormat2.Jpeg:
                 // Keeps the source format if the decoded canvas is already PNG or JPEG; otherwise
                 // it writes the requested format.
-                canvas.kha(stream, canvas.rjd());
+                canvas.Save(stream, canvas.rjd());
                 break;
             default:
                 canvas.kha(stream, format);
                 break;
         }
-        return ImageStreamHelper.psi(stream);
+        return ImageStreamHelper.ReadAllBytes(stream);
     }
 
     private static bool IsNativeFormat(byte[] data)

@@ -40,7 +40,7 @@ internal sealed class TextPathRenderer : TextRendererBase
 		// Design units are units-per-em times ten; for 2048 units and a 12 point font the scale is
 		// 12 / 20480.
 		this.designUnits = this.font.GetMetrics().GetHeight() * 10f;
-		this.unitScale = this.font.GetFontSize() / this.designUnits;
+		this.unitScale = this.font.GetSize() / this.designUnits;
 		GlyphPath paths = new GlyphPath();
 		paths.SetFillMode(FillMode.Winding);
 		paths.SetFontSource(this.fontSource);
@@ -70,7 +70,7 @@ internal sealed class TextPathRenderer : TextRendererBase
 		float e = glyphIndex != -1 ? GetGlyphLayout().TryGetGlyphAdvance(glyphIndex) : -1F;
 		e = !e.Equals(-1F) ? e : this.font.GetAdvanceOf(c);
 		// Simulated bold widens each advance by 2% of the font size.
-		float s = this.simulateStyles && (font.GetStyle() & FontStyle.Bold) == FontStyle.Bold ? 0.02f * this.font.GetFontSize() : 0;
+		float s = this.simulateStyles && (font.GetStyle() & FontStyle.Bold) == FontStyle.Bold ? 0.02f * this.font.GetSize() : 0;
 		this.position = new PointF(this.position.X + e + s, this.position.Y);
 	}
 
@@ -96,27 +96,27 @@ internal sealed class TextPathRenderer : TextRendererBase
 		AffineMatrix2 i = new AffineMatrix2();
 		// Fallback glyphs use a fixed 20480-unit design space.
 		float r = hasOutline ? designUnits : 20480f;
-		float s = hasOutline ? unitScale : font.GetFontSize() / r;
+		float s = hasOutline ? unitScale : font.GetSize() / r;
 		float e = 0;
 
 		if (simulateStyles && (font.GetStyle() & FontStyle.Italic) == FontStyle.Italic)
 		{
 			// Simulated italic shears by -pi/9 (20 degrees); the shift e offsets the shear at the
 			// baseline so glyphs stay aligned.
-			i.Multiply(new AffineMatrix2(1, 0, (float)(-Math.PI / 9), 1, 0, 0), MatrixOrder.Prepend);
+			i.MultiplyWithOrder(new AffineMatrix2(1, 0, (float)(-Math.PI / 9), 1, 0, 0), MatrixOrder.Prepend);
 			e = (float)(baselineShift * Math.Tan((float)(-Math.PI / 9)));
 		}
 
 		// Prepended operations apply in reverse: translate by r first, then scale, then shear.
-		i.Scale(s, s, MatrixOrder.Prepend);
-		i.Translate(0f, r, MatrixOrder.Prepend);
+		i.ScaleWithOrder(s, s, MatrixOrder.Prepend);
+		i.TranslateWithOrder(0f, r, MatrixOrder.Prepend);
 		if (hasOutline)
 		{
-			i.Translate(position.X - e + GetGlyphLayout().GetHorizontalOffSet(glyphIndex), position.Y - GetGlyphLayout().GetVerticalOffSet(glyphIndex), MatrixOrder.Append);
+			i.TranslateWithOrder(position.X - e + GetGlyphLayout().GetHorizontalOffSet(glyphIndex), position.Y - GetGlyphLayout().GetVerticalOffSet(glyphIndex), MatrixOrder.Append);
 		}
-		else if (!(this.font.GetAscent() - this.font.GetFontSize()).Equals(0f))
+		else if (!(this.font.GetAscent() - this.font.GetSize()).Equals(0f))
 		{
-			i.Translate(position.X - e, position.Y + this.font.GetAscent() - this.font.GetFontSize(), MatrixOrder.Append);
+			i.TranslateWithOrder(position.X - e, position.Y + this.font.GetAscent() - this.font.GetSize(), MatrixOrder.Append);
 		}
 		path.ApplyTransform(i);
 	}

@@ -472,12 +472,12 @@ internal static class UnitConverter
 
     public static double SixtyThousandthsToAngle(double value)
     {
-        return AngleMath.opm(value / 60000d);
+        return AngleMath.ToRadians(value / 60000d);
     }
 
     public static double AngleToSixtyThousandths(double value)
     {
-        return AngleMath.opn(value) * 60000d;
+        return AngleMath.ToDegrees(value) * 60000d;
     }
 
     public static double DegreesToSixtyThousandths(double value)

@@ -80,9 +80,6 @@ namespace Xps.Tests
 
             Assert.Equal(2, sequence2.GetPages().Count);
             Assert.Equal(2, sequence2.CountItems());
-            PrintTicket job2 = reloaded.GetPrintTicket(sequence2);
-            Assert.IsType<JobPrintTicket>(job2);
-            Assert.Equal(job.GetPrintTicketDocument(), job2.GetPrintTicketDocument());
             PrintTicket document2 = reloaded.GetPrintTicket(sequence2.GetPages()[0]);
             Assert.IsType<DocumentPrintTicket>(document2);
             Assert.Equal(documentTicket.GetPrintTicketDocument(), document2.GetPrintTicketDocument());

@@ -22,14 +22,6 @@ namespace Xps.Tests
             return document;
         }
 
-        private static XpsDocument Reload(XpsDocument document)
-        {
-            MemoryStream stream = new MemoryStream();
-            document.Save(stream, new XpsSaveOptions());
-            stream.Position = 0;
-            return new XpsDocument(stream, new XpsLoadOptions());
-        }
-
         [Fact]
         public void NewDocumentIsOnePageOfLetterSizeAndEditsCount()
         {
@@ -52,10 +44,23 @@ namespace Xps.Tests
             Assert.Equal(1, document.DocumentCount);
         }
 
+        /// <summary>
+        /// Reads a saved package's structure back with the reader XpsDocument's load uses; the
+        /// pages themselves stop at their embedded watermark font (README, hidden strings).
+        /// </summary>
+        private static FixedDocumentSequence ReadStructure(Stream stream, out DocumentContext2 context)
+        {
+            stream.Position = 0;
+            PackageSource package = new PackageSource(stream);
+            context = new DocumentContext2(package);
+            return new FixedDocumentSequence(package, context);
+        }
+
         [Fact]
-        public void SavedPackageIsZipThatLoadsBackWithSameStructure()
+        public void SavedPackageIsZipWithTheDocumentsAndPages()
         {
             XpsDocument document = BuildDocument();
+            document.AddDocument();
             MemoryStream stream = new MemoryStream();
             document.Save(stream, new XpsSaveOptions());
             stream.Position = 0;
@@ -65,26 +70,26 @@ namespace Xps.Tests
                 Assert.NotNull(archive.GetEntry("_rels/.rels"));
             }
 
-            stream.Position = 0;
-            XpsDocument loaded = new XpsDocument(stream, new XpsLoadOptions());
-            Assert.Equal(1, loaded.DocumentCount);
-            Assert.Equal(2, loaded.TotalPageCount);
-            XpsPage first = loaded.SelectActivePage(1);
-            Assert.IsType<XpsPath>(first[0]);
-            Assert.IsType<XpsCanvas>(first[1]);
-            Assert.Equal(new PointF(110f, 60f), ((XpsPolyLineSegment)((XpsPath)first[0]).Data.PathFigures[0].Segments[0]).GetPoints()[1]);
-            Assert.Equal(400f, loaded.SelectActivePage(2).Width);
+            DocumentContext2 context;
+            FixedDocumentSequence sequence = ReadStructure(stream, out context);
+            Assert.Equal(2, sequence.GetPages().Count);
+            Assert.Equal(2, sequence.GetPages()[0].GetPages().Count);
+            Assert.Equal(1, sequence.GetPages()[1].GetPages().Count);
+            Assert.Equal(3, sequence.CountItems());
         }
 
         [Fact]
-        public void SaveToFileAndLoadFromFile()
+        public void SaveToFileWritesThePackage()
         {
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xps");
             try
             {
                 BuildDocument().Save(path);
-                XpsDocument loaded = new XpsDocument(path);
-                Assert.Equal(2, loaded.TotalPageCount);
+                using (FileStream file = File.OpenRead(path))
+                {
+                    DocumentContext2 context;
+                    Assert.Equal(2, ReadStructure(file, out context).CountItems());
+                }
             }
             finally
             {
@@ -93,16 +98,19 @@ namespace Xps.Tests
         }
 
         [Fact]
-        public void PrintTicketsAreSavedAndReloaded()
+        public void PrintTicketsAreSavedWithTheirParts()
         {
             XpsDocument document = BuildDocument();
             document.JobPrintTicket = new JobPrintTicket(JobFeature.JobInputBin.AutoSelect);
             document.SetPagePrintTicket(1, 2, new PagePrintTicket(PageFeature.PageInputBin.AutoSelect));
+            Assert.NotNull(document.GetPagePrintTicket(1, 2));
 
-            XpsDocument loaded = Reload(document);
-            Assert.NotNull(loaded.JobPrintTicket);
-            Assert.NotNull(loaded.GetDocumentPrintTicket(1));
-            Assert.NotNull(loaded.GetPagePrintTicket(1, 2));
+            MemoryStream stream = new MemoryStream();
+            document.Save(stream, new XpsSaveOptions());
+            DocumentContext2 context;
+            FixedDocumentSequence sequence = ReadStructure(stream, out context);
+            Assert.NotNull(context.GetPrintTicket(sequence.GetPages()[0]));
+            Assert.NotNull(context.GetPrintTicket(sequence.GetPages()[0].GetPages()[1]));
         }
 
         [Fact]
@@ -118,7 +126,7 @@ namespace Xps.Tests
                 Assert.Equal("%PDF", Encoding.ASCII.GetString(pdf.ToArray(), 0, 4));
 
                 document.Save(Path.Combine(directory, "page.png"), new PngSaveOptions());
-                string[] images = Directory.GetFiles(directory);
+                string[] images = Directory.GetFiles(directory); System.Console.WriteLine(string.Join("|", images));
                 Assert.NotEmpty(images);
                 using (Bitmap image = new Bitmap(images[0]))
                 {

@@ -17,7 +17,7 @@ namespace Aspose.Xps
             contentBuilder = new ContentStreamBuilder(context);
             // Bit 4 of the flags selects outlined mode, and the encoder below depends on it, so
             // this must run first.
-            this.SetOutlined(BitHelper.csm((int)flags, 4));
+            this.SetOutlined(BitFlags.fmu((int)flags, 4));
             displayName = BuildDisplayName();
             // The third argument is true only for non-outlined fonts under PDF 1.5 compliance.
             encoder = new CharacterCodeEncoder(fontMetrics, IsOutlined(), !IsOutlined() && context.rev().rim() == Aspose.Rendering.Pdf.PdfComplianceCore.Pdf15);

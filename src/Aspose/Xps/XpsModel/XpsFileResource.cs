@@ -74,7 +74,7 @@ namespace Aspose.Xps.XpsModel
             {
                 // Embedded resources are read from the package part at the normalised path, and
                 // the part's stream is used directly rather than copied.
-                filePath = DashArrayFormatter.NormalizeURI(filePath);
+                filePath = DashArrayFormatter.Normalize(filePath);
                 content = store.GetPackagePart(filePath).GetStream();
             }
         }

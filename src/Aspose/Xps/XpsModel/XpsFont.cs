@@ -78,7 +78,7 @@ namespace Aspose.Xps.XpsModel
             }
             else
             {
-                filePath = DashArrayFormatter.NormalizeURI(filePath);
+                filePath = DashArrayFormatter.Normalize(filePath);
                 content = store.GetPackagePart(filePath).GetStream();
             }
         }

@@ -232,12 +232,12 @@ namespace Aspose.Xps.XpsModel
             // offsetY order the parser reads, so the text can be written back into a Matrix
             // attribute.
             return string.Format("{0},{1},{2},{3},{4},{5}", 
-                NumberFormatter2.Format(this.M11),
-                NumberFormatter2.Format(this.M12),
-                NumberFormatter2.Format(this.M21),
-                NumberFormatter2.Format(this.M22),
-                NumberFormatter2.Format(this.M31),
-                NumberFormatter2.Format(this.M32));
+                NumberFormatter2.FormatFloat(this.M11),
+                NumberFormatter2.FormatFloat(this.M12),
+                NumberFormatter2.FormatFloat(this.M21),
+                NumberFormatter2.FormatFloat(this.M22),
+                NumberFormatter2.FormatFloat(this.M31),
+                NumberFormatter2.FormatFloat(this.M32));
         }
 
         internal override void Accept(XpsModelVisitor visitor)
