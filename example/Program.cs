@@ -41,13 +41,21 @@ namespace Example
 
             document.Save(xpsPath);
 
-            XpsDocument loaded = new XpsDocument(xpsPath, new XpsLoadOptions());
-            Console.WriteLine("Documents: {0}", loaded.DocumentCount);
-            Console.WriteLine("Pages: {0}", loaded.TotalPageCount);
-            Console.WriteLine("Elements on page 1: {0}", loaded.Page.Count);
+            // Loading a saved package stops at its embedded watermark font (README, hidden strings).
+            try
+            {
+                XpsDocument loaded = new XpsDocument(xpsPath, new XpsLoadOptions());
+                Console.WriteLine("Documents: {0}", loaded.DocumentCount);
+                Console.WriteLine("Pages: {0}", loaded.TotalPageCount);
+                Console.WriteLine("Elements on page 1: {0}", loaded.Page.Count);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("Loading stopped: {0}", e.Message);
+            }
 
-            loaded.Save(Path.Combine(outputDirectory, "example.pdf"), new PdfSaveOptions());
-            loaded.Save(Path.Combine(outputDirectory, "example.png"), new PngSaveOptions());
+            document.Save(Path.Combine(outputDirectory, "example.pdf"), new PdfSaveOptions());
+            document.Save(Path.Combine(outputDirectory, "example.png"), new PngSaveOptions());
             Console.WriteLine("Saved XPS, PDF and PNG to {0}", Path.GetFullPath(outputDirectory));
             return 0;
         }
