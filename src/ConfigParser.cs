@@ -1,0 +1,272 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+
+/// <summary>
+/// Path-data parser
+/// </summary>
+internal sealed class ConfigParser
+{
+  /// <summary>
+  /// Geometry builder
+  /// </summary>
+  private ParseResult result;
+
+  /// <summary>
+  /// Parser instance
+  /// </summary>
+  private TokenReader2 reader;
+  /// <summary>
+  /// Initializes a new instance of the <see cref="ConfigParser"/> class.
+  /// </summary>
+  public ConfigParser()
+  {
+  }
+  /// <summary>
+  /// Parses the path data.
+  /// </summary>
+  private void ParseCommands()
+  {
+    result.efo(reader.hiu(StringTable.Lookup(-823288177), -1d));
+
+    result.efm(reader.hiu(StringTable.Lookup(-823288313), -1d));
+
+    result.efm(reader.hiu(StringTable.Lookup(-823302960), true));
+
+    result.efm(ParseFillRule());
+
+    while (reader.hiu(StringTable.Lookup(-823321329)))
+    {
+      string name = reader.hix();
+      if (name == StringTable.Lookup(-823302969))
+      {
+        result.efm(ParseCloseFigure());
+      }
+      else if (name == StringTable.Lookup(-823302917))
+      {
+        result.efm(ParsePolygon());
+      }
+      else if (name == StringTable.Lookup(-823302932))
+      {
+        result.efm(ParseEllipse());
+      }
+      else if (name == StringTable.Lookup(-823302941))
+      {
+        result.efm(ParseRectangle());
+      }
+      else if (name == StringTable.Lookup(-823303017))
+      {
+        result.efm(ParsePath());
+      }
+      else if (name == StringTable.Lookup(-823303034))
+      {
+        result.efm(ParsePsPath());
+      }
+      else
+      {
+        reader.hiu();
+      }
+    }
+  }
+  /// <summary>
+  /// Parses the fillrule.
+  /// </summary>
+  /// <returns></returns>
+  private ValueKind ParseFillRule()
+  {
+    string b = this.reader.hiu(StringTable.Lookup(-823302986), string.Empty);
+    if (b == StringTable.Lookup(-823302997))
+    {
+      return ValueKind.dqq;
+    }
+    if (b == StringTable.Lookup(-823302818))
+    {
+      return ValueKind.dqr;
+    }
+    if (b == StringTable.Lookup(-823302839))
+    {
+      return ValueKind.aep;
+    }
+    if (b == StringTable.Lookup(-823302785))
+    {
+      return ValueKind.aeq;
+    }
+    if (b == StringTable.Lookup(-823302807))
+    {
+      return ValueKind.aes;
+    }
+    if (b == StringTable.Lookup(-823321196))
+    {
+      return ValueKind.aer;
+    }
+    return ValueKind.aes;
+  }
+  /// <summary>
+  /// Parses the PS path.
+  /// </summary>
+  /// <returns></returns>
+  private ParseNode ParsePsPath()
+  {
+    NameValuePair[] points = new NameValuePair[2];
+    int count = 0;
+    while (this.reader.hiu(StringTable.Lookup(-823303034)))
+    {
+      string name = this.reader.hix();
+      if (name == StringTable.Lookup(-823302814))
+      {
+        if (count < points.Length)
+        {
+          points[count] = this.ParsePoint();
+          count++;
+        }
+        else
+        {
+          this.reader.hiu();
+        }
+      }
+      else
+      {
+        this.reader.hiu();
+      }
+    }
+
+    return new avl(points);
+  }
+  /// <summary>
+  /// Parses the path.
+  /// </summary>
+  /// <returns></returns>
+  private ParseNode ParsePath()
+  {
+    NameValuePair[] points = new NameValuePair[3];
+    int count = 0;
+    while (this.reader.hiu(StringTable.Lookup(-823303017)))
+    {
+      string name = this.reader.hix();
+      if (name == StringTable.Lookup(-823302814))
+      {
+        if (count < points.Length)
+        {
+          points[count] = this.ParsePoint();
+          count++;
+        }
+        else
+        {
+          this.reader.hiu();
+        }
+      }
+      else
+      {
+        this.reader.hiu();
+      }
+    }
+
+    return new bfs(points);
+  }
+  /// <summary>
+  /// Parses the rectangle.
+  /// </summary>
+  /// <returns></returns>
+  private ParseNode ParseRectangle()
+  {
+    auq rectangle = new auq();
+
+    rectangle.keg(new mh(this.reader.hiu(StringTable.Lookup(-823302891), string.Empty)));
+    rectangle.keh(new mh(this.reader.hiu(StringTable.Lookup(-823302900), string.Empty)));
+    rectangle.keg(new bc(this.reader.hiu(StringTable.Lookup(-823302905), string.Empty)));
+    rectangle.keh(new bc(this.reader.hiu(StringTable.Lookup(-823302853), string.Empty)));
+
+    return rectangle;
+  }
+
+  /// <summary>
+  /// Parses the close figure.
+  /// </summary>
+  /// <returns></returns>
+  private static ParseNode ParseCloseFigure()
+  {
+    return new ain();
+  }
+  /// <summary>
+  /// Parses the polygon.
+  /// </summary>
+  /// <returns></returns>
+  private ParseNode ParsePolygon()
+  {
+    bqo polygon = new bqo();
+
+    while (this.reader.hiu(StringTable.Lookup(-823302917)))
+    {
+      string name = this.reader.hix();
+      if (name == StringTable.Lookup(-823302814))
+      {
+        polygon.noe(this.ParsePoint());
+      }
+      else
+      {
+        this.reader.hiu();
+      }
+    }
+
+    return polygon;
+  }
+  /// <summary>
+  /// Parses the point.
+  /// </summary>
+  /// <returns></returns>
+  private NameValuePair ParsePoint()
+  {
+    // Look for attributes
+    if (this.reader.hix() != StringTable.Lookup(-823302814))
+    {
+      throw new System.InvalidOperationException(StringTable.Lookup(-823302865));
+    }
+
+    string x = this.reader.hiu(StringTable.Lookup(-823288305), string.Empty);
+    string y = this.reader.hiu(StringTable.Lookup(-823288297), string.Empty);
+
+    return new NameValuePair(x, y);
+  }
+  /// <summary>
+  /// Parses the ellipse.
+  /// </summary>
+  /// <returns></returns>
+  private ParseNode ParseEllipse()
+  {
+    bx ellipse = new bx();
+    while (this.reader.hiu(StringTable.Lookup(-823302932)))
+    {
+      string name = this.reader.hix();
+      if (name == StringTable.Lookup(-823302814))
+      {
+        ellipse.clp(this.ParsePoint());
+
+        return ellipse;
+      }
+      this.reader.hiu();
+    }
+
+    return ellipse;
+  }
+
+  /// <summary>
+  /// Main parsing function.
+  /// </summary>
+  /// <param name="reader"></param>
+  /// <returns></returns>
+  internal ParseResult Parse(TokenReader2 reader)
+  {
+    if (reader.hix() != StringTable.Lookup(-823321329))
+    {
+      return null;
+    }
+
+    this.reader = reader;
+    this.result = new ParseResult();
+
+    //  Parse the path data.
+    this.ParseCommands();
+
+    return this.result;
+  }
+}

@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+
+internal sealed class NullPlaceholder
+{
+  /// <summary>
+  /// Ctor
+  /// </summary>
+  public NullPlaceholder()
+  {
+  }
+}
