@@ -1,3 +1,5 @@
+using arm = System.Drawing.Imaging.ImageCodecInfo;
+
 /// <summary>
 /// Holds the image, codec and encoder parameters for one save. As a struct it is copied on
 /// assignment, so setters on a copy leave the original unchanged.

@@ -17,6 +17,21 @@ internal sealed class OutlineEntry : XpsElement
         this.target = target;
     }
 
+    internal string GetDescription()
+    {
+        return description;
+    }
+
+    internal int GetOutlineLevel()
+    {
+        return outlineLevel;
+    }
+
+    internal XpsHyperlinkTarget GetTarget()
+    {
+        return target;
+    }
+
     internal override XpsElement CreateCopy(bool deep, DocumentContext2 package, XpsElement parent, int parentIndex)
     {
         OutlineEntry copy = new OutlineEntry(description, outlineLevel, target);

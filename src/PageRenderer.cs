@@ -22,6 +22,9 @@ internal sealed class PageRenderer : at
     private List<List<BoxSize>> pages;
     private readonly Stack<ShapeContainer> containers = new Stack<ShapeContainer>();
     private int currentDocument;
+    private AppearanceStream pageRoot;
+    /// <summary>The outline targets met on the page being built, with their place in model units.</summary>
+    private readonly Dictionary<XpsElement, PointF> outlinePlaces = new Dictionary<XpsElement, PointF>();
 
     internal PageRenderer(XpsDocument document, XpsSaveOptions2 options) : base(document, options)
     {
@@ -85,16 +88,65 @@ internal sealed class PageRenderer : at
         box.AddChild(root);
         pages[pages.Count - 1].Add(box);
         containers.Push(root);
+        pageRoot = root;
+        outlinePlaces.Clear();
+        outlinePlaces[page] = PointF.Empty;
         return true;
     }
 
+    /// <summary>
+    /// Each outline entry of the document whose target was met on the page puts a marker at the
+    /// target's place, in the order the entries were added.
+    /// </summary>
     internal override void VisitExitPage(XpsPage page)
     {
         containers.Clear();
+        foreach (OutlineEntry entry in OutlineEntries())
+        {
+            XpsElementLinkTarget target = entry.GetTarget() as XpsElementLinkTarget;
+            if (target != null && target.GetElement() != null && outlinePlaces.ContainsKey(target.GetElement()))
+            {
+                pageRoot.AddChild(new LabeledPoint2(outlinePlaces[target.GetElement()], entry.GetOutlineLevel(), entry.GetDescription()));
+            }
+        }
+    }
+
+    private IList<OutlineEntry> OutlineEntries()
+    {
+        IList<OutlineEntry> entries;
+        return cfv().GetOutlineEntries().TryGetValue(cfv().GetCurrentDocument().Value, out entries) ? entries : new OutlineEntry[0];
+    }
+
+    /// <summary>
+    /// When an outline entry leads to the element, notes its place on the page: the point, in the
+    /// element's coordinates, taken through its render transform and those of the groups around it.
+    /// </summary>
+    private void MarkOutlineTarget(XpsElement element, XpsMatrix transform, Func<PointF> place)
+    {
+        bool target = false;
+        foreach (OutlineEntry entry in OutlineEntries())
+        {
+            target |= entry.GetTarget() is XpsElementLinkTarget && ((XpsElementLinkTarget)entry.GetTarget()).GetElement() == element;
+        }
+        if (!target || containers.Count == 0)
+        {
+            return;
+        }
+        PointF point = transform != null ? transform.GetMatrixValues().TransformPoint(place()) : place();
+        foreach (ShapeContainer container in containers)
+        {
+            AppearanceStream group = container as AppearanceStream;
+            if (group != null && group != pageRoot && group.GetTransform() != null)
+            {
+                point = group.GetTransform().TransformPoint(point);
+            }
+        }
+        outlinePlaces[element] = point;
     }
 
     internal override void VisitEnterCanvas(XpsCanvas canvas)
     {
+        MarkOutlineTarget(canvas, canvas.RenderTransform, () => PointF.Empty);
         AppearanceStream group = CreateGroup(canvas);
         containers.Peek().AddChild(group);
         containers.Push(group);
@@ -114,6 +166,12 @@ internal sealed class PageRenderer : at
         {
             return false;
         }
+        MarkOutlineTarget(path, path.RenderTransform, () =>
+        {
+            GlyphPath all = CreateGeometry(path.Data, true);
+            all.AppendContainer(CreateGeometry(path.Data, false));
+            return new BoundsCalculator().CalculateBounds(all).Location;
+        });
         ShapeContainer parent = containers.Peek();
         if (path.Opacity < 1f)
         {
@@ -144,6 +202,8 @@ internal sealed class PageRenderer : at
 
     internal override void VisitEnterGlyphs(XpsGlyphs glyphs)
     {
+        // An undrawn run is placed by its origin; a drawn one by the top of its text below.
+        MarkOutlineTarget(glyphs, glyphs.RenderTransform, () => new PointF(glyphs.OriginX, glyphs.OriginY));
         if (glyphs.Font == null || string.IsNullOrEmpty(glyphs.UnicodeString) || containers.Count == 0)
         {
             return;
@@ -166,6 +226,7 @@ internal sealed class PageRenderer : at
         SizeF size = new SizeF(width, font.GetAscent() + font.GetDescent());
         PointF origin = new PointF(glyphs.OriginX, glyphs.OriginY);
         RectangleF area = new RectangleF(origin.X, origin.Y - font.GetAscent(), size.Width, size.Height);
+        MarkOutlineTarget(glyphs, glyphs.RenderTransform, () => area.Location);
         TextBlock2 text = new TextBlock2(font, CreateFill(glyphs.Fill, area), (StrokeStyle)null, origin, glyphs.UnicodeString, size, 0f);
         if (glyphs.RenderTransform != null)
         {

@@ -7,7 +7,7 @@ using System.Drawing;
 internal sealed class PathGradientBrush2 : ShadingBase
 {
     private readonly GlyphPath path;
-    private readonly PointF center;
+    private PointF center;
     // Scales of the inner area around the centre that is filled with the centre colour, relative
     // to the outline; (0, 0) leaves only the centre point.
     private PointF focusScales = PointF.Empty;
@@ -26,6 +26,11 @@ internal sealed class PathGradientBrush2 : ShadingBase
     public PointF GetCenter()
     {
         return center;
+    }
+
+    public void SetCenter(PointF value)
+    {
+        center = value;
     }
 
     public PointF GetFocusScales()

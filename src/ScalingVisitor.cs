@@ -60,9 +60,9 @@ internal sealed class ScalingVisitor : ElementVisitor
 	
 	public override void Enter(AppearanceStream element)
 	{
-		if (element.dmw() != null)
+		if (element.GetTransform() != null)
 		{
-			this.Scale(element.dmw());
+			this.Scale(element.GetTransform());
 		}
 		if (element.lhe() != null)
 		{
@@ -87,9 +87,9 @@ internal sealed class ScalingVisitor : ElementVisitor
 	
 	public override void Enter(TextBlock2 element)
 	{
-		if (element.GetFillStyle() != null)
+		if (element.GetLineStyle() != null)
 		{
-			element.GetFillStyle().Render(this);
+			element.GetLineStyle().Render(this);
 		}
 		if (element.GetFillStyle() != null)
 		{
@@ -106,9 +106,9 @@ internal sealed class ScalingVisitor : ElementVisitor
 	
 	public override void Enter(GlyphPath element)
 	{
-		if (element.dmw() != null)
+		if (element.GetTransform() != null)
 		{
-			this.Scale(element.dmw());
+			this.Scale(element.GetTransform());
 		}
 		if (element.GetBrush() != null)
 		{
@@ -118,9 +118,9 @@ internal sealed class ScalingVisitor : ElementVisitor
 		{
 			this.Scale(element.GetFontSource());
 		}
-		if (element.dmw() != null)
+		if (element.GetParentGroup() != null)
 		{
-			element.dmw().Render(this);
+			element.GetParentGroup().Render(this);
 		}
 	}
 
@@ -213,8 +213,8 @@ internal sealed class ScalingVisitor : ElementVisitor
 	/// </summary>
 	private void Scale(AffineMatrix2 matrix)
 	{
-		matrix.mby(this.GetScale(), this.GetScale(), MatrixOrder.Append);
-		matrix.mby((float)(1.0 / (double)this.GetScale()), (float)(1.0 / (double)this.GetScale()), MatrixOrder.Prepend);
+		matrix.ScaleWithOrder(this.GetScale(), this.GetScale(), MatrixOrder.Append);
+		matrix.ScaleWithOrder((float)(1.0 / (double)this.GetScale()), (float)(1.0 / (double)this.GetScale()), MatrixOrder.Prepend);
 	}
 
 	
@@ -260,8 +260,8 @@ internal sealed class ScalingVisitor : ElementVisitor
 			case BrushType.PathGradient:
 			{
 				PathGradientBrush2 path = (PathGradientBrush2)source;
-				path.nno(this.Scale(path.sbo()));
-				path.nno().Render(this);
+				path.SetCenter(this.Scale(path.GetCenter()));
+				path.GetPath().Render(this);
 				break;
 			}
 		}

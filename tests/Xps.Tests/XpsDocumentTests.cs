@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.IO.Compression;
 using System.Text;
+using System.Text.RegularExpressions;
 using Aspose.Xps;
 using Aspose.Xps.XpsMetadata;
 using Aspose.Xps.XpsModel;
@@ -137,6 +138,30 @@ namespace Xps.Tests
             {
                 Directory.Delete(directory, true);
             }
+        }
+
+        [Fact]
+        public void OutlineEntriesBecomePdfOutlineItemsAtTheirTargets()
+        {
+            XpsDocument document = new XpsDocument();
+            XpsPage first = document.Page;
+            document.AddPage(400f, 300f);
+            XpsCanvas canvas = document.AddCanvas();
+            canvas.RenderTransform = document.CreateMatrix(1f, 0f, 0f, 1f, 0f, 20f);
+            XpsPath path = (XpsPath)canvas.Append(document.CreatePath(document.CreatePathGeometry("M 10,100 L 110,100 110,160 Z")));
+            document.AddOutlineEntry("A", 1, new XpsElementLinkTarget(first));
+            document.AddOutlineEntry("B", 2, new XpsElementLinkTarget(path));
+
+            MemoryStream pdf = new MemoryStream();
+            document.Save(pdf, new PdfSaveOptions { OutlineTreeHeight = 2, OutlineTreeExpansionLevel = 2 });
+            string text = Encoding.GetEncoding(28591).GetString(pdf.ToArray());
+            MatchCollection pages = Regex.Matches(text, @"(\d+) 0 obj\n<<\n/Type /Page\n");
+            Assert.Equal(2, pages.Count);
+            // A leads to the top of the first page (792 points high); B, under A, to the second
+            // page, 100 + 20 units (90 points) below its top (225 points high).
+            Match a = Regex.Match(text, @"(\d+) 0 obj\n<<\n/Title \(A\)\n[^>]*/Dest \[" + pages[0].Groups[1].Value + @" 0 R /XYZ 0 792 0\]");
+            Assert.True(a.Success);
+            Assert.Matches(@"/Title \(B\)\n/Parent " + a.Groups[1].Value + @" 0 R\n/Dest \[" + pages[1].Groups[1].Value + @" 0 R /XYZ 0 135 0\]", text);
         }
 
         [Fact]
