@@ -7,64 +7,6 @@ using System.Net;
 using System.Text;
 
 /// <summary>
-/// Gathers the ASCII bytes seen while parsing. GetText returns null after Reset until Complete
-/// runs.
-/// </summary>
-internal sealed class AsciiTextWriter2 : ReadCheckedBase
-{
-    private string text;
-    private StringBuilder builder;
-
-    public AsciiTextWriter2(DataBlock block, ReadCheckedBase parent) : base(block, parent)
-    {
-        dtl = new byte[][] { Encoding.ASCII.GetBytes(StringTable.Lookup(-823272728)) };
-        dtk = new byte[][]
-        {
-            Encoding.ASCII.GetBytes(StringTable.Lookup(-823274112)),
-            Encoding.ASCII.GetBytes(StringTable.Lookup(-823263778)),
-            Encoding.ASCII.GetBytes(StringTable.Lookup(-823263786))
-        };
-        dtv(new IOperator[0]);
-    }
-
-    public string GetText()
-    {
-        return text;
-    }
-
-    public void SetText(string value)
-    {
-        text = value;
-    }
-
-    public override void Reset()
-    {
-        text = null;
-        // The builder is created only here, so Reset must run before the first AppendCharacter.
-        builder = new StringBuilder();
-        base.Reset();
-    }
-
-    protected override void AppendCharacter(int index)
-    {
-        // Each byte is decoded on its own; bytes above 127 become '?' under ASCII decoding.
-        builder.Append(Encoding.ASCII.GetString(new byte[] { dtn[index] }));
-        base.AppendCharacter(index);
-    }
-
-    public override void Write(object value)
-    {
-        base.Write(value);
-    }
-
-    protected override void Complete()
-    {
-        text = builder.ToString();
-        base.Complete();
-    }
-}
-
-/// <summary>
 /// Reads the response body at most once and caches it, because the response stream is consumed by
 /// the first read.
 /// </summary>

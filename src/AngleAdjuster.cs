@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using System.Drawing;
+
+/// <summary>
+/// Rotates the hue of a color by half a turn.
+/// </summary>
+internal sealed class AngleAdjuster : Adjuster
+{
+    public override Color2 AdjustAngle(Color2 color)
+    {
+        AngleCalculator2 calculator = new AngleCalculator2(color);
+        double hue = calculator.GetHue() + 0.5;
+        if (hue > 1d)
+        {
+            hue--;
+        }
+        calculator.SetHue(hue);
+        return calculator.ToColor();
+    }
+
+    public override ColorAdjuster Duplicate()
+    {
+        return new AngleAdjuster();
+    }
+}

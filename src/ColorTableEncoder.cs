@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
+using Aspose.Xps;
+
+internal sealed class ColorTableEncoder
+{
+	public ColorTableEncoder()
+	{
+	}
+
+	private static int HeaderSize = 8;
+
+	private static int EntrySize = 2;
+
+	public BigEndianWriter Encode(CharMapTable table)
+	{
+		SampleTable samples = (SampleTable)table.FindGlyph(CodePointIds.klh);
+		WidthTable widths = (WidthTable)table.FindGlyph(CodePointIds.kkl);
+		Metadata metadata = (Metadata)table.FindGlyph(CodePointIds.kkm);
+		int unitsPerEm = ((HeadTable)table.FindGlyph(CodePointIds.kkj)).hcu();
+		int recordCount = samples.lfc();
+		int columnCount = metadata.oma();
+		BitPacker packer = new BitPacker();
+		for (int i = 0; i < recordCount; i++)
+		{
+			int size = samples.lfb(i);
+			for (int j = 0; j < columnCount; j++)
+			{
+				// Expected value, rounded, in 26.6 fixed point: size times width over units per
+				// em, scaled by 64 with rounding, then brought back by 64 with rounding. Example:
+				// size 12, width 500, 1000 units gives (384000+500)/1000 = 384, then (384+32)/64 =
+				// 6.
+				int expected = ((64 * size * widths.mzn(j) + unitsPerEm / 2) / unitsPerEm + 32) / 64;
+				// Only the difference from the expected value is packed, so values that match the
+				// width exactly store as zero.
+				int value = samples.lfb(i, j) - expected;
+				packer.ccr(value);
+			}
+		}
+		// Called once after all values so the packer can finish its last partial unit before phh
+		// returns the bytes.
+		packer.ccq();
+		byte[] array = packer.phh();
+		// Layout: an 8-byte header, then two bytes per record, then the packed bytes.
+		BigEndianWriter writer = BigEndianWriter.nzm(array.Length + HeaderSize + EntrySize * recordCount);
+		writer.nzn(0, 0);
+		writer.nzn(2, recordCount);
+		writer.nzo(4, (long)samples.lfd());
+		for (int k = 0; k < recordCount; k++)
+		{
+			writer.nzm(HeaderSize + EntrySize * k, (byte)samples.lfb(k));
+			writer.nzm(HeaderSize + EntrySize * k + 1, (byte)samples.lfc(k));
+		}
+		writer.nzm(HeaderSize + EntrySize * recordCount, array);
+		return writer;
+	}
+}

@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using System.Drawing;
+
+internal sealed class SequenceMatcher : MatchingPatternBase
+{
+	private PatternSource pattern;
+
+	internal SequenceMatcher(PatternSource pattern, LayoutOptions options, LayoutState state, IFinderFactory factory) : base(options, state, factory)
+	{
+		this.pattern = pattern;
+	}
+
+	/// <summary>
+	/// Matches only if the hwx list matches at index, the hwy list matches at index - 1, and the
+	/// hwz list matches right after the hwx items. For index 5 with 3 hwx items, hwz is checked
+	/// from 8. Any failed check returns false before MatchSequence runs.
+	/// </summary>
+	public override bool TryFind(GlyphRun run, ref int index)
+	{
+		// An empty hwx list never matches.
+		if (pattern.hwx().Count == 0)
+			return false;
+		if (!MatchCondition(run, index, new ItemListPredicate(pattern.hwx()), true))
+			return false;
+		if (!MatchCondition(run, index - 1, new ItemListPredicate(pattern.hwy()), false))
+			return false;
+		if (!MatchCondition(run, index + pattern.hwx().Count, new ItemListPredicate(pattern.hwz()), true))
+			return false;
+
+		return this.MatchSequence(run, ref index, pattern.hwx().Count, pattern.qvy());
+	}
+
+	/// <summary>
+	/// Holds the pattern's list by reference, so later changes to that list are seen here.
+	/// </summary>
+	private sealed class ItemListPredicate : MatchingPatternBase.IMatchCondition
+	{
+		private List<CmapTable2> items;
+
+		public ItemListPredicate(List<CmapTable2> items)
+		{
+			this.items = items;
+		}
+	}
+}
