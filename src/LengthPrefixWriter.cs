@@ -13,16 +13,16 @@ internal sealed class LengthPrefixWriter : ContentWriter2
     /// </summary>
     public void BeginBlock()
     {
-        blockStart = mus().rms().BaseStream.Position;
-        mus().kyz(new byte[6]);
+        blockStart = Output().rms().BaseStream.Position;
+        Output().Write(new byte[6]);
     }
 
     public void EndBlock(DataChunk chunk)
     {
         // The block length excludes the 6-byte header, and the stream is then returned to its end.
-        int length = (int)(mus().rms().BaseStream.Position - blockStart - 6L);
-        mus().rms().Seek((int)blockStart, SeekOrigin.Begin);
-        mus().kyz(chunk, length);
-        mus().rms().Seek(0, SeekOrigin.End);
+        int length = (int)(Output().rms().BaseStream.Position - blockStart - 6L);
+        Output().rms().Seek((int)blockStart, SeekOrigin.Begin);
+        Output().Write(chunk, length);
+        Output().rms().Seek(0, SeekOrigin.End);
     }
 }

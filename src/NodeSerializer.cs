@@ -22,22 +22,22 @@ internal abstract class NodeSerializer : ElementSerializer
     protected override void WriteProperties(ContentNode node, CodecWriter writer)
     {
         PositionedShape shape = node as PositionedShape;
-        writer.Output().WriteAttribute(StringTable.Lookup(-823221411), shape.Label);
-        writer.Output().Write(StringTable.Lookup(-823214565), shape.IsVisible);
-        writer.Output().WriteAttribute(StringTable.Lookup(-823214581), shape.Text);
-        writer.Output().Write(StringTable.Lookup(-823214530), shape.HasFill);
-        writer.Output().Write(StringTable.Lookup(-823214550), shape.Rotation);
+        writer.Output().WriteAttribute(StringTable.Lookup(-823221411), shape.Label());
+        writer.Output().Write(StringTable.Lookup(-823214565), shape.IsVisible());
+        writer.Output().WriteAttribute(StringTable.Lookup(-823214581), shape.Text());
+        writer.Output().Write(StringTable.Lookup(-823214530), shape.HasFill());
+        writer.Output().Write(StringTable.Lookup(-823214550), shape.Rotation());
 
         this.WriteBody(shape, writer);
         // The fill element is written only when the flag is set and a fill exists. A fill whose
         // flag is false is dropped from the output.
-        if (shape.HasFill && shape.Fill != null)
+        if (shape.HasFill() && shape.Fill() != null)
         {
             writer.Output().StartElement(StringTable.Lookup(-823214380));
-            this.WriteChild(shape.Fill, writer);
+            this.WriteChild(shape.Fill(), writer);
             writer.Output().EndElement();
         }
-        writer.Output().Write(StringTable.Lookup(-823216104), shape.Location);
+        writer.Output().Write(StringTable.Lookup(-823216104), shape.Location());
         this.WriteTrailer(shape, writer);
     }
 
@@ -73,7 +73,7 @@ internal abstract class NodeSerializer : ElementSerializer
         AttributeValue value;
         if (reader.TryGetPage(StringTable.Lookup(-823214380), out value) && value.HasChildren())
         {
-            shape.Fill = value.GetContent() as AppearanceStream;
+            shape.Fill(value.GetContent() as AppearanceStream);
         }
     }
 
@@ -88,27 +88,27 @@ internal abstract class NodeSerializer : ElementSerializer
         string label;
         if (reader.TryGetString(StringTable.Lookup(-823221411), out label))
         {
-            shape.Label = label;
+            shape.Label(label);
         }
         bool visible;
         if (reader.TryGetBool(StringTable.Lookup(-823214565), out visible))
         {
-            shape.IsVisible = visible;
+            shape.IsVisible(visible);
         }
         string text;
         if (reader.TryGetString(StringTable.Lookup(-823214581), out text))
         {
-            shape.Text = text;
+            shape.Text(text);
         }
         float rotation;
         if (reader.TryGetFloat(StringTable.Lookup(-823214550), out rotation))
         {
-            shape.Rotation = rotation;
+            shape.Rotation(rotation);
         }
         PointF location;
         if (reader.TryGetPointF(StringTable.Lookup(-823216104), out location))
         {
-            shape.Location = location;
+            shape.Location(location);
         }
         this.ReadChildNode(shape, reader);
         this.ReadBody(shape, reader);

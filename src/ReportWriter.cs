@@ -13,12 +13,12 @@ internal sealed class ReportWriter : ContentWriter2
     /// <param name="frameProperties">document properties</param>
     public void WriteReport(DocumentInfo frameProperties)
     {
-        LengthPrefixWriter rootElem = new LengthPrefixWriter(rwo());
+        LengthPrefixWriter rootElem = new LengthPrefixWriter(Context());
         // The block must be opened before the XML is written so that EndBlock can close the length
         // prefix around it.
         rootElem.BeginBlock();
 
-        mus().kyz(BuildXml(frameProperties));
+        Output().Write(BuildXml(frameProperties));
 
         rootElem.EndBlock(DataChunk.Close);
     }

@@ -17,40 +17,40 @@ internal sealed class ShapeRenderer : ContentWriter2
 
     public void WriteShape(GlyphPath paramVisualBrush, short paramBrushIndex)
     {
-        LengthPrefixWriter g = new LengthPrefixWriter(this.rwo());
+        LengthPrefixWriter g = new LengthPrefixWriter(this.Context());
         // The block is opened before any field so that EndBlock can back-fill the length of
         // everything written below.
         g.BeginBlock();
-        this.mus().kza((int)paramBrushIndex);
+        this.Output().WriteValue((int)paramBrushIndex);
 
-        RectangleF rect = afl.hin(paramVisualBrush);
+        RectangleF rect = new BoundsCalculator().CalculateBounds(paramVisualBrush);
         // The same bounds are written twice, and the second write is kept so the record layout is
         // unchanged.
-        this.mus().kyz(ImageStreamHelper.dpp((double)rect.Left), ImageStreamHelper.dpp((double)rect.Right), ImageStreamHelper.dpp((double)rect.Top), ImageStreamHelper.dpp((double)rect.Bottom));
-        this.mus().kyz(ImageStreamHelper.dpp((double)rect.Left), ImageStreamHelper.dpp((double)rect.Right), ImageStreamHelper.dpp((double)rect.Top), ImageStreamHelper.dpp((double)rect.Bottom));
-        this.mus().kza(0, 5, false);
-        this.mus().kza(0, 1, false);
-        this.mus().kza(0, 1, false);
-        this.mus().kza(0, 1, false);
+        this.Output().Write(ImageStreamHelper.dpp((double)rect.Left), ImageStreamHelper.dpp((double)rect.Right), ImageStreamHelper.dpp((double)rect.Top), ImageStreamHelper.dpp((double)rect.Bottom));
+        this.Output().Write(ImageStreamHelper.dpp((double)rect.Left), ImageStreamHelper.dpp((double)rect.Right), ImageStreamHelper.dpp((double)rect.Top), ImageStreamHelper.dpp((double)rect.Bottom));
+        this.Output().WriteValue(0, 5, false);
+        this.Output().WriteValue(0, 1, false);
+        this.Output().WriteValue(0, 1, false);
+        this.Output().WriteValue(0, 1, false);
 
         // The glyph's own fill is used only when the path is closed; an open path falls back to a
         // solid brush.
         FontSource2 brush = paramVisualBrush.GetFontSource() != null && LinearPathChecker.IsClosedPath(paramVisualBrush) ? paramVisualBrush.GetFontSource() : new BrushSource(Color2.htx);
-        adm brushWriter = new adm(this.rwo());
+        adm brushWriter = new adm(this.Context());
         brushWriter.hbn(brush);
         // With no stroke style set, a default one of width 1.0 is written so that every record
         // carries a stroke.
         StrokeStyle g1 = paramVisualBrush.GetBrush() != null ? paramVisualBrush.GetBrush() : new StrokeStyle(Color2.hty, 1.0f);
-        bbf strokeWriter = new bbf(this.rwo());
+        bbf strokeWriter = new bbf(this.Context());
         strokeWriter.ljm(g1);
-        this.mus().kza(1, 4, false);
-        this.mus().kza(1, 4, false);
-        PathTarget f = new PathTarget(this.rwo());
+        this.Output().WriteValue(1, 4, false);
+        this.Output().WriteValue(1, 4, false);
+        PathTarget f = new PathTarget(this.Context());
         // The begin calls must come before the plotter visits the path, and hkq closes the path
         // after it.
         f.hkr();
         f.hks();
-        PathPlotter h = new PathPlotter(this.rwo());
+        PathPlotter h = new PathPlotter(this.Context());
         h.Accept(paramVisualBrush);
         f.hkq();
 

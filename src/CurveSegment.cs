@@ -1,0 +1,27 @@
+using System.Drawing;
+
+/// <summary>
+/// A quadratic curve piece that continues from the previous point: its control point (jvi) and its
+/// end point (jvj).
+/// </summary>
+internal struct CurveSegment
+{
+    private readonly PointF control;
+    private readonly PointF end;
+
+    public CurveSegment(PointF control, PointF end)
+    {
+        this.control = control;
+        this.end = end;
+    }
+
+    public PointF jvi()
+    {
+        return control;
+    }
+
+    public PointF jvj()
+    {
+        return end;
+    }
+}

@@ -1,0 +1,16 @@
+using System.Drawing;
+
+/// <summary>
+/// A block of laid-out content: where it stands, the margins around it, its size with those
+/// margins, and the scene nodes that draw it.
+/// </summary>
+internal abstract class ImageElementBase
+{
+    public PointF Location { get; set; }
+
+    public Insets Margins { get; set; }
+
+    public abstract SizeF Size { get; }
+
+    public abstract ContentNode[] Parts();
+}
