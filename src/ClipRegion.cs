@@ -44,4 +44,17 @@ internal sealed class ClipRegion
     {
         return target;
     }
+
+    /// <summary>
+    /// The page a page link jumps to.
+    /// </summary>
+    public int GetPageNumber()
+    {
+        return pageNumber;
+    }
+
+    public Aspose.Rendering.ApsJumpType GetJumpType()
+    {
+        return jumpType;
+    }
 }

@@ -48,9 +48,9 @@ sealed class ElementWriter2 : ElementSerializer
             writer.Output().Write(StringTable.Lookup(-823214368), block.GetEndNode());
         }
 
-        if (block.GetFillStyle() != null)
+        if (block.GetLineStyle() != null)
         {
-            writer.Output().Write(StringTable.Lookup(-823221120), (ContentNode)block.GetFillStyle());
+            writer.Output().Write(StringTable.Lookup(-823221120), block.GetLineStyle());
         }
 
         if (block.GetTextFormat() != null)
@@ -154,7 +154,7 @@ sealed class ElementWriter2 : ElementSerializer
                     stream.Dispose();
                 }
 
-                if (!effect.IsEmpty())
+                if (effect.IsValid())
                 {
                     reader.LoadStreams(effect);
                     block.SetEffect(effect);

@@ -93,4 +93,12 @@ internal sealed class FontInfo
     {
         return metrics.MeasureText(capitals ? text.ToUpperInvariant() : text, size);
     }
+
+    /// <summary>
+    /// Whether text in this font is set in capitals.
+    /// </summary>
+    public bool IsCapitals()
+    {
+        return capitals;
+    }
 }

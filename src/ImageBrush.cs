@@ -31,4 +31,14 @@ internal sealed class ImageBrush : WrappedBrush
     {
         colors = value;
     }
+
+    public System.Drawing.RectangleF GetBounds()
+    {
+        return bounds;
+    }
+
+    public Color2[] GetColors()
+    {
+        return colors;
+    }
 }

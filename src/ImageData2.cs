@@ -59,4 +59,65 @@ internal sealed partial class ImageData2
         }
         return glyphOffsets[index];
     }
+
+    /// <summary>
+    /// Writes the layout: per glyph position whether it has a codec, and the codec's data offset and
+    /// advance, then the glyph offsets. The figures themselves are stored apart, under the offsets.
+    /// </summary>
+    public void Save(System.IO.Stream stream)
+    {
+        using (System.IO.BinaryWriter writer = new System.IO.BinaryWriter(stream, System.Text.Encoding.UTF8, true))
+        {
+            writer.Write(pathCodecs == null ? -1 : pathCodecs.Length);
+            if (pathCodecs != null)
+            {
+                foreach (PathStreamCodec codec in pathCodecs)
+                {
+                    writer.Write(codec != null);
+                    if (codec != null)
+                    {
+                        writer.Write(codec.GetOffset());
+                        writer.Write(codec.GetWeight());
+                    }
+                }
+            }
+            writer.Write(glyphOffsets == null ? -1 : glyphOffsets.Length);
+            if (glyphOffsets != null)
+            {
+                foreach (PointF offset in glyphOffsets)
+                {
+                    writer.Write(offset.X);
+                    writer.Write(offset.Y);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Reads what Save wrote. The codecs come back with their offsets and advances but no figures,
+    /// which the scene reader loads from the offsets.
+    /// </summary>
+    public void Load(System.IO.Stream stream)
+    {
+        using (System.IO.BinaryReader reader = new System.IO.BinaryReader(stream, System.Text.Encoding.UTF8, true))
+        {
+            int count = reader.ReadInt32();
+            pathCodecs = count < 0 ? null : new PathStreamCodec[count];
+            for (int i = 0; i < count; i++)
+            {
+                if (reader.ReadBoolean())
+                {
+                    pathCodecs[i] = new PathStreamCodec(null);
+                    pathCodecs[i].SetOffset(reader.ReadInt32());
+                    pathCodecs[i].SetWeight(reader.ReadSingle());
+                }
+            }
+            count = reader.ReadInt32();
+            glyphOffsets = count < 0 ? null : new PointF[count];
+            for (int i = 0; i < count; i++)
+            {
+                glyphOffsets[i] = new PointF(reader.ReadSingle(), reader.ReadSingle());
+            }
+        }
+    }
 }

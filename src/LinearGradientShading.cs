@@ -155,6 +155,11 @@ internal sealed class LinearGradientShading : ShadingBase
         bounds = value;
     }
 
+    internal bool IsAngleScalable()
+    {
+        return angleScalable;
+    }
+
     internal double GetGradientVariation()
     {
         return gradientVariation;

@@ -76,7 +76,7 @@ internal static class NativeProvider
       }
     }
 
-    provider.clj();
+    provider.Clear();
     if (provider.clj() != 0)
     {
       return false;

@@ -17,16 +17,16 @@ internal sealed class PathSerializer : ElementSerializer
         GlyphPath path = a as GlyphPath;
         // The fill mode is always written, even when it is the default.
         b.Output().Write(StringTable.kup(-823214117), path.GetFillMode());
-        // The same dmw value is written under two different keys, once as a matrix and once as a
-        // resource, so a reader can restore both the transform and the parent shape.
-        if (path.dmw() != null) {
-            b.Output().Write(StringTable.kup(-823221002), path.dmw());
+        // The transform is written as a matrix and the parent shape as a resource, under the keys
+        // ReadProperties reads them back with.
+        if (path.GetTransform() != null) {
+            b.Output().Write(StringTable.kup(-823221002), path.GetTransform());
         }
         if (path.GetFontSource() != null) {
             b.Output().Write(StringTable.kup(-823215693), path.GetFontSource());
         }
-        if (path.dmw() != null) {
-            b.Output().Write(StringTable.kup(-823221120), path.dmw());
+        if (path.GetParentGroup() != null) {
+            b.Output().Write(StringTable.kup(-823221120), path.GetParentGroup());
         }
         if (path.GetBrush() != null) {
             b.Output().Write(StringTable.kup(-823214136), path.GetBrush());

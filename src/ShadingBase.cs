@@ -68,4 +68,14 @@ internal abstract class ShadingBase : WrappedBrush
     {
         blendPositions = value;
     }
+
+    public float[] GetBlendFactors()
+    {
+        return blendFactors;
+    }
+
+    public float[] GetBlendPositions()
+    {
+        return blendPositions;
+    }
 }

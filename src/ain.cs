@@ -1,0 +1,8 @@
+using System;
+
+/// <summary>
+/// Command that closes the current figure; it carries no values.
+/// </summary>
+internal sealed class ain : ParseNode
+{
+}

@@ -1,0 +1,53 @@
+using System;
+
+/// <summary>
+/// Command given by two lengths (<see cref="mh"/>) and two angles (<see cref="bc"/>).
+/// </summary>
+internal sealed class auq : ParseNode
+{
+  /// <summary>
+  /// The first length.
+  /// </summary>
+  private mh firstLength;
+  /// <summary>
+  /// The second length.
+  /// </summary>
+  private mh secondLength;
+  /// <summary>
+  /// The first angle.
+  /// </summary>
+  private bc firstAngle;
+  /// <summary>
+  /// The second angle.
+  /// </summary>
+  private bc secondAngle;
+
+  /// <summary>
+  /// Sets the first length.
+  /// </summary>
+  internal void keg(mh value)
+  {
+    this.firstLength = value;
+  }
+  /// <summary>
+  /// Sets the second length.
+  /// </summary>
+  internal void keh(mh value)
+  {
+    this.secondLength = value;
+  }
+  /// <summary>
+  /// Sets the first angle.
+  /// </summary>
+  internal void keg(bc value)
+  {
+    this.firstAngle = value;
+  }
+  /// <summary>
+  /// Sets the second angle.
+  /// </summary>
+  internal void keh(bc value)
+  {
+    this.secondAngle = value;
+  }
+}

@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// Byte store in managed memory; the fallback when the native store cannot be used.
+/// </summary>
+internal sealed class bv : bfq
+{
+  /// <summary>
+  /// The stored values.
+  /// </summary>
+  private readonly List<byte> values = new List<byte>();
+
+  /// <inheritdoc />
+  public void clk(int index, ref byte value)
+  {
+    if (index < 0)
+    {
+      throw new ArgumentOutOfRangeException(nameof(index));
+    }
+    while (this.values.Count <= index)
+    {
+      this.values.Add(0);
+    }
+    this.values[index] = value;
+  }
+
+  /// <inheritdoc />
+  public void clj(int index, out byte value)
+  {
+    if (index < 0 || index >= this.values.Count)
+    {
+      throw new ArgumentOutOfRangeException(nameof(index));
+    }
+    value = this.values[index];
+  }
+
+  /// <inheritdoc />
+  public int clj()
+  {
+    return this.values.Count;
+  }
+
+  /// <inheritdoc />
+  public void Clear()
+  {
+    this.values.Clear();
+  }
+}

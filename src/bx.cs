@@ -1,0 +1,20 @@
+using System;
+
+/// <summary>
+/// Command given by one point.
+/// </summary>
+internal sealed class bx : ParseNode
+{
+  /// <summary>
+  /// The point; null until set.
+  /// </summary>
+  private NameValuePair point;
+
+  /// <summary>
+  /// Sets the point.
+  /// </summary>
+  internal void clp(NameValuePair value)
+  {
+    this.point = value;
+  }
+}
