@@ -21,6 +21,11 @@ internal enum DataChunk : short
     EntryBlock = 39,
 
     /// <summary>
+    /// Places an object at a depth, with its flags, id, matrix, name and visibility.
+    /// </summary>
+    PlaceObject = 70,
+
+    /// <summary>
     /// Links object ids to class names.
     /// </summary>
     Link = 76,

@@ -37,7 +37,7 @@ internal sealed class ElementSerializer2 : NodeSerializer
         ResourceEntry4 entry = shape as ResourceEntry4;
         // Trailer attributes are written apart from the body, but ReadBody reads all of them in
         // one pass.
-        writer.Output().Write(StringTable.Lookup(-823216080), entry.GetExtent());
+        writer.Output().Write(StringTable.Lookup(-823216080), entry.GetSize());
         writer.Output().Write(StringTable.Lookup(-823215884), entry.GetName());
         writer.Output().Write(StringTable.Lookup(-823214902), entry.GetText());
         writer.Output().Write(StringTable.Lookup(-823216091), entry.GetFont());
@@ -64,7 +64,7 @@ internal sealed class ElementSerializer2 : NodeSerializer
 
         bool visible;
         if (reader.TryGetBool(StringTable.Lookup(-823215063), out visible))
-            entry.SetVisible(visible);
+            entry.IsVisible(visible);
 
         float scale;
         if (reader.TryGetFloat(StringTable.Lookup(-823214885), out scale))
@@ -72,7 +72,7 @@ internal sealed class ElementSerializer2 : NodeSerializer
 
         SizeF extent;
         if (reader.TryGetSizeF(StringTable.Lookup(-823216080), out extent))
-            entry.SetExtent(extent);
+            entry.SetSize(extent);
 
         string name;
         // Name and text are both read as name strings.
@@ -81,7 +81,7 @@ internal sealed class ElementSerializer2 : NodeSerializer
 
         string text;
         if (reader.TryGetNameString(StringTable.Lookup(-823214902), out text))
-            entry.SetText(text);
+            entry.Text(text);
 
         FontInfo font;
         if (reader.TryGetFont(StringTable.Lookup(-823216091), out font))

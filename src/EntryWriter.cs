@@ -38,17 +38,17 @@ internal sealed class EntryWriter : ContentWriter2
 	{
 		// Everything between BeginBlock and EndBlock is counted in the block's length prefix, so
 		// the terminator chunks must be written before EndBlock.
-		LengthPrefixWriter block = new LengthPrefixWriter(rwo());
+		LengthPrefixWriter block = new LengthPrefixWriter(Context());
 		block.BeginBlock();
-		this.mus().kza(streamId);
-		this.mus().kza(1);
-		ObjectWriter writer = new ObjectWriter(rwo());
+		this.Output().WriteValue(streamId);
+		this.Output().WriteValue(1);
+		ObjectWriter writer = new ObjectWriter(Context());
 		foreach (Descriptor item in entries)
 		{
 			writer.osc(item);
 		}
-		this.mus().kyz(DataChunk.Terminator, 0);
-		this.mus().kyz(DataChunk.None, 0);
+		this.Output().Write(DataChunk.Terminator, 0);
+		this.Output().Write(DataChunk.None, 0);
 		block.EndBlock(DataChunk.EntryBlock);
 	}
 

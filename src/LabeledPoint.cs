@@ -1,12 +1,12 @@
 using System.Drawing;
 
 /// <summary>
-/// A mutable point with a caption; the fields are public.
+/// A mutable point with a text; the fields are public.
 /// </summary>
 internal sealed class LabeledPoint
 {
 	public PointF Position;
-	public string Caption;
+	public string Text;
 
 	public LabeledPoint() { }
 }

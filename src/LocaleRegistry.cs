@@ -26,6 +26,9 @@ internal sealed class LocaleRegistry
         serializers.Add(new StateContainerSerializer());
         serializers.Add(new SizedShapeSerializer());
         serializers.Add(new QuadShapeCodec());
+        serializers.Add(new PathSerializer());
+        serializers.Add(new ElementWriter2());
+        serializers.Add(new ElementSerializer2());
         return serializers;
     }
 }

@@ -60,17 +60,17 @@ internal sealed class SvgWriter : ElementVisitor
 
 	public override void Enter(ArcOperation element)
 	{
-		state.Draw(element.sip(), element.siq(), element.rxh(), element.rxi(), element.dji());
+		state.Draw(element.GetRectangle().Location, element.GetName(), element.GetItems(), element.GetSelectedIndex(), element.GetRectangle());
 	}
 
 	public override void Enter(CheckBoxData element)
 	{
-		state.Draw(element.sip(), element.siq(), element.sir(), element.dji());
+		state.Draw(element.GetPosition(), element.GetName(), element.IsChecked(), element.GetRectangle());
 	}
 
 	public override void Enter(ResourceEntry4 element)
 	{
-		state.Draw(element.sip(), element.siq(), element.qim(), element.fuc());
+		state.Draw(element.GetRectangle().Location, element.GetText(), element.GetSize(), element.IsMultiline());
 	}
 
 	public override void Enter(GlyphPath element)

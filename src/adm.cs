@@ -89,7 +89,7 @@ internal sealed class adm : ContentWriter2
     /// Writes a matrix record: scale and rotation as 16.16 fixed-point fields, each pair only when
     /// it differs from the identity, then the translation rounded to whole units.
     /// </summary>
-    private void WriteMatrix(AffineMatrix2 matrix)
+    internal void WriteMatrix(AffineMatrix2 matrix)
     {
         int scaleX = ToFixed(matrix.GetM11());
         int scaleY = ToFixed(matrix.GetM22());
