@@ -10,4 +10,22 @@ internal sealed class ArrayHolder : AtomBase
 
     #endregion
 
+    /// <summary>
+    /// No conversion in the other atoms takes this kind.
+    /// </summary>
+    public override int GetKind()
+    {
+        return 1;
+    }
+
+    public override object GetBoxedValue()
+    {
+        return arrSystemValues;
+    }
+
+    public override void SetBoxedValue(object value)
+    {
+        arrSystemValues = (System.Array)value;
+    }
+
 }

@@ -19,7 +19,7 @@ internal sealed class AsciiTextWriter : ReadCheckedBase
             Encoding.ASCII.GetBytes(StringTable.Lookup(-823263778)),
             Encoding.ASCII.GetBytes(StringTable.Lookup(-823263786))
         };
-        this.dtv(new IOperator[0]);
+        this.SetOperators(new IOperator[0]);
     }
     #endregion
 
@@ -46,12 +46,12 @@ internal sealed class AsciiTextWriter : ReadCheckedBase
         base.Reset();
     }
 
-    protected override void AppendByte(int a)
+    protected override void Accept(int a)
     {
         // a indexes the byte table; one character is added per byte.
         buffer.Append(Encoding.ASCII.GetString(new[]
         {dtn[a]}));
-        base.AppendByte(a);
+        base.Accept(a);
     }
 
     public override void WriteObject(object a)

@@ -7,7 +7,7 @@ using System.Net;
 using System.Text;
 
 /// <summary>
-/// Gathers the ASCII bytes seen while parsing. GetText returns null after Reset until Complete
+/// Gathers the ASCII bytes seen while parsing. GetText returns null after Reset until Finish
 /// runs.
 /// </summary>
 internal sealed class AsciiTextWriter2 : ReadCheckedBase
@@ -24,7 +24,7 @@ internal sealed class AsciiTextWriter2 : ReadCheckedBase
             Encoding.ASCII.GetBytes(StringTable.Lookup(-823263778)),
             Encoding.ASCII.GetBytes(StringTable.Lookup(-823263786))
         };
-        dtv(new IOperator[0]);
+        SetOperators(new IOperator[0]);
     }
 
     public string GetText()
@@ -40,26 +40,26 @@ internal sealed class AsciiTextWriter2 : ReadCheckedBase
     public override void Reset()
     {
         text = null;
-        // The builder is created only here, so Reset must run before the first AppendCharacter.
+        // The builder is created only here, so Reset must run before the first Accept.
         builder = new StringBuilder();
         base.Reset();
     }
 
-    protected override void AppendCharacter(int index)
+    protected override void Accept(int index)
     {
         // Each byte is decoded on its own; bytes above 127 become '?' under ASCII decoding.
         builder.Append(Encoding.ASCII.GetString(new byte[] { dtn[index] }));
-        base.AppendCharacter(index);
+        base.Accept(index);
     }
 
-    public override void Write(object value)
+    public override void WriteObject(object value)
     {
-        base.Write(value);
+        base.WriteObject(value);
     }
 
-    protected override void Complete()
+    protected override void Finish()
     {
         text = builder.ToString();
-        base.Complete();
+        base.Finish();
     }
 }

@@ -4,4 +4,24 @@ internal sealed class BooleanValue : AtomBase
     /// The value is only stored here.
     /// </summary>
     private bool value;
+
+    public bool nki()
+    {
+        return value;
+    }
+
+    public override int GetKind()
+    {
+        return 19;
+    }
+
+    public override object GetBoxedValue()
+    {
+        return nki();
+    }
+
+    public override void SetBoxedValue(object boxed)
+    {
+        value = System.Convert.ToBoolean(boxed);
+    }
 }

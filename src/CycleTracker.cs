@@ -1,9 +1,9 @@
 internal sealed class CycleTracker
 {
-	private RangeEncoder m_HuffmanEncoder;
+	private BitWriter m_HuffmanEncoder;
 	private AdaptiveHuffmanTree m_Tree;
 
-	public CycleTracker(RangeEncoder paramHuffmanEncoder, int paramSize)
+	public CycleTracker(BitWriter paramHuffmanEncoder, int paramSize)
 	{
 		m_HuffmanEncoder = paramHuffmanEncoder;
 		m_Tree = new AdaptiveHuffmanTree(paramSize);
@@ -20,7 +20,7 @@ internal sealed class CycleTracker
 		do
 		{
 			++length;
-			workIterator = m_Tree.Nodes[workIterator].nlf;
+			workIterator = m_Tree.Nodes[workIterator].Parent;
 		}
 		while (workIterator != 1);
 
@@ -42,15 +42,15 @@ internal sealed class CycleTracker
 		length = 0;
 		do
 		{
-			int prevIterator = m_Tree.Nodes[workIterator].nlf;
-			bits[length++] = m_Tree.Nodes[prevIterator].nlh == workIterator;
+			int prevIterator = m_Tree.Nodes[workIterator].Parent;
+			bits[length++] = m_Tree.Nodes[prevIterator].Right == workIterator;
 			workIterator = prevIterator;
 		}
 		while (workIterator != 1);
 
 		do
 		{
-			m_HuffmanEncoder.kcc(bits[--length]);
+			m_HuffmanEncoder.WriteFlag(bits[--length]);
 		}
 		while (length > 0);
 

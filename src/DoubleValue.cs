@@ -23,7 +23,7 @@ internal sealed class DoubleValue : AtomBase
 		return (object) this.GetNumber();
 	}
 
-	public override void SetValue(object value)
+	public override void SetBoxedValue(object value)
 	{
 		this.SetNumber(Convert.ToDouble(value));
 	}
@@ -32,28 +32,28 @@ internal sealed class DoubleValue : AtomBase
 	{
 		DoubleValue copy = new DoubleValue();
 		copy.SetNumber(this.number);
-		copy.SetName(this.GetName());
+		copy.hnr(this.hnr());
 		return copy;
 	}
 
-	public override int GetTypeCode()
+	public override int GetKind()
 	{
 		return 12;
 	}
 
 	public override AtomBase CopyFrom(AtomBase source)
 	{
-		this.SetName(source.GetName());
-		switch (source.GetTypeCode())
+		this.hnr(source.hnr());
+		switch (source.GetKind())
 		{
 		case 12:
 			this.SetNumber(((DoubleValue) source).GetNumber());
 			break;
 		case 21:
-			this.SetNumber((double) ((IntegerAtom) source).GetValue());
+			this.SetNumber((double) ((IntegerAtom) source).jvt());
 			break;
 		case 10:
-			this.SetNumber((double) ((BoolAtom) source).GetValue());
+			this.SetNumber((double) ((BoolAtom) source).hnt());
 			break;
 		case 13:
 			this.SetNumber((double) ((Int16Value) source).GetValue());
@@ -62,22 +62,22 @@ internal sealed class DoubleValue : AtomBase
 			this.SetNumber((double) ((IntegerValue) source).GetValue());
 			break;
 		case 7:
-			this.SetNumber((double) ((DecimalValue) source).GetValue());
+			this.SetNumber((double) ((DecimalValue) source).ccz());
 			break;
 		case 4:
-			this.SetNumber((double) ((ByteValue) source).GetValue());
+			this.SetNumber((double) ((ByteValue) source).dwb());
 			break;
 		case 20:
-			this.SetNumber((double) ((CharValue) source).GetValue());
+			this.SetNumber((double) ((CharValue) source).fug());
 			break;
 		case 2:
-			this.SetNumber((double) ((ShortAtom) source).GetValue());
+			this.SetNumber((double) ((ShortAtom) source).kbk());
 			break;
 		case 11:
-			this.SetNumber((double) ((DateAtom) source).GetValue());
+			this.SetNumber((double) ((DateAtom) source).hvr());
 			break;
 		case 5:
-			this.SetNumber((double) ((SizeAtom) source).GetValue());
+			this.SetNumber((double) ((SizeAtom) source).hyy());
 			break;
 		default:
 			throw new ArgumentOutOfRangeException();

@@ -55,9 +55,9 @@ internal sealed class ElementLocator : IConverter
     public FontFile4 Convert(FontLoader loader)
     {
         int position = 0;
-        foreach (FontFile4 font in loader.cuw())
+        foreach (FontFile4 font in loader.LoadFontFiles())
         {
-            if (matchName && font.kpp() == name)
+            if (matchName && font.GetNameObject() == name)
                 return font;
             // The position counts every font enumerated, including those that failed the name
             // test.

@@ -129,54 +129,54 @@ internal sealed partial class FontTableCodec {
  private FontTableCodec.GlyphRecord[] ReadGlyphs(int count) {
   FontTableCodec.GlyphRecord[] glyphs = new FontTableCodec.GlyphRecord[count];
   for (int index = 0; index < count; index++) {
-   short contourCount = glyphReader.ReadInt16();
+   short contourCount = glyphReader.phn();
    if (contourCount >= 0) {
     glyphs[index] = ReadSimpleGlyph(contourCount);
    } else {
     glyphs[index] = ReadCompositeGlyph();
    }
   }
-  if (glyphReader.GetPosition() != glyphReader.GetLength()) {
+  if (glyphReader.cde() != glyphReader.GetLength()) {
    throw new System.InvalidOperationException(StringTable.Lookup(-823267469));
   }
-  if (pushReader.GetPosition() != pushReader.GetLength()) {
+  if (pushReader.cde() != pushReader.GetLength()) {
    throw new System.InvalidOperationException(StringTable.Lookup(-823267574));
   }
-  if (instructionReader.GetPosition() != instructionReader.GetLength()) {
+  if (instructionReader.cde() != instructionReader.GetLength()) {
    throw new System.InvalidOperationException(StringTable.Lookup(-823267368));
   }
-  glyphReader.SetPosition(0);
-  pushReader.SetPosition(0);
-  instructionReader.SetPosition(0);
+  glyphReader.cde(0);
+  pushReader.cde(0);
+  instructionReader.cde(0);
   return glyphs;
  }
 
  private FontTableCodec.CompositeGlyph ReadCompositeGlyph() {
   FontTableCodec.CompositeGlyph glyph = new FontTableCodec.CompositeGlyph();
-  glyph.MinX = glyphReader.ReadInt16();
-  glyph.MinY = glyphReader.ReadInt16();
-  glyph.MaxX = glyphReader.ReadInt16();
-  glyph.MaxY = glyphReader.ReadInt16();
-  int start = glyphReader.GetPosition();
+  glyph.MinX = glyphReader.phn();
+  glyph.MinY = glyphReader.phn();
+  glyph.MaxX = glyphReader.phn();
+  glyph.MaxY = glyphReader.phn();
+  int start = glyphReader.cde();
   ushort flags;
   do {
    glyph.ComponentCount++;
-   flags = glyphReader.ReadUInt16();
-   glyphReader.SetPosition(glyphReader.GetPosition() + 2);
+   flags = glyphReader.phm();
+   glyphReader.cde(glyphReader.cde() + 2);
    if ((flags & 1) == 1) {
-    glyphReader.SetPosition(glyphReader.GetPosition() + 4);
+    glyphReader.cde(glyphReader.cde() + 4);
    } else {
-    glyphReader.SetPosition(glyphReader.GetPosition() + 2);
+    glyphReader.cde(glyphReader.cde() + 2);
    }
    if ((flags & 8) == 8) {
-    glyphReader.SetPosition(glyphReader.GetPosition() + 2);
+    glyphReader.cde(glyphReader.cde() + 2);
    } else if ((flags & 64) == 64) {
-    glyphReader.SetPosition(glyphReader.GetPosition() + 4);
+    glyphReader.cde(glyphReader.cde() + 4);
    } else if ((flags & 128) == 128) {
-    glyphReader.SetPosition(glyphReader.GetPosition() + 8);
+    glyphReader.cde(glyphReader.cde() + 8);
    }
   } while ((flags & 32) == 32);
-  glyph.Payload = new byte[glyphReader.GetPosition() - start];
+  glyph.Payload = new byte[glyphReader.cde() - start];
   System.Buffer.BlockCopy(glyphData, start, glyph.Payload, 0, glyph.Payload.Length);
   if ((flags & 256) == 256) {
    ReadInstructions(glyph);
@@ -193,11 +193,11 @@ internal sealed partial class FontTableCodec {
   max.Y = -32768;
   bool hasBounds = false;
   if (contourCount == 32767) {
-   contourCount = glyphReader.ReadInt16();
-   min.X = glyphReader.ReadInt16();
-   min.Y = glyphReader.ReadInt16();
-   max.X = glyphReader.ReadInt16();
-   max.Y = glyphReader.ReadInt16();
+   contourCount = glyphReader.phn();
+   min.X = glyphReader.phn();
+   min.Y = glyphReader.phn();
+   max.X = glyphReader.phn();
+   max.Y = glyphReader.phn();
    hasBounds = true;
   }
   FontTableCodec.SimpleGlyph glyph = new FontTableCodec.SimpleGlyph();
@@ -216,7 +216,7 @@ internal sealed partial class FontTableCodec {
   glyph.YDeltas = new short[pointCount];
   byte[] flags = new byte[pointCount];
   for (int point = 0; point < pointCount; point++) {
-   flags[point] = glyphReader.ReadByte();
+   flags[point] = glyphReader.pho();
   }
   FontTableCodec.DeltaPair current = default(FontTableCodec.DeltaPair);
   for (int point = 0; point < pointCount; point++) {
@@ -264,12 +264,12 @@ internal sealed partial class FontTableCodec {
     hints[index] = pushes[index];
    }
    for (; index < hints.Length; index++) {
-    hints[index] = instructionReader.ReadByte();
+    hints[index] = instructionReader.pho();
    }
   } else {
    hints = new byte[codeSize];
    for (int index = 0; index < codeSize; index++) {
-    hints[index] = instructionReader.ReadByte();
+    hints[index] = instructionReader.pho();
    }
   }
   glyph.Hints = hints;
@@ -335,16 +335,16 @@ internal sealed partial class FontTableCodec {
   short[] values = new short[count];
   int index = 0;
   while (index < count) {
-   if (pushReader.GetPosition() >= pushData.Length) {
+   if (pushReader.cde() >= pushData.Length) {
     throw new System.InvalidOperationException();
    }
-   byte code = pushData[pushReader.GetPosition()];
+   byte code = pushData[pushReader.cde()];
    if (code == 251) {
     if (index < 2 || index + 3 > count) {
      throw new System.InvalidOperationException();
     }
     short repeated = values[index - 2];
-    pushReader.SetPosition(pushReader.GetPosition() + 1);
+    pushReader.cde(pushReader.cde() + 1);
     values[index++] = repeated;
     values[index++] = Read255Short(pushReader);
     values[index++] = repeated;
@@ -353,7 +353,7 @@ internal sealed partial class FontTableCodec {
      throw new System.InvalidOperationException();
     }
     short repeated = values[index - 2];
-    pushReader.SetPosition(pushReader.GetPosition() + 1);
+    pushReader.cde(pushReader.cde() + 1);
     values[index++] = repeated;
     values[index++] = Read255Short(pushReader);
     values[index++] = repeated;
@@ -376,7 +376,7 @@ internal sealed partial class FontTableCodec {
   int data = 0;
   for (int index = 0; index < byteCount; index++) {
    data <<= 8;
-   data |= glyphReader.ReadByte();
+   data |= glyphReader.pho();
   }
   int deltaX = data >> (byteCount * 8 - descriptor.XBits);
   deltaX &= (1 << descriptor.XBits) - 1;
@@ -395,15 +395,15 @@ internal sealed partial class FontTableCodec {
 
  private static ushort Read255UShort(BinaryCursor reader) {
   ushort value = 0;
-  byte code = reader.ReadByte();
+  byte code = reader.pho();
   if (code == 253) {
-   value = reader.ReadByte();
+   value = reader.pho();
    value <<= 8;
-   value |= reader.ReadByte();
+   value |= reader.pho();
   } else if (code == 255) {
-   value = (ushort)(reader.ReadByte() + 253);
+   value = (ushort)(reader.pho() + 253);
   } else if (code == 254) {
-   value = (ushort)(reader.ReadByte() + 506);
+   value = (ushort)(reader.pho() + 506);
   } else {
    value = code;
   }
@@ -411,20 +411,20 @@ internal sealed partial class FontTableCodec {
  }
 
  private static short Read255Short(BinaryCursor reader) {
-  byte code = reader.ReadByte();
+  byte code = reader.pho();
   short value;
   if (code == 253) {
-   value = (short)(ushort)((ushort)(reader.ReadByte() << 8) | reader.ReadByte());
+   value = (short)(ushort)((ushort)(reader.pho() << 8) | reader.pho());
   } else {
    sbyte sign = 1;
    if (code == 250) {
     sign = -1;
-    code = reader.ReadByte();
+    code = reader.pho();
    }
    if (code == 255) {
-    value = (short)(reader.ReadByte() + 250);
+    value = (short)(reader.pho() + 250);
    } else if (code == 254) {
-    value = (short)(reader.ReadByte() + 500);
+    value = (short)(reader.pho() + 500);
    } else {
     value = code;
    }

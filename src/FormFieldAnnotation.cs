@@ -15,7 +15,7 @@ internal sealed class FormFieldAnnotation : ReadCheckedBase
     public FormFieldAnnotation(DataBlock block)
         : base(block, null)
     {
-        AddSectionSet(new IOperator[] {
+        SetOperators(new IOperator[] {
             new AttributesSectionHandler(block, this),
             new NumberDataSectionHandler(block, this),
             new DeclarationSectionHandler(block, this),
@@ -23,8 +23,8 @@ internal sealed class FormFieldAnnotation : ReadCheckedBase
         });
 
         // The footer markers are encoded as ASCII byte arrays, so they are compared as raw bytes.
-        footerSectionIdentifier = new byte[][] { System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823274053)) };
-        footerSectionPrefix = new byte[][] { System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823274080)) };
+        dtl = new byte[][] { System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823274053)) };
+        dtk = new byte[][] { System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823274080)) };
     }
 
     public byte[] GetContentBytes()
@@ -62,22 +62,22 @@ internal sealed class FormFieldAnnotation : ReadCheckedBase
         }
     }
 
-    public override void Initialize()
+    public override void Reset()
     {
-        // Each Initialize call starts a new annotation list and clears the content, so earlier
+        // Each Reset call starts a new annotation list and clears the content, so earlier
         // entries are dropped.
         SetPageAnnotations(new PageResources());
         SetContentBytes(null);
 
-        base.Initialize();
+        base.Reset();
     }
 
-    protected override void ProcessChunk(int index)
+    protected override void Accept(int index)
     {
-        base.ProcessChunk(index);
+        base.Accept(index);
     }
 
-    public override void CollectAnnotation(object item)
+    public override void WriteObject(object item)
     {
         PdfDictionary entry;
         EntrySectionHandler entrySectionHandler;
@@ -125,6 +125,6 @@ internal sealed class FormFieldAnnotation : ReadCheckedBase
 
         // The base class sees every item after the entries are added, including items of unknown
         // types.
-        base.CollectAnnotation(item);
+        base.WriteObject(item);
     }
 }

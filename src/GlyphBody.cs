@@ -22,7 +22,7 @@ internal sealed class GlyphBody : ICloneable
 		GlyphBody clone = new GlyphBody();
 		foreach (IGlyphItem current in this.items)
 		{
-			clone.items.Add(current.gkq());
+			clone.items.Add(current.Duplicate());
 		}
 		return clone;
 	}

@@ -126,7 +126,7 @@ internal sealed class Int16Value : AtomBase
                 this.SetValue((short)((IntegerAtom)paramSrc).jvt());
                 break;
             case 15:
-                this.SetValue((short)(int)((NativeIntValue)paramSrc).Value);
+                this.SetValue((short)(int)((NativeIntValue)paramSrc).Value());
                 break;
             case 5:
                 this.SetValue(Convert.ToInt16(((SizeAtom)paramSrc).hyy()));

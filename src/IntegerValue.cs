@@ -71,7 +71,7 @@ internal sealed class IntegerValue : AtomBase
         return copy;
     }
 
-    public override int GetAtomType()
+    public override int GetKind()
     {
         return 8;
     }
@@ -81,7 +81,7 @@ internal sealed class IntegerValue : AtomBase
         hnr(source.hnr());
         // The type code of the source picks the cast; an unknown code throws
         // ArgumentOutOfRangeException after hnr has already been copied.
-        switch (source.GetAtomType())
+        switch (source.GetKind())
         {
             case 19:
                 SetValue(Convert.ToByte(((BooleanValue)source).nki()));
@@ -111,7 +111,7 @@ internal sealed class IntegerValue : AtomBase
                 SetValue(Convert.ToInt32(((SizeAtom)source).hyy()));
                 break;
             case 15:
-                SetValue((int)((NativeIntValue)source).Value);
+                SetValue((int)((NativeIntValue)source).Value());
                 break;
             case 18:
                 SetValue((int)(uint)((ba)(object)source).cgt());

@@ -27,32 +27,26 @@ internal sealed class NativeIntValue : AtomBase
         item.hnr(this.hnr());
         return item;
     }
-    public override object BoxedValue
+    public override object GetBoxedValue()
     {
-        get
-        {
-            return this.Value();
-        }
-        set
-        {
-            this.Value((nint)value);
-        }
+        return this.Value();
     }
-    public override int AtomKind
+    public override void SetBoxedValue(object value)
     {
-        get
-        {
-            return 15;
-        }
+        this.Value((nint)value);
+    }
+    public override int GetKind()
+    {
+        return 15;
     }
     /// <summary>
     /// Converts from other atom kinds by numeric cast and throws ArgumentOutOfRangeException for
     /// kinds not listed.
     /// </summary>
-    public override AtomBase AssignFrom(AtomBase source)
+    public override AtomBase CopyFrom(AtomBase source)
     {
         this.hnr(source.hnr());
-        switch (source.AtomKind)
+        switch (source.GetKind())
         {
             case 15:
                 this.Value(((NativeIntValue)source).Value());

@@ -36,20 +36,20 @@ internal sealed class NodeStore
     internal DirectoryEntry FindByName(string paramName)
     {
         // The search starts at the child of entry 0, so the store must hold at least one entry.
-        DirectoryEntry entry = GetChild(this[0], this[0].hkz);
+        DirectoryEntry entry = GetChild(this[0], this[0].ChildId);
         return FindByName(entry, paramName);
     }
 
     /// <summary>
-    /// Depth-first search through the hkx link first, then the hky link, returning the first entry
+    /// Depth-first search through the left sibling link first, then the right sibling link, returning the first entry
     /// whose name matches.
     /// </summary>
     private DirectoryEntry FindByName(DirectoryEntry paramParent, string paramName)
     {
-        if (paramParent.hku == paramName)
+        if (paramParent.Name == paramName)
             return paramParent;
 
-        DirectoryEntry entry = GetChild(paramParent, paramParent.hkx);
+        DirectoryEntry entry = GetChild(paramParent, paramParent.LeftSiblingId);
         if (entry != null)
         {
             DirectoryEntry result = FindByName(entry, paramName);
@@ -57,7 +57,7 @@ internal sealed class NodeStore
                 return result;
         }
 
-        entry = GetChild(paramParent, paramParent.hky);
+        entry = GetChild(paramParent, paramParent.RightSiblingId);
         if (entry != null)
         {
             DirectoryEntry result = FindByName(entry, paramName);
@@ -88,14 +88,14 @@ internal sealed class NodeStore
         BinaryWriter writer = new BinaryWriter(stream, Encoding.Unicode);
         for (uint i = 0; i < this.m_DirEntries.Count; i++)
         {
-            this[i].hlh(writer);
+            this[i].Write(writer);
         }
         DirectoryEntry entry = new DirectoryEntry();
         // If an entry's size does not divide 512, padding can overshoot into a later multiple, but
         // it always stops on one.
         while (stream.Length % 512 != 0)
         {
-            entry.hlh(writer);
+            entry.Write(writer);
         }
         return stream;
     }

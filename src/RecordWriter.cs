@@ -11,18 +11,18 @@ sealed class RecordWriter
  internal void WriteRecord ( RowData row, long position )
  {
   writer.SetPosition(position);
-  writer.WriteUInt16Copy((ushort)row.Count());
-  if (row.Count() > 0)
+  writer.WriteUInt16Copy((ushort)row.GetCount());
+  if (row.GetCount() > 0)
   {
-   writer.WriteByteCopy(row.OffsetSize());
-   // Writes Count()+1 offsets, so Offsets() must hold one entry past the last item.
-   for (int i = 0; i <= row.Count(); i++)
+   writer.WriteByteCopy(row.GetOffsetSize());
+   // Writes GetCount()+1 offsets, so GetOffsets() must hold one entry past the last item.
+   for (int i = 0; i <= row.GetCount(); i++)
    {
-    writer.WriteBigEndian((int)row.OffsetSize(), row.Offsets()[i]);
+    writer.WriteBigEndian((int)row.GetOffsetSize(), row.GetOffsets()[i]);
    }
-   for (int j = 0; j < row.Data().Length; j++)
+   for (int j = 0; j < row.GetData().Length; j++)
    {
-    writer.WriteByte(row.Data()[j]);
+    writer.WriteByte(row.GetData()[j]);
    }
   }
  }

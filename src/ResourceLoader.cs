@@ -10,6 +10,15 @@ internal abstract class ResourceLoader
 
     protected abstract byte[] ReadBytes(Uri uri, ref string contentType);
 
+    /// <summary>
+    /// Opens a resource embedded in the assembly, named by its namespace and file name; null when
+    /// the assembly has no such resource.
+    /// </summary>
+    public static Stream OpenStream(string name, string resourceNamespace, System.Reflection.Assembly assembly)
+    {
+        return assembly.GetManifestResourceStream(resourceNamespace + "." + name);
+    }
+
     public virtual Uri ResolveUri(Uri baseUri, string relativeOrAbsoluteUri)
     {
         if (baseUri == null || !baseUri.IsAbsoluteUri && baseUri.OriginalString.Length == 0)

@@ -4,8 +4,8 @@ internal sealed class StackInterpreter : ReadCheckedBase, IInterpreter {
  private System.Collections.Generic.Stack<double> operandStack;
 
  public StackInterpreter(DataBlock block, ReadCheckedBase parent) : base(block, parent) {
-  EndMarkers = new byte[][]{System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823269511))};
-  Keywords = new byte[][]{System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823272521)), System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823272530)), System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823272543)), System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823273381)), System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823273395)), System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823273402)), System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823269700))};
+  dtl = new byte[][]{System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823269511))};
+  dtk = new byte[][]{System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823272521)), System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823272530)), System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823272543)), System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823273381)), System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823273395)), System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823273402)), System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823269700))};
   SetOperators(new IOperator[]{new NumberOperator(this, block.GetData()), new TextOperator(this, block.GetData()), new BytesOperator(block, this)});
  }
 
@@ -38,12 +38,12 @@ internal sealed class StackInterpreter : ReadCheckedBase, IInterpreter {
   return token;
  }
 
- protected override void ConsumeByte(int index) {
-  consumedBytes.Add(InputBuffer[index]);
-  base.ConsumeByte(index);
+ protected override void Accept(int index) {
+  consumedBytes.Add(dtn[index]);
+  base.Accept(index);
  }
 
- public override void Process(object operand) {
+ public override void WriteObject(object operand) {
   NumberOperator number = operand as NumberOperator;
   if (number != null) {
    if (hintState.GetValue() == int.MinValue) {
@@ -61,6 +61,6 @@ internal sealed class StackInterpreter : ReadCheckedBase, IInterpreter {
     }
    }
   }
-  base.Process(operand);
+  base.WriteObject(operand);
  }
 }

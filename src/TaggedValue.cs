@@ -5,7 +5,7 @@ using System.Threading;
 /// <summary>
 /// Value with an integer tag.
 /// </summary>
-internal sealed class TaggedValue : bqm
+internal sealed class TaggedValue : AtomBase
 {
   /// <summary>
   /// Tag value
@@ -30,6 +30,14 @@ internal sealed class TaggedValue : bqm
   public void SetTag(int value)
   {
       tag = value;
+  }
+  public override object GetBoxedValue()
+  {
+      return GetTag();
+  }
+  public override void SetBoxedValue(object value)
+  {
+      SetTag(Convert.ToInt32(value));
   }
   /// <summary>
   /// Getter

@@ -17,8 +17,8 @@ internal sealed class TypedValue : ErrorBase
 	{
 		var result = new TypedValue(name, InstructionKind.WithOperand);
 		// The value is added before the operand, reversing the parameter order.
-		result.AddArgument(value);
-		result.AddArgument(operand);
+		result.jkn(value);
+		result.jkn(operand);
 
 		return result;
 	}

@@ -2,7 +2,7 @@ namespace Aspose.Xps
 {
     internal sealed class ElementParser : ElementParserBase
     {
-        private TokenReader reader;
+        private TokenReader2 reader;
 
         public ElementParser()
         {
@@ -12,7 +12,7 @@ namespace Aspose.Xps
         /// Returns null without consuming anything when the current token is not the expected
         /// element name, so callers can try other parsers.
         /// </summary>
-        public ElementBuilder ParseElement(TokenReader tokenReader)
+        public ElementBuilder ParseElement(TokenReader2 tokenReader)
         {
             if (tokenReader.hix() != StringTable.Lookup(-823302650))
             {
@@ -27,7 +27,7 @@ namespace Aspose.Xps
             return element;
         }
 
-        public ElementWriter ParseWriterElement(TokenReader tokenReader)
+        public ElementWriter ParseWriterElement(TokenReader2 tokenReader)
         {
             if (tokenReader.hix() != StringTable.Lookup(-823302650))
             {

@@ -1,0 +1,6 @@
+/// <summary>
+/// A binding kept by BindingHolder.
+/// </summary>
+internal sealed class Binding
+{
+}

@@ -1,0 +1,29 @@
+using System;
+
+/// <summary>
+/// Atom that holds an unsigned byte; its kind code is 4.
+/// </summary>
+internal sealed class ByteValue : AtomBase
+{
+    private byte value;
+
+    public byte dwb()
+    {
+        return value;
+    }
+
+    public override int GetKind()
+    {
+        return 4;
+    }
+
+    public override object GetBoxedValue()
+    {
+        return dwb();
+    }
+
+    public override void SetBoxedValue(object boxed)
+    {
+        value = Convert.ToByte(boxed);
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Base of the resource entry records.
+/// </summary>
+internal abstract class RecordBase
+{
+}

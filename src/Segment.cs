@@ -1,0 +1,6 @@
+/// <summary>
+/// One segment of a RecordBlock.
+/// </summary>
+internal sealed class Segment
+{
+}

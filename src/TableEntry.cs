@@ -1,0 +1,6 @@
+/// <summary>
+/// One table entry of a RecordBlock.
+/// </summary>
+internal sealed class TableEntry
+{
+}

@@ -1,0 +1,18 @@
+/// <summary>
+/// The provider that ServiceLocator hands out: a switch that starts off and is turned on or off by
+/// its users.
+/// </summary>
+internal sealed class azi : IEnableable
+{
+    private bool enabled;
+
+    public bool Enabled()
+    {
+        return enabled;
+    }
+
+    public void Enabled(bool value)
+    {
+        enabled = value;
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+
+/// <summary>
+/// Atom that holds a single-precision number; its kind code is 22.
+/// </summary>
+internal sealed class kf : AtomBase
+{
+    private float value;
+
+    public float dtc()
+    {
+        return value;
+    }
+
+    public override int GetKind()
+    {
+        return 22;
+    }
+
+    public override object GetBoxedValue()
+    {
+        return dtc();
+    }
+
+    public override void SetBoxedValue(object boxed)
+    {
+        value = Convert.ToSingle(boxed);
+    }
+}
