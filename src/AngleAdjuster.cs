@@ -6,7 +6,7 @@ using System.Drawing;
 /// </summary>
 internal sealed class AngleAdjuster : Adjuster
 {
-    public override Color2 AdjustAngle(Color2 color)
+    public override Color2 ApplyTransform(Color2 color)
     {
         AngleCalculator2 calculator = new AngleCalculator2(color);
         double hue = calculator.GetHue() + 0.5;
@@ -18,7 +18,7 @@ internal sealed class AngleAdjuster : Adjuster
         return calculator.ToColor();
     }
 
-    public override ColorAdjuster Duplicate()
+    public override Adjuster Clone()
     {
         return new AngleAdjuster();
     }

@@ -417,7 +417,7 @@ internal sealed class ContentReader : LocaleProvider, IDisposable
 		return false;
 	}
 
-	public bool TryGetPair(string name, out ColorPair value)
+	public bool TryGetPair(string name, out ComparisonReport value)
 	{
 		value = null;
 		AttributeValue page;
@@ -430,7 +430,7 @@ internal sealed class ContentReader : LocaleProvider, IDisposable
 				{
 					// The constructor takes the colours in the reverse order from how they are
 					// read.
-					value = new ColorPair(second, first);
+					value = new ComparisonReport(second, first);
 					return true;
 				}
 			}

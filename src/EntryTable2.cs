@@ -23,10 +23,10 @@ sealed class EntryTable2 : CmapSubtable
   /// <summary>
   /// The view spans the subtable length read from the 32-bit field at offset+4.
   /// </summary>
-  internal EntryView ( BigEndianWriter data, int offset, FontLoadOptions options ) : base(data == null ? null : (BigEndianWriter)data.Slice(offset, data.ReadInt32(offset + 4)), CmapFormat.Format8, options)
+  internal EntryView ( BigEndianWriter data, int offset, FontLoadOptions options ) : base(data == null ? null : (BigEndianWriter)data.csw(offset, data.mlc(offset + 4)), CmapFormat.Format8, options)
   {
   }
-  internal EntryView ( ByteSource data, int offset, FontLoadOptions options ) : base(data == null ? null : (ByteSource)data.Slice(offset, data.ReadInt32(offset + 4)), CmapFormat.Format8, options)
+  internal EntryView ( ByteSource data, int offset, FontLoadOptions options ) : base(data == null ? null : (ByteSource)data.csw(offset, data.mlc(offset + 4)), CmapFormat.Format8, options)
   {
   }
  }
@@ -34,16 +34,16 @@ sealed class EntryTable2 : CmapSubtable
  protected EntryTable2 ( ByteSource data, FontLoadOptions options ) : base(data, 8, options)
  {
   // The group count sits at byte 8204; groups begin at 8208.
-  groupCount = BinaryBuffer.ReadInt32(8204);
+  groupCount = BinaryBuffer.mlc(8204);
  }
  private int StartCode ( int group )
  {
   // Group g starts at 8208 + 12*g; for group 2 that is byte 8232.
-  return Buffer().ReadInt32(8208 + group * 12);
+  return Buffer().mlc(8208 + group * 12);
  }
  private int EndCode ( int group )
  {
-  return Buffer().ReadInt32(8208 + group * 12 + 4);
+  return Buffer().mlc(8208 + group * 12 + 4);
  }
  public override int SearchEntry ( int rowIndex )
  {
@@ -52,7 +52,7 @@ sealed class EntryTable2 : CmapSubtable
  }
  public override int GetTableCount ( )
  {
-  return BinaryBuffer.ReadInt32(8);
+  return BinaryBuffer.mlc(8);
  }
  public override EnumeratorBase<int> CreateEnumerator ( )
  {

@@ -15,12 +15,12 @@ internal sealed partial class FontConstants : ConnectionBase, ITableEnumerable<C
     /// </summary>
     public int ReadRangeCount()
     {
-        return BinaryBuffer.ReadUInt16(0);
+        return BinaryBuffer.mkz(0);
     }
 
     public int ReadEntryCount()
     {
-        return BinaryBuffer.ReadUInt16(2);
+        return BinaryBuffer.mkz(2);
     }
 
     /// <summary>
@@ -39,17 +39,17 @@ internal sealed partial class FontConstants : ConnectionBase, ITableEnumerable<C
 
     public int ReadStartGlyph(int index)
     {
-        return BinaryBuffer.ReadUInt16(EntryOffset(index));
+        return BinaryBuffer.mkz(EntryOffset(index));
     }
 
     public int ReadEndGlyph(int index)
     {
-        return BinaryBuffer.ReadUInt16(2 + EntryOffset(index));
+        return BinaryBuffer.mkz(2 + EntryOffset(index));
     }
 
     public int ReadValueOffset(int index)
     {
-        return BinaryBuffer.ReadInt32(4 + EntryOffset(index));
+        return BinaryBuffer.mlc(4 + EntryOffset(index));
     }
 
     public EnumeratorBase<CmapSubtable> CreateEnumerator()

@@ -48,6 +48,20 @@ internal abstract class IOperator
         return dtl;
     }
 
+    /// <summary>
+    /// True for the white-space and delimiter bytes that end a number or a name.
+    /// </summary>
+    protected static bool IsTokenEnd(byte value)
+    {
+        switch (value)
+        {
+            case 0: case 9: case 10: case 12: case 13: case 32:
+            case 40: case 41: case 60: case 62: case 91: case 93: case 123: case 125: case 47: case 37:
+                return true;
+        }
+        return false;
+    }
+
     /// <summary>Called before a section is read.</summary>
     public virtual void Reset()
     {

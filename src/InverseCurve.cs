@@ -8,7 +8,7 @@ internal abstract class InverseCurve : CurveBase
 
   public abstract bool IsMonotonic();
 
-  public virtual void Initialize()
+  public virtual void Prepare()
   {
   }
 

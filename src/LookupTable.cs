@@ -86,6 +86,6 @@ internal sealed class LookupTable : BinaryRecord
 			records.Add(new Segment2(start, length));
 		}
 		// The records are passed on together with the class count once everything is read.
-		GeometryBase.doc(records, this.ClassCount());
+		GeometryBase.EnsureWithinLimit(records, this.ClassCount());
 	}
 }

@@ -80,6 +80,6 @@ internal sealed class PathRecord : GeometryBase
         }
 
         // Processes the segments against the point count only after every pair has been read.
-        GeometryBase.doc(this.segments, pointCount);
+        GeometryBase.EnsureWithinLimit(this.segments, pointCount);
     }
 }

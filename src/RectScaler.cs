@@ -6,11 +6,11 @@ sealed class RectScaler : BoundsTransformer
  public RectScaler ( )
  {
  }
- public override Color2 ScaleRectangle ( Color2 bounds )
+ public override Color2 ApplyTransform ( Color2 bounds )
  {
-  return new Color2(bounds.X(), bounds.Y(), (int)System.Math.Round(bounds.Width() * Scaler().ScaleFactor()), bounds.Height());
+  return new Color2(bounds.X(), bounds.Y(), (int)System.Math.Round(bounds.Width() * GetAmount()), bounds.Height());
  }
- protected override BoundsTransformer CreateClone ( )
+ protected override BoundsTransformer CreateInstance ( )
  {
   return new RectScaler();
  }

@@ -54,12 +54,12 @@ internal sealed class RotationTransform : Adjuster
     }
 
     /// <summary>
-    ///     Creates a copy of the current <see cref="em"/>.
+    ///     Creates a copy of the current <see cref="Adjuster"/>.
     /// </summary>
     /// <returns>
-    ///     The <see cref="em"/> copy of this instance.
+    ///     The <see cref="Adjuster"/> copy of this instance.
     /// </returns>
-    public override em Clone()
+    public override Adjuster Clone()
     {
         RotationTransform infoRotate = new RotationTransform();
         // The Angle object is shared with the clone, not duplicated.

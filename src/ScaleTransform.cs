@@ -6,11 +6,11 @@ internal sealed class ScaleTransform : BoundsTransformer
 	{
 	}
 
-	public override Color2 Transform(Color2 color)
+	public override Color2 ApplyTransform(Color2 color)
 	{
 		// Only the red channel is scaled by the X factor and rounded; alpha, green and blue pass
 		// through.
-		return new Color2(color.GetAlpha(), (int)Math.Round(color.GetRed() * this.GetScale().GetX()), color.GetGreen(), color.GetBlue());
+		return new Color2(color.GetAlpha(), (int)Math.Round(color.GetRed() * this.GetAmount()), color.GetGreen(), color.GetBlue());
 	}
 
 	protected override BoundsTransformer CreateInstance()

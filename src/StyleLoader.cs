@@ -507,15 +507,15 @@ internal sealed class StyleLoader : StyleLoaderBase, IStyleVisitor
 		{
 			ColorEntry item = table.GetEntries()[i];
 			ColorSpec spec = new ColorSpec();
-			if (item.GetBytes() != null)
+			if (item.GetData() != null)
 			{
-				spec.SetData(item.GetBytes());
+				spec.SetData(item.GetData());
 			}
 			// Entries whose index falls outside the table are dropped; slots that no entry fills
 			// stay null.
-			if (item.GetIndex() >= 0 && item.GetIndex() < font.GetInfo().GetSettings().GetPalette().Specs.Length)
+			if (item.GetValue() >= 0 && item.GetValue() < font.GetInfo().GetSettings().GetPalette().Specs.Length)
 			{
-				font.GetInfo().GetSettings().GetPalette().Specs[item.GetIndex()] = spec;
+				font.GetInfo().GetSettings().GetPalette().Specs[item.GetValue()] = spec;
 			}
 		}
 	}
@@ -650,7 +650,7 @@ internal sealed class StyleLoader : StyleLoaderBase, IStyleVisitor
 			if (item.GetKind() == HintKind.Loop)
 			{
 				Regex loopRegex = new Regex(StringTable.Lookup(-823319918));
-				string text = Encoding.ASCII.GetString(item.GetBytes());
+				string text = Encoding.ASCII.GetString(item.GetData());
 				Match match = loopRegex.Match(text);
 				if (match.Groups[StringTable.Lookup(-823319903)].Success
 					&& match.Groups[StringTable.Lookup(-823319718)].Success
@@ -673,7 +673,7 @@ internal sealed class StyleLoader : StyleLoaderBase, IStyleVisitor
 			else if (item.GetKind() == HintKind.Assignment)
 			{
 				// An assignment maps its index to the ASCII name stored in its bytes.
-				MapperOf(font).CharMap()[item.GetIndex()] = Encoding.ASCII.GetString(item.GetBytes());
+				MapperOf(font).CharMap()[item.GetValue()] = Encoding.ASCII.GetString(item.GetData());
 			}
 		}
 	}

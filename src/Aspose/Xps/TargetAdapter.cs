@@ -14,11 +14,11 @@ namespace Aspose.Xps
         {
             this.target = target;
         }
-        public override FontSource2 CreateRenderer(RenderContext context)
+        public override FontSource2 GetDefault(RenderContext context)
         {
-            return new BrushSource(Resolve(context));
+            return new BrushSource(ResolveFor(context));
         }
-        public override void Assign(IRenderTarget source)
+        public override void ApplyTo(IRenderTarget source)
         {
             GetTarget().Assign(source);
         }
@@ -31,7 +31,7 @@ namespace Aspose.Xps
             copy.SetTarget(GetTarget().Clone());
             return copy;
         }
-        public override Color2 Resolve(RenderContext context)
+        public override Color2 ResolveFor(RenderContext context)
         {
             return GetTarget().GetColor(context.GetBounds(), context.GetTransform());
         }

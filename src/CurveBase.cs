@@ -1,0 +1,6 @@
+/// <summary>
+/// Base of the one-dimensional curves of a colour profile.
+/// </summary>
+internal abstract class CurveBase
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// What a unit converter measures.
+/// </summary>
+internal enum MeasureKind
+{
+    Length
+}

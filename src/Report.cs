@@ -1,0 +1,6 @@
+/// <summary>
+/// Base of the text reports that describe values for a reader.
+/// </summary>
+internal abstract class Report
+{
+}

@@ -1,0 +1,25 @@
+/// <summary>
+/// A pair of 16-bit values read from a rule: the input position a nested lookup applies at (nak)
+/// and the index of that lookup (nal).
+/// </summary>
+internal sealed class Segment2
+{
+    private readonly ushort position;
+    private readonly ushort lookupIndex;
+
+    internal Segment2(ushort position, ushort lookupIndex)
+    {
+        this.position = position;
+        this.lookupIndex = lookupIndex;
+    }
+
+    public ushort nak()
+    {
+        return position;
+    }
+
+    public ushort nal()
+    {
+        return lookupIndex;
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Raised when a colour matrix has no inverse.
+/// </summary>
+internal sealed class SingularMatrixException : ApplicationException
+{
+    public SingularMatrixException()
+    {
+    }
+}

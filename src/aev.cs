@@ -1,0 +1,7 @@
+/// <summary>
+/// Kind of output a page is sized for.
+/// </summary>
+internal enum aev
+{
+    Image
+}

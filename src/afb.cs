@@ -1,0 +1,11 @@
+/// <summary>
+/// Chooses between the second and third operands: the second when the first is above zero,
+/// otherwise the third.
+/// </summary>
+internal sealed class afb : IInterpolator
+{
+    public double Interpolate(double condition, double whenPositive, double otherwise)
+    {
+        return condition > 0d ? whenPositive : otherwise;
+    }
+}

@@ -1,0 +1,33 @@
+/// <summary>
+/// A length given in points, such as a font size, a character spacing or the space around a
+/// paragraph. A new one is zero.
+/// </summary>
+internal sealed class asj
+{
+    private double points;
+
+    public asj()
+    {
+    }
+
+    public asj(double points)
+    {
+        this.points = points;
+    }
+
+    /// <summary>
+    /// The length in document units (EMU), rounded to whole units.
+    /// </summary>
+    public double jvm()
+    {
+        return UnitConverter.PointsToRoundedEmu(points);
+    }
+
+    /// <summary>
+    /// The length in points.
+    /// </summary>
+    public double rhf()
+    {
+        return points;
+    }
+}

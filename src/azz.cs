@@ -1,0 +1,14 @@
+/// <summary>
+/// A named formula: the name under which a value is known and the calculator that works it out.
+/// </summary>
+internal sealed class azz
+{
+    private readonly string name;
+    private readonly IScoreCalculator formula;
+
+    public azz(string name, IScoreCalculator formula)
+    {
+        this.name = name;
+        this.formula = formula;
+    }
+}
