@@ -13,4 +13,22 @@ internal abstract class ImageElementBase
     public abstract SizeF Size { get; }
 
     public abstract ContentNode[] Parts();
+
+    public PointF GetLocation()
+    {
+        return Location;
+    }
+
+    public void SetLocation(PointF value)
+    {
+        Location = value;
+    }
+
+    /// <summary>
+    /// The size with margins, as Size gives it.
+    /// </summary>
+    public SizeF cvm()
+    {
+        return Size;
+    }
 }
