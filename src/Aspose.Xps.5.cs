@@ -1,7 +1,7 @@
 internal sealed class StoreBindingInitializer : TableBuilderBase {
     internal StoreBindingInitializer(LayoutOptions options, LayoutState state) : base(options, state) { }
 
-    protected override void InitializeItems() {
+    protected override void CreateSubtables() {
         // Each binding sits at the same index as its item.
         fza = new IPositionFinder[fyy.qbd().Count];
 

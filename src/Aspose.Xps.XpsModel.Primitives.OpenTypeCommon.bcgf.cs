@@ -29,14 +29,14 @@ internal sealed class Format12CmapSubtable : CmapSubtable
     }
     /// <summary>Map character code to glyph index.</summary>
     /// <remarks>Returns the missing glyph index if the character is not covered by this cmap.</remarks>
-    public override int GetGlyphIndex(int ch)
+    public override int GetGlyph(int ch)
     {
         // Arguments are the first group offset, the record size, the offset of the end code used
         // as a search key, the record size again, the group count and the code sought; -1 means no
         // group covers the code.
         int num = BinaryBuffer.mkx(16, 12, 20, 12, groupCount, ch);
         if (num == -1)
-            return FontConstants.MissingGlyphIndex;
+            return FontConstants.MissingGlyph;
         // The glyph index is an offset within the group; for example, start code 0x41 with start
         // glyph 10 maps 0x43 to 12.
         return GetStartGlyphId(num) + (ch - GetStartCharCode(num));
@@ -49,7 +49,7 @@ internal sealed class Format12CmapSubtable : CmapSubtable
     /// <summary>
     /// Get counted list of all character codes in this cmap.  In 32-bit format.
     /// </summary>
-    public override EnumeratorBase<int> CreateCodePointEnumerator()
+    public override EnumeratorBase<int> CreateEnumerator()
     {
         return new CodePointEnumerator(this);
     }
@@ -68,6 +68,10 @@ internal sealed class Format12CmapSubtable : CmapSubtable
         }
         internal Format12Wrapper(ByteSource a, int b, FontLoadOptions g) : base(a == null ? null : (ByteSource)a.csw(b, a.mlc(b + 4)), CmapFormat.Format12, g)
         {
+        }
+        protected override CmapSubtable CreateSubtable(ByteSource a)
+        {
+            return new Format12CmapSubtable(a, GetId());
         }
     }
 
@@ -94,6 +98,36 @@ internal sealed class Format12CmapSubtable : CmapSubtable
             currentCharCode = owner.GetStartCharCode(groupIndex);
             endCharCode = owner.GetEndCharCode(groupIndex);
             hasCurrent = true;
+        }
+
+        /// <summary>
+        /// hasCurrent marks the first code of the current group as not yet returned.
+        /// </summary>
+        public override bool MoveNext()
+        {
+            if (groupIndex >= owner.groupCount)
+                return false;
+            if (hasCurrent)
+            {
+                hasCurrent = false;
+                return true;
+            }
+            if (currentCharCode < endCharCode)
+            {
+                currentCharCode++;
+                return true;
+            }
+            groupIndex++;
+            if (groupIndex >= owner.groupCount)
+                return false;
+            currentCharCode = owner.GetStartCharCode(groupIndex);
+            endCharCode = owner.GetEndCharCode(groupIndex);
+            return true;
+        }
+
+        public override int GetCurrent()
+        {
+            return currentCharCode;
         }
     }
 }

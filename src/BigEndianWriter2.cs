@@ -83,6 +83,14 @@ internal sealed class BigEndianWriter2 : IDisposable
         stream.Write(data, 0, data.Length);
     }
 
+    /// <summary>
+    /// Writes the text's bytes in the named encoding, with no length or terminator.
+    /// </summary>
+    public void WriteString(string value, string encodingName)
+    {
+        WriteBytes(System.Text.Encoding.GetEncoding(encodingName).GetBytes(value));
+    }
+
     void IDisposable.Dispose()
     {
         if (ownsStream)

@@ -1,7 +1,7 @@
 using System.IO;
 
 /// <summary>
-/// Reads or writes a raw byte block and exports it, together with its offset and size, through dxr.
+/// Reads or writes a raw byte block and exports it, together with its length and checksum, through WriteBytes.
 /// </summary>
 internal sealed class BinaryBlob : GlyphTableBase {
     internal BinaryBlob(FontFileInfo reader, FontFile2 part) : base(reader, part) {
@@ -14,40 +14,40 @@ internal sealed class BinaryBlob : GlyphTableBase {
     internal byte[] blobData;
 
     /// <summary>
-    /// puo() runs before the field is returned. The result can be null if nothing has set blobData.
+    /// EnsureLoaded() runs before the field is returned. The result can be null if nothing has set blobData.
     /// </summary>
     internal byte[] GetBlobData() {
-        this.puo();
+        this.EnsureLoaded();
         return blobData;
     }
 
-    internal override void WriteHeader(BinaryInput input) {
-        base.WriteHeader(input);
+    internal override void ReadHeader(BinaryInput input) {
+        base.ReadHeader(input);
     }
 
-    internal override void WriteBody(BinaryInput input) {
-        base.WriteBody(input);
-        // Base body handling runs first. crv is given dxs() before the read that is dxt() bytes
+    internal override void ReadBody(BinaryInput input) {
+        base.ReadBody(input);
+        // Base body handling runs first. The input is put at GetOffset() before the read that is GetLength() bytes
         // long.
-        input.crv((long)this.dxs());
-        blobData = input.crv((int)dxt());
+        input.Seek((long)this.GetOffset());
+        blobData = input.ReadBytes((int)GetLength());
     }
 
-    internal override void TryExportBytes(out byte[] blockBytes, out uint blockOffset, out uint blockSize) {
-        if (pum()) {
+    internal override void Export(out byte[] blockBytes, out uint blockLength, out uint blockChecksum) {
+        if (IsModified()) {
             using (MemoryStream st = new MemoryStream()) {
-                using (BigEndianWriter3 bkw = new BigEndianWriter3(st, true)) {
+                using (BigEndianWriter2 bkw = new BigEndianWriter2(st, true)) {
                     // A null blob is skipped, so dxr gets an empty stream instead of a null write.
                     if (blobData != null) {
-                        bkw.eos(blobData);
+                        bkw.WriteBytes(blobData);
                     }
 
-                    this.dxr(bkw, st, out blockBytes, out blockOffset, out blockSize);
+                    this.WriteBytes(bkw, st, out blockBytes, out blockLength, out blockChecksum);
                     return;
                 }
             }
         }
-        // Reached only when pum() is false.
-        base.TryExportBytes(out blockBytes, out blockOffset, out blockSize);
+        // Reached only when IsModified() is false.
+        base.Export(out blockBytes, out blockLength, out blockChecksum);
     }
 }

@@ -16,6 +16,10 @@ internal sealed class BinaryInput : IDisposable
         this.stream = stream;
     }
 
+    internal BinaryInput(FontData source) : this(source.OpenStream())
+    {
+    }
+
     public void Dispose()
     {
         stream.Dispose();
@@ -205,5 +209,16 @@ internal sealed class BinaryInput : IDisposable
     public string plj(int length)
     {
         return ReadTag(length);
+    }
+
+    /// <summary>
+    /// Reads length bytes as text in the named encoding; with stopAtNull the text ends at the first
+    /// NUL character.
+    /// </summary>
+    public string ReadString(int length, string encodingName, bool stopAtNull)
+    {
+        string text = Encoding.GetEncoding(encodingName).GetString(ReadBytes(length));
+        int end = stopAtNull ? text.IndexOf('\0') : -1;
+        return end < 0 ? text : text.Substring(0, end);
     }
 }

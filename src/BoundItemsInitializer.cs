@@ -18,12 +18,12 @@ internal sealed class BoundItemsInitializer : TableBuilderBase
         {
             // Only version 2 is accepted. The message tells callers to treat the font as having no
             // sequential hardcoded text.
-            if (this.fyy.qbd()[i].kcl() != 2)
+            if (this.fyy.qbd()[i].GetKind() != 2)
             {
                 throw new CorruptDataException(string.Format("{0} table has unsupported subtable version {1} - assuming font has no sequential hardcoded text", new object[]
                 {
                     this.fyy.qbb(),
-                    this.fyy.qbd()[i].kcl()
+                    this.fyy.qbd()[i].GetKind()
                 }));
             }
             // The cast goes through object, so a non-EntryRecord gives null here and leads to the

@@ -239,6 +239,60 @@ internal sealed class CharMapTable
         {
             this.encoder = encoder;
             slots = new Dictionary<int, BinaryReaderBase.GlyphSlot>();
+            writers = new Dictionary<FontDataSource, BigEndianWriter>();
+        }
+
+        /// <summary>
+        /// A builder for a font with no tables yet.
+        /// </summary>
+        internal static TableBuilder ejx(FontTableEncoder encoder)
+        {
+            return new TableBuilder(encoder);
+        }
+
+        /// <summary>
+        /// Reads the whole stream and takes the font that starts at its first byte.
+        /// </summary>
+        internal static TableBuilder ejx(FontTableEncoder encoder, StreamReader reader)
+        {
+            BigEndianWriter bytes = BigEndianWriter.nzm((int)reader.BaseStream.Length);
+            bytes.nzm(reader);
+            return ejx(encoder, bytes, 0);
+        }
+
+        /// <summary>
+        /// Reads the table directory of the font at offset: a 12-byte header (version, table
+        /// count, search range, entry selector, range shift), then 16 bytes per table (tag,
+        /// checksum, offset, length). Each table's bytes are kept by its directory entry.
+        /// </summary>
+        internal static TableBuilder ejx(FontTableEncoder encoder, BigEndianWriter bytes, int offset)
+        {
+            TableBuilder builder = new TableBuilder(encoder);
+            builder.entryCount = bytes.mkz(offset + 4);
+            builder.searchRange = bytes.mkz(offset + 6);
+            builder.entrySelector = bytes.mkz(offset + 8);
+            builder.rangeShift = bytes.mkz(offset + 10);
+            for (int i = 0; i < builder.entryCount; i++)
+            {
+                int entry = offset + 12 + i * 16;
+                FontDataSource record = new FontDataSource(bytes.mle(entry), bytes.ruv(entry + 4), bytes.mlc(entry + 8), bytes.mlc(entry + 12));
+                builder.writers[record] = (BigEndianWriter)bytes.csw(record.GetOffset(), record.GetLength());
+            }
+            return builder;
+        }
+
+        /// <summary>
+        /// The font made of the tables read, each under its directory entry.
+        /// </summary>
+        internal CharMapTable pxp()
+        {
+            CharMapTable font = new CharMapTable(flags, buffer);
+            font.tables = new Dictionary<int, BinaryReaderBase>();
+            foreach (KeyValuePair<FontDataSource, BigEndianWriter> table in writers)
+            {
+                font.tables[table.Key.GetTag()] = new BinaryReaderBase(table.Key, table.Value);
+            }
+            return font;
         }
 
         private readonly int flags = CharMapTable.DefaultFlags;

@@ -45,10 +45,10 @@ internal sealed class CharStringWriter
     /// </summary>
     public void WriteCharStrings(CharMapTable paramPath)
     {
-        GlyphOffsetTable geometries = (GlyphOffsetTable)paramPath.FindGlyph(CodePointIds.kkt);
+        GlyphOffsetTable geometries = (GlyphOffsetTable)paramPath.FindGlyph(CodePointIds.Loca);
         int geoCount = geometries.GetGlyphCount();
 
-        bct s = (bct)paramPath.FindGlyph(CodePointIds.kks);
+        bct s = (bct)paramPath.FindGlyph(CodePointIds.Glyf);
 
         for (int i = 0; i < geoCount; i++)
         {

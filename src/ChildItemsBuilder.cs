@@ -1,29 +1,29 @@
 internal sealed class ChildItemsBuilder : ChangeTracker
 {
-	internal ChildItemsBuilder(OwnerContext owner, LayoutState layoutState) : base(owner, layoutState)
+	internal ChildItemsBuilder(LayoutOptions owner, LayoutState layoutState) : base(owner, layoutState)
 	{
 	}
 
-	protected override void BuildItems()
+	protected override void CreateSubtables()
 	{
-		this.items = new IPositionFinder[this.owner.GetChildren().Count];
-		for (int i = 0; i < this.owner.GetChildren().Count; i++)
+		this.fza = new IPositionFinder[this.fyy.qbd().Count];
+		for (int i = 0; i < this.fyy.qbd().Count; i++)
 		{
 			// Any child whose kind is not 2 aborts the build, leaving earlier entries already
 			// filled.
-			if (this.owner.GetChildren()[i].GetKind() != 2)
+			if (this.fyy.qbd()[i].GetKind() != 2)
 			{
-				throw new CorruptDataException(string.Format(StringTable.Lookup(-823277702), this.owner.GetName(), this.owner.GetChildren()[i].GetKind()));
+				throw new CorruptDataException(string.Format(StringTable.Lookup(-823277702), this.fyy.qbb(), this.fyy.qbd()[i].GetKind()));
 			}
-			FontFile fontFile = this.owner.GetChildren()[i] as FontFile;
+			FontFile fontFile = this.fyy.qbd()[i] as FontFile;
 			// Kind 2 alone is not enough; the child must also be a FontFile.
 			if (fontFile != null)
 			{
-				this.items[i] = new GlyphResolver(fontFile, this.owner);
+				this.fza[i] = new GlyphResolver(fontFile, this.fyy);
 			}
 			else
 			{
-				throw new InvalidTableException(string.Format(StringTable.Lookup(-823277914), this.owner.GetName()));
+				throw new InvalidTableException(string.Format(StringTable.Lookup(-823277914), this.fyy.qbb()));
 			}
 		}
 	}

@@ -1,6 +1,6 @@
 internal sealed class ChildItemsInitializer : ChangeTracker {
-    internal ChildItemsInitializer(OwnerContext owner, LayoutState state) : base(owner, state) { }
-    protected override void InitializeChildren() {
+    internal ChildItemsInitializer(LayoutOptions owner, LayoutState state) : base(owner, state) { }
+    protected override void CreateSubtables() {
         fza = new IPositionFinder[fyy.qbd().Count];
         for (var i = 0; i < fyy.qbd().Count; i++) {
             var entry = fyy.qbd()[i] as ListEntry;

@@ -16,11 +16,11 @@ internal sealed class ChunkTable : CmapSubtable
 
 	protected ChunkTable(ByteSource source, FontLoadOptions options) : base(source, 10, options)
 	{
-		firstCode = data.ReadUInt32(12);
-		entryCount = data.ReadInt32(16);
+		firstCode = BinaryBuffer.mlc(12);
+		entryCount = BinaryBuffer.mle(16);
 	}
 
-	public override int MapIndex(int code)
+	public override int GetGlyph(int code)
 	{
 		// Codes outside [firstCode, firstCode + entryCount) map to the missing glyph. For example,
 		// with firstCode 32 and entryCount 95, codes 32 through 126 are looked up and 127 is not.
@@ -29,17 +29,17 @@ internal sealed class ChunkTable : CmapSubtable
 			return FontConstants.MissingGlyph;
 		}
 
-		// The glyph data is indexed by offset from firstCode, so code 40 with firstCode 32 reads
-		// entry 8.
-		return GetGlyphData().ReadInt32(code - firstCode);
+		// The 16-bit glyph ids start at byte 20 and are indexed by offset from firstCode, so code 40
+		// with firstCode 32 reads entry 8.
+		return BinaryBuffer.mkz(20 + (code - firstCode) * 2);
 	}
 
 	/// <summary>
-	/// The subtable length is stored at offset 8 of the header.
+	/// The language field is stored at offset 8 of the header.
 	/// </summary>
-	public override int GetLength()
+	public override int GetLanguage()
 	{
-		return data.ReadUInt32(8);
+		return BinaryBuffer.mlc(8);
 	}
 
 	public override EnumeratorBase<int> CreateEnumerator()
@@ -53,7 +53,7 @@ internal sealed class ChunkTable : CmapSubtable
 		/// The slice length is read from offset + 4 of the source, so the slice spans exactly the
 		/// length the subtable declares. A null source passes null to the base.
 		/// </summary>
-		internal ChunkEntry(BigEndianWriter source, int offset, FontLoadOptions options) : base(source == null ? null : (BigEndianWriter) source.Slice(offset, source.ReadUInt32(offset + 4)), CmapFormat.
+		internal ChunkEntry(BigEndianWriter source, int offset, FontLoadOptions options) : base(source == null ? null : (BigEndianWriter) source.csw(offset, source.mlc(offset + 4)), CmapFormat.
 																												   Format10,
 												options)
 		{
@@ -62,8 +62,13 @@ internal sealed class ChunkTable : CmapSubtable
 		internal ChunkEntry(ByteSource source, int offset, FontLoadOptions options)
 			: base(source == null
 					   ? null
-					   : (ByteSource) source.Slice(offset, source.ReadUInt32(offset + 4)), CmapFormat.Format10, options)
+					   : (ByteSource) source.csw(offset, source.mlc(offset + 4)), CmapFormat.Format10, options)
 		{
+		}
+
+		protected override CmapSubtable CreateSubtable(ByteSource data)
+		{
+			return new ChunkTable(data, GetId());
 		}
 	}
 
@@ -77,6 +82,21 @@ internal sealed class ChunkTable : CmapSubtable
 			table = owner;
 			// Enumeration starts at the first mapped code, not at zero.
 			position = owner.firstCode;
+		}
+
+		public override bool MoveNext()
+		{
+			if (position >= table.firstCode + table.entryCount)
+			{
+				return false;
+			}
+			position++;
+			return true;
+		}
+
+		public override int GetCurrent()
+		{
+			return position - 1;
 		}
 	}
 }

@@ -10,17 +10,17 @@ internal sealed class CmapFormat14 : CmapSubtable
     {
     }
 
-    public override int GetDefaultGlyph(int code)
+    public override int GetGlyph(int code)
     {
         return FontConstants.MissingGlyph;
     }
 
-    public override int GetDefaultOffset()
+    public override int GetLanguage()
     {
         return 0;
     }
 
-    public override EnumeratorBase<int> GetCodeRanges()
+    public override EnumeratorBase<int> CreateEnumerator()
     {
         return null;
     }
@@ -28,13 +28,18 @@ internal sealed class CmapFormat14 : CmapSubtable
     internal sealed class CmapFormat14Wrapper : CmapSubtable.CmapSubtableBase
     {
         internal CmapFormat14Wrapper(BigEndianWriter data, int offset, FontLoadOptions options)
-            : base(data == null ? null : (BigEndianWriter)data.Slice(offset, data.ReadUInt32(offset + 2)), CmapFormat.Format14, options)
+            : base(data == null ? null : (BigEndianWriter)data.csw(offset, data.mlc(offset + 2)), CmapFormat.Format14, options)
         {
         }
 
         internal CmapFormat14Wrapper(ByteSource data, int offset, FontLoadOptions options)
-            : base(data == null ? null : (ByteSource)data.Slice(offset, data.ReadUInt32(offset + 2)), CmapFormat.Format14, options)
+            : base(data == null ? null : (ByteSource)data.csw(offset, data.mlc(offset + 2)), CmapFormat.Format14, options)
         {
+        }
+
+        protected override CmapSubtable CreateSubtable(ByteSource data)
+        {
+            return new CmapFormat14(data, GetId());
         }
     }
 }

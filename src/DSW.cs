@@ -157,12 +157,12 @@ internal sealed class PngPredictor {
  }
 }
 internal sealed class LatestValueMerger : MergeStrategy {
- public override double Combine(double current, double next) {
+ public override double Project(double current, double next) {
   return next;
  }
 
- public override void Accumulate(AccumulatorBuffer buffer, int index, double value) {
-  buffer.Values[index] += value;
-  buffer.IsSet[index] = true;
+ public override void Move(AccumulatorBuffer buffer, int index, double value) {
+  buffer.Y[index] += value;
+  buffer.TouchedY[index] = true;
  }
 }

@@ -17,6 +17,33 @@ sealed class EntryTable2 : CmapSubtable
    current = -1;
    this.owner = owner;
   }
+  public override bool MoveNext ( )
+  {
+   if (!started)
+   {
+    if (index >= owner.groupCount)
+    {
+     return false;
+    }
+    start = owner.StartCode(index);
+    end = owner.EndCode(index);
+    current = start;
+    started = true;
+    return true;
+   }
+   if (current < end)
+   {
+    current++;
+    return true;
+   }
+   index++;
+   started = false;
+   return MoveNext();
+  }
+  public override int GetCurrent ( )
+  {
+   return current;
+  }
  }
  internal sealed class EntryView : CmapSubtable.CmapSubtableBase
  {
@@ -29,6 +56,10 @@ sealed class EntryTable2 : CmapSubtable
   internal EntryView ( ByteSource data, int offset, FontLoadOptions options ) : base(data == null ? null : (ByteSource)data.csw(offset, data.mlc(offset + 4)), CmapFormat.Format8, options)
   {
   }
+  protected override CmapSubtable CreateSubtable ( ByteSource data )
+  {
+   return new EntryTable2(data, GetId());
+  }
  }
  int groupCount;
  protected EntryTable2 ( ByteSource data, FontLoadOptions options ) : base(data, 8, options)
@@ -39,18 +70,18 @@ sealed class EntryTable2 : CmapSubtable
  private int StartCode ( int group )
  {
   // Group g starts at 8208 + 12*g; for group 2 that is byte 8232.
-  return Buffer().mlc(8208 + group * 12);
+  return BinaryBuffer.mlc(8208 + group * 12);
  }
  private int EndCode ( int group )
  {
-  return Buffer().mlc(8208 + group * 12 + 4);
+  return BinaryBuffer.mlc(8208 + group * 12 + 4);
  }
- public override int SearchEntry ( int rowIndex )
+ public override int GetGlyph ( int rowIndex )
  {
   // Binary search over groupCount 12-byte groups, matching start at 8208 and end at 8212.
-  return Buffer().BinarySearch(8208, 12, 8212, 12, groupCount, rowIndex);
+  return BinaryBuffer.mkx(8208, 12, 8212, 12, groupCount, rowIndex);
  }
- public override int GetTableCount ( )
+ public override int GetLanguage ( )
  {
   return BinaryBuffer.mlc(8);
  }

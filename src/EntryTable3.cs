@@ -66,16 +66,16 @@ internal sealed class EntryTable3 : CmapSubtable
     /// </summary>
     /// <param name="character">The character code used for lookup.</param>
     /// <returns>The glyph id for the specified character code.</returns>
-    public override int FindOffset(int character)
+    public override int GetGlyph(int character)
     {
         // Searches groupCount records of 12 bytes from offset 16 for the character; -1 means no
         // group covers it.
         int groupIndex = BinaryBuffer.mkx(16, 12, 20, 12, this.groupCount, character);
-        // A miss yields FontConstants.fcr. A hit returns the group's start glyph without adding
+        // A miss yields FontConstants.MissingGlyph. A hit returns the group's start glyph without adding
         // the character's distance from the group start, so every character in a group maps to one
         // glyph.
         return (groupIndex == -1)
-                   ? FontConstants.fcr
+                   ? FontConstants.MissingGlyph
                    : this.GetGroupStartGlyph(groupIndex);
     }
 
@@ -83,7 +83,7 @@ internal sealed class EntryTable3 : CmapSubtable
     ///     Gets count of character mappings in the table.
     /// </summary>
     /// <returns> Count of character mappings in the table. </returns>
-    public override int Size()
+    public override int GetLanguage()
     {
         // The value read at byte 8 is taken as the mapping count; it is not derived from
         // groupCount.
@@ -132,6 +132,11 @@ internal sealed class EntryTable3 : CmapSubtable
             : base(dataStream == null ? null : (ByteSource)dataStream.csw(coverageOffset, dataStream.mlc(coverageOffset + 4)), CmapFormat.Format13, index)
         {
         }
+
+        protected override CmapSubtable CreateSubtable(ByteSource data)
+        {
+            return new EntryTable3(data, GetId());
+        }
     }
 
     /// <summary>
@@ -176,6 +181,40 @@ internal sealed class EntryTable3 : CmapSubtable
             this.groupStart = this.table.GetGroupStartChar(this.currentGroup);
             this.groupEnd = this.table.GetGroupEndChar(this.currentGroup);
             this.rangeOrder = true;
+        }
+
+        /// <summary>
+        ///     rangeOrder marks the first character of the current grouping as not yet returned.
+        /// </summary>
+        public override bool MoveNext()
+        {
+            if (this.currentGroup >= this.table.groupCount)
+            {
+                return false;
+            }
+            if (this.rangeOrder)
+            {
+                this.rangeOrder = false;
+                return true;
+            }
+            if (this.groupStart < this.groupEnd)
+            {
+                this.groupStart++;
+                return true;
+            }
+            this.currentGroup++;
+            if (this.currentGroup >= this.table.groupCount)
+            {
+                return false;
+            }
+            this.groupStart = this.table.GetGroupStartChar(this.currentGroup);
+            this.groupEnd = this.table.GetGroupEndChar(this.currentGroup);
+            return true;
+        }
+
+        public override int GetCurrent()
+        {
+            return this.groupStart;
         }
     }
 }

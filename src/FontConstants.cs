@@ -6,6 +6,11 @@ internal sealed partial class FontConstants : ConnectionBase, ITableEnumerable<C
 {
     public static int SharedCount;
 
+    /// <summary>
+    /// The glyph id a cmap subtable gives a code it does not map: glyph 0, the .notdef glyph.
+    /// </summary>
+    public const int MissingGlyph = 0;
+
     private FontConstants(FontDataSource source, ByteSource bytes) : base(source, bytes) { }
 
 
@@ -129,6 +134,35 @@ internal sealed partial class FontConstants : ConnectionBase, ITableEnumerable<C
         protected RangeCache(FontDataSource source, BigEndianWriter writer) : base(source, writer) { }
 
         protected RangeCache(FontDataSource source, ByteSource bytes) : base(source, bytes) { }
+
+        /// <summary>
+        /// The builder of the subtable listed at entry index of the cmap bytes, chosen by the
+        /// format number at the entry's offset. Formats without a subtable class here are refused.
+        /// </summary>
+        internal static CmapSubtable.CmapSubtableBase Create(ByteSource data, int index)
+        {
+            FontLoadOptions id = FontLoadOptions.Create(data.mkz(EntryOffset(index)), data.mkz(2 + EntryOffset(index)));
+            int offset = data.mlc(4 + EntryOffset(index));
+            switch ((CmapFormat)data.mkz(offset))
+            {
+                case CmapFormat.Format0:
+                    return new Format0Encoding.Format0Subtable(data, offset, id);
+                case CmapFormat.Format6:
+                    return new CmapSubtable2.Format6Subtable(data, offset, id);
+                case CmapFormat.Format8:
+                    return new EntryTable2.EntryView(data, offset, id);
+                case CmapFormat.Format10:
+                    return new ChunkTable.ChunkEntry(data, offset, id);
+                case CmapFormat.Format12:
+                    return new Format12CmapSubtable.Format12Wrapper(data, offset, id);
+                case CmapFormat.Format13:
+                    return new EntryTable3.TableHeaderReader(data, offset, id);
+                case CmapFormat.Format14:
+                    return new CmapFormat14.CmapFormat14Wrapper(data, offset, id);
+                default:
+                    throw new IOException();
+            }
+        }
     }
 
     internal sealed partial class ExactRangeFilter : IRangeFilter
@@ -138,6 +172,11 @@ internal sealed partial class FontConstants : ConnectionBase, ITableEnumerable<C
         public ExactRangeFilter(FontLoadOptions range)
         {
             this.range = range;
+        }
+
+        public bool Accepts(FontLoadOptions range)
+        {
+            return this.range.Equals(range);
         }
     }
 
@@ -156,6 +195,31 @@ internal sealed partial class FontConstants : ConnectionBase, ITableEnumerable<C
         {
             this.filter = filter;
             anchor = owner;
+        }
+
+        CmapSubtable current;
+
+        /// <summary>
+        /// Moves to the next subtable whose platform and encoding the filter accepts; without a
+        /// filter every subtable is taken.
+        /// </summary>
+        public override bool MoveNext()
+        {
+            while (index < anchor.ReadEntryCount())
+            {
+                int entry = index++;
+                if (filter == null || filter.Accepts(anchor.GetRange(entry)))
+                {
+                    current = anchor.ReadRangeAt(entry);
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        public override CmapSubtable GetCurrent()
+        {
+            return current;
         }
     }
 

@@ -39,7 +39,7 @@ internal sealed class FontReaderFactory : IFinderFactory, IWriterFactory
     private IExtendedFinder CreateFirstFinder(int index, LayoutState state)
     {
         // The index must be within the lookup list; the subtable type code chooses the reader.
-        zn entry = fontFile.ivc().hfy().ihi()[index];
+        LayoutOptions entry = fontFile.ivc().hfy().ihi()[index];
         switch (entry.qbb())
         {
             case 1:

@@ -131,7 +131,7 @@ internal sealed class FontTableEncoder
     reader.BaseStream.Read(temp, 0, temp.Length);
     reader.BaseStream.Position -= FontTableEncoder.headerSize;
 
-    return CodePointIds.kkh == CodePointIds.kmd(temp);
+    return CodePointIds.Ttcf == CodePointIds.FromBytes(temp);
   }
 
   /// <summary>
@@ -227,7 +227,7 @@ internal sealed class FontTableEncoder
     byte[] temp = new byte[FontTableEncoder.headerSize];
     bytes.mkw(0, temp, 0, temp.Length);
 
-    return CodePointIds.kkh == CodePointIds.kmd(temp);
+    return CodePointIds.Ttcf == CodePointIds.FromBytes(temp);
   }
 
   /// <summary>

@@ -9,13 +9,13 @@ internal sealed class Format0Encoding : CmapSubtable
         // The glyph id is a byte stored after a 6-byte header, so code 65 is read at offset 71.
         if (code < 0 || code > 255)
         {
-            return FontConstants.fcr;
+            return FontConstants.MissingGlyph;
         }
-        return ixi.ruu(code + 6);
+        return BinaryBuffer.ruu(code + 6);
     }
-    public override int GetTableSize()
+    public override int GetLanguage()
     {
-        return ixi.mkz(4);
+        return BinaryBuffer.mkz(4);
     }
     public override EnumeratorBase<int> CreateEnumerator()
     {
@@ -32,12 +32,32 @@ internal sealed class Format0Encoding : CmapSubtable
         internal Format0Subtable(ByteSource data, int offset, FontLoadOptions options) : base(data == null ? null : (ByteSource)data.csw(offset, data.mkz(offset + 2)), CmapFormat.Format0, options)
         {
         }
+        protected override CmapSubtable CreateSubtable(ByteSource data)
+        {
+            return new Format0Encoding(data, GetId());
+        }
     }
     internal sealed class Format0Enumerator : EnumeratorBase<int>
     {
         private int current;
         public Format0Enumerator()
         {
+        }
+        /// <summary>
+        /// Steps through every code a format 0 subtable maps, 0 to byteLimit.
+        /// </summary>
+        public override bool MoveNext()
+        {
+            if (current > byteLimit)
+            {
+                return false;
+            }
+            current++;
+            return true;
+        }
+        public override int GetCurrent()
+        {
+            return current - 1;
         }
         protected static int byteLimit = 255;
     }

@@ -25,12 +25,12 @@ internal abstract class GlyphBase : LayoutStep, Dimensions
     /// InitializeGlyph calls the abstract Initialize, so a subclass's override runs before its own
     /// constructor body.
     /// </summary>
-    protected GlyphBase(BuildContext aFont, TextRun owner, dx mcGlyph)
+    protected GlyphBase(BuildContext aFont, TextRun owner, GlyphStyle mcGlyph)
 	{
         context = aFont;
         this.owner = owner;
         glyphName = mcGlyph.cuk();
-        kind = mcGlyph.cuk();
+        kind = mcGlyph.GetKind();
 		InitializeGlyph();
 	}
 
@@ -43,12 +43,12 @@ internal abstract class GlyphBase : LayoutStep, Dimensions
     {
         double angle;
         Color2 sStyle, eStyle;
-        System.Drawing.SizeF size = new System.Drawing.SizeF((float)GetBaseValue(), (float)GetAscent());
+        System.Drawing.SizeF size = new System.Drawing.SizeF((float)Width(), (float)Height());
         angle = UnitConverter.PointsToRoundedEmu(GetFont().GetSpacing().rhf());
         System.Drawing.PointF p = new System.Drawing.PointF((float)GetOffset(), (float)0.0);
-        og resources = context.lxa();
-        sStyle = resources.eoe(GetFont());
-        eStyle = resources.eof(GetFont());
+        og resources = context.GetOptions();
+        sStyle = resources.ResolveStyle(GetFont());
+        eStyle = resources.ResolveParentStyle(GetFont());
 
         return new TextBlock2(metrics, sStyle, eStyle, p, GetDisplayName(), size, (float)angle);
         
@@ -62,7 +62,7 @@ internal abstract class GlyphBase : LayoutStep, Dimensions
 	
 	private void LoadMetrics()
 	{
-        metrics = context.lxa().mjr(GetFont());
+        metrics = context.GetHandler().mjr(GetFont());
 		// If no font metrics are found, the bearing, ascent and descent stay 0, and Initialize
 		// still runs.
 		if (metrics == null)
@@ -78,7 +78,7 @@ internal abstract class GlyphBase : LayoutStep, Dimensions
 		return kind;
 	}
 	
-	public double GetBaseValue()
+	public double Width()
 	{
 		return baseValue;
 	}
@@ -108,12 +108,12 @@ internal abstract class GlyphBase : LayoutStep, Dimensions
 		return leftBearing;
 	}
 
-	public double GetAscent()
+	public double Height()
 	{
 		return ascent;
 	}
 
-	public double GetDescent()
+	public double Depth()
 	{
 		return descent;
 	}

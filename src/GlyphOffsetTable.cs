@@ -103,5 +103,23 @@ internal sealed class GlyphOffsetTable : BinaryReaderBase
 		{
 			this.table = table;
 		}
+
+		/// <summary>
+		/// Steps through every offset of the table, the closing one included.
+		/// </summary>
+		public override bool MoveNext()
+		{
+			if (this.position >= this.table.GetOffsetCount())
+			{
+				return false;
+			}
+			this.position++;
+			return true;
+		}
+
+		public override int GetCurrent()
+		{
+			return this.table.ReadOffset(this.position - 1);
+		}
 	}
 }

@@ -5,25 +5,25 @@ internal sealed class HandlerArrayBinder : TableBuilderBase
 	{
 	}
 
-	protected override void BuildHandlers()
+	protected override void CreateSubtables()
 	{
 		// Slot i holds the handler for entry i, so an empty table yields an empty array.
-		handlers = new IPositionFinder[table.GetEntries().Count];
-		for (int i = 0; i < table.GetEntries().Count; i++)
+		fza = new IPositionFinder[fyy.qbd().Count];
+		for (int i = 0; i < fyy.qbd().Count; i++)
 		{
-			if (table.GetEntries()[i].GetKind() == 1)
+			if (fyy.qbd()[i].GetKind() == 1)
 			{
-				StyleRecord record = table.GetEntries()[i] as StyleRecord;
+				StyleRecord record = fyy.qbd()[i] as StyleRecord;
 				if (record == null)
 				{
-					throw new InvalidTableException(string.Format(StringTable.Lookup(-823277914), table.GetName()));
+					throw new InvalidTableException(string.Format(StringTable.Lookup(-823277914), fyy.qbb()));
 				}
-				handlers[i] = new ObjectHandler(record, table);
+				fza[i] = new ObjectHandler(record, fyy);
 			}
 			else
 			{
 				// Any kind other than 1 aborts the whole build.
-				throw new CorruptDataException(string.Format(StringTable.Lookup(-823277702), table.GetName(), table.GetEntries()[i].GetKind()));
+				throw new CorruptDataException(string.Format(StringTable.Lookup(-823277702), fyy.qbb(), fyy.qbd()[i].GetKind()));
 			}
 		}
 	}

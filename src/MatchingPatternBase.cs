@@ -39,7 +39,7 @@ internal abstract class MatchingPatternBase : IPositionFinder
             if (num2 < subrules.Length && num == subrules[num2].nak())
             {
                 // The finder may move offset forward, and num then counts every glyph it consumed.
-                flag = matcher.CreateFinder(cache, subrules[num2].nal()).dnx(context, ref offset, offset + length);
+                flag = matcher.CreateFinder(cache, subrules[num2].nal()).TryMatch(context, ref offset, offset + length);
                 num2++;
             }
             if (!flag)

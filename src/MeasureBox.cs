@@ -5,7 +5,7 @@ internal sealed class MeasureBox : BinaryReaderBase
 {
     #region Nested types
 
-    internal sealed class BoxItem : HandlerBase2
+    internal sealed class BoxItem : GlyphSlot
     {
         protected BoxItem(FontDataSource fontData, BigEndianWriter writer)
                 : base(fontData, writer)

@@ -5,6 +5,8 @@ internal enum NameId
 {
     FamilyName = 1,
     SubfamilyName = 2,
+    UniqueId = 3,
     FullName = 4,
+    Version = 5,
     PostScriptName = 6
 }

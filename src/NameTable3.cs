@@ -60,7 +60,7 @@ internal sealed partial class NameTable3 : GlyphTableBase
     }
 
 
-    internal override void ReadContent(BinaryInput input)
+    internal override void ReadBody(BinaryInput input)
     {
         input.Seek((long)GetOffset());
         // The leading format word is read and discarded.
@@ -131,44 +131,44 @@ internal sealed partial class NameTable3 : GlyphTableBase
             input.Seek(dataPresentationOffset);
         }
 
-        base.ReadContent(input);
+        base.ReadBody(input);
     }
 
 
     /// <summary>
     /// Rebuilds the table only when modified; otherwise the base class supplies the existing bytes.
     /// </summary>
-    internal override void BuildTable(out byte[] data, out uint checksum, out uint length)
+    internal override void Export(out byte[] data, out uint length, out uint checksum)
     {
-        if (WasModified())
+        if (IsModified())
         {
             using (MemoryStream dataPresentationOffset = new MemoryStream())
-            using (BigEndianWriter3 binaryWriter = new BigEndianWriter3(dataPresentationOffset, true))
+            using (BigEndianWriter2 binaryWriter = new BigEndianWriter2(dataPresentationOffset, true))
             {
                 // One name is reused for every default entry: full name, else family name, else a
                 // fresh GUID string.
-                string entry = this.GetName(NameType.FullName);
+                string entry = this.GetName(NameId.FullName);
                 if (entry == null)
-                    entry = this.GetName(NameType.FamilyName);
+                    entry = this.GetName(NameId.FamilyName);
 
                 if (entry == null)
                     entry = Guid.NewGuid().ToString();
 
                 // Passing replace as false keeps existing records for these keys, so only missing
                 // entries are filled in.
-                AddMacName((int)NameType.FamilyName, entry, false);
-                AddMacName((int)NameType.SubfamilyName, StringTable.Lookup(-823271387), false);
-                AddMacName((int)NameType.UniqueId, entry, false);
-                AddMacName((int)NameType.FullName, entry, false);
-                AddMacName((int)NameType.Version, StringTable.Lookup(-823276180), false);
-                AddMacName((int)NameType.PostScriptName, entry, false);
+                AddMacName((int)NameId.FamilyName, entry, false);
+                AddMacName((int)NameId.SubfamilyName, StringTable.Lookup(-823271387), false);
+                AddMacName((int)NameId.UniqueId, entry, false);
+                AddMacName((int)NameId.FullName, entry, false);
+                AddMacName((int)NameId.Version, StringTable.Lookup(-823276180), false);
+                AddMacName((int)NameId.PostScriptName, entry, false);
 
-                AddWindowsName((int)NameType.FamilyName, entry, false);
-                AddWindowsName((int)NameType.SubfamilyName, StringTable.Lookup(-823271387), false);
-                AddWindowsName((int)NameType.UniqueId, entry, false);
-                AddWindowsName((int)NameType.FullName, entry, false);
-                AddWindowsName((int)NameType.Version, StringTable.Lookup(-823276180), false);
-                AddWindowsName((int)NameType.PostScriptName, entry, false);
+                AddWindowsName((int)NameId.FamilyName, entry, false);
+                AddWindowsName((int)NameId.SubfamilyName, StringTable.Lookup(-823271387), false);
+                AddWindowsName((int)NameId.UniqueId, entry, false);
+                AddWindowsName((int)NameId.FullName, entry, false);
+                AddWindowsName((int)NameId.Version, StringTable.Lookup(-823276180), false);
+                AddWindowsName((int)NameId.PostScriptName, entry, false);
 
                 int entries = 0;
 
@@ -211,12 +211,12 @@ internal sealed partial class NameTable3 : GlyphTableBase
                         binaryWriter.WriteString(value.Value, StringTable.Lookup(-823276258));
                 }
 
-                WriteBytes(binaryWriter, dataPresentationOffset, out data, out checksum, out length);
+                WriteBytes(binaryWriter, dataPresentationOffset, out data, out length, out checksum);
                 return;
             }
 
         }
-        base.BuildTable(out data, out checksum, out length);
+        base.Export(out data, out length, out checksum);
     }
 
     /// <summary>
@@ -298,7 +298,7 @@ internal sealed partial class NameTable3 : GlyphTableBase
     /// Returns null when no record has this id. Returns an empty registry when none is on the
     /// platform from ProtocolVersion.
     /// </summary>
-    public CultureRegistry GetRecordValues(NameType id)
+    public CultureRegistry GetRecordValues(NameId id)
     {
         if (!recordsByNameId.ContainsKey((ushort)id))
             return null;
@@ -307,8 +307,8 @@ internal sealed partial class NameTable3 : GlyphTableBase
         {
             if (pair.PlatformId == RegistryHolder.Instance().ProtocolVersion())
             {
-                // The language id is cast directly to LocaleKind.
-                names.AddLocale(pair.Value, (CultureRegistry.LocaleKind)pair.LanguageId);
+                // The language id is cast directly to the locale enum.
+                names.AddLocale(pair.Value, (boa)pair.LanguageId);
             }
         }
         return names;
@@ -318,7 +318,7 @@ internal sealed partial class NameTable3 : GlyphTableBase
     /// Writes both the Windows and Mac records, overwriting existing ones, before raising the
     /// event.
     /// </summary>
-    public void SetName(NameType id, string val)
+    public void SetName(NameId id, string val)
     {
         AddWindowsName((ushort)id, val, true);
         AddMacName((ushort)id, val, true);
@@ -332,7 +332,7 @@ internal sealed partial class NameTable3 : GlyphTableBase
     /// Prefers the first record on the ProtocolVersion platform with language 1033 or 2057.
     /// Otherwise it falls back to the first list entry on any platform.
     /// </summary>
-    public string GetName(NameType id)
+    public string GetName(NameId id)
     {
         if (!recordsByNameId.ContainsKey((ushort)id))
             return null;
@@ -402,8 +402,8 @@ internal sealed partial class NameTable3 : GlyphTableBase
 
     internal sealed class NameChangedEventArgs : EventArgs
     {
-        public NameType NameId;
-        public NameChangedEventArgs(NameType id)
+        public NameId NameId;
+        public NameChangedEventArgs(NameId id)
         {
             NameId = id;
         }

@@ -10,7 +10,7 @@ internal sealed class Resolver : BinaryReaderBase {
         // The default is read from the byte stream, bypassing index resolution.
         return ReadInt();
     }
-    internal sealed class ProxyHandler : HandlerBase2 {
+    internal sealed class ProxyHandler : GlyphSlot {
         protected ProxyHandler(FontDataSource source, BigEndianWriter writer) : base(source, writer) {
         }
         protected ProxyHandler(FontDataSource source, ByteSource bytes) : base(source, bytes) {

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using Aspose.Xps;
 
 /// <summary>
 /// Run formatting kept in a property bag. Each getter casts the stored object, so it needs a value
@@ -60,7 +61,7 @@ internal sealed class RunProperties
             fontStyle |= System.Drawing.FontStyle.Underline;
         if (GetItalics())
             fontStyle |= System.Drawing.FontStyle.Italic;
-        if (GetStrikethrough() != EmphasisLevel.None)
+        if (GetStrikethrough() != EmphasisLevel.No)
             fontStyle |= System.Drawing.FontStyle.Strikeout;
         return fontStyle;
     }
@@ -338,6 +339,14 @@ internal sealed class RunProperties
         {
             this.container = container;
             this.value = value;
+        }
+
+        /// <summary>
+        /// The values bound for the container's runs.
+        /// </summary>
+        public IPropertyBag GetStorage()
+        {
+            return value;
         }
     }
 

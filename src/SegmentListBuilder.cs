@@ -62,11 +62,11 @@ internal sealed class SegmentListBuilder : SubtableBuilderBase
         {
             return true;
         }
-        if (segment.GetKind() == OwnerKind.Leading && step.hnx() != StepKind.Leading)
+        if (segment.GetKind() == OwnerKind.Leading && step.GetKind() != StepKind.Leading)
         {
             return true;
         }
-        if (segment.GetKind() == OwnerKind.Constant && step.hnx() != StepKind.Constant)
+        if (segment.GetKind() == OwnerKind.Constant && step.GetKind() != StepKind.Constant)
         {
             return true;
         }
@@ -75,7 +75,7 @@ internal sealed class SegmentListBuilder : SubtableBuilderBase
 
     private ActiveSegment StartSegment(LayoutStep step)
     {
-        StepKind kind = step.hnx();
+        StepKind kind = step.GetKind();
         ActiveSegment block;
         switch (kind)
         {

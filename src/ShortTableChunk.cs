@@ -16,20 +16,20 @@ internal sealed class ShortTableChunk : GlyphTableBase
 
 	private short[] GetValues()
 	{
-		puo();
+		EnsureLoaded();
 		return values;
 	}
 
-	internal override void WriteState(BinaryInput stream)
+	internal override void ReadHeader(BinaryInput stream)
 	{
-		base.WriteState(stream);
+		base.ReadHeader(stream);
 	}
 
-	internal override void ReadState(BinaryInput stream)
+	internal override void ReadBody(BinaryInput stream)
 	{
-		base.ReadState(stream);
-		stream.crv(dxs());
-		rawBytes = stream.crv((int)dxt());
+		base.ReadBody(stream);
+		stream.Seek(GetOffset());
+		rawBytes = stream.ReadBytes((int)GetLength());
 		BinaryInput stream2 = new BinaryInput(new ByteBuffer(rawBytes));
 		try
 		{
@@ -37,9 +37,9 @@ internal sealed class ShortTableChunk : GlyphTableBase
 			// values.
 			values = new short[rawBytes.Length / 2];
 			int num = 0;
-			while (stream2.crv() <= rawBytes.Length - 2)
+			while (stream2.GetPosition() <= rawBytes.Length - 2)
 			{
-				values[num++] = stream2.pkz();
+				values[num++] = stream2.ReadInt16();
 			}
 		}
 		finally
@@ -67,24 +67,24 @@ internal sealed class ShortTableChunk : GlyphTableBase
 		}
 	}
 
-	internal override void Export(out byte[] data, out uint offset, out uint size)
+	internal override void Export(out byte[] data, out uint length, out uint checksum)
 	{
-		if (pum())
+		if (IsModified())
 		{
 			using System.IO.MemoryStream stream = new System.IO.MemoryStream();
-			using (BigEndianWriter3 oleStorage = new BigEndianWriter3(stream, true))
+			using (BigEndianWriter2 oleStorage = new BigEndianWriter2(stream, true))
 			{
-				// rawBytes stays null unless ReadState ran.
+				// rawBytes stays null unless ReadBody ran.
 				if (rawBytes != null)
 				{
-					oleStorage.eos(rawBytes);
+					oleStorage.WriteBytes(rawBytes);
 				}
-				dxr(oleStorage, stream, out data, out offset, out size);
+				WriteBytes(oleStorage, stream, out data, out length, out checksum);
 			}
 		}
 		else
 		{
-			base.Export(out data, out offset, out size);
+			base.Export(out data, out length, out checksum);
 		}
 	}
 }

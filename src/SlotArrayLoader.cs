@@ -4,13 +4,13 @@ internal sealed class SlotArrayLoader : TableBuilderBase
 	{
 	}
 
-	protected override void BindSlots()
+	protected override void CreateSubtables()
 	{
 		fza = new IPositionFinder[fyy.qbd().Count];
 		for (int i = 0; i < fyy.qbd().Count; i++)
 		{
 			// Only kind 2 is accepted; any other kind aborts the whole load.
-			if (fyy.qbd()[i].kcl() == 2)
+			if (fyy.qbd()[i].GetKind() == 2)
 			{
 				RecordDescriptor descriptor = fyy.qbd()[i] as RecordDescriptor;
 				// Kind 2 entries must also be RecordDescriptor instances.
@@ -22,7 +22,7 @@ internal sealed class SlotArrayLoader : TableBuilderBase
 			}
 			else
 			{
-				throw new CorruptDataException(string.Format(StringTable.Lookup(-823277702), fyy.qbb(), fyy.qbd()[i].kcl()));
+				throw new CorruptDataException(string.Format(StringTable.Lookup(-823277702), fyy.qbb(), fyy.qbd()[i].GetKind()));
 			}
 		}
 	}

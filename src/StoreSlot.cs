@@ -1,6 +1,6 @@
 internal sealed class StoreSlot : TableBase2
 {
-	private Handle<OwnerContext> store;
+	private Handle<LayoutOptions> store;
 
 	internal StoreSlot(FontFileInfo a, FontFile2 b)
 		: base(a, b)
@@ -12,7 +12,7 @@ internal sealed class StoreSlot : TableBase2
 	{
 	}
 
-	public Handle<OwnerContext> GetStore()
+	public Handle<LayoutOptions> GetStore()
 	{
 		return store;
 	}
@@ -20,6 +20,6 @@ internal sealed class StoreSlot : TableBase2
 	internal override void ReadEntries(ushort a, BinaryInput b)
 	{
 		// Offset a is relative to the table's start, so the table offset is added.
-		store = BinaryRecord.ReadRecord<Handle<OwnerContext>>(new Handle<OwnerContext>(GetTableOffset() + a), b);
+		store = BinaryRecord.ReadRecord<Handle<LayoutOptions>>(new Handle<LayoutOptions>(GetTableOffset() + a), b);
 	}
 }

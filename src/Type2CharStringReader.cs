@@ -150,7 +150,7 @@ internal sealed class Type2CharStringReader : Node
         // and will not be present."
 
         if (value > 31)
-            throw new bf(StringTable.Lookup(-823269457));
+            throw new CffException(StringTable.Lookup(-823269457));
         switch (value)
         {
             case 1:

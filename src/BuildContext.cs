@@ -1,0 +1,9 @@
+/// <summary>
+/// The services layout draws on while it builds steps from runs.
+/// </summary>
+internal interface BuildContext
+{
+    bhl GetHandler();
+
+    og GetOptions();
+}

@@ -1,0 +1,20 @@
+/// <summary>
+/// A text run that carries its own run formatting.
+/// </summary>
+internal sealed class adg : TextRun
+{
+    private readonly RunProperties properties;
+
+    public adg(RunProperties properties)
+    {
+        this.properties = properties;
+    }
+
+    /// <summary>
+    /// The run's formatting.
+    /// </summary>
+    public RunProperties fay()
+    {
+        return properties;
+    }
+}

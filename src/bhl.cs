@@ -1,0 +1,10 @@
+/// <summary>
+/// Finds the font a run is set in.
+/// </summary>
+internal interface bhl
+{
+    /// <summary>
+    /// The font and size named by the run's formatting, or null when none is found.
+    /// </summary>
+    FontInfo mjr(RunProperties run);
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// The symbol font of a run; adds nothing to the base behaviour.
+/// </summary>
+internal sealed class bmg : ContentHandlerBase
+{
+    public bmg()
+    {
+    }
+}

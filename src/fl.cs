@@ -1,0 +1,10 @@
+/// <summary>
+/// The script slot a run names a font for.
+/// </summary>
+internal enum fl
+{
+    LatinFont = 0,
+    EastAsianFont = 1,
+    SymbolFont = 2,
+    ComplexScriptFont = 3,
+}

@@ -1,0 +1,20 @@
+/// <summary>
+/// The outline drawn around the glyphs of a run. Its fill is null when the run has no outline.
+/// </summary>
+internal sealed class le
+{
+    private readonly RenderNodeBase fill;
+
+    public le(RenderNodeBase fill)
+    {
+        this.fill = fill;
+    }
+
+    /// <summary>
+    /// The fill of the outline, or null.
+    /// </summary>
+    public RenderNodeBase dwp()
+    {
+        return fill;
+    }
+}

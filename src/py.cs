@@ -1,0 +1,9 @@
+/// <summary>
+/// How the letters of a run are capitalised when drawn.
+/// </summary>
+internal enum py
+{
+    None = 0,
+    Small = 1,
+    All = 2,
+}

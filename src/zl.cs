@@ -1,0 +1,6 @@
+/// <summary>
+/// The layout state a charstring processor keeps while it reads.
+/// </summary>
+internal sealed class zl
+{
+}
