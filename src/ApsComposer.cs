@@ -85,12 +85,12 @@ internal sealed class ApsComposer
         exporter.ExportAll();
 
         string documentName = string.Format(StringTable.Lookup(-823203899), 1) + StringTable.Lookup(-823204310);
-        TicketOptions document = new TicketOptions(documentName, StringTable.Lookup(-823190010));
+        TicketOptions document = new TicketOptions(documentName, "application/vnd.ms-package.xps-fixeddocument+xml");
         package.phy().hyh(document);
-        XmlDocument documentXml = CreateRoot(StringTable.Lookup(-823190011));
+        XmlDocument documentXml = CreateRoot("FixedDocument");
         for (int number = 1; number <= pageCount; number++)
         {
-            AddSource(documentXml, StringTable.Lookup(-823190012), string.Format(StringTable.Lookup(-823304856), number));
+            AddSource(documentXml, "PageContent", string.Format(StringTable.Lookup(-823304856), number));
         }
         documentXml.Save(document.GetStream());
 

@@ -11,13 +11,13 @@ internal sealed class DocumentEntry : PageBase
 {
     /// <summary>
     /// The content type and element names of a fixed document part, and the key and name ending
-    /// of a document's ticket. No first-commit caller names these strings; their ids are assigned
-    /// here.
+    /// of a document's ticket. No first-commit caller names these strings: they are spelled as the XPS
+    /// format gives them.
     /// </summary>
-    private static readonly string DocumentContentType = StringTable.Lookup(-823190010);
-    private static readonly string DocumentElement = StringTable.Lookup(-823190011);
-    private static readonly string PageContentElement = StringTable.Lookup(-823190012);
-    private static readonly string TicketName = StringTable.Lookup(-823190009);
+    private static readonly string DocumentContentType = "application/vnd.ms-package.xps-fixeddocument+xml";
+    private static readonly string DocumentElement = "FixedDocument";
+    private static readonly string PageContentElement = "PageContent";
+    private static readonly string TicketName = "/Metadata/Document_PT.xml";
 
     private string path;
     private readonly IList<PageDocument> pages = new List<PageDocument>();

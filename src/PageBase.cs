@@ -13,10 +13,10 @@ internal abstract class PageBase
 {
     /// <summary>
     /// The relationship type from a part to its print ticket and the ticket part's content type.
-    /// No first-commit caller names these two strings; their ids are assigned here.
+    /// No first-commit caller names these two strings: they are spelled as the XPS format gives them.
     /// </summary>
-    private static readonly string TicketRelationship = StringTable.Lookup(-823190007);
-    private static readonly string TicketContentType = StringTable.Lookup(-823190008);
+    private static readonly string TicketRelationship = "http://schemas.microsoft.com/xps/2005/06/printticket";
+    private static readonly string TicketContentType = "application/vnd.ms-printing.printticket+xml";
 
     /// <summary>
     /// The ticket items in force for this node, by name: those of its container's ticket, then

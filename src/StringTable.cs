@@ -9,7 +9,8 @@ using System.Text;
 internal static class StringTable
 {
     // Ids used as format strings by their callers (string.Format, AppendFormat, WriteFormat, cah),
-    // with the number of arguments they pass; read from the call sites once.
+    // with the number of arguments they pass; read from the call sites once. A format string
+    // that a caller joins from two ids gets its hole in the later one (-823203907).
     private static readonly Dictionary<int, int> FormatHoles = new Dictionary<int, int>
     {
         { -823353218, 2 }, { -823351462, 2 }, { -823325720, 1 }, { -823325610, 1 }, { -823324798, 1 },
@@ -29,7 +30,7 @@ internal static class StringTable
         { -823267842, 3 }, { -823267405, 2 }, { -823264166, 1 }, { -823264160, 1 }, { -823263828, 1 },
         { -823230324, 1 }, { -823228045, 1 }, { -823227475, 1 }, { -823225258, 2 }, { -823225241, 2 },
         { -823222747, 2 }, { -823221030, 1 }, { -823221002, 1 }, { -823215292, 2 }, { -823215238, 4 },
-        { -823205606, 1 }, { -823203991, 1 }, { -823203899, 1 }, { -823203853, 1 },
+        { -823205606, 1 }, { -823203991, 1 }, { -823203907, 1 }, { -823203899, 1 }, { -823203853, 1 },
     };
 
     internal static string Lookup(int id)

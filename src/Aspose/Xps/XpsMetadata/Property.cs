@@ -80,9 +80,9 @@ namespace Aspose.Xps.XpsMetadata
         /// </summary>
         public sealed class SelectionType : Property
         {
-            public static readonly SelectionType PickOne = new SelectionType(new Value(StringTable.Lookup(-823190001), StringTable.Lookup(-823190003)));
+            public static readonly SelectionType PickOne = new SelectionType(new Value("xsd:QName", "psk:PickOne"));
 
-            private SelectionType(Value value) : base(StringTable.Lookup(-823190002), value) { }
+            private SelectionType(Value value) : base("psf:SelectionType", value) { }
         }
     }
 }

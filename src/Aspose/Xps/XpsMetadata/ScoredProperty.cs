@@ -96,10 +96,10 @@ namespace Aspose.Xps.XpsMetadata
         /// </summary>
         public sealed class DuplexMode : ScoredProperty
         {
-            public static readonly DuplexMode Automatic = new DuplexMode(new Value(StringTable.Lookup(-823190001), StringTable.Lookup(-823190005)));
-            public static readonly DuplexMode Manual = new DuplexMode(new Value(StringTable.Lookup(-823190001), StringTable.Lookup(-823190006)));
+            public static readonly DuplexMode Automatic = new DuplexMode(new Value("xsd:QName", "psk:Automatic"));
+            public static readonly DuplexMode Manual = new DuplexMode(new Value("xsd:QName", "psk:Manual"));
 
-            private DuplexMode(Value value) : base(StringTable.Lookup(-823190004), value) { }
+            private DuplexMode(Value value) : base("psk:DuplexMode", value) { }
         }
     }
 }
