@@ -8,27 +8,27 @@ internal sealed class ArcSegment : IGlyphItem, System.ICloneable
         this.x = x;
         this.y = y;
     }
-    public double X()
+    public double GetEndX()
     {
         return this.x;
     }
-    public void X(double value)
+    public void SetEndX(double value)
     {
         this.x = value;
     }
-    public double Y()
+    public double GetEndY()
     {
         return this.y;
     }
-    public void Y(double value)
+    public void SetEndY(double value)
     {
         this.y = value;
     }
-    internal Item Owner()
+    internal Item GetArcOwner()
     {
         return this.owner;
     }
-    internal void Owner(Item owner)
+    internal void SetArcOwner(Item owner)
     {
         this.owner = owner;
     }
@@ -49,7 +49,7 @@ internal sealed class ArcSegment : IGlyphItem, System.ICloneable
     /// </summary>
     public void Transform(AffineMatrix matrix)
     {
-        matrix.lrm(this.x, this.y, out this.x, out this.y);
+        matrix.TransformPoint(this.x, this.y, out this.x, out this.y);
     }
     public object Clone()
     {

@@ -19,6 +19,14 @@ internal class BinaryReaderBase : GlyphRecord
     }
 
     /// <summary>
+    /// The signed 32-bit value the table starts with; for most sfnt tables this is their version.
+    /// </summary>
+    protected int ReadInt()
+    {
+        return BinaryBuffer.mle(0);
+    }
+
+    /// <summary>
     /// The sfnt checksum of the table's bytes: the sum of its big-endian 32-bit words, the last
     /// one padded with zeros, modulo 2^32.
     /// </summary>

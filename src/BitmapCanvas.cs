@@ -89,6 +89,14 @@ internal sealed class BitmapCanvas : IDisposable
         Save(stream, (ImageFormat2)target);
     }
 
+    /// <summary>
+    /// Scans the alpha of the pixels; see AlphaScan.Scan for the two flags.
+    /// </summary>
+    public AlphaScan kha(bool stopAtFirst, bool skipFullyTransparent)
+    {
+        return AlphaScan.Scan(bitmap, stopAtFirst, skipFullyTransparent);
+    }
+
     private static ImageFormat ToGdiFormat(ImageFormat2 target)
     {
         switch (target)

@@ -6,4 +6,9 @@ internal interface BuildContext
     bhl GetHandler();
 
     og GetOptions();
+
+    /// <summary>
+    /// The pass that turns a run into its layout steps.
+    /// </summary>
+    LayoutPass GetLayoutPass();
 }

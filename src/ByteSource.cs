@@ -40,6 +40,15 @@ internal class ByteSource
   }
 
   /// <summary>
+  /// Where the byte at index of this view sits in the underlying data: a slice taken from a whole
+  /// font file gives file offsets. The index may be the view's length (the end of the view).
+  /// </summary>
+  public int ResolveIndex(int index)
+  {
+    return Position(index, 0);
+  }
+
+  /// <summary>
   /// The view from offset to its end.
   /// </summary>
   public virtual ByteSource csw(int offset)
@@ -64,11 +73,11 @@ internal class ByteSource
   }
 
   /// <summary>
-  /// A signed byte.
+  /// A signed 16-bit value.
   /// </summary>
   public int mla(int index)
   {
-    return (sbyte)data[Position(index, 1)];
+    return (short)mkz(index);
   }
 
   /// <summary>

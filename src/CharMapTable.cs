@@ -84,6 +84,16 @@ internal sealed class CharMapTable
         return tables;
     }
 
+    /// <summary>
+    /// A font of the same version that holds the given tables, keyed by tag, instead of this one's.
+    /// </summary>
+    internal CharMapTable WithTables(Dictionary<int, BinaryReaderBase> newTables)
+    {
+        CharMapTable font = new CharMapTable(platformId, data);
+        font.tables = newTables;
+        return font;
+    }
+
     public string Describe()
     {
         StringBuilder stringBuilder = new StringBuilder(StringTable.Lookup(-823312523));

@@ -75,9 +75,9 @@ internal sealed class CharStringWriter
             {
                 this.WritePackedTable((PackedIndexTable)paramGeometry);
             }
-            else if (paramGeometry is bxj)
+            else if (paramGeometry is CompositeSegment)
             {
-                this.WriteCompound((bxj)paramGeometry);
+                this.WriteCompound((CompositeSegment)paramGeometry);
             }
         }
         catch (System.IO.IOException e)
@@ -161,7 +161,7 @@ internal sealed class CharStringWriter
         }
     }
 
-    private void WriteCompound(bxj paramGeometry)
+    private void WriteCompound(CompositeSegment paramGeometry)
     {
         bool hasBezier = false;
         // A leading short of -1 marks a compound glyph, as opposed to a contour count of 0 or
@@ -178,13 +178,13 @@ internal sealed class CharStringWriter
             this.WriteShort(type);
             // Only the last component's flag is kept, so the trailing data is written only when
             // the final component has the oqa bit set.
-            hasBezier = (type & bxj.oqa) != 0;
+            hasBezier = (type & CompositeSegment.oqa) != 0;
 
             this.WriteShort(paramGeometry.oqj(i));
 
             // When the ops bit is clear, the two arguments are written as single bytes; when it is
             // set, they are written as shorts.
-            if ((type & bxj.ops) == 0)
+            if ((type & CompositeSegment.ops) == 0)
             {
                 m_PathStreamWriter.BaseStream.WriteByte((byte)paramGeometry.oqk(i));
                 m_PathStreamWriter.BaseStream.WriteByte((byte)paramGeometry.oql(i));

@@ -19,12 +19,12 @@ internal sealed class ColorTableEncoder
 
 	public BigEndianWriter Encode(CharMapTable table)
 	{
-		SampleTable samples = (SampleTable)table.FindGlyph(CodePointIds.klh);
-		WidthTable widths = (WidthTable)table.FindGlyph(CodePointIds.kkl);
-		Metadata metadata = (Metadata)table.FindGlyph(CodePointIds.kkm);
-		int unitsPerEm = ((HeadTable)table.FindGlyph(CodePointIds.kkj)).hcu();
+		SampleTable samples = (SampleTable)table.FindGlyph(CodePointIds.Hdmx);
+		WidthTable widths = (WidthTable)table.FindGlyph(CodePointIds.Hmtx);
+		Metadata metadata = (Metadata)table.FindGlyph(CodePointIds.Maxp);
+		int unitsPerEm = ((HeadTable)table.FindGlyph(CodePointIds.Head)).hcu();
 		int recordCount = samples.lfc();
-		int columnCount = metadata.oma();
+		int columnCount = metadata.ReadValueAt4();
 		BitPacker packer = new BitPacker();
 		for (int i = 0; i < recordCount; i++)
 		{
@@ -48,15 +48,15 @@ internal sealed class ColorTableEncoder
 		byte[] array = packer.phh();
 		// Layout: an 8-byte header, then two bytes per record, then the packed bytes.
 		BigEndianWriter writer = BigEndianWriter.nzm(array.Length + HeaderSize + EntrySize * recordCount);
-		writer.nzn(0, 0);
-		writer.nzn(2, recordCount);
-		writer.nzo(4, (long)samples.lfd());
+		writer.WriteUInt16(0, 0);
+		writer.WriteUInt16(2, recordCount);
+		writer.WriteUInt32(4, (long)samples.lfd());
 		for (int k = 0; k < recordCount; k++)
 		{
-			writer.nzm(HeaderSize + EntrySize * k, (byte)samples.lfb(k));
-			writer.nzm(HeaderSize + EntrySize * k + 1, (byte)samples.lfc(k));
+			writer.WriteByte(HeaderSize + EntrySize * k, (byte)samples.lfb(k));
+			writer.WriteByte(HeaderSize + EntrySize * k + 1, (byte)samples.lfc(k));
 		}
-		writer.nzm(HeaderSize + EntrySize * recordCount, array);
+		writer.WriteBytes(HeaderSize + EntrySize * recordCount, array, 0, array.Length);
 		return writer;
 	}
 }

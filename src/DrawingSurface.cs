@@ -38,7 +38,7 @@ internal abstract class DrawingSurface
 
     internal abstract void Fill(RectangleF rect);
 
-    internal abstract void DrawElement(TextBlock drwObject, StrokeStyle parentRenderer, FontSource2 outerBrush);
+    internal abstract void DrawElement(TextBlock2 drwObject, StrokeStyle parentRenderer, FontSource2 outerBrush);
 
     internal abstract void MoveTo(PointF point);
 

@@ -33,7 +33,7 @@ sealed class FieldProcessor : ProcessorBase
    // pushed as operands.
    if ((text == StringTable.Lookup(-823271015) || text == StringTable.Lookup(-823271026)) && resources.Top() > 0.0)
    {
-    long num = (long)Reader().ReadCount();
+    long num = (long)resources.Top();
     if (num != 0L)
     {
      for (int i = 0; (long)i < num; i++)

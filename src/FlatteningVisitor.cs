@@ -212,8 +212,8 @@ internal sealed class FlatteningVisitor : RenderVisitorBase
 				pageGraphics.PageUnit = GraphicsUnit.Point;
 				pageGraphics.PageScale = 1f;
 
-				AffineMatrix2 brushMatrix = brush.nmb();
-				Matrix parentInverse = MatrixConverter.erc(path.GetParentGroup());
+				AffineMatrix2 brushMatrix = brush.GetTransform();
+				Matrix parentInverse = MatrixConverter.erc(path.GetTransform());
 				Matrix brushInverse = MatrixConverter.erc(brushMatrix);
 				parentInverse.Invert();
 				brushInverse.Invert();
@@ -307,9 +307,9 @@ internal sealed class FlatteningVisitor : RenderVisitorBase
 						// Prepending 1/scale cancels the upsampling when the bitmap is placed, so
 						// a 4× bitmap draws at its original size. This changes the original
 						// brush's matrix, which is then passed to the new brush.
-						brush.nmb().ScaleWithOrder(1f / scaleX, 1f / scaleY, MatrixOrder.Prepend);
-						flattened.nmb(brush.nmb());
-						flattened.nmb(brush.sbk());
+						brush.GetTransform().ScaleWithOrder(1f / scaleX, 1f / scaleY, MatrixOrder.Prepend);
+						flattened.SetTransform(brush.GetTransform());
+						flattened.SetWrapMode(brush.GetWrapMode());
 						path.SetFontSource(flattened);
 					}
 				}
@@ -374,12 +374,12 @@ internal sealed class FlatteningVisitor : RenderVisitorBase
 
 				JpegEncoder.dqa(tile, stream, 100);
 				ImageBrush flattened = new ImageBrush(stream.ToArray());
-				flattened.nmb().Translate(bounds.X, bounds.Y);
+				flattened.GetTransform().Translate(bounds.X, bounds.Y);
 				Matrix scale = new Matrix();
 				// The remainder shrinks the 0.75 factor so the rounded-up tile maps back onto the
 				// original box. For a 10 pt box, 14 px × 0.75 × 0.95 = 9.975 pt.
 				scale.Scale(0.75f + 0.75f * remainderX, 0.75f + 0.75f * remainderY);
-				flattened.nmb().MultiplyInPlace(MatrixConverter.erc(scale));
+				flattened.GetTransform().MultiplyInPlace(MatrixConverter.erc(scale));
 				path.SetFontSource(flattened);
 			}
 		}

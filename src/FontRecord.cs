@@ -41,9 +41,9 @@ internal sealed class FontRecord : IBrushRecord
   /// <summary>
   /// Record kind.
   /// </summary>
-  xv IBrushRecord.cma()
+  ObjectType IBrushRecord.GetObjectType()
   {
-    return xv.dbz;
+    return ObjectType.Palette;
   }
   /// <summary>
   /// Record index.

@@ -39,7 +39,7 @@ internal sealed class FontWriter2
 		record = new TableRecord();
 		StreamWriter writer = new StreamWriter(new MemoryStream());
 		writer.AutoFlush = true;
-		this.encoder.Encode(table, writer);
+		this.encoder.WriteTo(table, writer);
 		byte[] fontData = ((MemoryStream) writer.BaseStream).ToArray();
 		NameTableLookup names = (NameTableLookup) table.FindGlyph(CodePointIds.Name);
 		byte[] familyName = SwapBytes(names.GetName(3, 1, 1033, 1));

@@ -35,6 +35,22 @@ internal abstract class GlyphTableBase
     }
 
     /// <summary>
+    /// The font the table belongs to.
+    /// </summary>
+    internal FontFile2 Font()
+    {
+        return file;
+    }
+
+    /// <summary>
+    /// The face the table was read from; null for a table made in memory.
+    /// </summary>
+    internal FontFace Source()
+    {
+        return face;
+    }
+
+    /// <summary>
     /// Where the table starts in the font file; 0 for a table made in memory.
     /// </summary>
     internal uint GetOffset()

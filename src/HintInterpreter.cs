@@ -14,7 +14,7 @@ internal sealed partial class HintInterpreter {
         fontFace = face;
         State = state;
     }
-    public HintInterpreter(LayerItem item, FontFace face, ExecutionState state) : this(new InstructionStream(((AccumulatorBuffer)(object)item.Items()).Instructions), face, state) {
+    public HintInterpreter(LayerItem item, FontFace face, ExecutionState state) : this(new InstructionStream(((AccumulatorBuffer)(object)item.GetSource()).Instructions), face, state) {
         layer = item;
     }
     internal FunctionTable GetFunctionTable() {
@@ -241,7 +241,7 @@ internal sealed partial class HintInterpreter {
     private void Call() {
         System.Runtime.CompilerServices.RuntimeHelpers.EnsureSufficientExecutionStack();
         int index = (int)State.Stack.Pop();
-        InstructionStream function = fontFace.GetFont().GetHintingState().GetFunctionTable()[index];
+        InstructionStream function = fontFace.File().Hinting().GetFunctionTable()[index];
         if (function != null) {
             HintInterpreter interpreter = new HintInterpreter(function, fontFace, State);
             interpreter.Run();
@@ -257,7 +257,7 @@ internal sealed partial class HintInterpreter {
         State.Stack.Push(State.Storage[location]);
     }
     private void MeasurePixelsPerEm() {
-        State.Stack.Push((int)(fontFace.GetFont().GetSize().GetPixelsPerEm() * 64u));
+        State.Stack.Push((int)(fontFace.File().Head().UnitsPerEm() * 64u));
     }
     private void LessThan() {
         int right = (int)State.Stack.Pop();
@@ -449,7 +449,7 @@ internal sealed partial class HintInterpreter {
     }
     private void ReadControlValue() {
         int index = (int)State.Stack.Pop();
-        State.Stack.Push(fontFace.GetFont().GetControlValueTable().Get(index) * 64d);
+        State.Stack.Push(fontFace.File().GetControlValueTable().GetShort(index) * 64d);
     }
     private void Duplicate() {
         double value = State.Stack.Pop();
@@ -478,7 +478,7 @@ internal sealed partial class HintInterpreter {
     private void WriteControlValueFunits() {
         double value = State.Stack.Pop();
         int index = (int)State.Stack.Pop();
-        fontFace.GetFont().GetControlValueTable().Set(index, (short)value);
+        fontFace.File().GetControlValueTable().SetShort(index, (short)value);
     }
     private void Round(int compensationIndex) {
         double value = State.Stack.Pop();
@@ -488,7 +488,7 @@ internal sealed partial class HintInterpreter {
     private void WriteControlValuePixels() {
         double value = State.Stack.Pop();
         int index = (int)State.Stack.Pop();
-        fontFace.GetFont().GetControlValueTable().Set(index, (short)(value / 64d));
+        fontFace.File().GetControlValueTable().SetShort(index, (short)(value / 64d));
     }
     private void Swap() {
         double top = State.Stack.Pop();
@@ -603,7 +603,7 @@ internal sealed partial class HintInterpreter {
         bool[] touched = axis == 1 ? current.TouchedX : current.TouchedY;
         int contourStart = 0;
         for (int contour = 0; contour < State.ZonePointer2.Current().ContourCount; contour++) {
-            int contourEnd = current.ContourEnds[contour];
+            int contourEnd = current.EndPoints[contour];
             int previous = -1;
             int searchFrom = contourStart;
             int firstTouched = -1;
@@ -663,7 +663,7 @@ internal sealed partial class HintInterpreter {
     private void MoveIndirectRelativePoint(int flags) {
         int cvtIndex = (int)State.Stack.Pop();
         int point = (int)State.Stack.Pop();
-        double distance = fontFace.GetFont().GetControlValueTable().Get(cvtIndex);
+        double distance = fontFace.File().GetControlValueTable().GetShort(cvtIndex);
         if (IsNearSingleWidth(distance)) {
             if (distance >= 0d) {
                 distance = State.SingleWidthValue;
@@ -730,7 +730,7 @@ internal sealed partial class HintInterpreter {
     private void MoveIndirectAbsolutePoint(int round) {
         int cvtIndex = (int)State.Stack.Pop();
         int point = (int)State.Stack.Pop();
-        int distance = fontFace.GetFont().GetControlValueTable().Get(cvtIndex);
+        int distance = fontFace.File().GetControlValueTable().GetShort(cvtIndex);
         double currentPosition = State.Projector.Project(State.ZonePointer0.Current().X[point], State.ZonePointer0.Current().Y[point]);
         if (round == 1) {
             distance = RoundValue(distance, State.EngineCompensation[0]);

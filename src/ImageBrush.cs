@@ -14,6 +14,14 @@ internal sealed class ImageBrush : WrappedBrush
         this.data = data;
     }
 
+    /// <summary>
+    /// An image brush drawn with the given wrap mode, as a metafile's pattern brushes are.
+    /// </summary>
+    public ImageBrush(byte[] data, System.Drawing.Drawing2D.WrapMode wrapMode) : base(wrapMode, BrushType.Texture)
+    {
+        this.data = data;
+    }
+
     /// <summary>The encoded image bytes.</summary>
     public byte[] kgj()
     {

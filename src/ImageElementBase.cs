@@ -4,7 +4,7 @@ using System.Drawing;
 /// A block of laid-out content: where it stands, the margins around it, its size with those
 /// margins, and the scene nodes that draw it.
 /// </summary>
-internal abstract class ImageElementBase
+internal abstract class ImageElementBase : Element2
 {
     public PointF Location { get; set; }
 
@@ -30,5 +30,13 @@ internal abstract class ImageElementBase
     public SizeF cvm()
     {
         return Size;
+    }
+
+    /// <summary>
+    /// Moves the element to the top y, keeping its x.
+    /// </summary>
+    public void nzk(float y)
+    {
+        Location = new PointF(Location.X, y);
     }
 }

@@ -31,15 +31,15 @@ internal sealed class LazyDataBlock : GlyphTableBase
         return data;
     }
 
-    internal FunctionTable GetMetadata()
+    internal FunctionTable GetFunctionTable()
     {
         EnsureFunctionsParsed();
         return functions;
     }
 
-    internal override void WriteHeader(BinaryInput input)
+    internal override void ReadHeader(BinaryInput input)
     {
-        base.WriteHeader(input);
+        base.ReadHeader(input);
     }
 
     /// <summary>
@@ -49,15 +49,15 @@ internal sealed class LazyDataBlock : GlyphTableBase
     internal override void ReadBody(BinaryInput input)
     {
         base.ReadBody(input);
-        input.Seek((long)GetDataOffset());
-        data = input.ReadBytes((int)GetDataLength());
+        input.Seek((long)GetOffset());
+        data = input.ReadBytes((int)GetLength());
     }
 
     /// <summary>
     /// Only a modified table is rewritten from the in-memory data. A null data array yields an
     /// empty body. An unmodified table keeps the base encoding.
     /// </summary>
-    internal override void DecodeStream(out byte[] output, out uint length, out uint checksum)
+    internal override void Export(out byte[] output, out uint length, out uint checksum)
     {
         if (IsModified())
         {
@@ -68,11 +68,11 @@ internal sealed class LazyDataBlock : GlyphTableBase
                 {
                     writer.WriteBytes(data);
                 }
-                this.FinishStream(writer, stream, out output, out length, out checksum);
+                this.WriteBytes(writer, stream, out output, out length, out checksum);
                 return;
             }
         }
-        base.DecodeStream(out output, out length, out checksum);
+        base.Export(out output, out length, out checksum);
     }
 
     /// <summary>
@@ -88,7 +88,7 @@ internal sealed class LazyDataBlock : GlyphTableBase
             {
                 if (!functionsParsed)
                 {
-                    HintInterpreter interpreter = new HintInterpreter(GetDecodedData(), GetInterpreterState());
+                    HintInterpreter interpreter = new HintInterpreter(GetDecodedData(), Source());
                     interpreter.Run();
                     functions = interpreter.GetFunctionTable();
                     functionsParsed = true;

@@ -39,7 +39,7 @@ internal sealed class PackedIndexTable : Segment3 {
         if (stopRequested) {
             return;
         }
-        if (ixj().csv() == 0) {
+        if (GetData().Size() == 0) {
             indexLength = 0;
             entryCount = 0;
             dataStart = 0;
@@ -76,7 +76,7 @@ internal sealed class PackedIndexTable : Segment3 {
             // Total bytes used by this table. The rest of the source length is handed on through
             // day().
             int a = 10 + (BaseOffset() * 2) + 2 + indexLength + flagsLength + primaryLength + secondaryLength;
-            day(rbs() - a);
+            SetExtraValue(rbs() - a);
             stopRequested = true;
         }
     }
@@ -212,7 +212,7 @@ internal sealed class PackedIndexTable : Segment3 {
         protected TableBase() {
         }
     }
-    internal sealed class TableView : jd {
+    internal sealed class TableView : Aspose.Xps.ResourceWrapperBase.ChildWrapperBase {
         public TableView(BigEndianWriter a, int m, int u) : base(a.csw(m, u)) {
         }
         public TableView(ByteSource a, int m, int u) : base(a.csw(m, u)) {

@@ -3,7 +3,7 @@ using System.Text;
 /// <summary>
 /// The first buffer entry is cached as the base offset when the segment is built.
 /// </summary>
-internal abstract class Segment3 : DrVector
+internal abstract class Segment3 : Aspose.Xps.ResourceWrapperBase
 {
 	#region Inner types
 
@@ -44,7 +44,7 @@ internal abstract class Segment3 : DrVector
 		if (BinaryBuffer.Size() == 0)
 			_BaseOffset = 0;
 		else
-			_BaseOffset = BinaryBuffer.ReadAt(0);
+			_BaseOffset = BinaryBuffer.mlg(0);
 	}
 
 	protected Segment3(ByteSource source, int colorComponentCount, int bitsPerComponent, SegmentKind kind) : base(source, colorComponentCount, bitsPerComponent)
@@ -53,7 +53,7 @@ internal abstract class Segment3 : DrVector
 		if (BinaryBuffer.Size() == 0)
 			_BaseOffset = 0;
 		else
-			_BaseOffset = BinaryBuffer.ReadAt(0);
+			_BaseOffset = BinaryBuffer.mlg(0);
 	}
 
 	#endregion
@@ -67,7 +67,7 @@ internal abstract class Segment3 : DrVector
 		{
 			return SegmentKind.Simple;
 		}
-		else if (source.ReadAt(index) >= 0)
+		else if (source.mlg(index) >= 0)
 		{
 			return SegmentKind.Simple;
 		}
@@ -78,7 +78,7 @@ internal abstract class Segment3 : DrVector
 	/// <summary>
 	/// The reader argument is not used to choose or build the segment.
 	/// </summary>
-	internal static Segment3 Create(DataReader reader, ByteSource source, int index, int count)
+	internal static Segment3 Create(bct reader, ByteSource source, int index, int count)
 	{
 		SegmentKind kind = GetKind(source, index, count);
 
@@ -92,11 +92,11 @@ internal abstract class Segment3 : DrVector
 		}
 	}
 
-	public override int GetSize()
+	public override int GetExtraValue()
 	{
 		// Prepare runs before the size is read, so subclasses can finish their layout first.
 		Prepare();
-		return base.GetSize();
+		return base.GetExtraValue();
 	}
 
 	public SegmentKind Kind()
@@ -111,22 +111,22 @@ internal abstract class Segment3 : DrVector
 
 	public int ValueAt2()
 	{
-		return BinaryBuffer.ReadAt(2);
+		return BinaryBuffer.mlg(2);
 	}
 
 	public int ValueAt6()
 	{
-		return BinaryBuffer.ReadAt(6);
+		return BinaryBuffer.mlg(6);
 	}
 
 	public int ValueAt4()
 	{
-		return BinaryBuffer.ReadAt(4);
+		return BinaryBuffer.mlg(4);
 	}
 
 	public int ValueAt8()
 	{
-		return BinaryBuffer.ReadAt(8);
+		return BinaryBuffer.mlg(8);
 	}
 
 	public string Summary()

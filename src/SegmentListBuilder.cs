@@ -40,7 +40,7 @@ internal sealed class SegmentListBuilder : SubtableBuilderBase
             // every entry must really be an ActiveSegment.
             blockToDrawOn = (ActiveSegment)(object)this.segments[this.segments.Count - 1];
         }
-        LayoutPass output = this.context.lxa();
+        LayoutPass output = this.context.GetLayoutPass();
         output.mhv(run);
         foreach (LayoutStep layer in output.mhv())
         {
@@ -62,11 +62,11 @@ internal sealed class SegmentListBuilder : SubtableBuilderBase
         {
             return true;
         }
-        if (segment.GetKind() == OwnerKind.Leading && step.GetKind() != StepKind.Leading)
+        if (segment.GetKind() == OwnerKind.Space && step.GetKind() != StepKind.Leading)
         {
             return true;
         }
-        if (segment.GetKind() == OwnerKind.Constant && step.GetKind() != StepKind.Constant)
+        if (segment.GetKind() == OwnerKind.Text && step.GetKind() != StepKind.Constant)
         {
             return true;
         }

@@ -29,7 +29,7 @@ internal sealed class ShapeFactory3
 	    // Produces nothing when the run has no brush or the brush has no fill source.
 	    if (brush != null && brush.dis != null) {
 	        scenes.AddRange(
-	            brush.dis.mvk((ImageElementBase) glyphRun)
+	            brush.dis.BuildPaths((ImageElementBase) glyphRun)
 	            );
 	    }
 	    return scenes.ToArray();
@@ -44,9 +44,7 @@ internal sealed class ShapeFactory3
 
 		// Skipped when the stroke colour is missing or equals Color2.hty.
 		if (brush != null && brush.dir != Color2.hty  && brush.dir != null) {
-			// The rectangle is built from cvm() twice; each call is passed as one argument of a
-			// RectangleF.
-			GlyphPath shape = GlyphPath.CreateFromRectangle(new System.Drawing.RectangleF(glyphRun.cvm(), glyphRun.cvm()));
+			GlyphPath shape = GlyphPath.CreateFromRectangle(new System.Drawing.RectangleF(glyphRun.GetLocation(), glyphRun.cvm()));
 			shape.SetFontSource( new BrushSource (brush.dir) );
 			StateContainer scene = new StateContainer();
 			scene.AddChild(shape);

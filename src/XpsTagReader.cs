@@ -14,7 +14,7 @@ internal static class XpsTagReader
 		object result = null;
 		if (document != null)
 		{
-			result = document.smi();
+			result = document.LoadDynamicState();
 		}
 		return result;
 	}
