@@ -10,10 +10,10 @@ internal sealed class BlockStreamWriter : GlyfTable
     private GlyphSubset m_selection;
 
     /// <summary>
-    /// Zero offset, length and checksum are placeholders; Serialize computes the real values.
+    /// Zero offset, length and checksum are placeholders; Export computes the real values.
     /// </summary>
     internal BlockStreamWriter(GlyfTable table)
-        : base(table.GetFontFile(), 0u, 0u, 0u)
+        : base(table.Source(), 0u, 0u, 0u)
     {
     }
 
@@ -29,13 +29,13 @@ internal sealed class BlockStreamWriter : GlyfTable
     {
         // A glyph counts as present only if it is selected and the source table also has it.
         return m_selection.GetGlyphs().Contains(index)
-            && GetFontFile().GetTables().GetGlyfTable().IsIndexInRange(index);
+            && Source().File().Glyf().IsIndexInRange(index);
     }
 
     public override LayerItem LoadEntry(int index)
     {
         if (m_selection.GetGlyphs().Contains(index))
-            return GetFontFile().GetTables().GetGlyfTable().LoadEntry(index);
+            return Source().File().Glyf().LoadEntry(index);
 
         return null;
     }
@@ -44,18 +44,18 @@ internal sealed class BlockStreamWriter : GlyfTable
     /// Glyph bytes are copied from the font stream in index order, so the output follows glyph
     /// order rather than selection order.
     /// </summary>
-    internal override void Serialize(out byte[] data, out uint length, out uint checksum)
+    internal override void Export(out byte[] data, out uint length, out uint checksum)
     {
-        using (BinaryInput input = new BinaryInput(GetFontFile().GetStream()))
+        using (BinaryInput input = new BinaryInput(Source().GetStream()))
         {
             length = 0u;
-            // This total is overwritten by Finish, which sets the final length.
+            // This total is overwritten by WriteBytes, which sets the final length.
             foreach (int glyph in m_selection.GetGlyphs().Keys)
             {
-                uint start = GetTableSet().GetLocaTable().GetOffsets().GetOffset(glyph);
+                uint start = Font().Loca().Offsets().Get(glyph);
                 // Each glyph spans from its offset to the next index's offset; an equal pair is an
                 // empty glyph copied as zero bytes.
-                uint end = GetTableSet().GetLocaTable().GetOffsets().GetOffset(glyph + 1);
+                uint end = Font().Loca().Offsets().Get(glyph + 1);
                 length += (uint)Math.Abs((int)(end - start));
             }
 
@@ -66,18 +66,18 @@ internal sealed class BlockStreamWriter : GlyfTable
                     byte[] buffer = new byte[256];
                     // The loop runs over every loca entry and skips unselected ones, keeping
                     // ascending index order.
-                    for (int i = 0; i < GetTableSet().GetLocaTable().GetOffsets().GetCount(); i++)
+                    for (int i = 0; i < Font().Loca().Offsets().Count(); i++)
                     {
                         if (!m_selection.GetGlyphs().Contains(i))
                             continue;
 
-                        uint start = GetTableSet().GetLocaTable().GetOffsets().GetOffset(i);
-                        uint end = GetTableSet().GetLocaTable().GetOffsets().GetOffset(i + 1);
+                        uint start = Font().Loca().Offsets().Get(i);
+                        uint end = Font().Loca().Offsets().Get(i + 1);
                         // Loca offsets are relative to the start of the glyf table, so the table
                         // offset is added.
-                        input.Seek(GetTableSet().GetGlyfTable().GetTableOffset() + start);
+                        input.Seek(Font().Glyf().GetOffset() + start);
                         int count = Math.Abs((int)(end - start));
-                        m_selection.GetSource().GetLocaTable().GetOffsets().GetOffset(i);
+                        m_selection.GetSource().Loca().Offsets().Get(i);
                         // The buffer only grows, so one array is reused for all glyphs.
                         if (buffer.Length < count)
                             buffer = new byte[count];
@@ -86,7 +86,7 @@ internal sealed class BlockStreamWriter : GlyfTable
                         writer.Write(buffer, count);
                     }
 
-                    Finish(writer, stream, out data, out length, out checksum);
+                    WriteBytes(writer, stream, out data, out length, out checksum);
                 }
             }
         }

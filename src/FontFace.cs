@@ -33,4 +33,22 @@ internal class FontFace
     {
         return data.OpenStream();
     }
+
+    /// <summary>
+    /// Where the glyph's outline is read from. A face read from a font file gives the whole file:
+    /// the glyph table finds the glyph in it through its 'loca' offsets.
+    /// </summary>
+    public ContentSource GetGlyphData(int glyphIndex)
+    {
+        return data;
+    }
+
+    /// <summary>
+    /// The face whose glyph records a font written from this face may copy as they are. A face
+    /// read from a file is its own base.
+    /// </summary>
+    public FontFace BaseFace()
+    {
+        return this;
+    }
 }

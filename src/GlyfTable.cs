@@ -101,7 +101,7 @@ internal class GlyfTable : GlyphTableBase
         LayerItem item;
         ContentSource source;
 
-        if (!IsRebuilt())
+        if (!IsModified())
         {
             source = Source().GetGlyphData(index);
         }
@@ -312,7 +312,7 @@ internal class GlyfTable : GlyphTableBase
             }
 
             short[] xDeltas = new short[buffer.PointCount];
-            buffer.XValues = new double[buffer.PointCount];
+            buffer.X = new double[buffer.PointCount];
 
             for (int point = 0; point < buffer.PointCount; point++)
             {
@@ -338,16 +338,16 @@ internal class GlyfTable : GlyphTableBase
 
                 if (point == 0)
                 {
-                    buffer.XValues[point] = xDeltas[point];
+                    buffer.X[point] = xDeltas[point];
                 }
                 else
                 {
-                    buffer.XValues[point] = xDeltas[point] + buffer.XValues[point - 1];
+                    buffer.X[point] = xDeltas[point] + buffer.X[point - 1];
                 }
             }
 
             short[] yDeltas = new short[buffer.PointCount];
-            buffer.YValues = new double[buffer.PointCount];
+            buffer.Y = new double[buffer.PointCount];
 
             for (int point = 0; point < buffer.PointCount; point++)
             {
@@ -373,11 +373,11 @@ internal class GlyfTable : GlyphTableBase
 
                 if (point == 0)
                 {
-                    buffer.YValues[point] = yDeltas[point];
+                    buffer.Y[point] = yDeltas[point];
                 }
                 else
                 {
-                    buffer.YValues[point] = yDeltas[point] + buffer.YValues[point - 1];
+                    buffer.Y[point] = yDeltas[point] + buffer.Y[point - 1];
                 }
             }
 
@@ -519,13 +519,13 @@ internal class GlyfTable : GlyphTableBase
                 instructions[k] = input.ReadByte();
             }
 
-            ((AccumulatorBuffer)((LayerItem)shape).Items()).Instructions = instructions;
+            ((AccumulatorBuffer)((LayerItem)shape).GetSource()).Instructions = instructions;
 
             try
             {
                 if (Source().File().HasHints())
                 {
-                    HintInterpreter interpreter = new HintInterpreter(Font().Hinting().Program(), Font().Hinting().Source());
+                    HintInterpreter interpreter = new HintInterpreter(Font().Hinting().GetDecodedData(), Font().Hinting().Source());
                     interpreter.Run();
                     interpreter.State.Apply(shape);
 
@@ -571,7 +571,7 @@ internal class GlyfTable : GlyphTableBase
 
             bool hasInstructions = false;
             byte[] instructions = null;
-            AccumulatorBuffer buffer = item.Items() as AccumulatorBuffer;
+            AccumulatorBuffer buffer = item.GetSource() as AccumulatorBuffer;
 
             if (buffer != null && buffer.Instructions != null && buffer.Instructions.Length != 0)
             {
@@ -660,7 +660,7 @@ internal class GlyfTable : GlyphTableBase
                 int lastX = 0;
                 int lastY = 0;
 
-                foreach (IGlyphItem element in item.Items().Elements())
+                foreach (IGlyphItem element in item.Items().GetItems())
                 {
                     if (element is GlyphBreak)
                     {
@@ -690,9 +690,9 @@ internal class GlyfTable : GlyphTableBase
                         {
                             int startX = lastX;
                             int startY = lastY;
-                            AppendPoint(contour, (int)((cubic.GetX1() * 3d + startX) / 4d), (int)((cubic.GetY1() * 3d + startY) / 4d), (byte)0, ref lastX, ref lastY);
-                            AppendPoint(contour, (int)((cubic.GetX2() * 3d + cubic.GetX3()) / 4d), (int)((cubic.GetY2() * 3d + cubic.GetY3()) / 4d), (byte)0, ref lastX, ref lastY);
-                            AppendPoint(contour, (int)cubic.GetX3(), (int)cubic.GetY3(), (byte)1, ref lastX, ref lastY);
+                            AppendPoint(contour, (int)((cubic.GetPoint1X() * 3d + startX) / 4d), (int)((cubic.GetPoint1Y() * 3d + startY) / 4d), (byte)0, ref lastX, ref lastY);
+                            AppendPoint(contour, (int)((cubic.GetPoint2X() * 3d + cubic.GetPoint3X()) / 4d), (int)((cubic.GetPoint2Y() * 3d + cubic.GetPoint3Y()) / 4d), (byte)0, ref lastX, ref lastY);
+                            AppendPoint(contour, (int)cubic.GetPoint3X(), (int)cubic.GetPoint3Y(), (byte)1, ref lastX, ref lastY);
                         }
                     }
                 }
@@ -969,37 +969,37 @@ internal class GlyfTable : GlyphTableBase
         encodedGlyphs.Clear();
         glyphIndices.Clear();
 
-        Font().Loca().SetDirty(true);
+        Font().Loca().SetModified(true);
         var offsets = Font().Loca().Offsets().Values();
         offsets.Clear();
         Font().Loca().Offsets().SetLength(0);
-        Font().Hhea().SetDirty(true);
+        Font().Hhea().SetModified(true);
         var header = Font().Hhea();
         header.SetMetricCount(0);
-        Font().Hmtx().SetDirty(true);
+        Font().Hmtx().SetModified(true);
         Font().Hmtx().Records().Items().Clear();
-        Font().Maxp().SetDirty(true);
+        Font().Maxp().SetModified(true);
         var maxp = Font().Maxp();
         maxp.SetCount(0);
-        Font().Head().SetDirty(true);
-        SetDirty(true);
+        Font().Head().SetModified(true);
+        SetModified(true);
     }
 
     uint DataOffset()
     {
-        if (!IsRebuilt())
+        if (!IsModified())
         {
-            return Offset();
+            return GetOffset();
         }
 
         return 0;
     }
 
-    internal override void Serialize(out byte[] data, out uint length, out uint checkSum)
+    internal override void Export(out byte[] data, out uint length, out uint checkSum)
     {
-        if (!IsRebuilt())
+        if (!IsModified())
         {
-            base.Serialize(out data, out length, out checkSum);
+            base.Export(out data, out length, out checkSum);
             return;
         }
 
@@ -1012,7 +1012,7 @@ internal class GlyfTable : GlyphTableBase
                     writer.Write(glyph);
                 }
 
-                FinishTable(writer, stream, out data, out length, out checkSum);
+                WriteBytes(writer, stream, out data, out length, out checkSum);
             }
         }
     }
@@ -1064,8 +1064,8 @@ internal class GlyfTable : GlyphTableBase
             return false;
         }
 
-        Stream firstStream = first.Info().Content().OpenRead();
-        Stream secondStream = second.Info().Content().OpenRead();
+        Stream firstStream = first.Info().Content().OpenStream();
+        Stream secondStream = second.Info().Content().OpenStream();
 
         if (!firstStream.CanRead || !secondStream.CanRead || !firstStream.CanSeek || !secondStream.CanSeek)
         {
