@@ -1,5 +1,21 @@
 internal sealed partial class FieldValueReader {
+	/// <summary>
+	/// The values of this reader's public instance fields, one per field. The fields are read when
+	/// the enumeration reaches them, not when this is called.
+	/// </summary>
+	public System.Collections.Generic.IEnumerable<bic> GetValues() {
+		FieldValueEnumerator values = new FieldValueEnumerator(-2);
+		values.owner = this;
+		return values;
+	}
 	private sealed partial class FieldValueEnumerator : System.Collections.Generic.IEnumerable<bic>, System.Collections.IEnumerable, System.Collections.Generic.IEnumerator<bic>, System.IDisposable, System.Collections.IEnumerator {
+		// -2: not yet handed out, 0: handed out and not started, 1: on a field, -1: finished.
+		private int state;
+		private bic current;
+		private int threadId;
+		internal FieldValueReader owner;
+		private System.Reflection.FieldInfo[] fields;
+		private int index;
 		[System.Diagnostics.DebuggerHidden]
 		public FieldValueEnumerator(int initialState) {
 			state = initialState;
@@ -42,6 +58,40 @@ internal sealed partial class FieldValueReader {
 			// finished enumerator never reads fields again.
 			fields = null;
 			return false;
+		}
+		/// <summary>
+		/// The creating thread gets this instance the first time; any other call gets a fresh
+		/// enumerator over the same reader.
+		/// </summary>
+		System.Collections.Generic.IEnumerator<bic> System.Collections.Generic.IEnumerable<bic>.GetEnumerator() {
+			if (state == -2 && threadId == System.Threading.Thread.CurrentThread.ManagedThreadId) {
+				state = 0;
+				return this;
+			}
+			FieldValueEnumerator fresh = new FieldValueEnumerator(0);
+			fresh.owner = owner;
+			return fresh;
+		}
+		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() {
+			return ((System.Collections.Generic.IEnumerable<bic>)this).GetEnumerator();
+		}
+		bic System.Collections.Generic.IEnumerator<bic>.Current {
+			get { return current; }
+		}
+		object System.Collections.IEnumerator.Current {
+			get { return current; }
+		}
+		/// <summary>
+		/// An enumeration cannot be restarted; ask the reader for its values again instead.
+		/// </summary>
+		void System.Collections.IEnumerator.Reset() {
+			throw new System.NotSupportedException();
+		}
+		/// <summary>
+		/// Ends the enumeration: MoveNext returns false from now on.
+		/// </summary>
+		void System.IDisposable.Dispose() {
+			state = -1;
 		}
 	}
 }

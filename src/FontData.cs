@@ -9,4 +9,13 @@ internal abstract class FontData
     public abstract Stream OpenStream();
 
     public abstract bool Exists();
+
+    /// <summary>
+    /// Whether the reader closes the stream OpenStream gave once it is read. Every stream these
+    /// sources open is new and owned by the caller, so the answer is yes.
+    /// </summary>
+    public virtual bool ShouldClose()
+    {
+        return true;
+    }
 }

@@ -89,7 +89,7 @@ internal sealed class FormFieldAnnotation : ReadCheckedBase
         // class only.
         if ((entrySectionHandler = item as EntrySectionHandler) != null)
         {
-            GetPageAnnotations().GetItems().Add(entrySectionHandler.GetEntry());
+            GetPageAnnotations().GetEntries().Add(entrySectionHandler.GetEntry());
         }
         else if ((attributesSectionHandler = item as AttributesSectionHandler) != null)
         {
@@ -97,7 +97,7 @@ internal sealed class FormFieldAnnotation : ReadCheckedBase
             entry.SetKey(StringTable.Lookup(-823272881));
             entry.SetValue(attributesSectionHandler.GetValue());
             entry.SetType(PropertyType.String);
-            GetPageAnnotations().GetItems().Add(entry);
+            GetPageAnnotations().GetEntries().Add(entry);
         }
         else if ((declarationSectionHandler = item as DeclarationSectionHandler) != null)
         {
@@ -105,7 +105,7 @@ internal sealed class FormFieldAnnotation : ReadCheckedBase
             entry.SetKey(StringTable.Lookup(-823272844));
             entry.SetValue(declarationSectionHandler.GetValue());
             entry.SetType(PropertyType.String);
-            GetPageAnnotations().GetItems().Add(entry);
+            GetPageAnnotations().GetEntries().Add(entry);
         }
         else if ((numberDataSectionHandler = item as NumberDataSectionHandler) != null)
         {
@@ -114,13 +114,13 @@ internal sealed class FormFieldAnnotation : ReadCheckedBase
             entry.SetKey(StringTable.Lookup(-823272862));
             entry.SetValue(numberDataSectionHandler.GetFirst());
             entry.SetType(PropertyType.String);
-            GetPageAnnotations().GetItems().Add(entry);
+            GetPageAnnotations().GetEntries().Add(entry);
 
             entry = new PdfDictionary();
             entry.SetKey(StringTable.Lookup(-823272951));
             entry.SetValue(numberDataSectionHandler.GetSecond());
             entry.SetType(PropertyType.String);
-            GetPageAnnotations().GetItems().Add(entry);
+            GetPageAnnotations().GetEntries().Add(entry);
         }
 
         // The base class sees every item after the entries are added, including items of unknown

@@ -26,6 +26,25 @@ internal abstract class ReadCheckedBase : IOperator
         return settings;
     }
 
+    /// <summary>
+    /// The visitor told about this reader each time it finishes a section; null for none.
+    /// </summary>
+    private IStyleVisitor visitor;
+
+    public void SetVisitor(IStyleVisitor value)
+    {
+        visitor = value;
+    }
+
+    protected override void Finish()
+    {
+        base.Finish();
+        if (visitor != null)
+        {
+            visitor.Dispatch(this);
+        }
+    }
+
     public override void ReadChecked(int currentPos, out int sectionLen)
     {
         try

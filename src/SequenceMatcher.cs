@@ -41,5 +41,18 @@ internal sealed class SequenceMatcher : MatchingPatternBase
 		{
 			this.items = items;
 		}
+
+		public int Length()
+		{
+			return items.Count;
+		}
+
+		/// <summary>
+		/// The glyph at the index-th position must be listed in the index-th coverage.
+		/// </summary>
+		public bool Accepts(int index, CodePoint item)
+		{
+			return items[index].ContainsCodePoint(item);
+		}
 	}
 }
