@@ -65,6 +65,14 @@ internal sealed class BigEndianWriter2 : IDisposable
         stream.WriteByte(value);
     }
 
+    public void WriteUInt32(uint value)
+    {
+        stream.WriteByte((byte)(value >> 24));
+        stream.WriteByte((byte)(value >> 16));
+        stream.WriteByte((byte)(value >> 8));
+        stream.WriteByte((byte)value);
+    }
+
     /// <summary>
     /// Writes the low count bytes of value, high byte first. For example, count 3 and value
     /// 0x010203 gives bytes 01 02 03. A count above 4 repeats bytes because the shift count wraps.

@@ -67,4 +67,32 @@ internal sealed class BinaryCursor
   {
     return (short)phm();
   }
+
+  /// <summary>
+  /// Reads a big-endian unsigned 32-bit value.
+  /// </summary>
+  public uint phl()
+  {
+    uint high = phm();
+    uint low = phm();
+    return (high << 16) | low;
+  }
+
+  /// <summary>
+  /// Reads a big-endian signed 32-bit value, such as a 16.16 fixed-point number.
+  /// </summary>
+  public int cdg()
+  {
+    return (int)phl();
+  }
+
+  /// <summary>
+  /// Reads a big-endian signed 64-bit value, such as a date in seconds.
+  /// </summary>
+  public long phk()
+  {
+    ulong high = phl();
+    ulong low = phl();
+    return (long)((high << 32) | low);
+  }
 }

@@ -64,11 +64,10 @@ internal static class BinaryHelpers
 		return width / coeff * imageWidth;
 	}
 
-	public static bool EvaluateCondition(CodePoint codePoint, DeviceFont font, LayoutOptions options, PackedFlags flags)
+	public static bool EvaluateCondition(CodePoint codePoint, SectionHeader font, LayoutOptions options, PackedFlags flags)
 	{
-		// Only code points backed by the device API can match; every other code point returns
-		// false.
-		if (DeviceFont.GetBackendType(font.Encoding().Map(codePoint)) != DeviceFont.BackendType.DeviceApi)
+		// Only glyphs of the mark class can be ignored; every other glyph returns false.
+		if (SectionHeader.ParseKind(font.GetDataBlock().Map(codePoint)) != SectionKind.Mark)
 		{
 			return false;
 		}
@@ -79,20 +78,20 @@ internal static class BinaryHelpers
 		if (flags.HasFlagSixteen())
 		{
 			// The glyph index must fall inside the font's reference list or the table is rejected.
-			if (options.GlyphIndex() > font.DeviceResources().GetFontRefs().Length - 1)
+			if (options.GlyphIndex() > font.GetMetaBlock().GetFontRefs().Length - 1)
 			{
 				throw new InvalidTableException(string.Format(StringTable.Lookup(-823277513), options.GlyphIndex(), options.Id()));
 			}
-			return font.DeviceResources().GetFontRefs()[options.GlyphIndex()].HasRef(codePoint);
+			return font.GetMetaBlock().GetFontRefs()[options.GlyphIndex()].ContainsCodePoint(codePoint);
 		}
 		if (flags.HighByte() != 0)
 		{
-			if (font.Fallback() == null)
+			if (font.GetIndexBlock() == null)
 			{
 				throw new InvalidTableException(string.Format(StringTable.Lookup(-823277439), flags.HighByte(), options.Id()));
 			}
 			// A high byte is set, and the match holds when the fallback mapping differs from it.
-			return !(font.Fallback().Map(codePoint) == flags.HighByte());
+			return !(font.GetIndexBlock().Map(codePoint) == flags.HighByte());
 		}
 
 		return false;

@@ -166,7 +166,7 @@ internal class CffFont : FontFile3
     /// </summary>
     public override int GetGlyphCount()
     {
-        return GetCharStringIndex().koj().qaj();
+        return GetCharStringIndex().koj().GetCount();
     }
 
     public override IGlyphLoader GetGlyphLoader()
@@ -210,7 +210,7 @@ internal class CffFont : FontFile3
         NamedToken token;
         if ((token = (object)glyph as NamedToken) != null)
         {
-            return GetGlyphByName(token.jqo());
+            return GetGlyphByName(token.GetName());
         }
 
         throw new CffException(StringTable.Lookup(-823271172));
@@ -233,13 +233,13 @@ internal class CffFont : FontFile3
 
     internal int FindGlyphIndex(string glyphName)
     {
-        CharsetTable charsetTable = (object)((FontFile3)this).dih() as CharsetTable;
+        CharsetTable charsetTable = (object)((FontFile3)this).GetCharMap() as CharsetTable;
         if (charsetTable != null)
         {
             NameIndexMap names = charsetTable.jwf();
             if (names.HasKey(glyphName))
             {
-                return ((CodePointRange)(object)((FontFile3)this).dih().dte((char)names[glyphName])).ljf();
+                return ((CodePointRange)(object)((FontFile3)this).GetCharMap().GetGlyph((char)names[glyphName])).ljf();
             }
         }
 
@@ -282,15 +282,15 @@ internal class CffFont : FontFile3
         // change it.
         builder.res().lra(width);
 
-        processor.Accept(new GlyphRange(charStrings.koj().qam(), start, length));
+        processor.Accept(new GlyphRange(charStrings.koj().GetData(), start, length));
         return result;
     }
 
     public override CodePoint[] GetAllGlyphs()
     {
-        CodePoint[] glyphs = new CodePoint[charStrings.koj().qaj()];
+        CodePoint[] glyphs = new CodePoint[charStrings.koj().GetCount()];
         int count = 0;
-        for (int i = 0; i < charStrings.koj().qaj(); i++)
+        for (int i = 0; i < charStrings.koj().GetCount(); i++)
         {
             glyphs[count] = new CodePointRange(i);
             count++;
@@ -305,13 +305,13 @@ internal class CffFont : FontFile3
     public override double GetKerning(string text, double size)
     {
         double totalAdvanceWidth = 0d;
-        NameIndexMap encodingVector = ((CharsetTable)(object)((FontFile3)this).dih()).frl();
+        NameIndexMap encodingVector = ((CharsetTable)(object)((FontFile3)this).GetCharMap()).frl();
 
         // For each character, only the first candidate name found in the encoding counts; the rest
         // are skipped.
         for (int charIndex = 0; charIndex < text.Length; charIndex++)
         {
-            int nameCount = NameClassifier.bzp().bzq(text[charIndex]);
+            int nameCount = NameClassifier.bzp().GetSourceLength(text[charIndex]);
             for (int nameIndex = 0; nameIndex < nameCount; nameIndex++)
             {
                 string glyphName = NameClassifier.bzp().Split(text[charIndex], nameIndex);

@@ -29,7 +29,7 @@ internal sealed class CharacterMap : CharMapBase3 {
         // Keys are byte offsets, so the number of distinct key values gives the number of
         // subheaders.
         ranges = new CharacterMap.GlyphRange[tmpRangeLengths.Count];
-        glyphBase = a.crw() - 1;
+        glyphBase = a.Length() - 1;
         long maxOffset = 0;
         for (int i = 0; i < ranges.Length; ++i) {
             ranges[i] = new CharacterMap.GlyphRange();
@@ -62,7 +62,7 @@ internal sealed class CharacterMap : CharMapBase3 {
     /// Returns 0 for every code that cannot be mapped, including out-of-range subheaders and
     /// indexes.
     /// </summary>
-    public override int MapCharacter(char a) {
+    public override int GetGlyphIndex(char a) {
         int encIdx;
         GlyphRange bitmap;
         byte secondChar;
@@ -106,7 +106,7 @@ internal sealed class CharacterMap : CharMapBase3 {
         }
         return 0;
     }
-    public override System.Collections.Generic.List<uint> ListCodePoints() {
+    public override System.Collections.Generic.List<uint> GetCodePoints() {
         System.Collections.Generic.List<uint> arrayChars = new System.Collections.Generic.List<uint>();
         byte[] Buff = new byte[2];
         // High bytes with key 0 are single-byte codes taken as direct indexes into the glyph

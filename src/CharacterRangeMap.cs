@@ -16,7 +16,7 @@ internal sealed class CharacterRangeMap : CharMapBase3
 	/// The first two 32-bit fields are read and skipped. Then come the first code, the entry count,
 	/// and one 16-bit glyph id per entry.
 	/// </summary>
-	internal override void ReadFrom(BinaryInput input)
+	internal override void ReadTable(BinaryInput input)
 	{
 		input.plc();
 		input.plc();
@@ -28,14 +28,14 @@ internal sealed class CharacterRangeMap : CharMapBase3
 			entries.Add(input.pli());
 		}
 		glyphIds = entries.ToArray();
-		base.ReadFrom(input);
+		base.ReadTable(input);
 	}
 
 	/// <summary>
 	/// Codes outside [firstCode, firstCode + entryCount) map to glyph 0. For example, firstCode 32
 	/// with 3 entries covers codes 32 to 34.
 	/// </summary>
-	public override int GetIndex(char character)
+	public override int GetGlyphIndex(char character)
 	{
 		if ((uint)character < firstCode || (uint)character >= firstCode + entryCount)
 		{

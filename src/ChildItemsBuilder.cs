@@ -1,3 +1,5 @@
+using Aspose.Xps;
+
 internal sealed class ChildItemsBuilder : ChangeTracker
 {
 	internal ChildItemsBuilder(LayoutOptions owner, LayoutState layoutState) : base(owner, layoutState)

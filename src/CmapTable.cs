@@ -20,7 +20,7 @@ internal sealed class CmapTable : CharMapBase3
     {
     }
 
-    internal override void Load(BinaryInput input)
+    internal override void ReadTable(BinaryInput input)
     {
         ushort length = input.pli();
         input.pli();
@@ -61,7 +61,7 @@ internal sealed class CmapTable : CharMapBase3
         {
             glyphIds[i] = input.pli();
         }
-        base.Load(input);
+        base.ReadTable(input);
     }
 
     /// <summary>
@@ -79,59 +79,59 @@ internal sealed class CmapTable : CharMapBase3
     {
         using (MemoryStream stream = new MemoryStream())
         {
-            using (BigEndianWriter3 writer = new BigEndianWriter3(stream, true))
+            using (BigEndianWriter2 writer = new BigEndianWriter2(stream, true))
             {
-                writer.eos((ushort)4);
-                writer.eos((ushort)0);
-                writer.eos((ushort)0);
+                writer.WriteUInt16((ushort)4);
+                writer.WriteUInt16((ushort)0);
+                writer.WriteUInt16((ushort)0);
                 // Adds the 0xFFFF terminator segment the format requires; it maps to glyph 0.
                 AddMapping((ushort)65535, (ushort)0);
                 int count = mappings.Count;
-                writer.eos((ushort)(count * 2));
+                writer.WriteUInt16((ushort)(count * 2));
                 // searchRange is twice the largest power of two not above the segment count; e.g.
                 // 5 segments give 8.
                 ushort searchRange = (ushort)(2d * Math.Pow(2d, Math.Floor(Math.Log((double)count, 2d))));
-                writer.eos(searchRange);
-                writer.eos((ushort)Math.Log((double)(searchRange / 2f), 2d));
-                writer.eos((ushort)(2 * count - searchRange));
+                writer.WriteUInt16(searchRange);
+                writer.WriteUInt16((ushort)Math.Log((double)(searchRange / 2f), 2d));
+                writer.WriteUInt16((ushort)(2 * count - searchRange));
                 foreach (ushort code in mappings.Keys)
                 {
-                    writer.eos(code);
+                    writer.WriteUInt16(code);
                 }
-                writer.eos((ushort)0);
+                writer.WriteUInt16((ushort)0);
                 foreach (ushort code in mappings.Keys)
                 {
-                    writer.eos(code);
+                    writer.WriteUInt16(code);
                 }
                 foreach (ushort code in mappings.Keys)
                 {
-                    writer.eos((ushort)0);
+                    writer.WriteUInt16((ushort)0);
                 }
                 int index = 0;
                 foreach (ushort code in mappings.Keys)
                 {
                     // The expression reduces to count*2 for every segment.
                     int offset = (count - index + index) * 2;
-                    writer.eos((ushort)offset);
+                    writer.WriteUInt16((ushort)offset);
                     index++;
                 }
                 foreach (ushort code in mappings.Keys)
                 {
                     ushort glyph = mappings[code];
-                    writer.eos(glyph);
+                    writer.WriteUInt16(glyph);
                 }
                 lengthOffset = (ushort)stream.Position;
-                writer.eos(2L);
-                writer.eos((ushort)lengthOffset);
+                writer.SetPosition(2L);
+                writer.WriteUInt16((ushort)lengthOffset);
             }
             stream.Close();
             data = stream.ToArray();
         }
     }
 
-    public override int GetGlyph(char character)
+    public override int GetGlyphIndex(char character)
     {
-        if (fmg().pum())
+        if (fmg().IsModified())
         {
             if (mappings.ContainsKey((ushort)character))
             {
@@ -173,7 +173,7 @@ internal sealed class CmapTable : CharMapBase3
     public override List<uint> GetCodePoints()
     {
         List<uint> codePoints = new List<uint>();
-        if (fmg().pum())
+        if (fmg().IsModified())
         {
             foreach (ushort code in mappings.Keys)
             {
@@ -222,6 +222,6 @@ internal sealed class CmapTable : CharMapBase3
                 AddMapping((ushort)character, (ushort)glyph);
             }
         }
-        fmg().dxr(true);
+        fmg().SetModified(true);
     }
 }

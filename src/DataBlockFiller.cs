@@ -22,7 +22,7 @@ internal sealed class DataBlockFiller
         {
             case 0:
             {
-                size = ((FontFile3)this.font).dih();
+                size = ((FontFile3)this.font).GetGlyphCount();
                 break;
             }
 

@@ -31,4 +31,31 @@ internal sealed class ElementBuilder : ElementWriter
     {
         fourthY = value;
     }
+
+    /// <summary>
+    /// The third pair: where the children's coordinate space starts.
+    /// </summary>
+    public double GetChildOffsetX()
+    {
+        return thirdX;
+    }
+
+    public double GetChildOffsetY()
+    {
+        return thirdY;
+    }
+
+    /// <summary>
+    /// The fourth pair: the size of the children's coordinate space, which is stretched over the
+    /// box.
+    /// </summary>
+    public double GetChildExtentX()
+    {
+        return fourthX;
+    }
+
+    public double GetChildExtentY()
+    {
+        return fourthY;
+    }
 }

@@ -50,4 +50,54 @@ internal class ElementWriter
     {
         secondaryY = value;
     }
+
+    /// <summary>
+    /// The first flag: the shape is mirrored left to right about its centre.
+    /// </summary>
+    public bool GetFlipHorizontal()
+    {
+        return firstFlag;
+    }
+
+    /// <summary>
+    /// The second flag: the shape is mirrored top to bottom about its centre.
+    /// </summary>
+    public bool GetFlipVertical()
+    {
+        return secondFlag;
+    }
+
+    /// <summary>
+    /// The clockwise rotation about the shape's centre, or null when none was read.
+    /// </summary>
+    public Angle GetAngle()
+    {
+        return angle;
+    }
+
+    /// <summary>
+    /// The primary pair: where the shape's box starts in its parent's coordinates.
+    /// </summary>
+    public double GetOffsetX()
+    {
+        return primaryX;
+    }
+
+    public double GetOffsetY()
+    {
+        return primaryY;
+    }
+
+    /// <summary>
+    /// The secondary pair: the width and height of the shape's box.
+    /// </summary>
+    public double GetExtentX()
+    {
+        return secondaryX;
+    }
+
+    public double GetExtentY()
+    {
+        return secondaryY;
+    }
 }

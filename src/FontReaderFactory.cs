@@ -4,8 +4,8 @@
 internal sealed class FontReaderFactory : IFinderFactory, IWriterFactory
 {
     private FontFile2 fontFile;
-    private al firstWriter;
-    private al secondWriter;
+    private FeatureWriter firstWriter;
+    private FeatureWriter secondWriter;
 
     public FontReaderFactory(FontFile2 fontFile)
     { 
@@ -28,11 +28,11 @@ internal sealed class FontReaderFactory : IFinderFactory, IWriterFactory
         if (state == default(LayoutState))
         {
             if (firstWriter == null)
-                firstWriter = new al(fontFile.ivc().hfy().rll(), state, this);
+                firstWriter = new FeatureWriter(fontFile.ivc().hfy().rll(), state, this);
             return firstWriter;
         }
         if (secondWriter == null)
-            secondWriter = new al(fontFile.ivc().qse().rll(), state, this);
+            secondWriter = new FeatureWriter(fontFile.ivc().qse().rll(), state, this);
         return secondWriter;
     }
 
@@ -43,13 +43,13 @@ internal sealed class FontReaderFactory : IFinderFactory, IWriterFactory
         switch (entry.qbb())
         {
             case 1:
-                return new avr(entry, state);
+                return new HandlerArrayBinder(entry, state);
             case 2:
-                return new nh(entry, state);
+                return new SlotArrayLoader(entry, state);
             case 4:
             // Types 4 and 6 share one reader.
             case 6:
-                return new bra(entry, state);
+                return new StoreBindingInitializer(entry, state);
             case 8:
                 return new BoundItemsInitializer(entry, state, this);
             default:
@@ -60,21 +60,21 @@ internal sealed class FontReaderFactory : IFinderFactory, IWriterFactory
 
     private IExtendedFinder CreateSecondFinder(int index, LayoutState state)
     {
-        azm entry = fontFile.ivc().qse().muq()[index];
+        LayoutOptions entry = fontFile.ivc().qse().muq()[index];
         switch (entry.qbb())
         {
             case 1:
-                return new bjq(entry, state);
+                return new ChildItemsBuilder(entry, state);
             case 2:
-                return new ayr(entry, state);
+                return new ChildItemsInitializer(entry, state);
             case 3:
-                return new aaj(entry, state);
+                return new AlternateBuilder(entry, state);
             case 4:
-                return new ew(entry, state);
+                return new Aspose.Xps.ChildCollectionBuilder(entry, state);
             case 5:
-                return new ea(entry, state, this);
+                return new ContextBuilder(entry, state, this);
             case 6:
-                return new btn(entry, state, this);
+                return new ChainContextBuilder(entry, state, this);
             default:
                 throw new CorruptDataException(string.Format(StringTable.Lookup(-823276922), entry.qbb()));
         }

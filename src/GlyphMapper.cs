@@ -60,7 +60,7 @@ sealed class GlyphMapper : CharMapBase2, ICharMap
   NamedToken token = glyph as NamedToken;
   if (token != null)
   {
-   return CodeTable().ToChar(token.Name());
+   return CodeTable().GetReplacement(token.GetName());
   }
   return '\0';
  }
@@ -70,7 +70,7 @@ sealed class GlyphMapper : CharMapBase2, ICharMap
  /// </summary>
  public CodePoint FindGlyphForChar ( char c )
  {
-  int count = CodeTable().CountNames(c);
+  int count = CodeTable().GetSourceLength(c);
   for (int i = 0; i < count; i++)
   {
    string name = CodeTable().Split(c, i);

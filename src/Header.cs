@@ -26,7 +26,7 @@ internal sealed partial class Header : GlyphTableBase
     }
     public CharMapBase3[] GetEntries(ushort platformId, ushort encodingId)
     {
-        this.puo();
+        this.EnsureLoaded();
         string key = this.BuildKey(platformId, encodingId);
         if (!this.entries.ContainsKey(key))
         {
@@ -42,7 +42,7 @@ internal sealed partial class Header : GlyphTableBase
     }
     public CharMapBase3 GetPrimary()
     {
-        this.puo();
+        this.EnsureLoaded();
         if (this.primary != null)
         {
             return this.primary;
@@ -121,16 +121,16 @@ internal sealed partial class Header : GlyphTableBase
         }
         return this.primary;
     }
-    internal override void dcf(BinaryInput input)
+    internal override void ReadHeader(BinaryInput input)
     {
-        base.dcf(input);
+        base.ReadHeader(input);
     }
-    internal override void Read(BinaryInput input)
+    internal override void ReadBody(BinaryInput input)
     {
-        base.Read(input);
-        if (!this.pum())
+        base.ReadBody(input);
+        if (!this.IsModified())
         {
-            input.crv((long)this.dxs());
+            input.crv((long)this.GetOffset());
             input.pli();
             CharMapBase3 subtable;
             ushort platformId, encodingId;
@@ -148,7 +148,7 @@ internal sealed partial class Header : GlyphTableBase
                 // Each subtable offset is measured from the table start. The reader returns to the
                 // saved record position afterward so that the next 12-byte record is read in
                 // order.
-                input.crv((long)(this.dxs() + offset));
+                input.crv((long)(this.GetOffset() + offset));
                 format = input.pli();
                 // Format numbers above 6 are followed by an extra 16-bit field, which is skipped
                 // here before the subtable is parsed.
@@ -204,7 +204,7 @@ internal sealed partial class Header : GlyphTableBase
                 // Records with unsupported formats are skipped without adding an entry.
                 if (subtable != null)
                 {
-                    subtable.caq(input);
+                    subtable.ReadTable(input);
                     entry = new Header.CmapEntry(platformId, encodingId, (int)format, this);
                     entry.subtable = subtable;
                     key = this.BuildKey(platformId, encodingId);
@@ -226,18 +226,18 @@ internal sealed partial class Header : GlyphTableBase
             {
                 if (entry.mrv() == 0 && entry.mrw() == 3 || (entry.mrv() == 1 && entry.mrw() == 0 || entry.mrv() == 3 && entry.mrw() == 1))
                 {
-                    entry.subtable.caq(first, second);
+                    entry.subtable.AddMapping(first, second);
                 }
             }
         }
     }
-    internal override void Write(out byte[] data, out uint length, out uint checksum)
+    internal override void Export(out byte[] data, out uint length, out uint checksum)
     {
-        if (this.pum())
+        if (this.IsModified())
         {
             using (System.IO.MemoryStream stream = new System.IO.MemoryStream())
             {
-                using (BigEndianWriter3 writer = new BigEndianWriter3(stream, true))
+                using (BigEndianWriter2 writer = new BigEndianWriter2(stream, true))
                 {
                     System.Collections.Generic.List<Header.CmapEntry> ordered = new System.Collections.Generic.List<Header.CmapEntry>();
                     // Only one entry per key can be written: SortedList.Add throws on a duplicate
@@ -256,30 +256,30 @@ internal sealed partial class Header : GlyphTableBase
                         ordered.Add(sorted[key]);
                     }
                     Header.CmapEntry[] list = ordered.ToArray();
-                    writer.eos((ushort)0);
-                    writer.eos((ushort)list.Length);
+                    writer.WriteUInt16((ushort)0);
+                    writer.WriteUInt16((ushort)list.Length);
                     int dataOffset = 0;
                     for (int i = 0; i < list.Length; i++)
                     {
                         list[i].msb();
-                        writer.eos(list[i].mrv());
-                        writer.eos(list[i].mrw());
+                        writer.WriteUInt16(list[i].mrv());
+                        writer.WriteUInt16(list[i].mrw());
                         // The header is 4 bytes, and there are 8 bytes per record. With 2 entries,
                         // the first offset is 20, and the second is 20 plus the first entry's data
                         // length.
-                        writer.eot((uint)(4 + list.Length * 8 + dataOffset));
+                        writer.WriteUInt32((uint)(4 + list.Length * 8 + dataOffset));
                         dataOffset += (int)list[i].dataLength;
                     }
                     for (int i = 0; i < list.Length; i++)
                     {
-                        writer.eos(list[i].data);
+                        writer.WriteBytes(list[i].data);
                     }
-                    this.dxr(writer, stream, out data, out length, out checksum);
+                    this.WriteBytes(writer, stream, out data, out length, out checksum);
                     return;
                 }
             }
         }
-        base.Write(out data, out length, out checksum);
+        base.Export(out data, out length, out checksum);
     }
     private string BuildKey(ushort platformId, ushort encodingId)
     {
@@ -301,12 +301,12 @@ internal sealed partial class Header : GlyphTableBase
         {
             this.primary = null;
         }
-        this.dxr(true);
+        this.SetModified(true);
         return true;
     }
     public Header.CmapEntryBase[] GetEntryList()
     {
-        this.puo();
+        this.EnsureLoaded();
         System.Collections.Generic.List<Header.CmapEntryBase> result = new System.Collections.Generic.List<Header.CmapEntryBase>();
         foreach (string key in this.entries.Keys)
         {

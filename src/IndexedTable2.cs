@@ -6,7 +6,7 @@ using System.Collections.Generic;
 internal sealed class IndexedTable2 : ShapeElement
 {
     private CmapTable2 header;
-    private List<CmapSubtable> subtables = new List<CmapSubtable>();
+    private List<LigatureSet> subtables = new List<LigatureSet>();
 
     internal IndexedTable2(long offset, int length) : base(offset, length)
     {
@@ -22,7 +22,7 @@ internal sealed class IndexedTable2 : ShapeElement
         return subtables.Count;
     }
 
-    public CmapSubtable this[int index]
+    public LigatureSet this[int index]
     {
         get
         {
@@ -30,7 +30,7 @@ internal sealed class IndexedTable2 : ShapeElement
         }
     }
 
-    public CmapSubtable[] GetEntries()
+    public LigatureSet[] GetEntries()
     {
         return subtables.ToArray();
     }
@@ -56,7 +56,7 @@ internal sealed class IndexedTable2 : ShapeElement
         header = BinaryRecord.ReadRecord<CmapTable2>(new CmapTable2((long)offset, (long)headerLength), input);
         for (int index = 0; index < subtableOffsets.Count; index++)
         {
-            subtables.Add(BinaryRecord.ReadRecord<CmapSubtable>(new CmapSubtable(offset, subtableOffsets[index]), input));
+            subtables.Add(BinaryRecord.ReadRecord<LigatureSet>(new LigatureSet(offset, subtableOffsets[index]), input));
         }
     }
 }

@@ -119,7 +119,7 @@ internal class LayerItem : ICloneable
 
 	public bool HasNoItems()
 	{
-		return Items().eyr().Count == 0;
+		return Items().GetItems().Count == 0;
 	}
 
 	/// <summary>
@@ -282,7 +282,7 @@ internal class LayerItem : ICloneable
 			double minTop;
 			double maxRight;
 			double maxBottom;
-			if (Items().eyr().Count == 0)
+			if (Items().GetItems().Count == 0)
 			{
 				minLeft = 0.0;
 				minTop = 0.0;
@@ -295,7 +295,7 @@ internal class LayerItem : ICloneable
 				maxBottom = double.MinValue;
 				minLeft = double.MaxValue;
 				minTop = double.MaxValue;
-				foreach (IGlyphItem item in Items().eyr())
+				foreach (IGlyphItem item in Items().GetItems())
 				{
 					// -2147483648 marks "no coordinate". Items other than points, arcs and curves,
 					// including GlyphBreak, are left out of the bounds.
@@ -311,13 +311,13 @@ internal class LayerItem : ICloneable
 					}
 					else if ((arc = (item as ArcSegment)) != null)
 					{
-						x = arc.mrh();
-						y = arc.mri();
+						x = arc.GetEndX();
+						y = arc.GetEndY();
 					}
 					else if ((curve = (item as CubicCurveNode)) != null)
 					{
-						x = curve.izu();
-						y = curve.izv();
+						x = curve.GetPoint3X();
+						y = curve.GetPoint3Y();
 					}
 					if (x != -2147483648.0 && y != -2147483648.0)
 					{
@@ -353,7 +353,7 @@ internal class LayerItem : ICloneable
 	/// </summary>
 	private void Translate(double dx, double dy)
 	{
-		foreach (IGlyphItem item in Items().eyr())
+		foreach (IGlyphItem item in Items().GetItems())
 		{
 			PointElement point;
 			ArcSegment arc;
@@ -366,29 +366,29 @@ internal class LayerItem : ICloneable
 			}
 			else if ((arc = (item as ArcSegment)) != null)
 			{
-				arc.mrh(arc.mrh() + dx);
-				arc.mri(arc.mri() + dy);
+				arc.SetEndX(arc.GetEndX() + dx);
+				arc.SetEndY(arc.GetEndY() + dy);
 			}
 			else if ((curve = (item as CubicCurveNode)) != null)
 			{
-				curve.izq(curve.izq() + dx);
-				curve.izr(curve.izr() + dy);
-				curve.izs(curve.izs() + dx);
-				curve.izt(curve.izt() + dy);
-				curve.izu(curve.izu() + dx);
-				curve.izv(curve.izv() + dy);
+				curve.SetPoint1X(curve.GetPoint1X() + dx);
+				curve.SetPoint1Y(curve.GetPoint1Y() + dy);
+				curve.SetPoint2X(curve.GetPoint2X() + dx);
+				curve.SetPoint2Y(curve.GetPoint2Y() + dy);
+				curve.SetPoint3X(curve.GetPoint3X() + dx);
+				curve.SetPoint3Y(curve.GetPoint3Y() + dy);
 			}
 			else if ((glyphBreak = (item as GlyphBreak)) != null)
 			{
-				glyphBreak.kvh(glyphBreak.kvh() + dx);
-				glyphBreak.kvi(glyphBreak.kvi() + dy);
+				glyphBreak.SetBreakX(glyphBreak.GetBreakX() + dx);
+				glyphBreak.SetBreakY(glyphBreak.GetBreakY() + dy);
 			}
 		}
 	}
 
 	private void Transform(AffineMatrix matrix)
 	{
-		foreach (IGlyphItem item in Items().eyr())
+		foreach (IGlyphItem item in Items().GetItems())
 		{
 			PointElement point;
 			ArcSegment arc;
@@ -404,27 +404,27 @@ internal class LayerItem : ICloneable
 			}
 			else if ((arc = (item as ArcSegment)) != null)
 			{
-				LayerItem.TransformPoint(arc.mrh(), arc.mri(), matrix, out x, out y);
-				arc.mrh(x);
-				arc.mri(y);
+				LayerItem.TransformPoint(arc.GetEndX(), arc.GetEndY(), matrix, out x, out y);
+				arc.SetEndX(x);
+				arc.SetEndY(y);
 			}
 			else if ((curve = (item as CubicCurveNode)) != null)
 			{
-				LayerItem.TransformPoint(curve.izq(), curve.izr(), matrix, out x, out y);
-				curve.izq(x);
-				curve.izr(y);
-				LayerItem.TransformPoint(curve.izs(), curve.izt(), matrix, out x, out y);
-				curve.izs(x);
-				curve.izt(y);
-				LayerItem.TransformPoint(curve.izu(), curve.izv(), matrix, out x, out y);
-				curve.izu(x);
-				curve.izv(y);
+				LayerItem.TransformPoint(curve.GetPoint1X(), curve.GetPoint1Y(), matrix, out x, out y);
+				curve.SetPoint1X(x);
+				curve.SetPoint1Y(y);
+				LayerItem.TransformPoint(curve.GetPoint2X(), curve.GetPoint2Y(), matrix, out x, out y);
+				curve.SetPoint2X(x);
+				curve.SetPoint2Y(y);
+				LayerItem.TransformPoint(curve.GetPoint3X(), curve.GetPoint3Y(), matrix, out x, out y);
+				curve.SetPoint3X(x);
+				curve.SetPoint3Y(y);
 			}
 			else if ((glyphBreak = (item as GlyphBreak)) != null)
 			{
-				LayerItem.TransformPoint(glyphBreak.kvh(), glyphBreak.kvi(), matrix, out x, out y);
-				glyphBreak.kvh(x);
-				glyphBreak.kvi(y);
+				LayerItem.TransformPoint(glyphBreak.GetBreakX(), glyphBreak.GetBreakY(), matrix, out x, out y);
+				glyphBreak.SetBreakX(x);
+				glyphBreak.SetBreakY(y);
 			}
 		}
 	}

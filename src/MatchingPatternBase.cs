@@ -59,14 +59,14 @@ internal abstract class MatchingPatternBase : IPositionFinder
     /// Compares the font's glyph index for each code point; backwards mode reads from begin towards
     /// lower indices.
     /// </summary>
-    internal static bool MatchSymbols(GlyphRun context, int begin, ushort[] glyphIndices, kn font, bool forward)
+    internal static bool MatchSymbols(GlyphRun context, int begin, ushort[] glyphIndices, DataBlock2 font, bool forward)
     {
         if (!FitsInRange(context, begin, glyphIndices.Length, forward))
             return false;
         for (int i = 0; i < glyphIndices.Length; i++)
         {
             CodePoint codePoint = (forward ? context.Glyphs()[begin + i] : context.Glyphs()[begin - i]).dgo();
-            int num = font.pty(codePoint);
+            int num = font.Map(codePoint);
             if (glyphIndices[i] != num)
             {
                 return false;
@@ -86,7 +86,7 @@ internal abstract class MatchingPatternBase : IPositionFinder
             CodePoint codePoint = (forward ? context.Glyphs()[begin + i] : context.Glyphs()[begin - i]).dgo();
             // Compares raw code points with the pattern instead of glyph indices.
             CodePoint expected = new CodePointRange(glyphIndices[i]);
-            if (codePoint != expected)
+            if (!codePoint.Equals(expected))
             {
                 return false;
             }
@@ -123,7 +123,7 @@ internal abstract class MatchingPatternBase : IPositionFinder
                 if (IsPastEnd(context, num, forward))
                     return false;
             }
-            if (context.GlyphAt(num).dgo() != new CodePointRange(glyphIndices[i]))
+            if (!context.GlyphAt(num).dgo().Equals(new CodePointRange(glyphIndices[i])))
             {
                 return false;
             }

@@ -23,16 +23,16 @@ internal sealed class MergedGeometry : LayerItem
 	internal LayerItem CreateMerged()
 	{
 		LayerItem layer = new LayerItem();
-		foreach (IGlyphItem item in Items().eyr())
+		foreach (IGlyphItem item in Items().GetItems())
 		{
-			layer.Items().eyr().Add(item);
+			layer.Items().GetItems().Add(item);
 		}
-		layer.lqy(MinX());
-		layer.UpdateEnvelope(MinY());
-		layer.lqy(Envelope());
-		layer.lqy(Zoom2());
-		layer.lra(OffsetXValue());
-		layer.lrb(OffsetYValue());
+		layer.SetMinX(MinX());
+		layer.SetMinY(MinY());
+		layer.SetEnvelope(Envelope());
+		layer.SetZoom2(Zoom2());
+		layer.SetOffsetXValue(OffsetXValue());
+		layer.SetOffsetYValue(OffsetYValue());
 		return layer;
 	}
 
@@ -46,7 +46,7 @@ internal sealed class MergedGeometry : LayerItem
 	/// readers do not build it twice; later changes to shapes are not picked up once merged is
 	/// true.
 	/// </summary>
-	internal override ObjectFactory Items()
+	internal override ObjectFactory GetSource()
 	{
 		if (!merged)
 		{
@@ -60,41 +60,41 @@ internal sealed class MergedGeometry : LayerItem
 					int indexCount = 0;
 					foreach (ResultPair item in GetShapes())
 					{
-						pointCount += ((AccumulatorBuffer)item.GetLeft().Items()).mkh;
-						indexCount += ((AccumulatorBuffer)item.GetLeft().Items()).mke;
+						pointCount += ((AccumulatorBuffer)item.GetLeft().GetSource()).PointCount;
+						indexCount += ((AccumulatorBuffer)item.GetLeft().GetSource()).ContourCount;
 					}
-					AccumulatorBuffer target = AccumulatorBuffer.mko();
-					target.mki = new double[pointCount];
-					target.mkj = new double[pointCount];
-					target.mkg = new byte[pointCount];
-					target.mkk = new bool[pointCount];
-					target.mkl = new bool[pointCount];
-					target.mkf = new ushort[indexCount];
+					AccumulatorBuffer target = AccumulatorBuffer.Create();
+					target.X = new double[pointCount];
+					target.Y = new double[pointCount];
+					target.Flags = new byte[pointCount];
+					target.TouchedX = new bool[pointCount];
+					target.TouchedY = new bool[pointCount];
+					target.EndPoints = new ushort[indexCount];
 					foreach (ResultPair item2 in GetShapes())
 					{
 						AffineMatrix matrix = item2.GetRight();
-						AccumulatorBuffer source = (AccumulatorBuffer)item2.GetLeft().Items();
-						for (int i = 0; i < source.mkh; i++)
+						AccumulatorBuffer source = (AccumulatorBuffer)item2.GetLeft().GetSource();
+						for (int i = 0; i < source.PointCount; i++)
 						{
 							// Each point is mapped through its shape's own matrix, so the merged
 							// buffer holds points already in shared coordinates.
-							matrix.lrm(source.mki[i], source.mkj[i], out double x, out double y);
-							target.mki[i + target.mkh] = x;
-							target.mkj[i + target.mkh] = y;
-							target.mkg[i + target.mkh] = source.mkg[i];
-							target.mkk[i + target.mkh] = source.mkk[i];
-							target.mkl[i + target.mkh] = source.mkl[i];
+							matrix.TransformPoint(source.X[i], source.Y[i], out double x, out double y);
+							target.X[i + target.PointCount] = x;
+							target.Y[i + target.PointCount] = y;
+							target.Flags[i + target.PointCount] = source.Flags[i];
+							target.TouchedX[i + target.PointCount] = source.TouchedX[i];
+							target.TouchedY[i + target.PointCount] = source.TouchedY[i];
 						}
-						for (int i = 0; i < source.mkf.Length; i++)
+						for (int i = 0; i < source.EndPoints.Length; i++)
 						{
 							// Indices are moved up by the number of points already copied, since
-							// mkh has not yet been increased for this shape. Example: a second
+							// PointCount has not yet been increased for this shape. Example: a second
 							// shape's index 0 after 5 earlier points becomes 5. The result is cast
 							// to ushort, so it wraps if the total passes 65535 points.
-							target.mkf[i + target.mke] = (ushort)(target.mkh + source.mkf[i]);
+							target.EndPoints[i + target.ContourCount] = (ushort)(target.PointCount + source.EndPoints[i]);
 						}
-						target.mkh += source.mkh;
-						target.mke += source.mke;
+						target.PointCount += source.PointCount;
+						target.ContourCount += source.ContourCount;
 					}
 					Source = target;
 					merged = true;

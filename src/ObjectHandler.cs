@@ -32,7 +32,7 @@ internal sealed class ObjectHandler : IPositionFinder
   public bool TryFind(GlyphRun run, ref int index)
   {
     // Try to find a final position for the first glyph of the sequence
-    if (!this.style.GetPosition().frw(run.GlyphAt(index).dgo()))
+    if (!this.style.GetPosition().ContainsCodePoint(run.GlyphAt(index).dgo()))
     {
       return false;
     }

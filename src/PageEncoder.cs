@@ -16,9 +16,9 @@ internal sealed class PageEncoder
 	public byte[] EncodePages(MetricsRecord record, RowData rows)
 	{
 		// One encoded byte array is collected per row.
-		bkh items = new bkh(rows.qak());
+		bkh items = new bkh(rows.GetOffsetSize());
 		int i;
-		for (i = 0; i < rows.qaj(); i++)
+		for (i = 0; i < rows.GetCount(); i++)
 		{
 			int index, i2;
 			rows.enu(i, out index, out i2);
@@ -27,7 +27,7 @@ internal sealed class PageEncoder
 			bay builder = new bay(generator, new ct(), true);
 			builder.lhu(record);
 			generator.mwl((IGlyphCommand)builder);
-			generator.haq(new GlyphRange(rows.qam(), index, i2));
+			generator.haq(new GlyphRange(rows.GetData(), index, i2));
 			// The buffer is rewound and closed before ToArray. A MemoryStream still returns its
 			// contents after Close.
 			builder.hec().Seek(0, SeekOrigin.Begin);

@@ -16,7 +16,7 @@ internal sealed class RangeCharMap : CharMapBase3
 	{
 	}
 
-	internal override void ReadRanges(BinaryInput input)
+	internal override void ReadTable(BinaryInput input)
 	{
 		// The first two values read are skipped; only the count and the ranges after them are
 		// kept.
@@ -33,7 +33,7 @@ internal sealed class RangeCharMap : CharMapBase3
 			list.Add(range);
 		}
 		ranges = list.ToArray();
-		base.ReadRanges(input);
+		base.ReadTable(input);
 	}
 
 	public override int GetGlyphIndex(char ch)

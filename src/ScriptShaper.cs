@@ -434,7 +434,7 @@ internal sealed partial class ScriptShaper
 
         if (a != ScriptShaper.ScriptCode.TeluScriptCode)
         {
-            throw new UnsupportedScriptException(string.Format(StringTable.Lookup(-823279455), a));
+            throw new ScriptException(string.Format(StringTable.Lookup(-823279455), a));
         }
 
         return ScriptShaper.TeluguTable;

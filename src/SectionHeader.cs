@@ -75,14 +75,14 @@ internal sealed partial class SectionHeader : GlyphTableBase, IActivatable
         return (SectionKind)value;
     }
 
-    internal override void ReadContent(BinaryInput factory)
+    internal override void ReadBody(BinaryInput factory)
     {
         // Only the three format exceptions below are swallowed; any other exception propagates to
         // the caller.
         try
         {
             // Move to start of the section and read the version number
-            factory.SetPosition((long)GetElementIndex());
+            factory.SetPosition((long)GetOffset());
             version = factory.GetRuleVersionNumber();
 
             // Read the keys of the referenced records
@@ -103,14 +103,14 @@ internal sealed partial class SectionHeader : GlyphTableBase, IActivatable
             if (keyPath != 0)
                 dataBlock = BinaryRecord.
                                         ReadRecord(new DataBlock2(
-                                                     GetElementIndex(), keyPath)
+                                                     GetOffset(), keyPath)
                                                     , factory);
 
             if (keyData != 0)
             {
                 indexBlock = BinaryRecord.
                                                    ReadRecord(new DataBlock2(
-                                                                 GetElementIndex(), keyData)
+                                                                 GetOffset(), keyData)
                                                                 , factory);
             }
 
@@ -118,7 +118,7 @@ internal sealed partial class SectionHeader : GlyphTableBase, IActivatable
             {
                 metaBlock = BinaryRecord.
                                                    ReadRecord(new MetaBlock(
-                                                                 GetElementIndex(), keyMeta)
+                                                                 GetOffset(), keyMeta)
                                                                 , factory);
             }
 
@@ -126,17 +126,17 @@ internal sealed partial class SectionHeader : GlyphTableBase, IActivatable
             {
                 tableBlock = BinaryRecord.
                                                  ReadRecord(new TableBlock(
-                                                              GetElementIndex(), keyClip)
+                                                              GetOffset(), keyClip)
                                                              , factory);
             }
 
-            base.ReadContent(factory);
+            base.ReadBody(factory);
             // Set only after every record and the base content are read; if one of the three
             // caught errors occurs, this stays false while blocks read before the failure remain
             // assigned.
             Loaded = true;
         }
-        catch (InvalidDataError)
+        catch (InvalidContentException)
         {
         }
         catch (CorruptDataException)

@@ -20,6 +20,6 @@ internal sealed class StoreSlot : TableBase2
 	internal override void ReadEntries(ushort a, BinaryInput b)
 	{
 		// Offset a is relative to the table's start, so the table offset is added.
-		store = BinaryRecord.ReadRecord<Handle<LayoutOptions>>(new Handle<LayoutOptions>(GetTableOffset() + a), b);
+		store = BinaryRecord.ReadRecord<Handle<LayoutOptions>>(new Handle<LayoutOptions>(GetOffset() + a), b);
 	}
 }

@@ -263,7 +263,7 @@ internal sealed class StyleLoader : StyleLoaderBase, IStyleVisitor
 
 	private static GlyphMapper MapperOf(FontFile3 font)
 	{
-		return (GlyphMapper)(object)font.GetMetrics();
+		return (GlyphMapper)(object)font.GetCharMap();
 	}
 
 	// apply metrics file entries

@@ -54,7 +54,7 @@ internal abstract class TableBase2 : GlyphTableBase, IActivatable
     internal override void ReadBody(BinaryInput binaryInput)
     {
         // The header is a four-byte scale then three UInt16 values, ten bytes in all.
-        binaryInput.Seek((long)GetSegmentOffset());
+        binaryInput.Seek((long)GetOffset());
         // These data errors are swallowed, leaving isLoaded false and fields read before the
         // failure still set.
         try
@@ -66,8 +66,8 @@ internal abstract class TableBase2 : GlyphTableBase, IActivatable
 
             // Offsets are relative to the segment start: segment offset 100 plus offset 8 reads at
             // 108.
-            firstTable = BinaryRecord.ReadRecord<TableSection2>(new TableSection2(GetSegmentOffset() + firstTableOffset), binaryInput);
-            secondTable = BinaryRecord.ReadRecord<RecordTable>(new RecordTable(GetSegmentOffset() + secondTableOffset), binaryInput);
+            firstTable = BinaryRecord.ReadRecord<TableSection2>(new TableSection2(GetOffset() + firstTableOffset), binaryInput);
+            secondTable = BinaryRecord.ReadRecord<RecordTable>(new RecordTable(GetOffset() + secondTableOffset), binaryInput);
 
             ReadEntries(tag, binaryInput);
 
@@ -76,7 +76,7 @@ internal abstract class TableBase2 : GlyphTableBase, IActivatable
             // Set only after every step succeeds, so IsActive stays false if any read throws.
             isLoaded = true;
         }
-        catch (InvalidDataError)
+        catch (InvalidContentException)
         {
         }
         catch (CorruptDataException)

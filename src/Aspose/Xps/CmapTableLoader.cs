@@ -19,7 +19,7 @@ namespace Aspose.Xps
             ushort searchIndex;
             int standardCode, expertCode;
             ushort candidate, rangeGlyph;
-            int glyphCount = font.GetCharStringIndex().koj().qaj();
+            int glyphCount = font.GetCharStringIndex().koj().GetCount();
             int rangeIndex, supplementIndex;
             byte format, encodingFormat, codeByte, firstCode, supplementCode;
             ushort sid;

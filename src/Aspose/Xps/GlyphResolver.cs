@@ -19,7 +19,7 @@ namespace Aspose.Xps
         /// </summary>
         public bool TryFind(GlyphRun run, ref int position)
         {
-            int index = fontFile.gog().qia(run.GlyphAt(position).dgo());
+            int index = fontFile.gog().IndexOf(run.GlyphAt(position).dgo());
             if (index == -1)
             {
                 return false;
@@ -34,7 +34,7 @@ namespace Aspose.Xps
             // instead of reading out of range.
             if (index > fontFile.qns() - 1)
             {
-                throw new InvalidTableException(string.Format(StringTable.Lookup(-823278176), fontFile.crk()));
+                throw new InvalidTableException(string.Format(StringTable.Lookup(-823278176), fontFile.Describe()));
             }
 
             run.Glyphs()[position] = new GlyphEntry(new CodePointRange(fontFile.qnt()[index]));

@@ -138,6 +138,8 @@ internal interface IPropertyBag {
 internal interface ITextSplitter {
 	string Split(char character, int count);
 	char Split(string text, int index);
+	int GetSourceLength(char character);
+	char GetReplacement(string text);
 }
 internal interface ITextSetter {
 	void SetPrimaryName(string name);

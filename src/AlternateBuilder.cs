@@ -1,0 +1,24 @@
+/// <summary>
+/// Builds the finders of an alternate substitution lookup, one per subtable.
+/// </summary>
+internal sealed class AlternateBuilder : ChangeTracker
+{
+    internal AlternateBuilder(LayoutOptions options, LayoutState state) : base(options, state)
+    {
+    }
+
+    protected override void CreateSubtables()
+    {
+        fza = new IPositionFinder[fyy.qbd().Count];
+        for (int i = 0; i < fyy.qbd().Count; i++)
+        {
+            TableSection section = fyy.qbd()[i] as TableSection;
+            // The first subtable of another kind aborts the build.
+            if (section == null)
+            {
+                throw new InvalidTableException(string.Format(StringTable.Lookup(-823277914), fyy.qbb()));
+            }
+            fza[i] = new AlternateFinder(section);
+        }
+    }
+}

@@ -1,0 +1,35 @@
+/// <summary>
+/// The glyph tables of a compact font: the charstrings index, the font dictionary selector and
+/// the charset.
+/// </summary>
+internal sealed class CharStringIndex
+{
+    private readonly RowData charStrings = new RowData();
+    private readonly TableSink selector = new TableSink();
+    private readonly CffCharset charset = new CffCharset();
+
+    public CharStringIndex()
+    {
+    }
+
+    /// <summary>
+    /// The charstrings index: one charstring per glyph.
+    /// </summary>
+    public RowData koj()
+    {
+        return charStrings;
+    }
+
+    /// <summary>
+    /// The font dictionary selector.
+    /// </summary>
+    public TableSink rlf()
+    {
+        return selector;
+    }
+
+    public CffCharset rlh()
+    {
+        return charset;
+    }
+}

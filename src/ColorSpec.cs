@@ -1,0 +1,16 @@
+/// <summary>
+/// One subroutine of a Type 1 font: its charstring bytes.
+/// </summary>
+internal sealed class ColorSpec
+{
+    private byte[] data;
+
+    public ColorSpec()
+    {
+    }
+
+    public void SetData(byte[] value)
+    {
+        data = value;
+    }
+}

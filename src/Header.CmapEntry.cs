@@ -1,0 +1,29 @@
+internal sealed partial class Header
+{
+    private sealed partial class CmapEntry
+    {
+        /// <summary>
+        /// Platform ID of the entry, the one its subtable was made with.
+        /// </summary>
+        public ushort mrv()
+        {
+            return subtable.qgx();
+        }
+
+        /// <summary>
+        /// Encoding ID of the entry.
+        /// </summary>
+        public ushort mrw()
+        {
+            return subtable.fmh();
+        }
+
+        /// <summary>
+        /// Writes the subtable into data, and its length into dataLength, for the table's writer.
+        /// </summary>
+        public void msb()
+        {
+            subtable.Serialize(out data, out dataLength);
+        }
+    }
+}

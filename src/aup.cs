@@ -1,0 +1,7 @@
+/// <summary>
+/// Listens for a change of a font that carries no data.
+/// </summary>
+internal interface aup
+{
+    void keb(object source);
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Listens for a change of a font that comes with event data.
+/// </summary>
+internal interface xq
+{
+    void fxq(object source, ans change);
+}
