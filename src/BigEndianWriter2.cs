@@ -65,6 +65,38 @@ internal sealed class BigEndianWriter2 : IDisposable
         stream.WriteByte(value);
     }
 
+    public void Write(short value)
+    {
+        WriteUInt16((ushort)value);
+    }
+
+    public void Write(ushort value)
+    {
+        WriteUInt16(value);
+    }
+
+    /// <summary>
+    /// Writes the value as a 2.14 fixed-point number (a signed 16-bit count of 1/16384), the form
+    /// of the scale values in a font's glyph data; e.g. 1.0 gives 0x4000 and -0.5 gives 0xE000.
+    /// </summary>
+    public void Write(double value)
+    {
+        WriteUInt16((ushort)(short)Math.Round(value * 16384.0));
+    }
+
+    public void Write(byte[] data)
+    {
+        WriteBytes(data);
+    }
+
+    /// <summary>
+    /// Writes the first count bytes of the array.
+    /// </summary>
+    public void Write(byte[] data, int count)
+    {
+        stream.Write(data, 0, count);
+    }
+
     public void WriteUInt32(uint value)
     {
         stream.WriteByte((byte)(value >> 24));

@@ -61,7 +61,7 @@ internal sealed class BlockStreamWriter : GlyfTable
 
             using (MemoryStream stream = new MemoryStream())
             {
-                using (BigEndianWriter3 writer = new BigEndianWriter3(stream, true))
+                using (BigEndianWriter2 writer = new BigEndianWriter2(stream, true))
                 {
                     byte[] buffer = new byte[256];
                     // The loop runs over every loca entry and skips unselected ones, keeping

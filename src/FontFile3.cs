@@ -3,6 +3,7 @@ using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using System.Text;
 using System.IO;
+using Aspose.Xps;
 
 internal abstract class FontFile3 : agu
 {
@@ -29,7 +30,7 @@ internal abstract class FontFile3 : agu
         // exception.
         try
         {
-            return StyleLoaderBase.hvt(paramFontOp.GetFontType()).hvs(paramFontOp);
+            return StyleLoaderBase.hvt(paramFontOp.GetFontType()).Load(paramFontOp);
         }
         catch (Exception ex)
         {
@@ -94,8 +95,8 @@ internal abstract class FontFile3 : agu
     /// <returns>Font representation</returns>
     public static FontFile3 CreateEmpty(FontKind paramType)
     {
-        // Only FontKind.rwm is supported; any other kind throws fm.
-        if (paramType == FontKind.rwm)
+        // Only FontKind.TTF is supported; any other kind throws fm.
+        if (paramType == FontKind.TTF)
         {
             return FontFile2.rao();
         }
@@ -110,7 +111,7 @@ internal abstract class FontFile3 : agu
     /// <returns>Font representation.</returns>
     public static FontFile3 CreateDerived(FontKind fontType, FontFile3 fontFrom, FlagHolder2 converter)
     {
-        if (fontType == FontKind.rwm)
+        if (fontType == FontKind.TTF)
         {
             return FontFile2.ivb(fontFrom, converter);
         }
@@ -140,7 +141,7 @@ internal abstract class FontFile3 : agu
     /// </summary>
     public virtual FontFile3 ConvertTo(FontKind paramType)
     {
-        if (paramType == FontKind.rwm)
+        if (paramType == FontKind.TTF)
         {
             FontFile2 fontTarget = new FontFile2();
             FontFile2 fontSrc = (FontFile2)this;
@@ -149,14 +150,14 @@ internal abstract class FontFile3 : agu
             Dictionary<ushort, int> glyphMap = new Dictionary<ushort, int>();
             // The loop starts at glyph 1, so glyph 0 is not copied by this loop; each glyph is
             // added and its character mapping moved to the new index.
-            for (int i = 1; i < fontSrc.ivc().qsk().ppc(); i++)
+            for (int i = 1; i < fontSrc.Maxp().GetCount(); i++)
             {
                 CodePointRange glyphIndex = new CodePointRange(i);
                 LayerItem glyph = fontSrc.GetGlyph(glyphIndex);
-                char uni_value = this.dih().dtd(glyphIndex);
+                char uni_value = this.GetCharMap().GetCharFromGlyph(glyphIndex);
 
                 ushort outglyph = fontTarget.ivb(glyph);
-                ((FontFile3)fontTarget).dih().dtd(outglyph, uni_value);
+                ((FontFile3)fontTarget).GetCharMap().SetGlyphIndex(outglyph, uni_value);
                 // Add throws if ivb returns the same output index twice.
                 glyphMap.Add(outglyph, i);
             }
@@ -190,7 +191,7 @@ internal abstract class FontFile3 : agu
 
         for (int i = 0; i < tidyUnicode.Length; i++)
         {
-            tidyGlyphs[i] = dih().dtd(tidyUnicode[i]);
+            tidyGlyphs[i] = GetCharMap().GetGlyph(tidyUnicode[i]);
         }
 
         return tidyGlyphs;

@@ -116,14 +116,14 @@ internal class GlyfTable : GlyphTableBase
         {
             int depth = 0;
             ReadGlyph(input, index, out item, ref depth);
-            item.SetUnitsPerEm((int)Font().Head().UnitsPerEm());
+            item.SetZoom2((int)Font().Head().UnitsPerEm());
         }
         catch (EndOfStreamException ex)
         {
             NoOpLogger.Log(string.Format(StringTable.Lookup(-823276392), index, ex.ToString()));
             item = new LayerItem();
-            item.SetUnitsPerEm((int)Font().Head().UnitsPerEm());
-            item.SetFlag(GlyphFlag.Empty); // let it be empty glyph
+            item.SetZoom2((int)Font().Head().UnitsPerEm());
+            item.SetSymbol2(GlyphFlag.Empty); // let it be empty glyph
         }
         finally
         {
@@ -227,7 +227,7 @@ internal class GlyfTable : GlyphTableBase
 
                 if (depth >= 50)
                 {
-                    item.SetFlag(GlyphFlag.Empty);
+                    item.SetSymbol2(GlyphFlag.Empty);
                 }
             }
         }
@@ -241,8 +241,8 @@ internal class GlyfTable : GlyphTableBase
 
         item.SetMinX(bearing);
         item.SetMinY(minY);
-        item.SetOffsetX(advance);
-        item.SetOffsetY(offsetY);
+        item.SetOffsetXValue(advance);
+        item.SetOffsetYValue(offsetY);
         item.SetEnvelope(bounds);
     }
 
@@ -591,7 +591,7 @@ internal class GlyfTable : GlyphTableBase
 
                 try
                 {
-                    using (BigEndianWriter3 writer = new BigEndianWriter3(stream))
+                    using (BigEndianWriter2 writer = new BigEndianWriter2(stream))
                     {
                         writer.Write((short)-1);
                         writer.Write((short)item.Envelope().Left);
@@ -701,7 +701,7 @@ internal class GlyfTable : GlyphTableBase
 
                 try
                 {
-                    using (BigEndianWriter3 writer = new BigEndianWriter3(stream))
+                    using (BigEndianWriter2 writer = new BigEndianWriter2(stream))
                     {
                         if (contours.Count > 0)
                         {
@@ -1005,7 +1005,7 @@ internal class GlyfTable : GlyphTableBase
 
         using (MemoryStream stream = new MemoryStream())
         {
-            using (var writer = new BigEndianWriter3(stream, true))
+            using (var writer = new BigEndianWriter2(stream, true))
             {
                 foreach (var glyph in encodedGlyphs)
                 {
@@ -1024,7 +1024,7 @@ internal class GlyfTable : GlyphTableBase
         MemoryStream stream = new MemoryStream();
         try
         {
-            using (BigEndianWriter3 writer = new BigEndianWriter3(stream, true))
+            using (BigEndianWriter2 writer = new BigEndianWriter2(stream, true))
             {
                 foreach (byte[] glyph in encodedGlyphs)
                 {

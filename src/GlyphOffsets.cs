@@ -5,11 +5,29 @@ using System.Collections.Generic;
 /// </summary>
 internal sealed class GlyphOffsets
 {
-    private readonly List<uint> values = new List<uint>();
+    private readonly List<uint> values;
+
+    public GlyphOffsets()
+    {
+        values = new List<uint>();
+    }
+
+    /// <summary>
+    /// An empty list with room for the given number of offsets.
+    /// </summary>
+    public GlyphOffsets(int capacity)
+    {
+        values = new List<uint>(capacity);
+    }
 
     public uint Get(int index)
     {
         return values[index];
+    }
+
+    public void Set(int index, uint value)
+    {
+        values[index] = value;
     }
 
     public int Count()

@@ -10,33 +10,33 @@ internal static class JumpResolver
     {
         int result = 0;
         // With no source the result is 0.
-        if (slide.ivc().qsp() == null)
+        if (slide.Hmtx() == null)
         {
             return result;
         }
 
         // When there is exactly one entry, it is used for every index.
-        if (slide.ivc().qsp().jct().jcx() == 1)
+        if (slide.Hmtx().Records().Count() == 1)
         {
-            result = slide.ivc().qsp().jct().jcx(0).jcu;
+            result = slide.Hmtx().Records().Get(0).Advance;
         }
-        else if (i <= slide.ivc().qsp().jct().jcx() - 1)
+        else if (i <= slide.Hmtx().Records().Count() - 1)
         {
-            result = slide.ivc().qsp().jct().jcx(i).jcu;
+            result = slide.Hmtx().Records().Get(i).Advance;
         }
         else
         {
             // Past the listed entries, indices below the count use a shared fallback. Higher ones
             // use another source, or 0 when that source is null.
-            if (i < slide.ivc().qsk().ppc())
+            if (i < slide.Maxp().GetCount())
             {
-                result = slide.ivc().qsp().rec();
+                result = slide.Hmtx().LastAdvance();
             }
             else
             {
-                if (slide.ivc().qso() != null)
+                if (slide.Hhea() != null)
                 {
-                    result = slide.ivc().qso().kzq();
+                    result = slide.Hhea().DefaultAdvance();
                 }
             }
         }

@@ -25,6 +25,30 @@ internal class LayerItem : ICloneable
 		}
 
 		/// <summary>
+		/// The face the glyph was read from.
+		/// </summary>
+		public FontFace Face()
+		{
+			return fontFace;
+		}
+
+		/// <summary>
+		/// The glyph as it was stored in its face, or null.
+		/// </summary>
+		public byte[] Data()
+		{
+			return data;
+		}
+
+		/// <summary>
+		/// The glyph of the face.
+		/// </summary>
+		public CodePoint Code()
+		{
+			return codePoint;
+		}
+
+		/// <summary>
 		/// Copies the byte array but shares fontFace and codePoint with the original.
 		/// </summary>
 		public object Clone()

@@ -62,7 +62,7 @@ internal sealed class LazyDataBlock : GlyphTableBase
         if (IsModified())
         {
             using (MemoryStream stream = new MemoryStream())
-            using (BigEndianWriter3 writer = new BigEndianWriter3(stream, true))
+            using (BigEndianWriter2 writer = new BigEndianWriter2(stream, true))
             {
                 if (data != null)
                 {

@@ -2,7 +2,7 @@
 /// The 'loca' table of a TrueType font: where each glyph starts in 'glyf', one offset more than
 /// there are glyphs so that the last glyph ends at the last offset.
 /// </summary>
-internal sealed class LocaOffsetTable : GlyphTableBase
+internal class LocaOffsetTable : GlyphTableBase
 {
     private readonly GlyphOffsets offsets = new GlyphOffsets();
 
@@ -10,7 +10,7 @@ internal sealed class LocaOffsetTable : GlyphTableBase
     {
     }
 
-    public GlyphOffsets Offsets()
+    internal virtual GlyphOffsets Offsets()
     {
         EnsureLoaded();
         return offsets;
