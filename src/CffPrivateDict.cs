@@ -7,4 +7,14 @@ internal sealed class CffPrivateDict
     /// Advance width of a glyph whose charstring gives none.
     /// </summary>
     public double gdu;
+
+    /// <summary>
+    /// The width a charstring's leading width operand is added to.
+    /// </summary>
+    public double NominalWidth;
+
+    /// <summary>
+    /// The local subroutines, called by index from the charstrings of this dictionary.
+    /// </summary>
+    public RowData Subrs = new RowData();
 }

@@ -7,6 +7,7 @@ internal sealed class CharStringIndex
     private readonly RowData charStrings = new RowData();
     private readonly TableSink selector = new TableSink();
     private readonly CffCharset charset = new CffCharset();
+    private readonly RowData globalSubrs = new RowData();
 
     public CharStringIndex()
     {
@@ -31,5 +32,13 @@ internal sealed class CharStringIndex
     public CffCharset rlh()
     {
         return charset;
+    }
+
+    /// <summary>
+    /// The global subroutines, shared by the charstrings of every font dictionary.
+    /// </summary>
+    public RowData GetGlobalSubrs()
+    {
+        return globalSubrs;
     }
 }
