@@ -170,18 +170,18 @@ internal static class BinaryHelpers
 
 	public static bool TrySetEntry(FontFile2 font, int index, double value)
 	{
-		if (font.Tables().MetricsTable() == null)
+		if (font.Hmtx() == null)
 		{
 			return false;
 		}
 		// An index past the last entry returns false with no change.
-		if (index <= font.Tables().MetricsTable().Entries().Count() - 1)
+		if (index <= font.Hmtx().Records().Count() - 1)
 		{
 			// The first field is replaced with value truncated to ushort; the second is kept. The
 			// table is then marked modified.
-			LocaRecord record = new LocaRecord((ushort)value, font.Tables().MetricsTable().Entries().Get(index).Value);
-			font.Tables().MetricsTable().Entries().Set(index, record);
-			font.Tables().MetricsTable().SetModified(true);
+			HorizontalMetrics.LocaRecord record = new HorizontalMetrics.LocaRecord((ushort)value, font.Hmtx().Records().Get(index).Bearing);
+			font.Hmtx().Records().Items()[index] = record;
+			font.Hmtx().SetModified(true);
 			return true;
 		}
 		return false;
@@ -189,10 +189,10 @@ internal static class BinaryHelpers
 
 	public static StyleFlags GetLayoutInfo(FontFile2 font)
 	{
-		InfoTable table = font.Tables().InfoTable();
+		Os2Table table = font.Os2();
 		if (table != null)
 		{
-			return new StyleFlags(table.Flags());
+			return new StyleFlags(table.fsType);
 		}
 		// A missing info table yields default flags.
 		return new StyleFlags();
@@ -200,12 +200,12 @@ internal static class BinaryHelpers
 
 	public static bool HasDefaultLayout(FontFile2 font)
 	{
-		InfoTable table = font.Tables().InfoTable();
+		Os2Table table = font.Os2();
 		if (table == null)
 		{
 			return true;
 		}
-		uint flags = table.Flags();
+		uint flags = table.fsType;
 		// Only flag values 0 and 8 count as the default layout; a missing table also counts.
 		return flags == 0u || flags == 8u;
 	}

@@ -59,7 +59,7 @@ internal sealed class ChildNode : IPositionFinder
         int next = position + 1;
         foreach (ushort component in components)
         {
-            while (next < run.GlyphCount() && BinaryHelpers.EvaluateCondition(run.GlyphAt(next).dgo(), run.Font().ivc().qsf(), options, options.qbc()))
+            while (next < run.GlyphCount() && BinaryHelpers.EvaluateCondition(run.GlyphAt(next).dgo(), run.Font().Gdef(), options, options.qbc()))
             {
                 next++;
             }

@@ -146,7 +146,7 @@ internal abstract class FontFile3 : agu
             FontFile2 fontTarget = new FontFile2();
             FontFile2 fontSrc = (FontFile2)this;
             fontTarget.SetVendor(fontSrc.GetPostScriptName());
-            fontTarget.SetName(this.dih());
+            fontTarget.SetName(this.GetCultureName());
             Dictionary<ushort, int> glyphMap = new Dictionary<ushort, int>();
             // The loop starts at glyph 1, so glyph 0 is not copied by this loop; each glyph is
             // added and its character mapping moved to the new index.
@@ -214,4 +214,12 @@ internal abstract class FontFile3 : agu
     public abstract void SetDescription(CultureRegistry paramMetrics);
     public abstract LayerItem GetGlyph(CodePoint paramGlyphIndex);
     public abstract double GetKerning(string paramMetricskey, double paramDefaultValue);
+
+    /// <summary>
+    /// The revision the font gives itself; 0 for a kind that records none.
+    /// </summary>
+    public virtual double GetRevision()
+    {
+        return 0d;
+    }
 }

@@ -28,18 +28,18 @@ internal sealed class FontReaderFactory : IFinderFactory, IWriterFactory
         if (state == default(LayoutState))
         {
             if (firstWriter == null)
-                firstWriter = new FeatureWriter(fontFile.ivc().hfy().rll(), state, this);
+                firstWriter = new FeatureWriter(fontFile.Gpos().GetSecondTable(), state, this);
             return firstWriter;
         }
         if (secondWriter == null)
-            secondWriter = new FeatureWriter(fontFile.ivc().qse().rll(), state, this);
+            secondWriter = new FeatureWriter(fontFile.Gsub().GetSecondTable(), state, this);
         return secondWriter;
     }
 
     private IExtendedFinder CreateFirstFinder(int index, LayoutState state)
     {
         // The index must be within the lookup list; the subtable type code chooses the reader.
-        LayoutOptions entry = fontFile.ivc().hfy().ihi()[index];
+        LayoutOptions entry = fontFile.Gpos().GetStore()[index];
         switch (entry.qbb())
         {
             case 1:
@@ -60,7 +60,7 @@ internal sealed class FontReaderFactory : IFinderFactory, IWriterFactory
 
     private IExtendedFinder CreateSecondFinder(int index, LayoutState state)
     {
-        LayoutOptions entry = fontFile.ivc().qse().muq()[index];
+        LayoutOptions entry = fontFile.Gsub().GetStore()[index];
         switch (entry.qbb())
         {
             case 1:

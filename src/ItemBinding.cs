@@ -28,7 +28,7 @@ internal sealed class ItemBinding : IPositionFinder
         }
 
         int previous = position - 1;
-        while (previous >= 0 && BinaryHelpers.EvaluateCondition(run.GlyphAt(previous).dgo(), run.Font().ivc().qsf(), options, options.qbc()))
+        while (previous >= 0 && BinaryHelpers.EvaluateCondition(run.GlyphAt(previous).dgo(), run.Font().Gdef(), options, options.qbc()))
         {
             previous--;
         }

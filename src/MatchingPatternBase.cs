@@ -27,7 +27,7 @@ internal abstract class MatchingPatternBase : IPositionFinder
         int num2 = 0;
         while (num < length && offset < context.GlyphCount())
         {
-            while (BinaryHelpers.EvaluateCondition(context.GlyphAt(offset).dgo(), context.Font().ivc().qsf(), this.context, this.context.qbc()))
+            while (BinaryHelpers.EvaluateCondition(context.GlyphAt(offset).dgo(), context.Font().Gdef(), this.context, this.context.qbc()))
             {
                 offset = offset + 1;
                 // Reaching the end while skipping ends the match early, still with true.
@@ -112,7 +112,7 @@ internal abstract class MatchingPatternBase : IPositionFinder
         }
         for (int i = 0; i < glyphIndices.Length; i++)
         {
-            while (BinaryHelpers.EvaluateCondition(context.GlyphAt(num).dgo(), context.Font().ivc().qsf(), contextSettings, rulebook))
+            while (BinaryHelpers.EvaluateCondition(context.GlyphAt(num).dgo(), context.Font().Gdef(), contextSettings, rulebook))
             {
                 if (!addedToStack)
                     addedToStack = true;

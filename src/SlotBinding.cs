@@ -28,7 +28,7 @@ internal sealed class SlotBinding : IPositionFinder
         }
 
         int next = position + 1;
-        while (next < run.GlyphCount() && BinaryHelpers.EvaluateCondition(run.GlyphAt(next).dgo(), run.Font().ivc().qsf(), options, options.qbc()))
+        while (next < run.GlyphCount() && BinaryHelpers.EvaluateCondition(run.GlyphAt(next).dgo(), run.Font().Gdef(), options, options.qbc()))
         {
             next++;
         }
