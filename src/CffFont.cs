@@ -332,7 +332,7 @@ internal class CffFont : FontFile3
         return totalAdvanceWidth * size / 1000d;
     }
 
-    private static FontStyleFlags ParseStyleFlags(string fontName)
+    internal static FontStyleFlags ParseStyleFlags(string fontName)
     {
         FontStyleFlags flags = 0;
 

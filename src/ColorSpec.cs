@@ -9,6 +9,11 @@ internal sealed class ColorSpec
     {
     }
 
+    public byte[] GetData()
+    {
+        return data;
+    }
+
     public void SetData(byte[] value)
     {
         data = value;

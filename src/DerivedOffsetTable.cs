@@ -20,6 +20,7 @@ internal sealed class DerivedOffsetTable : LocaOffsetTable, xq, aup, aim
             table.Add(0);
         }
         this.original = original;
+        SetModified(true);
     }
 
     /// <summary>

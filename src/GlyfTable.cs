@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 
-internal class GlyfTable : GlyphTableBase
+internal class GlyfTable : GlyphTableBase, IGlyphLoader
 {
     List<byte[]> encodedGlyphs = new List<byte[]>();
     Dictionary<string, ushort> glyphIndices = new Dictionary<string, ushort>();

@@ -475,7 +475,7 @@ internal sealed class GlyphPathBuilder : IGlyphCommand
         }
     }
 
-    private static IGlyphItem Translate(IGlyphItem item, double dx, double dy)
+    internal static IGlyphItem Translate(IGlyphItem item, double dx, double dy)
     {
         PointElement point;
         ArcSegment line;

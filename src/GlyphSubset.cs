@@ -26,4 +26,12 @@ internal sealed class GlyphSubset
     {
         return glyphs;
     }
+
+    /// <summary>
+    /// Whether the glyph with the index is in the subset.
+    /// </summary>
+    public bool siu(int glyph)
+    {
+        return glyphs.Contains(glyph);
+    }
 }

@@ -5,13 +5,63 @@ using System.Collections.Generic;
 /// glyphs ('hhea' says how many), then only a bearing for each further glyph, which takes the
 /// last advance.
 /// </summary>
-internal sealed class HorizontalMetrics : GlyphTableBase
+internal sealed class HorizontalMetrics : GlyphTableBase, IMetricsProvider
 {
     private readonly RecordList records = new RecordList();
     private short[] bearings = new short[0];
 
     internal HorizontalMetrics(FontFace face, uint checksum, uint offset, uint length) : base(face, checksum, offset, length)
     {
+    }
+
+    /// <summary>
+    /// The metrics of a font made in memory, with no glyphs yet.
+    /// </summary>
+    internal HorizontalMetrics(FontFileInfo info, FontFile2 file) : base(info, file)
+    {
+    }
+
+    /// <summary>
+    /// The advance of the glyph: its own record's, or the last record's for a glyph past the
+    /// records.
+    /// </summary>
+    public ushort GetAdvance(int glyph)
+    {
+        EnsureLoaded();
+        if (glyph >= 0 && glyph < records.Count())
+        {
+            return records.Get(glyph).Advance;
+        }
+        return LastAdvance();
+    }
+
+    /// <summary>
+    /// A table read from a file and not changed is written as it stands there; otherwise the
+    /// records and then the lone bearings are written.
+    /// </summary>
+    internal override void Export(out byte[] data, out uint length, out uint checksum)
+    {
+        if (Source() != null && !IsModified())
+        {
+            base.Export(out data, out length, out checksum);
+            return;
+        }
+        using (System.IO.MemoryStream stream = new System.IO.MemoryStream())
+        {
+            using (BigEndianWriter2 writer = new BigEndianWriter2(stream, false))
+            {
+                foreach (LocaRecord record in Records().Items())
+                {
+                    writer.WriteUInt16(record.Advance);
+                    writer.Write(record.Bearing);
+                }
+                foreach (short bearing in Bearings())
+                {
+                    writer.Write(bearing);
+                }
+                WriteBytes(writer, stream, out data, out length, out checksum);
+            }
+        }
     }
 
     public RecordList Records()

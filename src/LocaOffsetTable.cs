@@ -10,6 +10,46 @@ internal class LocaOffsetTable : GlyphTableBase
     {
     }
 
+    /// <summary>
+    /// The loca of a font made in memory, with no offsets yet.
+    /// </summary>
+    internal LocaOffsetTable(FontFileInfo info, FontFile2 file) : base(info, file)
+    {
+    }
+
+    /// <summary>
+    /// A table read from a file and not changed is written as it stands there; otherwise each
+    /// offset is written in the form the font's 'head' gives, short offsets halved.
+    /// </summary>
+    internal override void Export(out byte[] data, out uint length, out uint checksum)
+    {
+        if (Source() != null && !IsModified())
+        {
+            base.Export(out data, out length, out checksum);
+            return;
+        }
+        bool longOffsets = Font().Head().IndexToLocFormat() == 1;
+        using (System.IO.MemoryStream stream = new System.IO.MemoryStream())
+        {
+            using (BigEndianWriter2 writer = new BigEndianWriter2(stream, false))
+            {
+                GlyphOffsets offsets = Offsets();
+                for (int i = 0; i < offsets.Count(); i++)
+                {
+                    if (longOffsets)
+                    {
+                        writer.WriteUInt32(offsets.Get(i));
+                    }
+                    else
+                    {
+                        writer.WriteUInt16((ushort)(offsets.Get(i) / 2u));
+                    }
+                }
+                WriteBytes(writer, stream, out data, out length, out checksum);
+            }
+        }
+    }
+
     internal virtual GlyphOffsets Offsets()
     {
         EnsureLoaded();

@@ -20,6 +20,11 @@ internal sealed class TagEntry
         name = value;
     }
 
+    public byte[] GetData()
+    {
+        return data;
+    }
+
     public void SetData(byte[] value)
     {
         data = value;
