@@ -34,7 +34,7 @@ internal sealed class CharsetTable : CharMapBase2, ICharMap
                 if (mapping == null)
                 {
                     CmapMapping result = new CmapMapping();
-                    ContentSource source = font.GetRasterizer().GetSources()[0].Source();
+                    FontData source = font.GetRasterizer().GetSources()[0].Source();
                     Stream stream = source.OpenStream();
                     try
                     {

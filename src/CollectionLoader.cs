@@ -16,7 +16,7 @@ internal sealed class CollectionLoader : FontLoader
 
     public FontFile4[] LoadFontFiles()
     {
-        ContentSource source = new FileContentSource(path);
+        FontData source = new StringFontSource(path);
         TrueTypeParser parser = new TrueTypeParser();
         List<FontFile4> fonts = new List<FontFile4>();
         using (Stream stream = source.OpenStream())

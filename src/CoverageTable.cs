@@ -1,8 +1,8 @@
 internal sealed class CoverageTable : BinaryRecord
 {
 	private ushort[] glyphIds;
-	private TableOwner owner;
-	internal CoverageTable(long baseOffset, long relativeOffset, TableOwner owner) : base(baseOffset, relativeOffset)
+	private BinaryRecord owner;
+	internal CoverageTable(long baseOffset, long relativeOffset, BinaryRecord owner) : base(baseOffset, relativeOffset)
 	{
 		this.owner = owner;
 	}

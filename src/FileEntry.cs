@@ -5,15 +5,15 @@ class FileEntry
 {
  string fileName;
  string extension;
- ContentSource source;
+ FontData source;
  long size;
- public FileEntry ( ContentSource source ) : this(null, null, source, 0L)
+ public FileEntry ( FontData source ) : this(null, null, source, 0L)
  {
  }
- public FileEntry ( string extension, ContentSource source ) : this(null, extension, source, 0L)
+ public FileEntry ( string extension, FontData source ) : this(null, extension, source, 0L)
  {
  }
- public FileEntry ( string extension, ContentSource source, long size ) : this(null, extension, source, size)
+ public FileEntry ( string extension, FontData source, long size ) : this(null, extension, source, size)
  {
  }
  /// <summary>
@@ -22,13 +22,13 @@ class FileEntry
  public FileEntry ( System.IO.FileInfo file ) : this(file.Name, file.Extension.TrimStart(new char[]
  {
   '.'
- }), new FileContentSource(file.FullName), 0L)
+ }), new StringFontSource(file.FullName), 0L)
  {
  }
- FileEntry ( string fileName, string extension, ContentSource source ) : this(fileName, extension, source, 0L)
+ FileEntry ( string fileName, string extension, FontData source ) : this(fileName, extension, source, 0L)
  {
  }
- FileEntry ( string fileName, string extension, ContentSource source, long size )
+ FileEntry ( string fileName, string extension, FontData source, long size )
  {
   this.size = size;
   // Null or empty names are kept as given; others are lowercased with the current culture.
@@ -44,7 +44,7 @@ class FileEntry
  {
   return extension;
  }
- public ContentSource Source ( )
+ public FontData Source ( )
  {
   return source;
  }

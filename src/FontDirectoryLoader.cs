@@ -39,7 +39,7 @@ internal sealed class FontDirectoryLoader : FontLoader
 						}
 						if (string.Compare(extension, KeyNames.GetSecondKey(), true) == 0 || string.Compare(extension, KeyNames.GetFirstKey(), true) == 0)
 						{
-							ContentSource source = new FileContentSource(files[index]);
+							FontData source = new StringFontSource(files[index]);
 							TrueTypeParser parser = new TrueTypeParser();
 							FontFile4 font = parser.Parse(source);
 							if (font != null)
@@ -58,7 +58,7 @@ internal sealed class FontDirectoryLoader : FontLoader
 						}
 						else if (string.Compare(extension, LocaleStrings.GetLabelSecond(), true) == 0 || string.Compare(extension, LocaleStrings.GetLabelFirst(), true) == 0)
 						{
-							ContentSource source = new FileContentSource(files[index]);
+							FontData source = new StringFontSource(files[index]);
 							OpenTypeParser parser = new OpenTypeParser();
 							FontFile4 font = parser.Parse(source);
 							if (font != null)

@@ -38,7 +38,7 @@ internal class FontFace
     /// Where the glyph's outline is read from. A face read from a font file gives the whole file:
     /// the glyph table finds the glyph in it through its 'loca' offsets.
     /// </summary>
-    public ContentSource GetGlyphData(int glyphIndex)
+    public FontData GetGlyphData(int glyphIndex)
     {
         return data;
     }

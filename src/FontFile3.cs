@@ -64,7 +64,7 @@ internal abstract class FontFile3 : agu
     /// <param name="paramType">Font type</param>
     /// <param name="paramSrc">Font data.</param>
     /// <returns>Font representation</returns>
-    public static FontFile3 LoadFromStream(FontKind paramType, ContentSource paramSrc)
+    public static FontFile3 LoadFromStream(FontKind paramType, FontData paramSrc)
     {
         FileEntry resorce = new FileEntry(paramSrc);
         return Load(new FontFile4(paramType, resorce));
@@ -85,7 +85,7 @@ internal abstract class FontFile3 : agu
 
     public static FontFile3 LoadFromBytes(FontKind paramType, byte[] paramData)
     {
-        return Load(new FontFile4(paramType, (ContentSource)new ByteBuffer(paramData)));
+        return Load(new FontFile4(paramType, (FontData)new ByteArrayFontSource(paramData)));
     }
 
     /// <summary>

@@ -99,7 +99,7 @@ internal class GlyfTable : GlyphTableBase, IGlyphLoader
     LayerItem ReadEntry(int index)
     {
         LayerItem item;
-        ContentSource source;
+        FontData source;
 
         if (!IsModified())
         {
@@ -473,7 +473,7 @@ internal class GlyfTable : GlyphTableBase, IGlyphLoader
             }
 
             LayerItem part;
-            ContentSource source;
+            FontData source;
             long position = input.Position();
 
             if (depth >= 50)
@@ -1017,7 +1017,7 @@ internal class GlyfTable : GlyphTableBase, IGlyphLoader
         }
     }
 
-    ContentSource BuildSource()
+    FontData BuildSource()
     {
         byte[] buffer;
 
@@ -1039,7 +1039,7 @@ internal class GlyfTable : GlyphTableBase, IGlyphLoader
             stream.Dispose();
         }
 
-        return new ByteBuffer(buffer);
+        return new ByteArrayFontSource(buffer);
     }
 
     private bool IsSameFace(FontFace first, FontFace second)

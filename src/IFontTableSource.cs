@@ -4,5 +4,5 @@
 /// </summary>
 internal interface IFontTableSource
 {
-    ContentSource GetGlyphData(int glyphIndex);
+    FontData GetGlyphData(int glyphIndex);
 }

@@ -1,3 +1,3 @@
 internal interface IPresenter {
-	FontFile4 Present(ContentSource source);
+	FontFile4 Present(FontData source);
 }

@@ -30,7 +30,7 @@ internal sealed class ShortTableChunk : GlyphTableBase
 		base.ReadBody(stream);
 		stream.Seek(GetOffset());
 		rawBytes = stream.ReadBytes((int)GetLength());
-		BinaryInput stream2 = new BinaryInput(new ByteBuffer(rawBytes));
+		BinaryInput stream2 = new BinaryInput(new ByteArrayFontSource(rawBytes));
 		try
 		{
 			// Sized to whole 16-bit pairs, so an odd trailing byte gets no slot: 7 bytes give 3

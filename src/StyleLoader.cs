@@ -132,7 +132,7 @@ internal sealed class StyleLoader : StyleLoaderBase, IStyleVisitor
 	//--------------------------------------------------------------------------
 	private void ReadEntries()
 	{
-		ContentSource source;
+		FontData source;
 
 		if (document != null && !(document is LegacyMapStyle))
 		{

@@ -31,12 +31,12 @@ internal class TrueTypeParser
     /// <summary>
     /// Returns null when the font has no name table.
     /// </summary>
-    public FontFile4 Parse(ContentSource source)
+    public FontFile4 Parse(FontData source)
     {
         return hbu(source);
     }
 
-    public FontFile4 hbu(ContentSource source)
+    public FontFile4 hbu(FontData source)
     {
         using (Stream stream = source.OpenStream())
         {
@@ -48,7 +48,7 @@ internal class TrueTypeParser
     /// Reads the font whose table directory starts at offset; a collection passes the offset of each
     /// member font.
     /// </summary>
-    internal FontFile4 Read(Stream stream, long offset, ContentSource source)
+    internal FontFile4 Read(Stream stream, long offset, FontData source)
     {
         FontReader reader = new FontReader(stream);
         stream.Position = offset;
@@ -71,7 +71,7 @@ internal class TrueTypeParser
         return null;
     }
 
-    private FontFile4 ReadNames(FontReader reader, uint tableOffset, ContentSource source)
+    private FontFile4 ReadNames(FontReader reader, uint tableOffset, FontData source)
     {
         Stream stream = reader.GetStream();
         stream.Position = tableOffset;

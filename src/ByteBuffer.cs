@@ -1,2 +1,0 @@
-// A content source over bytes held in memory: the same type the font lookup calls ByteArrayFontSource.
-global using ByteBuffer = ByteArrayFontSource;

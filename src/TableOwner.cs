@@ -1,2 +1,0 @@
-// The record that holds a coverage table's offset: coverage offsets are relative to it.
-global using TableOwner = BinaryRecord;
