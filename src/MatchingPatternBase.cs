@@ -86,7 +86,7 @@ internal abstract class MatchingPatternBase : IPositionFinder
             CodePoint codePoint = (forward ? context.Glyphs()[begin + i] : context.Glyphs()[begin - i]).dgo();
             // Compares raw code points with the pattern instead of glyph indices.
             CodePoint expected = new CodePointRange(glyphIndices[i]);
-            if (!codePoint.Equals(expected))
+            if (codePoint != expected)
             {
                 return false;
             }
@@ -123,7 +123,7 @@ internal abstract class MatchingPatternBase : IPositionFinder
                 if (IsPastEnd(context, num, forward))
                     return false;
             }
-            if (!context.GlyphAt(num).dgo().Equals(new CodePointRange(glyphIndices[i])))
+            if (context.GlyphAt(num).dgo() != new CodePointRange(glyphIndices[i]))
             {
                 return false;
             }
