@@ -8,7 +8,7 @@ using Aspose.Xps.XpsModel;
 namespace Example
 {
     /// <summary>
-    /// Builds a one-page document with a path, a gradient-filled canvas and a line of glyphs,
+    /// Builds a one-page document with a path, a gradient-filled rectangle and a line of glyphs,
     /// saves it as XPS, loads it back, prints the counts, and saves it as PDF and PNG.
     /// </summary>
     internal static class Program
@@ -25,23 +25,20 @@ namespace Example
             path.Stroke = document.CreateSolidColorBrush(Color.Navy);
             path.StrokeThickness = 4f;
 
-            // A canvas's children are added only inside the library, so the canvas here is filled
-            // through its opacity mask: a gradient over a rectangular clip.
-            XpsCanvas canvas = document.AddCanvas();
-            canvas.Clip = document.CreatePathGeometry("M 100,300 L 500,300 500,500 100,500 Z");
             List<XpsGradientStop> stops = new List<XpsGradientStop>
             {
                 document.CreateGradientStop(Color.Gold, 0f),
                 document.CreateGradientStop(Color.SeaGreen, 1f),
             };
-            canvas.OpacityMask = document.CreateLinearGradientBrush(stops, new PointF(100f, 300f), new PointF(500f, 500f));
+            XpsPath gradientPath = document.AddPath(document.CreatePathGeometry("M 100,300 L 500,300 500,500 100,500 Z"));
+            gradientPath.Fill = document.CreateLinearGradientBrush(stops, new PointF(100f, 300f), new PointF(500f, 500f));
 
             XpsGlyphs glyphs = document.AddGlyphs("Arial", 24f, FontStyle.Regular, 100f, 600f, "Hello from the example");
             glyphs.Fill = document.CreateSolidColorBrush(Color.Black);
 
             document.Save(xpsPath);
 
-            // Loading a saved package stops at its embedded watermark font (README, hidden strings).
+            // Loading a saved package stops where hidden strings meet real values (README, hidden strings).
             try
             {
                 XpsDocument loaded = new XpsDocument(xpsPath, new XpsLoadOptions());
