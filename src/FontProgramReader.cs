@@ -235,17 +235,6 @@ internal abstract class FontProgramReader : ReadCheckedBase
             arrayHasOther = true;
             return;
         }
-        if (context == Context.Encoding && numbers.Count > 0)
-        {
-            // dup code /name put
-            ColorEntry entry = new ColorEntry();
-            entry.SetKind(HintKind.Assignment);
-            entry.SetValue((int)numbers[numbers.Count - 1]);
-            entry.SetData(Encoding.ASCII.GetBytes(name));
-            table.GetEntries().Add(entry);
-            numbers.Clear();
-            return;
-        }
         if (context == Context.GlyphPrograms)
         {
             // A glyph name that got no program before the next name ends the glyph programs.
@@ -291,9 +280,8 @@ internal abstract class FontProgramReader : ReadCheckedBase
     }
 
     /// <summary>
-    /// A bracketed or braced body: in an encoding after three numbers it is the body of a loop
-    /// over the codes, kept with its start, step and end as the loop's text; else the value of the
-    /// pending key.
+    /// A bracketed or braced body: the value of the pending key. The entries of an encoding come
+    /// only from the statement interpreter.
     /// </summary>
     private void OnProcedure(string body, bool hasOther, bool braced)
     {
@@ -301,18 +289,6 @@ internal abstract class FontProgramReader : ReadCheckedBase
         {
             AppendArrayToken(braced ? "{" + body + "}" : "[" + body + "]");
             arrayHasOther = true;
-            return;
-        }
-        if (context == Context.Encoding && braced && numbers.Count >= 3)
-        {
-            int n = numbers.Count;
-            ColorEntry entry = new ColorEntry();
-            entry.SetKind(HintKind.Loop);
-            entry.SetValue((int)numbers[n - 3]);
-            string loop = string.Format(CultureInfo.InvariantCulture, "{0} {1} {2} {{{3}}}", numbers[n - 3], numbers[n - 2], numbers[n - 1], body);
-            entry.SetData(Encoding.ASCII.GetBytes(loop));
-            table.GetEntries().Add(entry);
-            numbers.Clear();
             return;
         }
         OnValue(body, hasOther ? PropertyType.String : PropertyType.Array, body);

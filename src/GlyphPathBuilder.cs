@@ -53,6 +53,17 @@ internal sealed class GlyphPathBuilder : IGlyphCommand
         }
         bhm stack = Stack();
         int first;
+        // The two mask operators, named by the ids the processor tests before it reads mask bytes.
+        if (text == StringTable.Lookup(-823271015) || text == StringTable.Lookup(-823271026))
+        {
+            // Operands left before a mask are the pairs of an implicit vstem.
+            first = ReadWidth(stack.Count() % 2 == 1);
+            stemCount += (stack.Count() - first) / 2;
+            stack.Clear();
+            // The processor reads as many mask bytes as the value left on top: one bit per stem.
+            stack.Push((stemCount + 7) / 8);
+            return;
+        }
         switch (text)
         {
             case "hstem":
@@ -62,15 +73,6 @@ internal sealed class GlyphPathBuilder : IGlyphCommand
                 first = ReadWidth(stack.Count() % 2 == 1);
                 stemCount += (stack.Count() - first) / 2;
                 stack.Clear();
-                return;
-            case "hintmask":
-            case "cntrmask":
-                // Operands left before a mask are the pairs of an implicit vstem.
-                first = ReadWidth(stack.Count() % 2 == 1);
-                stemCount += (stack.Count() - first) / 2;
-                stack.Clear();
-                // The processor reads as many mask bytes as the value left on top: one bit per stem.
-                stack.Push((stemCount + 7) / 8);
                 return;
             case "rmoveto":
                 first = ReadWidth(stack.Count() > 2);

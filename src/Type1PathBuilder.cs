@@ -17,7 +17,7 @@ internal sealed class Type1PathBuilder : IGlyphCommand
     private readonly LayerItem glyph;
     private readonly GlyphPenState pen;
     /// <summary>
-    /// Values that other-subroutine calls leave for pop, the last one on top.
+    /// Values that other-subroutine calls leave to be taken back (escape 17), the last one on top.
     /// </summary>
     private readonly Stack<double> results = new Stack<double>();
     /// <summary>
@@ -58,7 +58,7 @@ internal sealed class Type1PathBuilder : IGlyphCommand
 
     public void Append(string text)
     {
-        // Operators after endchar or seac draw nothing.
+        // Operators after the glyph's end or an accented character draw nothing.
         if (finished)
         {
             return;
@@ -66,14 +66,14 @@ internal sealed class Type1PathBuilder : IGlyphCommand
         bhm stack = Stack();
         if (text == StringTable.Lookup(-823271738))
         {
-            // hsbw: side bearing x and width.
+            // Operator 13: side bearing x and width.
             SetOrigin(stack[0], 0d);
             pen.lra(stack[1]);
             stack.Clear();
         }
         else if (text == StringTable.Lookup(-823271807))
         {
-            // sbw: side bearing point and width vector.
+            // Escape 7: side bearing point and width vector.
             SetOrigin(stack[0], stack[1]);
             pen.lra(stack[2]);
             stack.Clear();
@@ -115,13 +115,13 @@ internal sealed class Type1PathBuilder : IGlyphCommand
         }
         else if (text == StringTable.Lookup(-823269885))
         {
-            // vhcurveto: starts vertical, ends horizontal.
+            // Operator 30: a curve that starts vertical and ends horizontal.
             pen.CurveBy(0d, stack[0], stack[1], stack[2], stack[3], 0d);
             stack.Clear();
         }
         else if (text == StringTable.Lookup(-823269837))
         {
-            // hvcurveto: starts horizontal, ends vertical.
+            // Operator 31: a curve that starts horizontal and ends vertical.
             pen.CurveBy(stack[0], 0d, stack[1], stack[2], 0d, stack[3]);
             stack.Clear();
         }
@@ -146,7 +146,7 @@ internal sealed class Type1PathBuilder : IGlyphCommand
         }
         else if (text == StringTable.Lookup(-823270970))
         {
-            // return: the subroutine's processor run ends with its bytes.
+            // Operator 11: the subroutine's processor run ends with its bytes.
         }
         else if (text == StringTable.Lookup(-823269660))
         {
@@ -160,17 +160,17 @@ internal sealed class Type1PathBuilder : IGlyphCommand
         }
         else if (text == StringTable.Lookup(-823271769))
         {
-            // pop: takes a value an other-subroutine call left.
+            // Escape 17: takes a value an other-subroutine call left.
             stack.Push(results.Count > 0 ? results.Pop() : 0d);
         }
         else if (text == StringTable.Lookup(-823271591))
         {
-            // setcurrentpoint follows a flex, which has already left the pen at the point given.
+            // Escape 33 follows a flex, which has already left the pen at the point given.
             stack.Clear();
         }
         else
         {
-            // Hints (hstem, vstem, hstem3, vstem3, dotsection) and unknown operators draw nothing.
+            // Hints and unknown operators draw nothing.
             stack.Clear();
         }
     }
@@ -200,7 +200,7 @@ internal sealed class Type1PathBuilder : IGlyphCommand
 
     /// <summary>
     /// Other subroutine 1 starts a flex and 0 ends it with its two curves; 2 adds a point, which the
-    /// moves already do. The arguments of any call are left for pop, so hint replacement (3) hands
+    /// moves already do. The arguments of any call are left to be taken back, so hint replacement (3) hands
     /// back the subroutine number it was given.
     /// </summary>
     private void CallOtherSubroutine()
@@ -226,7 +226,7 @@ internal sealed class Type1PathBuilder : IGlyphCommand
         {
             inFlex = false;
             EndFlex();
-            // pop pop setcurrentpoint reads the end point: x first.
+            // The two values taken back after a flex are its end point: x first.
             results.Push(pen.GetY());
             results.Push(pen.GetX());
             return;
@@ -272,8 +272,8 @@ internal sealed class Type1PathBuilder : IGlyphCommand
     }
 
     /// <summary>
-    /// seac draws an accented character from two glyphs of the standard encoding: the base at the
-    /// origin and the accent moved so its side bearing point lies adx - asb, ady from it.
+    /// An accented character (escape 6) is drawn from two glyphs of the standard encoding: the base
+    /// at the origin and the accent moved so its side bearing point lies adx - asb, ady from it.
     /// </summary>
     private void Seac()
     {
