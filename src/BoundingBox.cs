@@ -12,20 +12,4 @@ internal sealed class BoundingBox
         this.matrix = matrix;
         this.translation = translation;
     }
-
-    /// <summary>
-    /// The box's own coordinates to the page, rotated and mirrored.
-    /// </summary>
-    public AffineMatrix2 GetMatrix()
-    {
-        return matrix;
-    }
-
-    /// <summary>
-    /// The box's own coordinates to the page, neither rotated nor mirrored.
-    /// </summary>
-    public AffineMatrix2 GetTranslation()
-    {
-        return translation;
-    }
 }

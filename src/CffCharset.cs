@@ -4,8 +4,8 @@
 /// </summary>
 internal sealed class CffCharset
 {
-    private ushort[] glyphIds = new ushort[0];
-    private ushort[] glyphsById = new ushort[0];
+    private readonly ushort[] glyphIds = new ushort[0];
+    private readonly ushort[] glyphsById = new ushort[0];
 
     /// <summary>
     /// The id of each glyph, by glyph index.
@@ -21,27 +21,5 @@ internal sealed class CffCharset
     public ushort[] ern()
     {
         return glyphsById;
-    }
-
-    /// <summary>
-    /// Sets the id of each glyph and builds the reverse table; when two glyphs share an id, the
-    /// lower glyph index is kept.
-    /// </summary>
-    public void SetGlyphIds(ushort[] ids)
-    {
-        glyphIds = ids;
-        int max = -1;
-        foreach (ushort id in ids)
-        {
-            if (id > max)
-            {
-                max = id;
-            }
-        }
-        glyphsById = new ushort[max + 1];
-        for (int glyph = ids.Length - 1; glyph >= 0; glyph--)
-        {
-            glyphsById[ids[glyph]] = (ushort)glyph;
-        }
     }
 }

@@ -131,6 +131,14 @@ internal abstract class CharMapBase
     /// </summary>
     protected bool IsUnicodeEncoding()
     {
+        return IsUnicodePair(platformId, encodingId);
+    }
+
+    /// <summary>
+    /// Whether the platform and encoding pair's codes are UTF-16 code units.
+    /// </summary>
+    internal static bool IsUnicodePair(ushort platformId, ushort encodingId)
+    {
         if (platformId == 0)
         {
             return true;
@@ -146,12 +154,15 @@ internal abstract class CharMapBase
     {
         if (encoding == null)
         {
-            encoding = Encoding.GetEncoding(GetCodePage());
+            encoding = Encoding.GetEncoding(GetCodePage(platformId, encodingId));
         }
         return encoding.GetBytes(new char[] { character });
     }
 
-    private int GetCodePage()
+    /// <summary>
+    /// The code page of a platform and encoding pair that is not UTF-16.
+    /// </summary>
+    internal static int GetCodePage(ushort platformId, ushort encodingId)
     {
         if (platformId == 1)
         {

@@ -129,11 +129,7 @@ internal abstract class CharMapBase3
     /// </summary>
     protected bool qgy()
     {
-        if (platformId == 0)
-        {
-            return true;
-        }
-        return platformId == 3 && (encodingId == 0 || encodingId == 1 || encodingId == 10);
+        return CharMapBase.IsUnicodePair(platformId, encodingId);
     }
 
     /// <summary>
@@ -144,43 +140,8 @@ internal abstract class CharMapBase3
     {
         if (encoding == null)
         {
-            encoding = Encoding.GetEncoding(GetCodePage());
+            encoding = Encoding.GetEncoding(CharMapBase.GetCodePage(platformId, encodingId));
         }
         return encoding.GetBytes(new char[] { character });
-    }
-
-    private int GetCodePage()
-    {
-        if (platformId == 1)
-        {
-            switch (encodingId)
-            {
-                case 1:
-                    return 10001;
-                case 2:
-                    return 10002;
-                case 3:
-                    return 10003;
-                case 25:
-                    return 10008;
-                default:
-                    return 10000;
-            }
-        }
-        switch (encodingId)
-        {
-            case 2:
-                return 932;
-            case 3:
-                return 936;
-            case 4:
-                return 950;
-            case 5:
-                return 949;
-            case 6:
-                return 1361;
-            default:
-                return 1252;
-        }
     }
 }

@@ -490,8 +490,7 @@ internal sealed class GlyphPathBuilder : IGlyphCommand
         }
         else if ((line = item as ArcSegment) != null)
         {
-            line.SetEndX(line.GetEndX() + dx);
-            line.SetEndY(line.GetEndY() + dy);
+            line.Offset(dx, dy);
         }
         else if ((curve = item as CubicCurveNode) != null)
         {

@@ -18,33 +18,7 @@ internal sealed class uz : ILayoutSink
     {
         foreach (IGlyphItem item in body.GetItems())
         {
-            PointElement point;
-            ArcSegment line;
-            CubicCurveNode curve;
-            GlyphBreak end;
-            if ((point = item as PointElement) != null)
-            {
-                point.SetX(point.GetX() + dx);
-                point.SetY(point.GetY() + dy);
-            }
-            else if ((line = item as ArcSegment) != null)
-            {
-                line.Offset(dx, dy);
-            }
-            else if ((curve = item as CubicCurveNode) != null)
-            {
-                curve.SetPoint1X(curve.GetPoint1X() + dx);
-                curve.SetPoint1Y(curve.GetPoint1Y() + dy);
-                curve.SetPoint2X(curve.GetPoint2X() + dx);
-                curve.SetPoint2Y(curve.GetPoint2Y() + dy);
-                curve.SetPoint3X(curve.GetPoint3X() + dx);
-                curve.SetPoint3Y(curve.GetPoint3Y() + dy);
-            }
-            else if ((end = item as GlyphBreak) != null)
-            {
-                end.SetBreakX(end.GetBreakX() + dx);
-                end.SetBreakY(end.GetBreakY() + dy);
-            }
+            GlyphPathBuilder.Translate(item, dx, dy);
         }
     }
 
