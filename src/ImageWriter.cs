@@ -11,7 +11,7 @@ internal static class ImageWriter
     /// <summary>
     /// Each page becomes a bitmap of its size in points at options.Resolution dots per inch, drawn
     /// with the options' smoothing, text and interpolation modes on white. PageNumbers, when set,
-    /// keeps only the pages whose id (their 1-based number in the document) it lists. Files are
+    /// keeps only the pages whose id (their 1-based number in the package) it lists. Files are
     /// named by OutputNamer from directory, name and extension.
     /// </summary>
     public static void SaveImageFromDump(BoxSize[] pages, string directory, string name, string extension, ImageSaveOptions options)

@@ -11,7 +11,8 @@ using Aspose.Xps.XpsModel;
 /// grouped by document. Model coordinates (1/96 inch) are kept inside each page under one group
 /// that scales them to points. Canvases become groups with their transform, clip and opacity;
 /// paths become scene paths with their geometry, fill and pen; glyph runs become text runs.
-/// When page indexes are set, only the pages with those 1-based numbers are built.
+/// When page indexes are set, only the pages with those 1-based numbers across the package are
+/// built; each page scene is numbered the same way.
 /// </summary>
 internal sealed class PageRenderer : at
 {
@@ -74,7 +75,7 @@ internal sealed class PageRenderer : at
 
     internal override bool VisitEnterPage(XpsPage page)
     {
-        int pageNumber = cfv().GetCurrentPage().Key;
+        int pageNumber = cfv().PageEntry().Key;
         int[] selected = options.GetPageIndexes();
         if (selected != null && Array.IndexOf(selected, pageNumber) < 0)
         {

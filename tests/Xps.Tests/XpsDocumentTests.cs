@@ -141,6 +141,32 @@ namespace Xps.Tests
         }
 
         [Fact]
+        public void ImagePageNumbersCountPagesAcrossThePackage()
+        {
+            string directory = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(directory);
+            try
+            {
+                XpsDocument document = new XpsDocument();
+                document.AddPage();
+                document.AddDocument(400f, 300f);
+                Assert.Equal(3, document.TotalPageCount);
+
+                document.Save(Path.Combine(directory, "p.png"), new PngSaveOptions { Resolution = 72f, PageNumbers = new[] { 3 } });
+                string[] images = Directory.GetFiles(directory);
+                Assert.Single(images);
+                using (Bitmap image = new Bitmap(images[0]))
+                {
+                    Assert.Equal(new Size(300, 225), image.Size);
+                }
+            }
+            finally
+            {
+                Directory.Delete(directory, true);
+            }
+        }
+
+        [Fact]
         public void OutlineEntriesBecomePdfOutlineItemsAtTheirTargets()
         {
             XpsDocument document = new XpsDocument();
