@@ -296,8 +296,8 @@ internal sealed class FontManager
     }
 
     /// <summary>
-    /// The file of the family that the framework reports as having just this style, else the
-    /// family's first file in path order.
+    /// The file of the family whose own style, read from the file by SixLabors.Fonts, is just
+    /// this style, else the family's first file in path order.
     /// </summary>
     private string FindFile(string familyName, FontStyle style)
     {
@@ -305,7 +305,7 @@ internal sealed class FontManager
         files.Sort(StringComparer.Ordinal);
         foreach (string file in files)
         {
-            if (HasOnlyStyle(file, style))
+            if (GetFileStyle(file) == style)
             {
                 return file;
             }
@@ -313,27 +313,24 @@ internal sealed class FontManager
         return files[0];
     }
 
-    private static bool HasOnlyStyle(string file, FontStyle style)
+    /// <summary>
+    /// The style of the font file, or null for a file SixLabors.Fonts does not read as one font
+    /// (a collection, for one).
+    /// </summary>
+    private static FontStyle? GetFileStyle(string file)
     {
-        using (PrivateFontCollection collection = new PrivateFontCollection())
+        try
         {
-            collection.AddFontFile(file);
-            foreach (FontFamily family in collection.Families)
-            {
-                bool match = true;
-                foreach (FontStyle candidate in FaceStyles)
-                {
-                    if (family.IsStyleAvailable(candidate) != (candidate == style))
-                    {
-                        match = false;
-                    }
-                }
-                if (match)
-                {
-                    return true;
-                }
-            }
+            // Its styles are numbered as the framework's: Bold 1, Italic 2, both 3.
+            return (FontStyle)(int)SixLabors.Fonts.FontDescription.LoadDescription(file).Style;
         }
-        return false;
+        catch (SixLabors.Fonts.InvalidFontFileException)
+        {
+            return null;
+        }
+        catch (IOException)
+        {
+            return null;
+        }
     }
 }

@@ -1,4 +1,7 @@
+using System;
 using System.Drawing;
+using System.IO;
+using Aspose.Xps;
 using Xunit;
 
 namespace Xps.Tests
@@ -49,6 +52,45 @@ namespace Xps.Tests
             Assert.Equal(2 * small.GetMetric("Wait"), large.GetMetric("Wait"), 3);
             Assert.Equal(small.GetAdvanceOf('W') + small.GetAdvanceOf('i'), small.GetMetric("Wi"), 3);
             Assert.Equal(small.GetMetric("ABC"), capitals.GetMetric("abc"), 3);
+        }
+
+        /// <summary>The dark pixels of the rows from top up to bottom.</summary>
+        private static int CountDarkPixels(Bitmap image, int top, int bottom)
+        {
+            int count = 0;
+            for (int y = top; y < bottom; y++)
+            {
+                for (int x = 0; x < image.Width; x++)
+                {
+                    count += image.GetPixel(x, y).GetBrightness() < 0.5f ? 1 : 0;
+                }
+            }
+            return count;
+        }
+
+        [Fact]
+        public void EachStyleOfAFamilyIsDrawnWithItsOwnFace()
+        {
+            string directory = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(directory);
+            try
+            {
+                XpsDocument document = new XpsDocument();
+                document.AddGlyphs("Arial", 40f, FontStyle.Regular, 100f, 400f, "Hello fonts").Fill = document.CreateSolidColorBrush(Color.Black);
+                document.AddGlyphs("Arial", 40f, FontStyle.Bold, 100f, 500f, "Hello fonts").Fill = document.CreateSolidColorBrush(Color.Black);
+                document.Save(Path.Combine(directory, "fonts.png"), new PngSaveOptions { Resolution = 96f });
+
+                using (Bitmap image = new Bitmap(Directory.GetFiles(directory)[0]))
+                {
+                    int regular = CountDarkPixels(image, 350, 410);
+                    int bold = CountDarkPixels(image, 450, 510);
+                    Assert.True(bold > regular * 5 / 4, "regular " + regular + ", bold " + bold);
+                }
+            }
+            finally
+            {
+                Directory.Delete(directory, true);
+            }
         }
     }
 }

@@ -426,7 +426,7 @@ namespace Aspose.Xps.XpsModel
 
         internal XpsFont AddElementFont(DocumentContext2 context, Stream stream)
         {
-            return XpsFont.CreateFromStream(context, stream, null, false);
+            return XpsFont.CreateFromStream(context, stream, string.Empty, false);
         }
 
         /// <summary>
