@@ -409,11 +409,56 @@ internal sealed class ConversionContext
 
     private void AddResource(XpsFileResource resource)
     {
-        if (resource == null || string.IsNullOrEmpty(resource.GetPath()))
+        if (resource == null)
         {
             return;
         }
 
+        if (resource._ExternalResource || string.IsNullOrEmpty(resource.GetPath()))
+        {
+            PlaceResource(resource);
+        }
+
         fileResources[ToPartName(resource.GetPath())] = resource;
+    }
+
+    /// <summary>
+    /// Gives a resource that has no part yet (one read from a file, a stream or the installed
+    /// fonts) a part name of its own: a new GUID in the resources folder, with the extension of
+    /// its kind. A font's content becomes what its part holds, the first bytes obfuscated with
+    /// that GUID, as XpsFont reads a font part back.
+    /// </summary>
+    private static void PlaceResource(XpsFileResource resource)
+    {
+        string name = "/Resources/" + Guid.NewGuid().ToString() + GetPartExtension(resource);
+        if (resource is XpsFont)
+        {
+            // The XOR with the name's key that DecodeFontStream undoes is its own inverse.
+            MemoryStream obfuscated = new MemoryStream();
+            resource.GetContent().Position = 0;
+            XpsFont.DecodeFontStream(resource.GetContent(), Path.GetFileName(name), obfuscated);
+            obfuscated.Position = 0;
+            resource.content = obfuscated;
+        }
+
+        resource.SetPath(name);
+        resource.MarkEmbedded();
+    }
+
+    private static string GetPartExtension(XpsFileResource resource)
+    {
+        string source = Path.GetExtension(resource.GetPath() ?? string.Empty).ToLowerInvariant();
+        if (resource is XpsFont)
+        {
+            // The two names under which XpsFont.LoadFontData reads an obfuscated font.
+            return source == ".ttc" ? ".ttc" : ".ttf";
+        }
+
+        if (resource is XpsImage)
+        {
+            return "." + ((XpsImage)resource).GetExtension();
+        }
+
+        return source.Length > 0 ? source : ".icc";
     }
 }

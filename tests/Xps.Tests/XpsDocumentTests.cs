@@ -2,8 +2,10 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Xml;
 using Aspose.Xps;
 using Aspose.Xps.XpsMetadata;
 using Aspose.Xps.XpsModel;
@@ -95,6 +97,90 @@ namespace Xps.Tests
             finally
             {
                 File.Delete(path);
+            }
+        }
+
+        private static byte[] CreatePng(Color color)
+        {
+            using (Bitmap bitmap = new Bitmap(4, 4))
+            using (MemoryStream stream = new MemoryStream())
+            {
+                using (Graphics graphics = Graphics.FromImage(bitmap))
+                {
+                    graphics.Clear(color);
+                }
+                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                return stream.ToArray();
+            }
+        }
+
+        [Fact]
+        public void SavedPackageHoldsWellFormedPagesAndAPartForEachResource()
+        {
+            string directory = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(directory);
+            try
+            {
+                string imageFile = Path.Combine(directory, "file.png");
+                File.WriteAllBytes(imageFile, CreatePng(Color.Red));
+                byte[] streamImage = CreatePng(Color.Blue);
+                RectangleF area = new RectangleF(0f, 0f, 50f, 50f);
+
+                XpsDocument document = new XpsDocument();
+                XpsCanvas canvas = document.AddCanvas();
+                canvas.RenderTransform = document.CreateMatrix(1f, 0f, 0f, 1f, 300f, 300f);
+                XpsPath fromFile = (XpsPath)canvas.Append(document.CreatePath(document.CreatePathGeometry("M 0,0 L 50,0 50,50 Z")));
+                fromFile.Fill = document.CreateImageBrush(imageFile, area, area);
+                XpsPath fromStream = document.AddPath(document.CreatePathGeometry("M 0,0 L 50,0 50,50 Z"));
+                fromStream.Fill = document.CreateImageBrush(document.CreateImage(new MemoryStream(streamImage)), area, area);
+                document.AddGlyphs("Arial", 12f, FontStyle.Regular, 10f, 100f, "Parts");
+                string package = Path.Combine(directory, "out.xps");
+                document.Save(package);
+
+                using (ZipArchive archive = new ZipArchive(File.OpenRead(package)))
+                {
+                    string streamPart = null;
+                    StringFontSource regular = (StringFontSource)FontManager.GetInstance().GetFontFromName("Arial", FontStyle.Regular, string.Empty).GetFontFile();
+                    bool fontFound = false;
+                    StringBuilder markup = new StringBuilder();
+                    foreach (ZipArchiveEntry entry in archive.Entries)
+                    {
+                        Assert.DoesNotContain(Path.GetFileName(directory), entry.FullName);
+                        Assert.DoesNotContain("share/fonts", entry.FullName);
+                        byte[] data;
+                        using (Stream stream = entry.Open())
+                        using (MemoryStream copy = new MemoryStream())
+                        {
+                            stream.CopyTo(copy);
+                            data = copy.ToArray();
+                        }
+                        if (data.SequenceEqual(streamImage))
+                        {
+                            streamPart = entry.FullName;
+                        }
+                        else if (entry.Name.EndsWith(".ttf"))
+                        {
+                            // Named by a GUID that un-obfuscates the font as the font reader does it.
+                            MemoryStream font = new MemoryStream();
+                            XpsFont.DecodeFontStream(new MemoryStream(data), entry.Name, font);
+                            fontFound |= font.ToArray().SequenceEqual(File.ReadAllBytes(regular.GetName()));
+                        }
+                        else if (data.Length > 0 && data[0] == '<' && Array.IndexOf(data, (byte)0) < 0)
+                        {
+                            // Markup: the images and fonts hold zero bytes.
+                            XmlDocument xml = new XmlDocument();
+                            xml.Load(new MemoryStream(data));
+                            markup.Append(xml.OuterXml);
+                        }
+                    }
+                    Assert.NotNull(streamPart);
+                    Assert.True(fontFound);
+                    Assert.Contains("\"/" + streamPart + "\"", markup.ToString());
+                }
+            }
+            finally
+            {
+                Directory.Delete(directory, true);
             }
         }
 

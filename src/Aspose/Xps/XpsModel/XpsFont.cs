@@ -205,7 +205,7 @@ namespace Aspose.Xps.XpsModel
             return result;
         }
 
-        static void DecodeFontStream(Stream source, string fileName, Stream target)
+        internal static void DecodeFontStream(Stream source, string fileName, Stream target)
         {
             // The whole source is read with one Read call from its current position; the stream is
             // expected to be at position 0.

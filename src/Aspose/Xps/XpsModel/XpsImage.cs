@@ -48,6 +48,14 @@ namespace Aspose.Xps.XpsModel
             return ResolveFromStream(container, new XpsImage(container, (Stream)null, extension, isExternalResource), stream);
         }
 
+        /// <summary>
+        /// File extension in lower case without its dot.
+        /// </summary>
+        internal string GetExtension()
+        {
+            return extension;
+        }
+
         internal override string GetContentType()
         {
             switch (extension)
