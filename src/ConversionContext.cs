@@ -447,18 +447,12 @@ internal sealed class ConversionContext
 
     private static string GetPartExtension(XpsFileResource resource)
     {
-        string source = Path.GetExtension(resource.GetPath() ?? string.Empty).ToLowerInvariant();
         if (resource is XpsFont)
         {
             // The two names under which XpsFont.LoadFontData reads an obfuscated font.
-            return source == ".ttc" ? ".ttc" : ".ttf";
+            return Path.GetExtension(resource.GetPath() ?? string.Empty).ToLowerInvariant() == ".ttc" ? ".ttc" : ".ttf";
         }
 
-        if (resource is XpsImage)
-        {
-            return "." + ((XpsImage)resource).GetExtension();
-        }
-
-        return source.Length > 0 ? source : ".icc";
+        return resource is XpsImage ? "." + ((XpsImage)resource).GetExtension() : ".icc";
     }
 }
