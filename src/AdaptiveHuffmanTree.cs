@@ -21,9 +21,9 @@ internal sealed class AdaptiveHuffmanTree {
 
   public AdaptiveHuffmanTree(int a) {
     this.symbolCount = a;
-    // Only alphabets strictly between 256 and 512 take the biased start below, and the value only
+    // Only alphabets strictly between 257 and 512 take the biased start below, and the value only
     // acts as a flag here; for a = 300, BitLength(43) is 6, which is nonzero.
-    int num1 = a > 256 && a < 512 ? AdaptiveHuffmanTree.BitLength(a - 257) : 0;
+    int num1 = a > 257 && a < 512 ? AdaptiveHuffmanTree.BitLength(a - 257) : 0;
     this.LeafIndex = new short[a];
     int num2 = 2 * a;
     this.Nodes = new AdaptiveHuffmanTree.HuffmanNode[num2];
