@@ -101,13 +101,16 @@ internal sealed class TrueTypeFont
 
     public void UpdateFont(FontMetrics2 font)
     {
-        reader = new FontReader(font.GetFontFile().OpenStream());
-        SelectFont(font.GetFamilyName());
-        LoadPostTable();
-        if (post != null)
+        using (Stream stream = font.GetFontFile().OpenStream())
         {
-            font.SetMaxGlyphIndex(post.flags);
-            font.SetAscender(post.reserved);
+            reader = new FontReader(stream);
+            SelectFont(font.GetFullName());
+            LoadPostTable();
+            if (post != null)
+            {
+                font.SetMaxGlyphIndex(post.flags);
+                font.SetAscender(post.reserved);
+            }
         }
     }
 
