@@ -612,7 +612,7 @@ internal class AffineMatrix2
         // An identity receiver takes over other's nonzero parts, state and cached type.
         if (current == 0)
         {
-            if ((otherState & 2) != 0)
+            if ((otherState & 6) != 0)
             {
                 m11 = other.m11;
                 m22 = other.m22;

@@ -34,6 +34,9 @@ namespace Xps.Tests
                 ((XpsPolyLineSegment)path.Data.PathFigures[0].Segments[0]).GetPoints().ToArray());
             Assert.Equal(Color.FromArgb(255, 10, 20, 30), ((XpsSrgbColor)((XpsSolidColorBrush)path.Fill).Color).Color);
             Assert.Equal(new PointF(9f, 10f), path.RenderTransform.TransformPoint(new PointF(2f, 2f)));
+            XpsMatrix turned = page.AddElement(null, 1f, 0f, 0f, 1f, 0f, 0f);
+            turned.Multiply(page.AddElement(null, 0f, 1f, -1f, 0f, 0f, 0f));
+            Assert.Equal("0,1,-1,0,0,0", turned.ToString());
             XpsScRgbColor stopColor = (XpsScRgbColor)((XpsLinearGradientBrush)path.Stroke).GradientStops[0].Color;
             Assert.Equal(0.5f, stopColor.A);
             Assert.Equal(0.25f, ((XpsLinearGradientBrush)path.Stroke).GradientStops[0].Offset);
