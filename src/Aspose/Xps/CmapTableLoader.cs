@@ -14,7 +14,7 @@ namespace Aspose.Xps
         public void FillMappings(CmapMapping mapping)
         {
             int code;
-            byte glyphIndex;
+            ushort glyphIndex;
             int offset;
             ushort searchIndex;
             int standardCode, expertCode;
