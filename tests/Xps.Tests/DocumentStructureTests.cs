@@ -102,6 +102,7 @@ namespace Xps.Tests
             Assert.Equal(Option.PageMediaSize.NorthAmericaLetter.ToString(), ((Option)mediaSize.Last()).ToString());
             Assert.Same(Feature.PageOrientation.Landscape, ticket.GetItems()[1]);
             Assert.Same(PageFeature.PageInputBin.AutoSelect, ticket.GetItems()[2]);
+            Assert.DoesNotContain(null, PageFeature.PageInputBin.AutoSelect);
         }
 
         private static Stream Rewind(MemoryStream stream)

@@ -3,11 +3,10 @@ namespace Aspose.Xps.XpsMetadata
     public abstract class DocumentFeature : Feature
     {
         /// <summary>
-        /// The options argument is not used here; the base receives a one-element Property array
-        /// holding null, so every derived feature starts with one null item before its own items
-        /// are added.
+        /// The options argument is not used here; the base receives no properties, so every
+        /// derived feature starts with only its own items.
         /// </summary>
-        private DocumentFeature(string name, params Option[] options) : base(name, new Property[1]) { }
+        private DocumentFeature(string name, params Option[] options) : base(name, new Property[0]) { }
 
         public sealed class DocumentDuplex : DocumentFeature
         {

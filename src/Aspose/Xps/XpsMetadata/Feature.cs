@@ -136,9 +136,8 @@ namespace Aspose.Xps.XpsMetadata
         }
 
         /// <summary>
-        /// Items that are none of Property, Option or Feature are not written. Null items, such as
-        /// the one placed by the derived base constructors, fail none of these type checks and so
-        /// are skipped.
+        /// Items that are none of Property, Option or Feature, null items among them, are not
+        /// written.
         /// </summary>
         internal XmlNode ToXmlNode(XmlDocument xmldoc)
         {

@@ -3,10 +3,10 @@ namespace Aspose.Xps.XpsMetadata
     public abstract class JobFeature : Feature
     {
         /// <summary>
-        /// The options are ignored and the base receives an array holding one null, so each job
-        /// feature begins with a null item.
+        /// The options are ignored and the base is given no properties, so each job feature
+        /// starts with no items.
         /// </summary>
-        private JobFeature(string name, params Option[] options) : base(name, new Property[1]) { }
+        private JobFeature(string name, params Option[] options) : base(name, new Property[0]) { }
 
         public sealed class JobDuplexAllDocumentsContiguously : JobFeature
         {

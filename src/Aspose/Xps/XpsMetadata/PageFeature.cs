@@ -3,10 +3,10 @@ namespace Aspose.Xps.XpsMetadata
     public abstract class PageFeature : Feature
     {
         /// <summary>
-        /// The options are ignored and the base is given one null property, so each page feature
-        /// starts with a null item.
+        /// The options are ignored and the base is given no properties, so each page feature
+        /// starts with no items.
         /// </summary>
-        private PageFeature(string name, params Option[] options) : base(name, new Property[1]) { }
+        private PageFeature(string name, params Option[] options) : base(name, new Property[0]) { }
 
         public sealed class PageInputBin : PageFeature
         {
