@@ -20,7 +20,7 @@ sealed class BitmapInfoHeader
  }
  internal void Read ( System.IO.BinaryReader reader )
  {
-  // Any size other than 12 is read as the 40-byte layout; extra header bytes are not skipped.
+  // Any size other than 12 is read as the 40-byte layout; extra header bytes are skipped.
   this.headerSize = reader.ReadInt32();
   switch (this.headerSize)
   {
@@ -36,6 +36,11 @@ sealed class BitmapInfoHeader
     this.yPixelsPerMeter = reader.ReadInt32();
     this.colorsUsed = reader.ReadUInt32();
     this.colorsImportant = reader.ReadUInt32();
+    if (this.headerSize > 40)
+    {
+     reader.ReadBytes(this.headerSize - 40);
+    }
+    this.headerSize = 40;
     return;
    }
   case 12:
@@ -88,8 +93,8 @@ sealed class BitmapInfoHeader
    }
    else
    {
-    // With no explicit count the palette has 2^bitCount entries; 8-bit gives 256*4 = 1024 bytes.
-    colorCount = 1 << this.bitCount;
+    // With no explicit count the palette has 2^bitCount entries up to 8-bit (256*4 = 1024 bytes); deeper formats have none.
+    colorCount = this.bitCount > 8 ? 0 : 1 << this.bitCount;
    }
    return colorCount * 4;
   }

@@ -428,6 +428,7 @@ internal static class ImageInspector
         int start = (int)reader.BaseStream.Position;
         BitmapInfoHeader infoHeader = new BitmapInfoHeader();
         infoHeader.Read(reader);
+        int infoLength = (int)reader.BaseStream.Position - start;
         reader.BaseStream.Position = (long)start;
         byte[] buffer = new byte[14 + length];
         MemoryStream memoryStream = new MemoryStream(buffer);
@@ -437,7 +438,7 @@ internal static class ImageInspector
             new BitmapFileHeader()
                    {
                        size = (uint) (14 + length),
-                       offBits = (uint) (54 + infoHeader.GetPaletteSize())
+                       offBits = (uint) (14 + infoLength + infoHeader.GetPaletteSize())
                    }.Write(writer);
             writer.Flush();
             reader.Read(buffer, 14, length);
@@ -855,8 +856,9 @@ internal static class ImageInspector
         new BitmapFileHeader().Read(binaryReader);
         BitmapInfoHeader infoHeader = new BitmapInfoHeader();
         infoHeader.Read(binaryReader);
-        // Rewinds over the 40-byte info header so the DIB copy starts at it.
-        sourceStream.Seek(-40L, SeekOrigin.Current);
+        // Rewinds to the info header, just after the 14-byte file header, so the DIB copy starts
+        // at it.
+        sourceStream.Seek(14L, SeekOrigin.Begin);
         byte[] dib = new byte[data.Length - 14];
         sourceStream.Read(dib, 0, dib.Length);
         // Record size in 16-bit words: the DIB plus 26 bytes of record header and parameters,
