@@ -77,11 +77,11 @@ internal static class BrushSerializer
     private static void WriteLinearGradientBrush(MarkupWriter writer, ImageLoader imageLoader, LinearGradientShading brush)
     {
         // A nonzero variation value cannot be written as a plain gradient element, so the gradient
-        // is rendered to a bitmap. It is written only if it has both end points or non-empty
-        // bounds. Otherwise nothing is written at all.
+        // is rendered to a bitmap. It is written only if it has non-empty bounds, since the
+        // bitmap is sized from them. Otherwise nothing is written at all.
         if (!(brush.GetGradientVariation().Equals(0d)))
         {
-            if ((!brush.GetStartPoint().IsEmpty && !brush.GetEndPoint().IsEmpty) || !brush.GetBounds().IsEmpty)
+            if (!brush.GetBounds().IsEmpty)
             {
                 ImageBrush imageBrush = ConvertToImageBrush(brush);
                 WriteImageBrush(writer, imageLoader, imageBrush);
@@ -181,11 +181,10 @@ internal static class BrushSerializer
             {
                 AffineMatrix2 transformInBrush = MatrixConverter.erc(gdiBrush.Transform);
                 // The path is drawn into a bitmap whose origin is the top-left of the path bounds,
-                // so a positive offset is subtracted here and added back below with a prepended
-                // translation. Negative offsets are left as 0 on both sides, which keeps the two
-                // consistent.
-                gdiBrush.Transform = new Matrix(1, 0, 0, 1, areaEnclosingPath.Left > 0 ? -areaEnclosingPath.Left : 0,
-                    areaEnclosingPath.Top > 0 ? -areaEnclosingPath.Top : 0);
+                // so the offset is subtracted here and added back below with a prepended
+                // translation.
+                gdiBrush.Transform = new Matrix(1, 0, 0, 1, -areaEnclosingPath.Left,
+                    -areaEnclosingPath.Top);
                 using (CanvasGraphics graphics = new CanvasGraphics(image))
                 {
                     graphics.GetGraphics().FillRectangle(gdiBrush, 0, 0, image.GetWidth(), image.GetHeight());
@@ -199,8 +198,8 @@ internal static class BrushSerializer
                     // The prepend puts the bounds offset before the brush's own matrix, so the
                     // bitmap moves into place in brush space first.
                     z.GetTransform().MultiplyWithOrder(new AffineMatrix2(1, 0, 0, 1,
-                        areaEnclosingPath.Left > 0 ? areaEnclosingPath.Left : 0,
-                        areaEnclosingPath.Top > 0 ? areaEnclosingPath.Top : 0), MatrixOrder.Prepend);
+                        areaEnclosingPath.Left,
+                        areaEnclosingPath.Top), MatrixOrder.Prepend);
                     z.SetWrapMode(brush.GetWrapMode());
                     return z;
                 }
