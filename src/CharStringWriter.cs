@@ -398,7 +398,7 @@ internal sealed class CharStringWriter
 
             // A run that would read past the end stops unpacking; the run is left in the tail,
             // starting from pos.
-            if (pos + bytesToUnpack * numUnpacked > nMaxSize)
+            if (begin + bytesToUnpack * numUnpacked > nMaxSize)
                 break;
 
             for (int i = 0; i < numUnpacked; i++)
