@@ -37,11 +37,12 @@ internal sealed class CharacterMap : CharMapBase3 {
             ranges[i].CharCount = a.pli();
             ranges[i].GlyphDelta = a.plg();
             ranges[i].Offset = a.pli();
-            ranges[i].DataOffset = a.crv();
+            // The range offset counts from the offset field itself, two bytes back.
+            ranges[i].DataOffset = a.crv() - 2;
             // Start and end positions of this range within the glyph id array. Their minimum and
             // maximum bound the block that is read below.
-            long tmpStart = a.crv() + ranges[i].Offset;
-            long tmpEnd = a.crv() + ranges[i].Offset + ranges[i].CharCount * 2;
+            long tmpStart = ranges[i].DataOffset + ranges[i].Offset;
+            long tmpEnd = ranges[i].DataOffset + ranges[i].Offset + ranges[i].CharCount * 2;
             if (tmpStart < glyphBase)
                 glyphBase = tmpStart;
             if (tmpEnd > maxOffset)
@@ -95,12 +96,11 @@ internal sealed class CharacterMap : CharMapBase3 {
             if (glyphIndex < 0 || glyphIndex >= glyphIds.Length)
                 return 0;
             encIdx = glyphIds[glyphIndex];
-            encIdx--;
             // The delta is applied only to a non-zero id and wraps modulo 65536. For example,
             // 65530 + 10 gives 4.
             if (encIdx != 0) {
                 encIdx += bitmap.GlyphDelta;
-                encIdx %= 65536;
+                encIdx &= 0xFFFF;
             }
             return encIdx;
         }
@@ -123,6 +123,7 @@ internal sealed class CharacterMap : CharMapBase3 {
                 for (uint second = ranges[a].FirstChar; second < ranges[a].FirstChar + ranges[a].CharCount; second++) {
                     Buff[0] = (byte)ch;
                     Buff[1] = (byte)second;
+                    arrayChars.Add((uint)System.BitConverter.ToUInt16(Buff, 0));
                 }
             }
         }
