@@ -36,7 +36,9 @@ internal sealed class CompoundFile
 	{
 		using (Stream input = File.OpenRead(path))
 		{
-			this.Load(input);
+			MemoryStream copy = new MemoryStream();
+			input.CopyTo(copy);
+			this.Load(copy);
 			this.BuildTree();
 		}
 	}
@@ -267,7 +269,7 @@ internal sealed class CompoundFile
 		{
 			throw new InvalidOperationException(string.Format(StringTable.Lookup(-823230324), name));
 		}
-		return this.ReadStream(entry.StartSector, (int) entry.Size, 512, false);
+		return this.ReadStream(entry.StartSector, (int) entry.Size, (int) entry.Size, false);
 	}
 
 	private void BuildTree()
