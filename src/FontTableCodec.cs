@@ -73,7 +73,7 @@ internal sealed partial class FontTableCodec {
     result.MaxDataLength = (ushort)glyph.Hints.Length;
    }
    FontTableCodec.CompositeGlyph compositeGlyph = glyph as FontTableCodec.CompositeGlyph;
-   if (compositeGlyph != null) {
+   if (compositeGlyph != null && compositeGlyph.ComponentCount > result.MaxComponentCount) {
     result.MaxComponentCount = compositeGlyph.ComponentCount;
    }
    leftBearing = metrics.GetLeftSideBearing(index);
