@@ -3,7 +3,7 @@
 /// </summary>
 sealed class GlyphMapper : CharMapBase2, ICharMap
 {
- NameIndexMap reverseTable;
+ volatile NameIndexMap reverseTable;
  FontSource fontSource;
  CharacterNameMap charMap;
  ITextSplitter codeTable;
@@ -93,14 +93,15 @@ sealed class GlyphMapper : CharMapBase2, ICharMap
    {
     if (reverseTable == null)
     {
-     reverseTable = new NameIndexMap();
+     NameIndexMap table = new NameIndexMap();
      for (int i = 0; i < 256; i++)
      {
-      if (CharMap().ContainsKey(i) && CharMap()[i] != null && !reverseTable.HasKey(CharMap()[i]))
+      if (CharMap().ContainsKey(i) && CharMap()[i] != null && !table.HasKey(CharMap()[i]))
       {
-       reverseTable.AddEntry(CharMap()[i], i);
+       table.AddEntry(CharMap()[i], i);
       }
      }
+     reverseTable = table;
     }
    }
   }
