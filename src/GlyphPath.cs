@@ -222,8 +222,19 @@ internal sealed class GlyphPath : ShapeContainer, IVisitable
 		copy.SetFillMode(this.fillMode);
 		for (int index = 0; index < this.GetChildCount(); index++)
 		{
-			BezierSegment segment = (BezierSegment) this[index];
-			copy.AddChild((ContentNode) segment.Clone());
+			BezierSegment segment = this[index] as BezierSegment;
+			if (segment != null)
+			{
+				copy.AddChild((ContentNode) segment.Clone());
+			}
+			else
+			{
+				GlyphPath path = this[index] as GlyphPath;
+				if (path != null)
+				{
+					copy.AddChild(path.Clone());
+				}
+			}
 		}
 		return copy;
 	}
