@@ -81,10 +81,11 @@ internal sealed class HuffmanTree
         }
         else
         {
-            // Otherwise symbols 256 and 257 get one extra count, size - 3 gets 12 and size - 2
-            // gets 6, so they start with shorter codes.
+            // Otherwise symbols 256 and 257 (when present) get one extra count, size - 3 gets 12
+            // and size - 2 gets 6, so they start with shorter codes.
             Add(this.index[256]);
-            Add(this.index[257]);
+            if (size > 257)
+                Add(this.index[257]);
 
             for (i = 0; i < 12; i++)
                 Add(this.index[size - 3]);
