@@ -44,9 +44,9 @@ internal sealed class ImageElement : ImageElementBase
                     this.Location.X + this.Margins.Left,
                     this.Location.Y + this.Margins.Top);
 
-                // GetBuffer returns the whole underlying array, which can extend past the written
-                // length.
-                tile = new ImageTile(loc, this.picture.Size, ms.GetBuffer());
+                // ToArray copies only the written length, unlike GetBuffer, whose array can extend
+                // past it.
+                tile = new ImageTile(loc, this.picture.Size, ms.ToArray());
             }
         }
 
