@@ -293,9 +293,9 @@ internal static class ImageInspector
         try
         {
             BinaryReader binaryReader = new BinaryReader(memoryStream);
-            // The type must be 0 or 1, and the header size word must be 9.
+            // The type must be 1 or 2, and the header size word must be 9.
             int type = (int)binaryReader.ReadInt16();
-            if (type != 0 && type != 1)
+            if (type != 1 && type != 2)
                 return false;
             if ((int)binaryReader.ReadInt16() != 9)
                 return false;
@@ -939,8 +939,8 @@ internal static class ImageInspector
         binaryWriter.Write((ushort)0);
         binaryWriter.Write(5U);
         binaryWriter.Write((ushort)524);
-        binaryWriter.Write((ushort)(width + 1));
         binaryWriter.Write((ushort)(height + 1));
+        binaryWriter.Write((ushort)(width + 1));
         binaryWriter.Write(3U);
         binaryWriter.Write((ushort)0);
         binaryWriter.Close();

@@ -105,6 +105,11 @@ namespace Xps.Tests
         {
             byte[] wmf = ImageInspector.BuildWmfHeader(40, 30);
             Assert.Equal(MetafileKind.Wmf, ImageInspector.DetectMetafileKind(wmf));
+            // The window extent record (function 524) holds the height before the width.
+            Assert.Equal(new ushort[] { 524, 31, 41 }, new[] { BitConverter.ToUInt16(wmf, 40), BitConverter.ToUInt16(wmf, 42), BitConverter.ToUInt16(wmf, 44) });
+            byte[] disk = (byte[])wmf.Clone();
+            disk[0] = 2;
+            Assert.Equal(MetafileKind.Wmf, ImageInspector.DetectMetafileKind(disk));
 
             byte[] placeable = ImageInspector.WrapInPlaceableWmf(wmf, FontFile5.fkh(2, 3, 42, 33, 1440, 1440));
             Assert.Equal(MetafileKind.PlaceableWmf, ImageInspector.DetectMetafileKind(placeable));
