@@ -11,7 +11,7 @@ internal sealed class JumpTypeConverter : EnumConverterBase
     protected override Enum Parse(string jumpString)
     {
         // Matching ignores case. "UNKNOWN" maps to PageNum, while FormatJumpType writes PageNum as
-        // "PageNum", which this parser does not accept.
+        // "PageNum", which this parser also accepts.
         string s = jumpString.ToUpper();
         switch (s)
         {
@@ -30,6 +30,7 @@ internal sealed class JumpTypeConverter : EnumConverterBase
             case "FIRST":
                 return ApsJumpType.FirstPage;
             case "UNKNOWN":
+            case "PAGENUM":
                 return ApsJumpType.PageNum;
         }
         // An unrecognised string throws rather than falling back to a default.
