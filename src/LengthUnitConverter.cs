@@ -54,13 +54,12 @@ internal sealed class LengthUnitConverter : UnitConverterBase
     }
 
     /// <summary>
-    /// Integer division: the dpi is an int, so at 72 dpi the result is 6 but at 100 dpi it is 8
-    /// rather than 8.33.
+    /// Floating-point division: at 72 dpi the result is 6 and at 100 dpi it is about 8.33.
     /// </summary>
     private double PicasPerInch()
     {
         if (picasPerInch == 0)
-            picasPerInch = GetDpi() / 12;
+            picasPerInch = GetDpi() / 12.0;
         return picasPerInch;
     }
 
