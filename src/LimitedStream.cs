@@ -129,7 +129,7 @@ internal sealed class LimitedStream : Stream, IDisposable
 	}
 	public override bool CanSeek
 	{
-		get { return outer.CanSeek; }
+		get { return false; }
 	}
 	public override bool CanWrite
 	{
