@@ -186,11 +186,11 @@ internal sealed partial class NameTable3 : GlyphTableBase
                     binaryWriter.WriteUInt16(value.EncodingId);
                     binaryWriter.WriteUInt16(value.LanguageId);
                     binaryWriter.WriteUInt16(value.NameId);
-                    if (value.PlatformId == 3)
+                    if (value.PlatformId == 3 || value.PlatformId == 0)
                     {
-                        // Platform 3 strings take two bytes per character, e.g. "Arial" has length
-                        // 10 and moves the next offset by 10. Other platforms count one byte per
-                        // character.
+                        // Unicode (platform 0 and 3) strings take two bytes per character, e.g.
+                        // "Arial" has length 10 and moves the next offset by 10. Other platforms
+                        // count one byte per character.
                         binaryWriter.WriteUInt16((ushort)(value.Value.Length * 2));
                         binaryWriter.WriteUInt16((ushort)entries);
                         entries = entries + value.Value.Length * 2;
@@ -205,9 +205,9 @@ internal sealed partial class NameTable3 : GlyphTableBase
                 foreach (NameRecord key in records.Keys)
                 {
                     NameRecord value = records[key];
-                    if (value.PlatformId == 3)
+                    if (value.PlatformId == 3 || value.PlatformId == 0)
                         binaryWriter.WriteString(value.Value, StringTable.Lookup(-823275538));
-                    else if (value.PlatformId == 1)
+                    else
                         binaryWriter.WriteString(value.Value, StringTable.Lookup(-823276258));
                 }
 
@@ -260,12 +260,14 @@ internal sealed partial class NameTable3 : GlyphTableBase
                 records.RemoveRecord(record);
                 records.AddRecord(record);
             }
+            else
+                return;
         }
         else
             records.AddRecord(record);
 
-        // This index is updated whatever replace is; its list always ends with the newest record
-        // for each key.
+        // This index is updated only when the set took the record; its list always ends with the
+        // newest stored record for each key.
         List<NameRecord> byNameID;
         if (!recordsByNameId.ContainsKey(record.NameId))
             recordsByNameId.Add(record.NameId, new List<NameRecord>());
