@@ -235,11 +235,12 @@ internal sealed class PathStreamCodec
         }
 
         // The real count goes back into the placeholder, so the stream must be seekable.
+        var endPos = a.BaseStream.Position;
         a.BaseStream.Seek(startPos, SeekOrigin.Begin);
         a.Write(cmdCount);
 
-        // This leaves the position one byte before the end, not at the end.
-        a.BaseStream.Seek(-1, SeekOrigin.End);
+        // This leaves the position just after the last command written.
+        a.BaseStream.Seek(endPos, SeekOrigin.Begin);
     }
     
 }
