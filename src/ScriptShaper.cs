@@ -95,7 +95,7 @@ internal sealed partial class ScriptShaper
                 output.SetPostBase(table, a[clusterEnd], clusterEnd, (ulong)ScriptShaper.MarkFlags[1]);
             }
 
-            if (table.IsSplitVowel(a[clusterEnd - 1]))
+            if (clusterEnd > start && table.IsSplitVowel(a[clusterEnd - 1]))
             {
                 clusterEnd--;
                 output.SetPreBase(table, a[clusterEnd], clusterEnd, (ulong)ScriptShaper.MarkFlags[1]);
@@ -226,19 +226,15 @@ internal sealed partial class ScriptShaper
 
             int scan = baseIndex;
             int postBaseIndex = baseIndex + 1;
-            // Clamps the index to the last character, so the Nukta test below cannot read past the
+            // The Nukta test below checks the index against the length, so it cannot read past the
             // end of the string.
-            if (postBaseIndex == length)
-            {
-                postBaseIndex = length - 1;
-            }
 
             // The low 16 bits of the table flags limit how many trailing consonants may take post-
             // or below-base forms: 2 for Devanagari and 3 for Telugu.
             int postBaseLimit = (int)(table.Flags & 65535u);
             bool hasBelowForm = false;
             bool sawBelowBase = false;
-            if (table.IsNukta(a[postBaseIndex]))
+            if (postBaseIndex < length && table.IsNukta(a[postBaseIndex]))
             {
                 postBaseIndex++;
                 if (postBaseIndex == length)
