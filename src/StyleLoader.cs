@@ -750,6 +750,8 @@ internal sealed class StyleLoader : StyleLoaderBase, IStyleVisitor
 	{
 		if (entry.GetValueType() == PropertyType.Real && entry.GetValue() is double)
 			return (double)entry.GetValue();
+		if (entry.GetValueType() == PropertyType.Integer && entry.GetValue() is int)
+			return (double)(int)entry.GetValue();
 
 		return double.MinValue;
 	}
@@ -760,6 +762,8 @@ internal sealed class StyleLoader : StyleLoaderBase, IStyleVisitor
 	{
 		if (entry.GetValueType() == PropertyType.Real && entry.GetValue() is double)
 			return (double)entry.GetValue();
+		if (entry.GetValueType() == PropertyType.Integer && entry.GetValue() is int)
+			return (double)(int)entry.GetValue();
 
 		if (entry.GetValueType() == PropertyType.String && entry.GetValue() is string)
 		{
