@@ -76,8 +76,10 @@ internal sealed class TextLayoutEngine : TextWrapperBase
                 // goes after a later gap.
                 j = j + 2;
                 if (j >= text.Length)
-                    j = -1;
+                    j = 0;
             }
+            else if (text.IndexOf(' ') != -1)
+                j = 0;
             else
                 break;
         }
