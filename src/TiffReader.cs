@@ -213,7 +213,7 @@ internal sealed class TiffReader
   {
     if (photometric == PhotometricInterpretation.WhiteIsZero || photometric == PhotometricInterpretation.BlackIsZero)
     {
-      if (bitsPerSample[0] == 0)
+      if (bitsPerSample[0] == 0 || bitsPerSample[0] == 1)
       {
         return compression == TiffCompression.None || compression == TiffCompression.CcittHuffman || compression == TiffCompression.CcittGroup3 || compression == TiffCompression.CcittGroup4 || compression == TiffCompression.Lzw || compression == TiffCompression.PackBits;
       }

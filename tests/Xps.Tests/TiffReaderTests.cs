@@ -102,6 +102,15 @@ namespace Xps.Tests
         }
 
         [Fact]
+        public void OneBitBlackIsZeroIsSupported()
+        {
+            byte[] tiff = MakeTiff();
+            SetShortEntry(tiff, 258, 258, 1);
+            SetShortEntry(tiff, 262, 262, 1);
+            Assert.True(new TiffReader(tiff).IsSupported());
+        }
+
+        [Fact]
         public void PlanarRgbIsNotSupported()
         {
             byte[] tiff = MakeTiff();
