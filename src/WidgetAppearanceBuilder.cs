@@ -219,10 +219,8 @@ internal sealed class WidgetAppearanceBuilder
         DrawBorder(appearance, box);
         if (checkBox.IsChecked())
         {
-            RectangleF bounds = checkBox.GetRectangle();
-            // The check mark is anchored at the field rectangle, not at the position used for the
-            // box.
-            DrawCheckMark(appearance, new PointF(bounds.X, bounds.Y), checkBox.GetSize());
+            // The check mark is anchored at the position used for the box.
+            DrawCheckMark(appearance, new PointF(box.X, box.Y), checkBox.GetSize());
         }
         return appearance;
     }
@@ -244,7 +242,7 @@ internal sealed class WidgetAppearanceBuilder
             TextBlock2 text = new TextBlock2(comboBox.GetFont(), ForegroundColor, ForegroundColor, new PointF(0f, 0f), comboBox.GetItems()[comboBox.GetSelectedIndex()], rect.Size, 0f);
             text.SetFillStyle(new AffineMatrix2(1f, 0f, 0f, 1f,
                 rect.Location.X + 1f,
-                rect.Location.Y + comboBox.GetSize().Height / 2f + (comboBox.GetFont().GetAscent() + comboBox.GetFont().GetDescent()) / 2f));
+                rect.Location.Y + comboBox.GetSize().Height / 2f + (comboBox.GetFont().GetAscent() - comboBox.GetFont().GetDescent()) / 2f));
             appearance.AddChild(text);
         }
 
