@@ -117,8 +117,11 @@ internal sealed class XmlLoader {
 							nodeType = XmlNodeType.EndElement;
 							reprocess = true;
 						} else if (name == StringTable.Lookup(-823215220)) {
-							// Skip leaves this element's contents for the binary pass.
+							// Skip leaves this element's contents for the binary pass. The reader then
+							// rests on the following node, which is handled in the same loop step.
 							a.Skip();
+							nodeType = a.NodeType;
+							reprocess = true;
 						}
 
 						break;
