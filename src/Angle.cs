@@ -28,7 +28,7 @@ internal sealed class Angle
 		return angle;
 	}
 
-	public static Angle FromRadians(double value)
+	public static Angle FromDegrees(double value)
 	{
 		return new Angle(UnitConverter.DegreesToSixtyThousandths(value));
 	}
@@ -86,18 +86,18 @@ internal sealed class Angle
 		}
 	}
 
-	public double GetDegrees()
+	public double GetSixtyThousandths()
 	{
 		return this.value;
 	}
 
 	public double GetRadians()
 	{
-		return UnitConverter.SixtyThousandthsToAngle(this.GetDegrees());
+		return UnitConverter.SixtyThousandthsToAngle(this.GetSixtyThousandths());
 	}
 
-	public double GetGradians()
+	public double GetDegrees()
 	{
-		return UnitConverter.SixtyThousandthsToDegrees(this.GetDegrees());
+		return UnitConverter.SixtyThousandthsToDegrees(this.GetSixtyThousandths());
 	}
 }

@@ -115,7 +115,7 @@ internal class ElementVisitor : IDisposable
     }
 
     [TableLoad(true)]
-    public virtual void Enter(StateContainer paramClip)
+    public virtual void Leave(StateContainer paramClip)
     {
     }
 

@@ -1,12 +1,12 @@
 /// <summary>
-/// Header of a binary font file.
+/// A table record of a font file's directory: the table's tag, checksum, offset and length.
 /// </summary>
 internal sealed class FileHeader
 {
     public string Signature;
-    internal int Version;
-    public int Length;
-    internal int Flags;
+    internal int CheckSum;
+    public int Offset;
+    internal int Length;
 
     /// <summary>
     /// Reads the header from the font reader.
@@ -15,9 +15,9 @@ internal sealed class FileHeader
     {
         // Layout is a 4-character signature followed by three 32-bit integers, 16 bytes in total.
         this.Signature = new string(reader.ReadChars(4));
-        this.Version = reader.ReadInt32();
+        this.CheckSum = reader.ReadInt32();
+        this.Offset = reader.ReadInt32();
         this.Length = reader.ReadInt32();
-        this.Flags = reader.ReadInt32();
     }
 
     /// <summary>
@@ -30,9 +30,9 @@ internal sealed class FileHeader
             // Each character is written as one byte, so characters above 255 are truncated.
             writer.Write((byte)this.Signature[i]);
         }
-        writer.WriteInt32(this.Version);
+        writer.WriteInt32(this.CheckSum);
+        writer.WriteInt32(this.Offset);
         writer.WriteInt32(this.Length);
-        writer.WriteInt32(this.Flags);
     }
 
     /// <summary>

@@ -91,8 +91,8 @@ internal sealed class GlyphSubsetter
 
     private int[] ReadOffsets(FileHeader loca)
     {
-        reader.GetStream().Position = loca.Length;
-        int count = loca.Flags / (shortOffsets ? 2 : 4);
+        reader.GetStream().Position = loca.Offset;
+        int count = loca.Length / (shortOffsets ? 2 : 4);
         int[] offsets = new int[count];
         for (int i = 0; i < count; i++)
         {
@@ -116,7 +116,7 @@ internal sealed class GlyphSubsetter
         {
             return new byte[0];
         }
-        reader.GetStream().Position = glyf.Length + offsets[glyphIndex];
+        reader.GetStream().Position = glyf.Offset + offsets[glyphIndex];
         return reader.ReadBytes(length);
     }
 

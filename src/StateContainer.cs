@@ -8,14 +8,14 @@ internal sealed class StateContainer : ShapeContainer
 	public StateContainer() { }
 
 	/// <summary>
-	/// Base rendering runs only when the visitor's Enter returns true.
+	/// Base rendering runs only when the visitor's CanEnter returns true.
 	/// </summary>
 	public override void Render(ElementVisitor visitor)
 	{
 		if (visitor.CanEnter(this))
 		{
 			base.Render(visitor);
-			visitor.Enter(this);
+			visitor.Leave(this);
 		}
 	}
 

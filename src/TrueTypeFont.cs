@@ -367,7 +367,7 @@ internal sealed class TrueTypeFont
         if (glyphTable != null)
         {
             font.SetFixedPitch(true);
-            reader.GetStream().Position = glyphTable.Length;
+            reader.GetStream().Position = glyphTable.Offset;
             GlyphReader glyphReader = new GlyphReader(reader);
             font.SetSymbol(glyphReader.ReadFlag());
         }
@@ -428,7 +428,7 @@ internal sealed class TrueTypeFont
     private void SeekToTable(string tag)
     {
         FileHeader record = RequireTable(tag);
-        reader.GetStream().Position = record.Length;
+        reader.GetStream().Position = record.Offset;
     }
 
     [TableLoad(true)]
@@ -452,8 +452,8 @@ internal sealed class TrueTypeFont
     internal byte[] ReadTableBytes(string tag)
     {
         FileHeader record = RequireTable(tag);
-        reader.GetStream().Position = record.Length;
-        return reader.ReadBytes(record.Flags);
+        reader.GetStream().Position = record.Offset;
+        return reader.ReadBytes(record.Length);
     }
 
     /// <summary>
@@ -518,10 +518,10 @@ internal sealed class TrueTypeFont
     private void WriteTable(string tag, MemoryStream data)
     {
         FileHeader record = RequireTable(tag);
-        record.Length = (int)writer.GetStream().Position;
+        record.Offset = (int)writer.GetStream().Position;
         writer.Write(data.GetBuffer(), 0, (int)data.Length);
-        record.Version = FileHeader.ComputeChecksum(data.GetBuffer(), 0, (int)data.Length);
-        record.Flags = (int)data.Length;
+        record.CheckSum = FileHeader.ComputeChecksum(data.GetBuffer(), 0, (int)data.Length);
+        record.Length = (int)data.Length;
         PadOutput();
     }
 
@@ -532,9 +532,9 @@ internal sealed class TrueTypeFont
         {
             return;
         }
-        reader.GetStream().Position = record.Length;
-        byte[] data = reader.ReadBytes(record.Flags);
-        record.Length = (int)writer.GetStream().Position;
+        reader.GetStream().Position = record.Offset;
+        byte[] data = reader.ReadBytes(record.Length);
+        record.Offset = (int)writer.GetStream().Position;
         writer.Write(data, 0, data.Length);
         PadOutput();
     }
@@ -602,7 +602,7 @@ internal sealed class TrueTypeFont
                 FileHeader record = new FileHeader(reader);
                 if (record.Signature == StringTable.Lookup(-823266427))
                 {
-                    int tableOffset = record.Length;
+                    int tableOffset = record.Offset;
                     reader.GetStream().Position = tableOffset;
                     ParseNameTable(tableOffset);
                     foreach (string fullName in names.GetAllNames(NameId.FullName))
@@ -737,8 +737,8 @@ internal sealed class TrueTypeFont
             {
                 throw new InvalidOperationException(StringTable.Lookup(-823228166));
             }
-            reader.GetStream().Position = record.Length;
-            byte[] data = new byte[record.Flags];
+            reader.GetStream().Position = record.Offset;
+            byte[] data = new byte[record.Length];
             reader.GetStream().Read(data, 0, data.Length);
             output.Write(data, 0, data.Length);
         }

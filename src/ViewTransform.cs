@@ -52,7 +52,7 @@ internal sealed class ViewTransform
         boxMatrix.Translate(width / 2f, height / 2f);
         if (writer.GetAngle() != null)
         {
-            boxMatrix.Rotate((float)UnitConverter.SixtyThousandthsToDegrees(writer.GetAngle().GetDegrees()));
+            boxMatrix.Rotate((float)UnitConverter.SixtyThousandthsToDegrees(writer.GetAngle().GetSixtyThousandths()));
         }
         boxMatrix.Scale(writer.GetFlipHorizontal() ? -1f : 1f, writer.GetFlipVertical() ? -1f : 1f);
         boxMatrix.Translate(-width / 2f, -height / 2f);

@@ -271,9 +271,7 @@ namespace Aspose.Xps.XpsModel
                                 FileHeader ot = new FileHeader(dr);
                                 if (ot.Signature == "name")
                                 {
-                                    // The Length field of the header is used as the table's start
-                                    // position.
-                                    int nameTablePos = ot.Length;
+                                    int nameTablePos = ot.Offset;
                                     dr.GetStream().Position = nameTablePos;
                                     var nameTable = ReadNameTable(nameTablePos, dr);
                                     var names = nameTable.GetAllNames(NameId.FullName);
