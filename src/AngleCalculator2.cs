@@ -66,7 +66,7 @@ internal sealed class AngleCalculator2
     /// <summary>
     /// Turns the hue by the given fraction of a full turn, wrapping round to stay within one turn.
     /// </summary>
-    public void lwb(double turn)
+    public void RotateHue(double turn)
     {
         hue = Wrap(hue + turn);
     }
@@ -100,21 +100,6 @@ internal sealed class AngleCalculator2
             ToByte(HueToChannel(p, q, hue + 1d / 3d)),
             ToByte(HueToChannel(p, q, hue)),
             ToByte(HueToChannel(p, q, hue - 1d / 3d)));
-    }
-
-    public Color2 Result()
-    {
-        return ToColor();
-    }
-
-    public Color2 GetRgb()
-    {
-        return ToColor();
-    }
-
-    public Color2 lwb()
-    {
-        return ToColor();
     }
 
     private static double HueToChannel(double p, double q, double t)

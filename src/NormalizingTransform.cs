@@ -12,7 +12,7 @@ internal sealed class NormalizingTransform : BoundsTransformer
 	{
 		AngleCalculator2 calculator = new AngleCalculator2(value);
 		calculator.SetAngle(GetAmount());
-		return new Color2(value.Base(), calculator.Result());
+		return new Color2(value.Base(), calculator.ToColor());
 	}
 
 	/// <summary>

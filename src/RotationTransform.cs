@@ -48,9 +48,9 @@ internal sealed class RotationTransform : Adjuster
     public override Color2 ApplyTransform(Color2 color) {
         AngleCalculator2 calculator = new AngleCalculator2(color);
         // The angle is converted to a fraction of a full turn, so 90 becomes 0.25.
-        calculator.lwb(this.GetRotation().GetDegrees() / 360.0);
+        calculator.RotateHue(this.GetRotation().GetDegrees() / 360.0);
         // Only the first channel is copied from the input; the rest comes from the rotated result.
-        return new Color2(color.qvf(), calculator.lwb());
+        return new Color2(color.qvf(), calculator.ToColor());
     }
 
     /// <summary>

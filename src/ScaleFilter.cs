@@ -13,7 +13,7 @@ internal sealed class ScaleFilter : BoundsTransformer
         // Example: lightness 0.4 with scale 1.5 becomes 0.6; a scale of 0 gives zero lightness.
         calculator.SetLightness(calculator.GetLightness() * GetAmount());
         // Alpha is copied from the input unchanged.
-        return new Color2(value.GetAlpha(), calculator.GetRgb());
+        return new Color2(value.GetAlpha(), calculator.ToColor());
     }
 
     /// <summary>
