@@ -8,7 +8,7 @@ internal sealed class ComponentFactory
     /// </summary>
     /// <param name="chart">Item</param>
     /// <returns>Segment source</returns>
-    public static ISegmentSource CreateForItem(agu chart)
+    public static ISegmentSource CreateForItem(FontBase chart)
     {
         // FontFile2 items get a dedicated source. Every other item gets the same default as
         // CreateDefault.
@@ -24,7 +24,7 @@ internal sealed class ComponentFactory
     /// </summary>
     /// <param name="chart">Item</param>
     /// <returns>Segment source</returns>
-    internal static ISegmentSource CreateDefault(agu chart)
+    internal static ISegmentSource CreateDefault(FontBase chart)
     {
         return new aet(chart);
     }
@@ -34,7 +34,7 @@ internal sealed class ComponentFactory
     /// </summary>
     /// <param name="chart">Item.</param>
     /// <returns></returns>
-    public static IFlushable CreateAdapter(agu chart)
+    public static IFlushable CreateAdapter(FontBase chart)
     {
         if ((object)chart is FontFile2)
         {

@@ -10,7 +10,7 @@ internal abstract class ContentWriter3 {
   /// </summary>
   public static ContentWriter3 Create(FontFile3 font, Stream stream) {
     ContentWriter3 writer;
-    if (font is abm)
+    if (font is TrueTypeSubsetFont)
       writer = (ContentWriter3) new ayt();
     else if (font is FontFile2)
       writer = (ContentWriter3) new qg();

@@ -4,7 +4,7 @@
 /// </summary>
 internal sealed class DerivedOffsetTable : LocaOffsetTable, xq, aup, aim
 {
-    private abm font;
+    private TrueTypeSubsetFont font;
     private GlyphOffsets table;
     private LocaOffsetTable original;
     private object cacheCheckSync = new object();
@@ -27,7 +27,7 @@ internal sealed class DerivedOffsetTable : LocaOffsetTable, xq, aup, aim
     /// Registers for three change events, each of which marks the cache stale. It must be called
     /// before Offsets, which reads the font.
     /// </summary>
-    internal void Attach(abm font)
+    internal void Attach(TrueTypeSubsetFont font)
     {
         this.font = font;
         font.ecq().djx.Add(this);

@@ -5,7 +5,7 @@ using System.Text;
 using System.IO;
 using Aspose.Xps;
 
-internal abstract class FontFile3 : agu
+internal abstract class FontFile3 : FontBase
 {
     private static pz logger = null;
     private bsq tables;

@@ -127,11 +127,11 @@ internal abstract class GlyphBase : LayoutStep, Dimensions
 	}
 
 	/// <summary>
-	/// Requires the owner to be an adg, or the cast throws.
+	/// Requires the owner to be a FormattedTextRun, or the cast throws.
 	/// </summary>
 	protected RunProperties GetFont()
 	{
-		return ((adg)owner).fay();
+		return ((FormattedTextRun)owner).fay();
 	}
 	#endregion
 	

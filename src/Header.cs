@@ -161,7 +161,7 @@ internal sealed partial class Header : GlyphTableBase
                 {
                     case 0:
                     {
-                        subtable = new agf(platformId, encodingId, this);
+                        subtable = new ByteEncodingCharMap(platformId, encodingId, this);
                         break;
                     }
 

@@ -29,7 +29,7 @@ internal sealed class ObjectWriter : ContentWriter2
         Output().WriteValue((int)entry.Code());
         if (hasMatrix)
         {
-            new adm(Context()).WriteMatrix(entry.Owner());
+            new FillStyleWriter(Context()).WriteMatrix(entry.Owner());
         }
         if (hasName)
         {

@@ -6,10 +6,10 @@ using System.Drawing.Imaging;
 
 internal sealed class PageSizeResolver
 {
-    private readonly adr dimension;
-    private readonly aev output;
+    private readonly ImagePageSize dimension;
+    private readonly PageOutputKind output;
 
-    public PageSizeResolver(aev output, adr dimension)
+    public PageSizeResolver(PageOutputKind output, ImagePageSize dimension)
     {
         this.output = output;
         this.dimension = dimension;
@@ -20,19 +20,19 @@ internal sealed class PageSizeResolver
     /// </summary>
     public SizeF GetPageSize()
     {
-        aev format = output;
+        PageOutputKind format = output;
         switch (format)
         {
-            case aev.Image:
+            case PageOutputKind.Image:
                 switch (dimension)
                 {
-                    case adr.A4_72dpi:
+                    case ImagePageSize.A4_72dpi:
                         // A4 in pixels at each resolution: 595x842 at 72 dpi, 2480x3508 at 300
                         // dpi, 4960x7016 at 600 dpi.
                         return new SizeF(595, 842);
-                    case adr.A4_300dpi:
+                    case ImagePageSize.A4_300dpi:
                         return new SizeF(2480, 3508);
-                    case adr.A4_600dpi:
+                    case ImagePageSize.A4_600dpi:
                         return new SizeF(4960, 7016);
                     default:
                         throw new NotSupportedException();

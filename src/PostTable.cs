@@ -49,7 +49,7 @@ internal sealed class PostTable : FontComponent
     }
     public void Add(ResourceEntry4 entry, ParentContext parent)
     {
-        this.AddItem(new acd(parent, entry));
+        this.AddItem(new TextFieldElement(parent, entry));
     }
     public void Add(CheckBoxData data, ParentContext parent)
     {

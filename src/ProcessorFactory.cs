@@ -39,13 +39,13 @@ internal sealed class ProcessorFactory : IResolver
                 {
                     break;
                 }
-                return new aef(operands, new agr());
+                return new UnaryOperation(operands, new AbsoluteValueScaler());
             case 2485516156u:
                 if (!(name == StringTable.kup(-823322131)))
                 {
                     break;
                 }
-                return new aef(operands, new ux());
+                return new UnaryOperation(operands, new ux());
             case 2633446552u:
                 if (!(name == StringTable.kup(-823299362)))
                 {
@@ -63,7 +63,7 @@ internal sealed class ProcessorFactory : IResolver
                 {
                     break;
                 }
-                return new BearingProvider(operands, new afx());
+                return new BearingProvider(operands, new MaximumCalculator());
             case 3751703171u:
                 if (!(name == StringTable.kup(-823299577)))
                 {
@@ -110,7 +110,7 @@ internal sealed class ProcessorFactory : IResolver
                 {
                     break;
                 }
-                return new baw(operands, new afb());
+                return new baw(operands, new ConditionalSelector());
             case 368716636u:
                 if (!(name == StringTable.kup(-823299517)))
                 {
@@ -122,7 +122,7 @@ internal sealed class ProcessorFactory : IResolver
                 {
                     break;
                 }
-                return new aef(operands, new bws());
+                return new UnaryOperation(operands, new bws());
         }
         // Unknown names end up here, so every name that can be resolved must appear in one of the
         // two switches.

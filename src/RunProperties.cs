@@ -20,13 +20,13 @@ internal sealed class RunProperties
     /// <summary>
     /// Static and shared by all instances, so it must not be changed through one of them.
     /// </summary>
-    private static IStateHolder defaultSettings = new agq((IPropertyBag)aei.hee());
+    private static IStateHolder defaultSettings = new PropertyBagLayer((IPropertyBag)RunPropertyDefaults.hee());
     /// <summary>
     /// Layers this run over the properties of the other run instead of copying each value.
     /// </summary>
     public void CopyFrom(RunProperties lower)
     {
-        holder.Property(new agq((IPropertyBag)lower.holder));
+        holder.Property(new PropertyBagLayer((IPropertyBag)lower.holder));
     }
 
     /// <summary>
@@ -68,9 +68,9 @@ internal sealed class RunProperties
     /// <summary>
     /// Replaces the backing layer with the given settings. It can be called after construction.
     /// </summary>
-    internal void SetStore(aei settings)
+    internal void SetStore(RunPropertyDefaults settings)
     {
-        holder.Property(new agq((IPropertyBag)settings));      
+        holder.Property(new PropertyBagLayer((IPropertyBag)settings));      
     }
 
     /// <summary>

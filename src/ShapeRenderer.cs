@@ -36,7 +36,7 @@ internal sealed class ShapeRenderer : ContentWriter2
         // The glyph's own fill is used only when the path is closed; an open path falls back to a
         // solid brush.
         FontSource2 brush = paramVisualBrush.GetFontSource() != null && LinearPathChecker.IsClosedPath(paramVisualBrush) ? paramVisualBrush.GetFontSource() : new BrushSource(Color2.htx);
-        adm brushWriter = new adm(this.Context());
+        FillStyleWriter brushWriter = new FillStyleWriter(this.Context());
         brushWriter.hbn(brush);
         // With no stroke style set, a default one of width 1.0 is written so that every record
         // carries a stroke.

@@ -21,7 +21,7 @@ internal abstract class StyledFontBase : FontComponent {
     public virtual void WriteData(System.IO.Stream ab) {
     }
     /// <summary>
-    /// TrueType, OpenType and collection fonts are subset. Type 1 goes to abl. Any other kind
+    /// TrueType, OpenType and collection fonts are subset. Type 1 goes to Type1FontElement. Any other kind
     /// throws.
     /// </summary>
     public static StyledFontBase Create(DocumentContext3 fontState, System.Drawing.FontStyle style, FontMetrics2 reader, TextRenderState type, RenderFlags flags) {
@@ -31,7 +31,7 @@ internal abstract class StyledFontBase : FontComponent {
             case TextRenderState.TRUETYPECOLLECTION:
                 return new FontSubsetElement(fontState, style, reader, type, flags);
             case TextRenderState.TYPE1:
-                return new abl(fontState, style, reader, type);
+                return new Type1FontElement(fontState, style, reader, type);
         }
         throw new System.InvalidOperationException(StringTable.Lookup(-823296899));
     }

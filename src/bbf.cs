@@ -35,7 +35,7 @@ internal sealed class bbf : ContentWriter2
         }
         if (hasFill)
         {
-            new adm(Context()).WriteFillStyle(pen.GetBrush());
+            new FillStyleWriter(Context()).WriteFillStyle(pen.GetBrush());
         }
         else
         {

@@ -4,9 +4,9 @@ using Aspose.Xps;
 /// Default run properties shared through a single static instance. Every value-typed property
 /// has a value here, so the casts in RunProperties' getters find one.
 /// </summary>
-internal sealed class aei : PropertyBag
+internal sealed class RunPropertyDefaults : PropertyBag
 {
-    public aei()
+    public RunPropertyDefaults()
     {
         SetValue(RunProperty.Bold, false);
         SetValue(RunProperty.Baseline, new FixedDecimal());
@@ -36,9 +36,9 @@ internal sealed class aei : PropertyBag
     /// Built once at type initialisation; callers share it, so editing it changes the defaults for
     /// everyone.
     /// </summary>
-    private static readonly aei instance = new aei();
+    private static readonly RunPropertyDefaults instance = new RunPropertyDefaults();
 
-    public static aei hee()
+    public static RunPropertyDefaults hee()
     {
         return instance;
     }

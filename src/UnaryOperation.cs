@@ -4,12 +4,12 @@ using System;
 /// Reads one operand from a datum (a number or a named value) and maps it through the supplied
 /// one-operand function.
 /// </summary>
-internal sealed class aef : IScoreCalculator
+internal sealed class UnaryOperation : IScoreCalculator
 {
     private readonly string operand;
     private readonly IScaler function;
 
-    public aef(string[] operands, IScaler function)
+    public UnaryOperation(string[] operands, IScaler function)
     {
         // Index 0 is the operator name; the operand follows at 1.
         if (operands.Length < 2)

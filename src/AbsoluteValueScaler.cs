@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// The absolute value of its operand.
 /// </summary>
-internal sealed class agr : IScaler
+internal sealed class AbsoluteValueScaler : IScaler
 {
     public double Scale(double value)
     {

@@ -1,11 +1,11 @@
 /// <summary>
 /// A text run that carries its own run formatting.
 /// </summary>
-internal sealed class adg : TextRun
+internal sealed class FormattedTextRun : TextRun
 {
     private readonly RunProperties properties;
 
-    public adg(RunProperties properties)
+    public FormattedTextRun(RunProperties properties)
     {
         this.properties = properties;
     }

@@ -2,7 +2,7 @@
 /// What every font gives about itself: its kind, names and style, its glyphs and the objects that
 /// load, map and measure them.
 /// </summary>
-internal abstract class agu
+internal abstract class FontBase
 {
     public abstract FontKind GetFontKind();
 

@@ -1,7 +1,7 @@
 /// <summary>
 /// Kind of output a page is sized for.
 /// </summary>
-internal enum aev
+internal enum PageOutputKind
 {
     Image
 }

@@ -5,7 +5,7 @@ using System.IO;
 /// Text field: writes its value, default appearance and an appearance stream that shows the text,
 /// one line after another for a multiline field.
 /// </summary>
-internal sealed class acd : RenderableElement
+internal sealed class TextFieldElement : RenderableElement
 {
     private readonly FontInfo font;
     private readonly string text;
@@ -14,7 +14,7 @@ internal sealed class acd : RenderableElement
     private readonly Color2 color = Color2.Black;
     private readonly ImageResource appearance;
 
-    internal acd(ParentContext parent, ResourceEntry4 field) : base(parent, field)
+    internal TextFieldElement(ParentContext parent, ResourceEntry4 field) : base(parent, field)
     {
         font = field.GetFont();
         text = field.GetText() ?? string.Empty;

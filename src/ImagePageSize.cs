@@ -1,7 +1,7 @@
 /// <summary>
 /// Page size choices for image output: A4 at 72, 300 or 600 dpi.
 /// </summary>
-internal enum adr
+internal enum ImagePageSize
 {
     A4_72dpi,
     A4_300dpi,

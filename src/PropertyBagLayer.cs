@@ -1,11 +1,11 @@
 /// <summary>
 /// A state layer that hands a property bag to the bag laid over it.
 /// </summary>
-internal sealed class agq : IStateHolder
+internal sealed class PropertyBagLayer : IStateHolder
 {
     private readonly IPropertyBag storage;
 
-    public agq(IPropertyBag storage)
+    public PropertyBagLayer(IPropertyBag storage)
     {
         this.storage = storage;
     }

@@ -6,14 +6,14 @@ using System.Text;
 /// A Type 1 font, written as a simple font with WinAnsi encoding: a width for each code from 32
 /// to 255 and a font descriptor.
 /// </summary>
-internal sealed class abl : StyledFontBase
+internal sealed class Type1FontElement : StyledFontBase
 {
     private const int FirstCode = 32;
     private const int LastCode = 255;
 
     private readonly PageStructureWriter descriptor;
 
-    internal abl(DocumentContext3 context, FontStyle style, FontMetrics2 metrics, TextRenderState kind) : base(context, style, metrics, kind)
+    internal Type1FontElement(DocumentContext3 context, FontStyle style, FontMetrics2 metrics, TextRenderState kind) : base(context, style, metrics, kind)
     {
         // A Type 1 font is embedded whole, so its name carries no subset tag.
         SetOutlined(true);

@@ -7,11 +7,11 @@ using System.Drawing.Drawing2D;
 /// gradient. A linear gradient's matrix maps the format's gradient square, 32768 units wide and
 /// centred on the origin, onto the gradient axis.
 /// </summary>
-internal sealed class adm : ContentWriter2
+internal sealed class FillStyleWriter : ContentWriter2
 {
     private const float GradientSquare = 32768f;
 
-    public adm(PackageContext context) : base(context)
+    public FillStyleWriter(PackageContext context) : base(context)
     {
     }
 

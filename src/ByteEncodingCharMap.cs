@@ -1,11 +1,11 @@
 /// <summary>
 /// Format 0 of the character map: one glyph index byte for each of the codes 0 to 255.
 /// </summary>
-internal sealed class agf : CharMapBase3
+internal sealed class ByteEncodingCharMap : CharMapBase3
 {
     private byte[] glyphIds;
 
-    internal agf(ushort platformId, ushort encodingId, Header header) : base(platformId, encodingId, header)
+    internal ByteEncodingCharMap(ushort platformId, ushort encodingId, Header header) : base(platformId, encodingId, header)
     {
     }
 

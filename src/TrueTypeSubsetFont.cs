@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// A subset of a TrueType font: it shares the tables of the font it is taken from, but its glyph
 /// table holds only the chosen glyphs and its offset table gives the others no space.
 /// </summary>
-internal sealed class abm : FontFile2
+internal sealed class TrueTypeSubsetFont : FontFile2
 {
     private readonly GlyphSubset subset;
     private readonly SubsetListeners listeners = new SubsetListeners();
@@ -14,7 +14,7 @@ internal sealed class abm : FontFile2
     /// The glyphs are keyed by glyph index. The source must have been read from a file, as the
     /// subset's glyph and offset tables read the glyphs there.
     /// </summary>
-    internal abm(FontFile2 source, SortedList glyphs) : base(source.GetRasterizer())
+    internal TrueTypeSubsetFont(FontFile2 source, SortedList glyphs) : base(source.GetRasterizer())
     {
         subset = new GlyphSubset(source, glyphs);
         foreach (KeyValuePair<int, GlyphTableBase> pair in source.GetTablesByTag())

@@ -2,7 +2,7 @@
 /// Chooses between the second and third operands: the second when the first is above zero,
 /// otherwise the third.
 /// </summary>
-internal sealed class afb : IInterpolator
+internal sealed class ConditionalSelector : IInterpolator
 {
     public double Interpolate(double condition, double whenPositive, double otherwise)
     {
