@@ -11,19 +11,19 @@ internal sealed class BinaryRecordReader : bez
     /// and true or false is assumed to tell the base reader whether to continue; that reader is not
     /// in this file.
     /// </summary>
-    protected override bool ReadRecord(agz tag, int size)
+    protected override bool ReadRecord(MetafileRecordType tag, int size)
     {
         switch (tag)
         {
-            case agz.StretchDib:
+            case MetafileRecordType.StretchDib:
                 // Skips the 22 bytes of record parameters before the bitmap; the rest of the
                 // record is taken as the bitmap data.
                 rsn().BaseStream.Position += 22L;
                 int num = size - 22;
                 payload = ImageInspector.BuildDibFile(rsn(), num);
                 return false;
-            case agz.SetWindowOrg:
-            case agz.SetWindowExt:
+            case MetafileRecordType.SetWindowOrg:
+            case MetafileRecordType.SetWindowExt:
                 return true;
             default:
                 return false;

@@ -130,7 +130,7 @@ internal sealed class ConfigParser
       }
     }
 
-    return new avl(points);
+    return new QuadraticBezierCommand(points);
   }
   /// <summary>
   /// Parses the path.
@@ -169,7 +169,7 @@ internal sealed class ConfigParser
   /// <returns></returns>
   private ParseNode ParseRectangle()
   {
-    auq rectangle = new auq();
+    ArcCommand rectangle = new ArcCommand();
 
     rectangle.keg(new mh(this.reader.hiu(StringTable.Lookup(-823302891), string.Empty)));
     rectangle.keh(new mh(this.reader.hiu(StringTable.Lookup(-823302900), string.Empty)));
@@ -185,7 +185,7 @@ internal sealed class ConfigParser
   /// <returns></returns>
   private static ParseNode ParseCloseFigure()
   {
-    return new ain();
+    return new CloseFigureCommand();
   }
   /// <summary>
   /// Parses the polygon.

@@ -1,7 +1,7 @@
 /// <summary>
 /// Default factory whose documents start with a fresh AffineMatrix2.
 /// </summary>
-internal sealed class DefaultFactory : ahp
+internal sealed class DefaultFactory : ShapeContainerFactory
 {
     public DefaultFactory()
     {

@@ -73,7 +73,7 @@ internal sealed class DerivedOffsetTable : LocaOffsetTable, xq, aup, aim
         }
     }
 
-    void aim.hyz(object source, ans change)
+    void aim.hyz(object source, FontChangeEventArgs change)
     {
         cacheInvalid = true;
     }
@@ -83,7 +83,7 @@ internal sealed class DerivedOffsetTable : LocaOffsetTable, xq, aup, aim
         cacheInvalid = true;
     }
 
-    void xq.fxq(object source, ans change)
+    void xq.fxq(object source, FontChangeEventArgs change)
     {
         cacheInvalid = true;
     }

@@ -44,9 +44,9 @@ internal abstract class FontComponent
         return number.ToString(CultureInfo.InvariantCulture) + " 0 R";
     }
 
-    internal virtual akk GetCategory()
+    internal virtual PdfObjectKind GetCategory()
     {
-        return akk.Object;
+        return PdfObjectKind.Object;
     }
 
     /// <summary>

@@ -213,7 +213,7 @@ internal class FontSource : FontFile3
             return null;
         }
         byte[] program = DecodeProgram(tag.GetData());
-        apz processor = new apz();
+        Type1CharStringProcessor processor = new Type1CharStringProcessor();
         LayerItem result = new LayerItem();
         processor.mwl(new Type1PathBuilder(processor, this, result));
         processor.haq(new GlyphRange(program, 0, program.Length));

@@ -7,8 +7,8 @@ internal class KindedBase : ContentStreamBuilder
     /// <summary>
     /// Reports the fftMicrosoft format kind for this builder.
     /// </summary>
-    internal override akk GetCategory()
+    internal override PdfObjectKind GetCategory()
     {
-        return akk.fftMicrosoft;
+        return PdfObjectKind.fftMicrosoft;
     }
 }

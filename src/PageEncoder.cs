@@ -22,7 +22,7 @@ internal sealed class PageEncoder
 		{
 			int index, i2;
 			rows.enu(i, out index, out i2);
-			apz generator = new apz();
+			Type1CharStringProcessor generator = new Type1CharStringProcessor();
 			// A fresh generator and builder per row keeps output from one row out of the next.
 			bay builder = new bay(generator, new ct(), true);
 			builder.lhu(record);

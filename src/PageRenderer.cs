@@ -14,7 +14,7 @@ using Aspose.Xps.XpsModel;
 /// When page indexes are set, only the pages with those 1-based numbers across the package are
 /// built; each page scene is numbered the same way.
 /// </summary>
-internal sealed class PageRenderer : at
+internal sealed class PageRenderer : SaveVisitorBase
 {
     /// <summary>Points per model unit: 72 / 96.</summary>
     private const float PointsPerUnit = 0.75f;

@@ -5,7 +5,7 @@ using System.Threading;
 /// <summary>
 /// Visitable render context.
 /// </summary>
-internal abstract class RenderNodeBase : aka
+internal abstract class RenderNodeBase : FillBase
 {
   /// <summary>
   /// Accepts a visitor.

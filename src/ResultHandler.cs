@@ -1,1 +1,1 @@
-internal delegate void ResultHandler(object sender, ans args);
+internal delegate void ResultHandler(object sender, FontChangeEventArgs args);

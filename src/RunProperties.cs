@@ -166,11 +166,11 @@ internal sealed class RunProperties
         Set(RunProperty.Italics, value);
     }
 
-    public asj GetKerning()
+    public PointLength GetKerning()
     {
-        return (asj)Get(RunProperty.Kerning);
+        return (PointLength)Get(RunProperty.Kerning);
     }
-    public void SetKerning(asj value)
+    public void SetKerning(PointLength value)
     {
         Set(RunProperty.Kerning, value);
     }
@@ -229,11 +229,11 @@ internal sealed class RunProperties
         Set(RunProperty.SmartTagID, value);
     }
 
-    public asj GetSpacing()
+    public PointLength GetSpacing()
     {
-        return (asj)Get(RunProperty.Spacing);
+        return (PointLength)Get(RunProperty.Spacing);
     }
-    public void SetSpacing(asj value)
+    public void SetSpacing(PointLength value)
     {
         Set(RunProperty.Spacing, value);
     }
@@ -247,11 +247,11 @@ internal sealed class RunProperties
         Set(RunProperty.Strikethrough, value);
     }
 
-    public asj GetFontSize()
+    public PointLength GetFontSize()
     {
-        return (asj)Get(RunProperty.FontSize);
+        return (PointLength)Get(RunProperty.FontSize);
     }
-    public void SetFontSize(asj value)
+    public void SetFontSize(PointLength value)
     {
         Set(RunProperty.FontSize, value);
     }

@@ -14,16 +14,16 @@ internal sealed class RunPropertyDefaults : PropertyBag
         SetValue(RunProperty.IsDirty, false);
         SetValue(RunProperty.HasSpellingError, false);
         SetValue(RunProperty.Italics, false);
-        SetValue(RunProperty.Kerning, new asj());
+        SetValue(RunProperty.Kerning, new PointLength());
         SetValue(RunProperty.Kumimoji, false);
         SetValue(RunProperty.NoProofing, false);
         SetValue(RunProperty.NormalizeHeights, false);
         SetValue(RunProperty.SmartTagsClean, false);
         SetValue(RunProperty.SmartTagID, 0);
-        SetValue(RunProperty.Spacing, new asj());
+        SetValue(RunProperty.Spacing, new PointLength());
         SetValue(RunProperty.Strikethrough, EmphasisLevel.No);
         // 18 points, the size a run has when it names none.
-        SetValue(RunProperty.FontSize, new asj(18));
+        SetValue(RunProperty.FontSize, new PointLength(18));
         SetValue(RunProperty.Underline, UnderlineStyle.None);
         SetValue(RunProperty.Outline, new le(null));
         SetValue(RunProperty.LatinFont, new RecordDefaults());

@@ -78,8 +78,8 @@ internal abstract class StyledFontBase : FontComponent {
         return metrics.GetPointSize();
     }
     [System.Runtime.CompilerServices.SpecialName]
-    internal override akk GetCategory() {
-        return akk.Font;
+    internal override PdfObjectKind GetCategory() {
+        return PdfObjectKind.Font;
     }
     /// <summary>
     /// The font's resource name, under which content streams select it.

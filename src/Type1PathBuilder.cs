@@ -12,7 +12,7 @@ internal sealed class Type1PathBuilder : IGlyphCommand
     private static CharacterNameMap standardEncoding;
     private static readonly object standardEncodingLock = new object();
 
-    private readonly apz processor;
+    private readonly Type1CharStringProcessor processor;
     private readonly FontSource font;
     private readonly LayerItem glyph;
     private readonly GlyphPenState pen;
@@ -35,7 +35,7 @@ internal sealed class Type1PathBuilder : IGlyphCommand
     private double originY;
     private bool finished;
 
-    public Type1PathBuilder(apz processor, FontSource font, LayerItem glyph)
+    public Type1PathBuilder(Type1CharStringProcessor processor, FontSource font, LayerItem glyph)
     {
         this.processor = processor;
         this.font = font;

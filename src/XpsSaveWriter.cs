@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-internal sealed class XpsSaveWriter : at
+internal sealed class XpsSaveWriter : SaveVisitorBase
 {
   private readonly PackageSource resources;
   private ConversionContext context;

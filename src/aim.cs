@@ -3,5 +3,5 @@
 /// </summary>
 internal interface aim
 {
-    void hyz(object source, ans change);
+    void hyz(object source, FontChangeEventArgs change);
 }

@@ -29,8 +29,8 @@ internal abstract class bez
         {
             long recordStart = stream.Position;
             long recordSize = reader.ReadUInt32() * 2L;
-            agz function = (agz)reader.ReadUInt16();
-            if (function == agz.Eof || recordSize < 6L)
+            MetafileRecordType function = (MetafileRecordType)reader.ReadUInt16();
+            if (function == MetafileRecordType.Eof || recordSize < 6L)
                 return;
             if (!ReadRecord(function, (int)(recordSize - 6L)))
                 return;
@@ -43,5 +43,5 @@ internal abstract class bez
         return reader;
     }
 
-    protected abstract bool ReadRecord(agz tag, int size);
+    protected abstract bool ReadRecord(MetafileRecordType tag, int size);
 }

@@ -3,5 +3,5 @@
 /// </summary>
 internal interface xq
 {
-    void fxq(object source, ans change);
+    void fxq(object source, FontChangeEventArgs change);
 }

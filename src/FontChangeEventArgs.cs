@@ -4,6 +4,6 @@ using System;
 /// What a font tells the listeners of one of its change events; the event itself says what
 /// changed.
 /// </summary>
-internal class ans : EventArgs
+internal class FontChangeEventArgs : EventArgs
 {
 }

@@ -5,11 +5,11 @@ using Aspose.Xps;
 /// document rendered in order, then EndSave and FinishSave; Cleanup runs last even when a step
 /// throws. Without doc-info, only the first pages up to the page limit are rendered.
 /// </summary>
-internal abstract class at : XpsModelVisitor
+internal abstract class SaveVisitorBase : XpsModelVisitor
 {
     private const int PageLimit = 4;
 
-    internal at(XpsDocument document, SaveOptions saveOptions) : base(document)
+    internal SaveVisitorBase(XpsDocument document, SaveOptions saveOptions) : base(document)
     {
     }
 

@@ -1,6 +1,6 @@
 /// <summary>
 /// Root of the fill descriptions a run carries; RenderNodeBase stands on it.
 /// </summary>
-internal abstract class aka
+internal abstract class FillBase
 {
 }

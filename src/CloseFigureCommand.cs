@@ -3,6 +3,6 @@ using System;
 /// <summary>
 /// Command that closes the current figure; it carries no values.
 /// </summary>
-internal sealed class ain : ParseNode
+internal sealed class CloseFigureCommand : ParseNode
 {
 }

@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// Command given by two lengths (<see cref="mh"/>) and two angles (<see cref="bc"/>).
 /// </summary>
-internal sealed class auq : ParseNode
+internal sealed class ArcCommand : ParseNode
 {
   /// <summary>
   /// The first length.

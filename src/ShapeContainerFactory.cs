@@ -1,7 +1,7 @@
 /// <summary>
 /// Factory base: a subclass decides which container a new document starts from.
 /// </summary>
-internal abstract class ahp
+internal abstract class ShapeContainerFactory
 {
     protected abstract ShapeContainer CreateDocument();
 }

@@ -2,9 +2,9 @@
 /// Reads Type 1 charstrings: numbers are pushed onto the operand stack and each operator name is
 /// handed to the context.
 /// </summary>
-internal sealed class apz : ProcessorBase
+internal sealed class Type1CharStringProcessor : ProcessorBase
 {
-    public apz()
+    public Type1CharStringProcessor()
     {
     }
 

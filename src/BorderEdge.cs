@@ -4,12 +4,12 @@ using System.Drawing;
 /// <summary>
 /// One side of a rectangular border: a colour and a width.
 /// </summary>
-internal sealed class ane
+internal sealed class BorderEdge
 {
     private readonly Color2 color;
     private readonly float width;
 
-    public ane(Color2 color, float width)
+    public BorderEdge(Color2 color, float width)
     {
         this.color = color;
         this.width = width;

@@ -2,15 +2,15 @@
 /// A length given in points, such as a font size, a character spacing or the space around a
 /// paragraph. A new one is zero.
 /// </summary>
-internal sealed class asj
+internal sealed class PointLength
 {
     private double points;
 
-    public asj()
+    public PointLength()
     {
     }
 
-    public asj(double points)
+    public PointLength(double points)
     {
         this.points = points;
     }

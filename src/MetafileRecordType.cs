@@ -1,7 +1,7 @@
 /// <summary>
 /// Function numbers of the metafile records the record readers look at.
 /// </summary>
-internal enum agz : ushort
+internal enum MetafileRecordType : ushort
 {
     Eof = 0x0000,
     SetWindowOrg = 0x020B,
