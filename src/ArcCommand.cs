@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// Command given by two lengths (<see cref="mh"/>) and two angles (<see cref="bc"/>).
+/// Command given by two lengths (<see cref="mh"/>) and two angles (<see cref="PathAngle"/>).
 /// </summary>
 internal sealed class ArcCommand : ParseNode
 {
@@ -16,11 +16,11 @@ internal sealed class ArcCommand : ParseNode
   /// <summary>
   /// The first angle.
   /// </summary>
-  private bc firstAngle;
+  private PathAngle firstAngle;
   /// <summary>
   /// The second angle.
   /// </summary>
-  private bc secondAngle;
+  private PathAngle secondAngle;
 
   /// <summary>
   /// Sets the first length.
@@ -39,14 +39,14 @@ internal sealed class ArcCommand : ParseNode
   /// <summary>
   /// Sets the first angle.
   /// </summary>
-  internal void keg(bc value)
+  internal void keg(PathAngle value)
   {
     this.firstAngle = value;
   }
   /// <summary>
   /// Sets the second angle.
   /// </summary>
-  internal void keh(bc value)
+  internal void keh(PathAngle value)
   {
     this.secondAngle = value;
   }

@@ -48,7 +48,7 @@ internal sealed class CharStringWriter
         GlyphOffsetTable geometries = (GlyphOffsetTable)paramPath.FindGlyph(CodePointIds.Loca);
         int geoCount = geometries.GetGlyphCount();
 
-        bct s = (bct)paramPath.FindGlyph(CodePointIds.Glyf);
+        GlyphDataTable s = (GlyphDataTable)paramPath.FindGlyph(CodePointIds.Glyf);
 
         for (int i = 0; i < geoCount; i++)
         {

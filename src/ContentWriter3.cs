@@ -11,13 +11,13 @@ internal abstract class ContentWriter3 {
   public static ContentWriter3 Create(FontFile3 font, Stream stream) {
     ContentWriter3 writer;
     if (font is TrueTypeSubsetFont)
-      writer = (ContentWriter3) new ayt();
+      writer = (ContentWriter3) new SubsetFontWriter();
     else if (font is FontFile2)
       writer = (ContentWriter3) new qg();
     else if (font is FontSource)
-      writer = (ContentWriter3) new bbg();
+      writer = (ContentWriter3) new Type1FontWriter();
     else if (font is CffFont)
-      writer = (ContentWriter3) new bb();
+      writer = (ContentWriter3) new CffFontWriter();
     else
       throw new fm(StringTable.Lookup(-823263917));
     writer.source = font;

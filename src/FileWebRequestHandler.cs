@@ -4,7 +4,7 @@ using System.Net;
 /// Handler for file-based web requests; Handle does nothing, so such requests get no extra
 /// handling.
 /// </summary>
-internal sealed class FileWebRequestHandler : ben<FileWebRequest>
+internal sealed class FileWebRequestHandler : WebRequestHandlerBase<FileWebRequest>
 {
     public FileWebRequestHandler()
     {

@@ -4,7 +4,7 @@ using System.Net;
 /// Copies the browser headers into an FTP request's header collection; FTP itself sends none of
 /// them.
 /// </summary>
-internal sealed class FtpWebRequestHandler : ben<FtpWebRequest>
+internal sealed class FtpWebRequestHandler : WebRequestHandlerBase<FtpWebRequest>
 {
     public FtpWebRequestHandler()
     {

@@ -4,7 +4,7 @@ using System.Net;
 /// Puts the browser headers on an HTTP request. The user agent and accept headers are restricted
 /// on HttpWebRequest and go through its properties; the other restricted headers are left out.
 /// </summary>
-internal sealed class HttpWebRequestHandler : ben<HttpWebRequest>
+internal sealed class HttpWebRequestHandler : WebRequestHandlerBase<HttpWebRequest>
 {
     public HttpWebRequestHandler()
     {

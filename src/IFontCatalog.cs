@@ -1,4 +1,4 @@
 internal interface IFontCatalog {
-	azz FindFont(string familyName, string styleName);
-	System.Collections.Generic.IList<azz> FindFont();
+	NamedFormula FindFont(string familyName, string styleName);
+	System.Collections.Generic.IList<NamedFormula> FindFont();
 }

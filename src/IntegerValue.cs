@@ -114,7 +114,7 @@ internal sealed class IntegerValue : AtomBase
                 SetValue((int)((NativeIntValue)source).Value());
                 break;
             case 18:
-                SetValue((int)(uint)((ba)(object)source).cgt());
+                SetValue((int)(uint)((NativeUIntValue)(object)source).cgt());
                 break;
             case 21:
                 SetValue((int)((IntegerAtom)source).jvt());

@@ -94,7 +94,7 @@ internal sealed class NativeIntValue : AtomBase
                 this.Value((nint)(long)((DoubleValue)source).GetNumber());
                 break;
             case 17:
-                this.Value(((bet)source).rsl());
+                this.Value(((NativeHandleValue)source).rsl());
                 break;
             default:
                 throw new ArgumentOutOfRangeException();

@@ -21,19 +21,19 @@ internal sealed class ProcessorFactory : IResolver
                 {
                     break;
                 }
-                return new baw(operands, new ProportionCalculator());
+                return new TernaryFormula(operands, new ProportionCalculator());
             case 1580017519u:
                 if (!(name == StringTable.kup(-823299476)))
                 {
                     break;
                 }
-                return new baw(operands, new AngularProjector());
+                return new TernaryFormula(operands, new AngularProjector());
             case 1866532500u:
                 if (!(name == StringTable.kup(-823299527)))
                 {
                     break;
                 }
-                return new baw(operands, new ClampProcessor());
+                return new TernaryFormula(operands, new ClampProcessor());
             case 2112764879u:
                 if (!(name == StringTable.kup(-823269564)))
                 {
@@ -69,7 +69,7 @@ internal sealed class ProcessorFactory : IResolver
                 {
                     break;
                 }
-                return new baw(operands, new VectorMagnitude());
+                return new TernaryFormula(operands, new VectorMagnitude());
             case 3761252941u:
                 if (!(name == StringTable.kup(-823299548)))
                 {
@@ -87,7 +87,7 @@ internal sealed class ProcessorFactory : IResolver
                 {
                     break;
                 }
-                return new baw(operands, new kd());
+                return new TernaryFormula(operands, new kd());
             case 4220379804u:
                 if (!(name == StringTable.kup(-823299487)))
                 {
@@ -104,19 +104,19 @@ internal sealed class ProcessorFactory : IResolver
                 {
                     break;
                 }
-                return new baw(operands, new ub());
+                return new TernaryFormula(operands, new ub());
             case 81525637u:
                 if (!(name == StringTable.kup(-823299503)))
                 {
                     break;
                 }
-                return new baw(operands, new ConditionalSelector());
+                return new TernaryFormula(operands, new ConditionalSelector());
             case 368716636u:
                 if (!(name == StringTable.kup(-823299517)))
                 {
                     break;
                 }
-                return new baw(operands, new jh());
+                return new TernaryFormula(operands, new jh());
             case 709362235u:
                 if (!(name == StringTable.kup(-823269690)))
                 {

@@ -319,11 +319,11 @@ internal sealed class RunProperties
         Set(RunProperty.SymbolFont, value);
     }
 
-    public aym GetComplexScriptFont()
+    public ComplexScriptRunFont GetComplexScriptFont()
     {
-        return (aym)Get(RunProperty.ComplexScriptFont);
+        return (ComplexScriptRunFont)Get(RunProperty.ComplexScriptFont);
     }
-    public void SetComplexScriptFont(aym value)
+    public void SetComplexScriptFont(ComplexScriptRunFont value)
     {
         Set(RunProperty.ComplexScriptFont, value);
     }

@@ -29,7 +29,7 @@ internal sealed class RunPropertyDefaults : PropertyBag
         SetValue(RunProperty.LatinFont, new RecordDefaults());
         SetValue(RunProperty.EastAsianFont, new EmptyHandler());
         SetValue(RunProperty.SymbolFont, new bmg());
-        SetValue(RunProperty.ComplexScriptFont, new aym());
+        SetValue(RunProperty.ComplexScriptFont, new ComplexScriptRunFont());
     }
 
     /// <summary>

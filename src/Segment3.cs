@@ -78,7 +78,7 @@ internal abstract class Segment3 : Aspose.Xps.ResourceWrapperBase
 	/// <summary>
 	/// The reader argument is not used to choose or build the segment.
 	/// </summary>
-	internal static Segment3 Create(bct reader, ByteSource source, int index, int count)
+	internal static Segment3 Create(GlyphDataTable reader, ByteSource source, int index, int count)
 	{
 		SegmentKind kind = GetKind(source, index, count);
 

@@ -4,7 +4,7 @@ internal static class ServiceLocator
     static ServiceLocator()
     {
         // The provider is created once, in the static constructor, and shared by every caller.
-        provider = new azi();
+        provider = new EnableSwitch();
     }
 
 

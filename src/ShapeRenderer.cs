@@ -41,7 +41,7 @@ internal sealed class ShapeRenderer : ContentWriter2
         // With no stroke style set, a default one of width 1.0 is written so that every record
         // carries a stroke.
         StrokeStyle g1 = paramVisualBrush.GetBrush() != null ? paramVisualBrush.GetBrush() : new StrokeStyle(Color2.hty, 1.0f);
-        bbf strokeWriter = new bbf(this.Context());
+        LineStyleWriter strokeWriter = new LineStyleWriter(this.Context());
         strokeWriter.ljm(g1);
         this.Output().WriteValue(1, 4, false);
         this.Output().WriteValue(1, 4, false);

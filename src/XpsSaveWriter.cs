@@ -32,7 +32,7 @@ internal sealed class XpsSaveWriter : SaveVisitorBase
   {
     this.context.mgi();
     yh.gaq(this.resources, false);
-    beq.lwe(this.resources, false);
+    RelationshipTargetValidator.lwe(this.resources, false);
   }
 
   internal override void FinishSave()

@@ -4,7 +4,7 @@ using System.Net;
 /// Base of the request handlers for one kind of web request: the request is cast to that kind
 /// before it is handled, so a request of another kind throws InvalidCastException.
 /// </summary>
-internal abstract class ben<T> : IWebRequestHandler where T : WebRequest
+internal abstract class WebRequestHandlerBase<T> : IWebRequestHandler where T : WebRequest
 {
     public void ApplyHeaders(WebRequest request, BrowserHeaders headers)
     {

@@ -2,9 +2,9 @@
 /// The sfnt 'glyf' table: the outlines of all glyphs, each found by the offset and length that the
 /// 'loca' table gives for it.
 /// </summary>
-internal sealed class bct : BinaryReaderBase
+internal sealed class GlyphDataTable : BinaryReaderBase
 {
-    internal bct(FontDataSource record, ByteSource data) : base(record, data)
+    internal GlyphDataTable(FontDataSource record, ByteSource data) : base(record, data)
     {
     }
 

@@ -2,7 +2,7 @@
 /// Writes a Type 1 font as the font program it was read from, byte for byte; the metrics file
 /// that came with it is not written.
 /// </summary>
-internal sealed class bbg : bb
+internal sealed class Type1FontWriter : CffFontWriter
 {
     /// <summary>
     /// The program is found as the loader finds it: a lone source without an extension, or the

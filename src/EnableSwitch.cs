@@ -2,7 +2,7 @@
 /// The provider that ServiceLocator hands out: a switch that starts off and is turned on or off by
 /// its users.
 /// </summary>
-internal sealed class azi : IEnableable
+internal sealed class EnableSwitch : IEnableable
 {
     private bool enabled;
 

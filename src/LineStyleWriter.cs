@@ -4,9 +4,9 @@ using System.Drawing.Drawing2D;
 /// Writes the line styles of a shape record: a one-byte count and one line style with its width,
 /// caps, join and either a colour or, for a brush that is not solid, a fill.
 /// </summary>
-internal sealed class bbf : ContentWriter2
+internal sealed class LineStyleWriter : ContentWriter2
 {
-    public bbf(PackageContext context) : base(context)
+    public LineStyleWriter(PackageContext context) : base(context)
     {
     }
 

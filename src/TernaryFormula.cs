@@ -4,14 +4,14 @@ using System;
 /// Reads three operands from a datum (each a number or a named value) and combines them through
 /// the supplied three-operand function.
 /// </summary>
-internal sealed class baw : IScoreCalculator
+internal sealed class TernaryFormula : IScoreCalculator
 {
     private readonly string first;
     private readonly string second;
     private readonly string third;
     private readonly IInterpolator function;
 
-    public baw(string[] operands, IInterpolator function)
+    public TernaryFormula(string[] operands, IInterpolator function)
     {
         // Index 0 is the operator name; the operands follow at 1, 2 and 3.
         if (operands.Length < 4)

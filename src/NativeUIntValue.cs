@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// Atom that holds an unsigned native-size integer; its kind code is 18.
 /// </summary>
-internal sealed class ba : AtomBase
+internal sealed class NativeUIntValue : AtomBase
 {
     private nuint value;
 

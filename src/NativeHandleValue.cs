@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// Atom that holds a native-size handle; its kind code is 17.
 /// </summary>
-internal sealed class bet : AtomBase
+internal sealed class NativeHandleValue : AtomBase
 {
     private nint value;
 

@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// Checks a saved package before it is written out.
 /// </summary>
-internal static class beq
+internal static class RelationshipTargetValidator
 {
     /// <summary>
     /// Every relationship inside the package, of the package itself and of each part, must point

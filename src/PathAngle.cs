@@ -5,7 +5,7 @@ using System.Globalization;
 /// An angle of a path description: either a number or the name of a value defined elsewhere
 /// in the description.
 /// </summary>
-internal sealed class bc
+internal sealed class PathAngle
 {
   /// <summary>
   /// The number; 0 when the value is a name.
@@ -17,10 +17,10 @@ internal sealed class bc
   private readonly string name;
 
   /// <summary>
-  /// Initializes a new instance of the <see cref="bc"/> class from attribute text: text that reads
+  /// Initializes a new instance of the <see cref="PathAngle"/> class from attribute text: text that reads
   /// as a number gives that number, other non-empty text is kept as a name, empty text gives 0.
   /// </summary>
-  internal bc(string text)
+  internal PathAngle(string text)
   {
     double value;
     if (double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))

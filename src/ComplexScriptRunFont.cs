@@ -1,9 +1,9 @@
 /// <summary>
 /// The complex-script font of a run; adds nothing to the base behaviour.
 /// </summary>
-internal sealed class aym : ContentHandlerBase
+internal sealed class ComplexScriptRunFont : ContentHandlerBase
 {
-    public aym()
+    public ComplexScriptRunFont()
     {
     }
 }

@@ -3,7 +3,7 @@ using System.IO;
 /// <summary>
 /// Writes a compact font as the font program it was read from, byte for byte.
 /// </summary>
-internal class bb : ContentWriter3
+internal class CffFontWriter : ContentWriter3
 {
     public override void Write()
     {
