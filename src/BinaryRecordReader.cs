@@ -1,4 +1,4 @@
-internal sealed class BinaryRecordReader : bez
+internal sealed class BinaryRecordReader : MetafileRecordReader
 {
     private byte[] payload;
 

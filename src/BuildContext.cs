@@ -3,7 +3,7 @@
 /// </summary>
 internal interface BuildContext
 {
-    bhl GetHandler();
+    IRunFontResolver GetHandler();
 
     og GetOptions();
 

@@ -161,7 +161,7 @@ internal sealed class ConfigParser
       }
     }
 
-    return new bfs(points);
+    return new CubicBezierCommand(points);
   }
   /// <summary>
   /// Parses the rectangle.
@@ -193,7 +193,7 @@ internal sealed class ConfigParser
   /// <returns></returns>
   private ParseNode ParsePolygon()
   {
-    bqo polygon = new bqo();
+    PointListCommand polygon = new PointListCommand();
 
     while (this.reader.hiu(StringTable.Lookup(-823302917)))
     {

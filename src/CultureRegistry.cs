@@ -3,16 +3,16 @@ internal sealed partial class CultureRegistry {
     /// Each locale keeps the first name added for it. Later names for the same locale are kept only
     /// in names.
     /// </summary>
-    private System.Collections.Generic.Dictionary<boa, string> namesByLocale = new System.Collections.Generic.Dictionary<boa, string>();
+    private System.Collections.Generic.Dictionary<LocaleId, string> namesByLocale = new System.Collections.Generic.Dictionary<LocaleId, string>();
     private System.Collections.Generic.Dictionary<string, int> names = new System.Collections.Generic.Dictionary<string, int>();
     public CultureRegistry() {
     }
     public CultureRegistry(string a)
         : this() {
         // A name given without a locale is registered as English (United States).
-        this.AddLocale(a, boa.EnglishUnitedStates);
+        this.AddLocale(a, LocaleId.EnglishUnitedStates);
     }
-    public void AddLocale(string a, boa lcid) {
+    public void AddLocale(string a, LocaleId lcid) {
         if (!names.ContainsKey(a)) {
             names.Add(a, 0);
         }
@@ -38,16 +38,16 @@ internal sealed partial class CultureRegistry {
     /// </summary>
     public string GetPreferredName() {
         string guessFontName = string.Empty;
-        foreach (boa lcid in namesByLocale.Keys) {
+        foreach (LocaleId lcid in namesByLocale.Keys) {
             if (string.IsNullOrEmpty(guessFontName)) {
                 guessFontName = namesByLocale[lcid];
             }
             switch (lcid) {
-                case boa.EnglishUnitedStates:
-                case boa.EnglishAustralia:
-                case boa.EnglishUnitedKingdom:
-                case boa.EnglishCanada:
-                case boa.EnglishNewZealand:
+                case LocaleId.EnglishUnitedStates:
+                case LocaleId.EnglishAustralia:
+                case LocaleId.EnglishUnitedKingdom:
+                case LocaleId.EnglishCanada:
+                case LocaleId.EnglishNewZealand:
                     return namesByLocale[lcid];
             }
         }

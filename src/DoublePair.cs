@@ -5,7 +5,7 @@ using System.Threading;
 /// <summary>
 /// Pair of double values.
 /// </summary>
-internal sealed class DoublePair : bqy
+internal sealed class DoublePair : IDoublePair
 {
   /// <summary>
   /// First value

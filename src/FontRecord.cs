@@ -10,7 +10,7 @@ internal sealed class FontRecord : IBrushRecord
   /// <summary>
   /// Array of encoding records.
   /// </summary>
-  private brv[] subtables;
+  private PaletteEntry[] subtables;
   /// <summary>
   /// Record index.
   /// </summary>
@@ -31,10 +31,10 @@ internal sealed class FontRecord : IBrushRecord
     reader.ReadInt16();
     int numberOfRecords = (int)reader.ReadInt16(); // numTables
 
-    this.subtables = new brv[numberOfRecords];
+    this.subtables = new PaletteEntry[numberOfRecords];
     for (int i = 0; i < numberOfRecords; ++i)
     {
-      this.subtables[i] = new brv(reader.ReadInt32()); // Offset
+      this.subtables[i] = new PaletteEntry(reader.ReadInt32()); // Offset
     }
   }
 
@@ -64,7 +64,7 @@ internal sealed class FontRecord : IBrushRecord
   /// <summary>
   /// Array of encoding records.
   /// </summary>
-  internal brv[] GetSubtables()
+  internal PaletteEntry[] GetSubtables()
   {
     return this.subtables;
   }

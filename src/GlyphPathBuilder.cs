@@ -39,7 +39,7 @@ internal sealed class GlyphPathBuilder : IGlyphCommand
         return pen;
     }
 
-    private bhm Stack()
+    private CharStringOperandStack Stack()
     {
         return processor.Resources;
     }
@@ -51,7 +51,7 @@ internal sealed class GlyphPathBuilder : IGlyphCommand
         {
             return;
         }
-        bhm stack = Stack();
+        CharStringOperandStack stack = Stack();
         int first;
         // The two mask operators, named by the ids the processor tests before it reads mask bytes.
         if (text == StringTable.Lookup(-823271015) || text == StringTable.Lookup(-823271026))
@@ -268,7 +268,7 @@ internal sealed class GlyphPathBuilder : IGlyphCommand
 
     private void AlternateLines(bool horizontalFirst)
     {
-        bhm stack = Stack();
+        CharStringOperandStack stack = Stack();
         bool horizontal = horizontalFirst;
         for (int i = 0; i < stack.Count(); i++)
         {
@@ -291,7 +291,7 @@ internal sealed class GlyphPathBuilder : IGlyphCommand
     /// </summary>
     private void SameDirectionCurves(bool horizontal)
     {
-        bhm stack = Stack();
+        CharStringOperandStack stack = Stack();
         int i = 0;
         double across = 0d;
         if (stack.Count() % 2 == 1)
@@ -320,7 +320,7 @@ internal sealed class GlyphPathBuilder : IGlyphCommand
     /// </summary>
     private void AlternateCurves(bool horizontalFirst)
     {
-        bhm stack = Stack();
+        CharStringOperandStack stack = Stack();
         bool horizontal = horizontalFirst;
         for (int i = 0; i + 3 < stack.Count(); i += 4)
         {
@@ -344,7 +344,7 @@ internal sealed class GlyphPathBuilder : IGlyphCommand
     /// </summary>
     private void Flex1()
     {
-        bhm stack = Stack();
+        CharStringOperandStack stack = Stack();
         double dx = 0d;
         double dy = 0d;
         for (int i = 0; i < 10; i += 2)
@@ -366,7 +366,7 @@ internal sealed class GlyphPathBuilder : IGlyphCommand
 
     private void Arithmetic(string text)
     {
-        bhm stack = Stack();
+        CharStringOperandStack stack = Stack();
         double b = stack.Pop();
         double a = stack.Pop();
         double value;
@@ -402,7 +402,7 @@ internal sealed class GlyphPathBuilder : IGlyphCommand
     /// </summary>
     private void Roll()
     {
-        bhm stack = Stack();
+        CharStringOperandStack stack = Stack();
         int shift = (int)stack.Pop();
         int count = (int)stack.Pop();
         if (count <= 0)
@@ -444,7 +444,7 @@ internal sealed class GlyphPathBuilder : IGlyphCommand
     /// </summary>
     private void EndChar()
     {
-        bhm stack = Stack();
+        CharStringOperandStack stack = Stack();
         int first = ReadWidth(stack.Count() == 1 || stack.Count() == 5);
         pen.Close();
         finished = true;

@@ -310,7 +310,7 @@ internal sealed partial class NameTable3 : GlyphTableBase
             if (pair.PlatformId == RegistryHolder.Instance().ProtocolVersion())
             {
                 // The language id is cast directly to the locale enum.
-                names.AddLocale(pair.Value, (boa)pair.LanguageId);
+                names.AddLocale(pair.Value, (LocaleId)pair.LanguageId);
             }
         }
         return names;

@@ -8,7 +8,7 @@ internal static class NativeProvider
   /// Creates the default provider.
   /// </summary>
   /// <returns></returns>
-  public static bfq CreateDefault()
+  public static IByteStore CreateDefault()
   {
     return TryCreateNative() ?? new bv();
   }
@@ -16,11 +16,11 @@ internal static class NativeProvider
   /// Helper function to create the native provider.
   /// </summary>
   /// <returns></returns>
-  private static bfq TryCreateNative()
+  private static IByteStore TryCreateNative()
   {
     try
     {
-      bro temp = new bro();
+      NativeByteStore temp = new NativeByteStore();
       if (!IsWorking(temp))
       {
         temp.Dispose();
@@ -50,7 +50,7 @@ internal static class NativeProvider
   /// </summary>
   /// <param name="provider">Provider to test.</param>
   /// <returns>True if the specified provider works; otherwise, false.</returns>
-  private static bool IsWorking(bfq provider)
+  private static bool IsWorking(IByteStore provider)
   {
     byte[] testValues = { 0, 130, 255 };
     for (int i = 0; i < testValues.Length; i++)

@@ -16,7 +16,7 @@ internal sealed class PageEncoder
 	public byte[] EncodePages(MetricsRecord record, RowData rows)
 	{
 		// One encoded byte array is collected per row.
-		bkh items = new bkh(rows.GetOffsetSize());
+		CffIndexBuilder items = new CffIndexBuilder(rows.GetOffsetSize());
 		int i;
 		for (i = 0; i < rows.GetCount(); i++)
 		{

@@ -117,7 +117,7 @@ internal sealed class PathStrokeWriter
         else
             valMatrix = new AffineMatrix2(baseRect.Width, 0f, 0f, baseRect.Height, baseRect.X, baseRect.Y);
         this.context.rfd().ApplyTransform(valMatrix, this.builder);
-        bfb imageBrush = this.resources.nyq(imageData, imageFormat, interpolationMode);
+        NamedPdfImage imageBrush = this.resources.nyq(imageData, imageFormat, interpolationMode);
         this.builder.cai(StringTable.Lookup(-823311271), imageBrush.jaa());
         this.context.rfd().RestoreState(this.builder);
     }

@@ -64,7 +64,7 @@ internal sealed class ResourceStore : FontComponent
     /// An image object for encoded image bytes, cropped to the source rectangle when one is given,
     /// and smoothed when scaled if the mode asks for it.
     /// </summary>
-    internal bfb nyq(byte[] data, ImageData source, bwp interpolation)
+    internal NamedPdfImage nyq(byte[] data, ImageData source, bwp interpolation)
     {
         PdfImage image;
         using (System.IO.MemoryStream stream = new System.IO.MemoryStream(data))
@@ -85,7 +85,7 @@ internal sealed class ResourceStore : FontComponent
             }
         }
         image.SetInterpolate(interpolation == bwp.Smooth);
-        return new bfb(image, AddObject(image));
+        return new NamedPdfImage(image, AddObject(image));
     }
 
     /// <summary>

@@ -310,11 +310,11 @@ internal sealed class RunProperties
         Set(RunProperty.EastAsianFont, value);
     }
 
-    public bmg GetSymbolFont()
+    public RunSymbolFont GetSymbolFont()
     {
-        return (bmg)Get(RunProperty.SymbolFont);
+        return (RunSymbolFont)Get(RunProperty.SymbolFont);
     }
-    public void SetSymbolFont(bmg value)
+    public void SetSymbolFont(RunSymbolFont value)
     {
         Set(RunProperty.SymbolFont, value);
     }

@@ -28,7 +28,7 @@ internal sealed class RunPropertyDefaults : PropertyBag
         SetValue(RunProperty.Outline, new le(null));
         SetValue(RunProperty.LatinFont, new RecordDefaults());
         SetValue(RunProperty.EastAsianFont, new EmptyHandler());
-        SetValue(RunProperty.SymbolFont, new bmg());
+        SetValue(RunProperty.SymbolFont, new RunSymbolFont());
         SetValue(RunProperty.ComplexScriptFont, new ComplexScriptRunFont());
     }
 

@@ -9,13 +9,13 @@ internal sealed class ServiceContainer : BuildContext
   private readonly bgn xmlSource;
   private LayoutPass layoutPass;
   private og options;
-  private bhl handler;
+  private IRunFontResolver handler;
 
   public ServiceContainer(IFontProvider resource, bgn xml)
   {
     this.fontProvider = resource;
     this.xmlSource = xml;
-    this.handler = (bhl) new bsp(this.fontProvider);
+    this.handler = (IRunFontResolver) new bsp(this.fontProvider);
     this.layoutPass = (LayoutPass) new brt(this);
     this.options = (og) new zk(xml.ruf());
   }
@@ -26,7 +26,7 @@ internal sealed class ServiceContainer : BuildContext
 
   public IFontProvider GetFontProvider() => this.fontProvider;
 
-  public bhl GetHandler() => this.handler;
+  public IRunFontResolver GetHandler() => this.handler;
 
   public LayoutPass GetLayoutPass() => this.layoutPass;
 

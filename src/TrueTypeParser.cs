@@ -92,18 +92,18 @@ internal class TrueTypeParser
             {
                 continue;
             }
-            boa locale;
+            LocaleId locale;
             Encoding encoding;
             if (platformId == WindowsPlatform)
             {
                 // Windows names carry their LCID and are stored as UTF-16, high byte first.
-                locale = (boa)languageId;
+                locale = (LocaleId)languageId;
                 encoding = Encoding.BigEndianUnicode;
             }
             else if (platformId == MacintoshPlatform && languageId == 0)
             {
                 // Macintosh language 0 is English; its names are one byte per character.
-                locale = boa.EnglishUnitedStates;
+                locale = LocaleId.EnglishUnitedStates;
                 encoding = null;
             }
             else

@@ -51,7 +51,7 @@ internal sealed class Type1PathBuilder : IGlyphCommand
         return pen;
     }
 
-    private bhm Stack()
+    private CharStringOperandStack Stack()
     {
         return processor.Resources;
     }
@@ -63,7 +63,7 @@ internal sealed class Type1PathBuilder : IGlyphCommand
         {
             return;
         }
-        bhm stack = Stack();
+        CharStringOperandStack stack = Stack();
         if (text == StringTable.Lookup(-823271738))
         {
             // Operator 13: side bearing x and width.
@@ -205,7 +205,7 @@ internal sealed class Type1PathBuilder : IGlyphCommand
     /// </summary>
     private void CallOtherSubroutine()
     {
-        bhm stack = Stack();
+        CharStringOperandStack stack = Stack();
         int number = (int)stack.Pop();
         int count = (int)stack.Pop();
         double[] arguments = new double[count];
@@ -277,7 +277,7 @@ internal sealed class Type1PathBuilder : IGlyphCommand
     /// </summary>
     private void Seac()
     {
-        bhm stack = Stack();
+        CharStringOperandStack stack = Stack();
         double asb = stack[0];
         double adx = stack[1];
         double ady = stack[2];

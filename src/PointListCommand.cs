@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Command given by any number of points.
 /// </summary>
-internal sealed class bqo : ParseNode
+internal sealed class PointListCommand : ParseNode
 {
   /// <summary>
   /// The points in document order.

@@ -1,7 +1,7 @@
 /// <summary>
 /// A value made of two numbers.
 /// </summary>
-internal interface bqy
+internal interface IDoublePair
 {
     double GetFirst();
 

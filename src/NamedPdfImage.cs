@@ -1,12 +1,12 @@
 /// <summary>
 /// An image placed through the page resources: the image object and the name it is drawn by.
 /// </summary>
-internal sealed class bfb
+internal sealed class NamedPdfImage
 {
     private readonly PdfImage image;
     private readonly string name;
 
-    internal bfb(PdfImage image, string name)
+    internal NamedPdfImage(PdfImage image, string name)
     {
         this.image = image;
         this.name = name;

@@ -4,12 +4,12 @@ using System.Collections.Generic;
 /// Collects byte arrays in order and makes an index block of them: a count, offsets of the given
 /// size counted from 1, and the items' bytes one after another.
 /// </summary>
-internal sealed class bkh
+internal sealed class CffIndexBuilder
 {
     private readonly byte offsetSize;
     private readonly List<byte[]> items = new List<byte[]>();
 
-    public bkh(byte offsetSize)
+    public CffIndexBuilder(byte offsetSize)
     {
         this.offsetSize = offsetSize;
     }

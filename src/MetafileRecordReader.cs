@@ -4,7 +4,7 @@ using System.IO;
 /// Walks the records of a Windows metafile and hands each to ReadRecord with the size of its
 /// parameters in bytes. Reading goes on while ReadRecord returns true and stops at the end record.
 /// </summary>
-internal abstract class bez
+internal abstract class MetafileRecordReader
 {
     private BinaryReader reader;
 

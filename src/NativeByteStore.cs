@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 /// <summary>
 /// Byte store in unmanaged (native) memory; dispose it to free the memory.
 /// </summary>
-internal sealed class bro : bfq, IDisposable
+internal sealed class NativeByteStore : IByteStore, IDisposable
 {
   /// <summary>
   /// The unmanaged block; zero once disposed.
@@ -20,9 +20,9 @@ internal sealed class bro : bfq, IDisposable
   private int count;
 
   /// <summary>
-  /// Initializes a new instance of the <see cref="bro"/> class with a small block.
+  /// Initializes a new instance of the <see cref="NativeByteStore"/> class with a small block.
   /// </summary>
-  public bro()
+  public NativeByteStore()
   {
     this.capacity = 16;
     this.block = Marshal.AllocHGlobal(this.capacity);
@@ -94,7 +94,7 @@ internal sealed class bro : bfq, IDisposable
   /// <summary>
   /// Frees the unmanaged block when the store was not disposed.
   /// </summary>
-  ~bro()
+  ~NativeByteStore()
   {
     if (this.block != IntPtr.Zero)
     {
@@ -109,7 +109,7 @@ internal sealed class bro : bfq, IDisposable
   {
     if (this.block == IntPtr.Zero)
     {
-      throw new ObjectDisposedException(nameof(bro));
+      throw new ObjectDisposedException(nameof(NativeByteStore));
     }
   }
 }

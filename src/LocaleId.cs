@@ -1,7 +1,7 @@
 /// <summary>
 /// Windows language identifiers (LCIDs) under which font names are registered.
 /// </summary>
-internal enum boa
+internal enum LocaleId
 {
     EnglishUnitedStates = 0x0409,
     EnglishUnitedKingdom = 0x0809,

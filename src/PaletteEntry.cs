@@ -2,11 +2,11 @@
 /// One entry of a metafile palette, read as a little-endian 32-bit value: red in the low byte,
 /// then green and blue, and the entry's flags in the high byte.
 /// </summary>
-internal sealed class brv
+internal sealed class PaletteEntry
 {
     private readonly int value;
 
-    public brv(int value)
+    public PaletteEntry(int value)
     {
         this.value = value;
     }

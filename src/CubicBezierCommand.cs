@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// Command given by three points (two control points and an end point).
 /// </summary>
-internal sealed class bfs : ParseNode
+internal sealed class CubicBezierCommand : ParseNode
 {
   /// <summary>
   /// The points; an entry the description did not give stays null.
@@ -11,10 +11,10 @@ internal sealed class bfs : ParseNode
   private readonly NameValuePair[] points;
 
   /// <summary>
-  /// Initializes a new instance of the <see cref="bfs"/> class.
+  /// Initializes a new instance of the <see cref="CubicBezierCommand"/> class.
   /// </summary>
   /// <param name="points">The points in document order.</param>
-  internal bfs(NameValuePair[] points)
+  internal CubicBezierCommand(NameValuePair[] points)
   {
     this.points = points;
   }

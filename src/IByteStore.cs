@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// Stores byte values by index.
 /// </summary>
-internal interface bfq
+internal interface IByteStore
 {
   /// <summary>
   /// Stores a value at an index; storing past the end extends the store, with zeros in any gap.

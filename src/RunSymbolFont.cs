@@ -1,9 +1,9 @@
 /// <summary>
 /// The symbol font of a run; adds nothing to the base behaviour.
 /// </summary>
-internal sealed class bmg : ContentHandlerBase
+internal sealed class RunSymbolFont : ContentHandlerBase
 {
-    public bmg()
+    public RunSymbolFont()
     {
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 /// <summary>
 /// The operand stack of a charstring processor.
 /// </summary>
-internal sealed class bhm
+internal sealed class CharStringOperandStack
 {
     private readonly List<double> values = new List<double>();
 
