@@ -11,7 +11,7 @@ internal abstract class Block : ImageElementBase
     protected float height;
     protected DocumentContext context;
     private readonly List<ImageElementBase> children = new List<ImageElementBase>();
-    private gs style;
+    private BlockStyle style;
 
     protected Block(float height, Insets insets, DocumentContext context)
     {
@@ -41,12 +41,12 @@ internal abstract class Block : ImageElementBase
     /// <summary>
     /// The fill and border the box is drawn with, or null.
     /// </summary>
-    public gs mpb()
+    public BlockStyle mpb()
     {
         return style;
     }
 
-    public void mpb(gs value)
+    public void mpb(BlockStyle value)
     {
         style = value;
     }

@@ -7,9 +7,9 @@ internal static class BrushPatterns
     /// <summary>
     /// A pattern that paints the brush over the page being written.
     /// </summary>
-    internal static brx nyq(this ResourceStore resources, FontSource2 source)
+    internal static RasterBrushPattern nyq(this ResourceStore resources, FontSource2 source)
     {
         DocumentContext3 context = resources.izz();
-        return new brx(context, source, context.GetPageSize());
+        return new RasterBrushPattern(context, source, context.GetPageSize());
     }
 }

@@ -10,7 +10,7 @@ internal class CffFontWriter : ContentWriter3
         FileEntry program = FindProgram(source.GetRasterizer().GetSources());
         if (program == null)
         {
-            throw new fm();
+            throw new UnsupportedFontKindException();
         }
         using (Stream input = program.Source().OpenStream())
         {

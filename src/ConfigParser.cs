@@ -233,7 +233,7 @@ internal sealed class ConfigParser
   /// <returns></returns>
   private ParseNode ParseEllipse()
   {
-    bx ellipse = new bx();
+    SinglePointCommand ellipse = new SinglePointCommand();
     while (this.reader.hiu(StringTable.Lookup(-823302932)))
     {
       string name = this.reader.hix();

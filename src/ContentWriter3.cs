@@ -19,7 +19,7 @@ internal abstract class ContentWriter3 {
     else if (font is CffFont)
       writer = (ContentWriter3) new CffFontWriter();
     else
-      throw new fm(StringTable.Lookup(-823263917));
+      throw new UnsupportedFontKindException(StringTable.Lookup(-823263917));
     writer.source = font;
     writer.stream = stream;
     return writer;

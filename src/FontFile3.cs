@@ -8,7 +8,7 @@ using Aspose.Xps;
 internal abstract class FontFile3 : FontBase
 {
     private static pz logger = null;
-    private bsq tables;
+    private ExtraFontTables tables;
 
 
     /// <summary>
@@ -34,7 +34,7 @@ internal abstract class FontFile3 : FontBase
         }
         catch (Exception ex)
         {
-            logger.evv(string.Format(StringTable.Lookup(-823264166), btj.oaj(paramFontOp)), ex);
+            logger.evv(string.Format(StringTable.Lookup(-823264166), FontDisplayName.oaj(paramFontOp)), ex);
             throw;
         }
     }
@@ -100,7 +100,7 @@ internal abstract class FontFile3 : FontBase
         {
             return FontFile2.rao();
         }
-        throw new fm();
+        throw new UnsupportedFontKindException();
     }
 
     /// <summary>
@@ -115,7 +115,7 @@ internal abstract class FontFile3 : FontBase
         {
             return FontFile2.ivb(fontFrom, converter);
         }
-        throw new fm();
+        throw new UnsupportedFontKindException();
     }
 
     public virtual void SaveTo(System.IO.Stream binaryWritter)
@@ -163,7 +163,7 @@ internal abstract class FontFile3 : FontBase
             }
             return fontTarget;
         }
-        throw new fm();
+        throw new UnsupportedFontKindException();
     }
 
     private static Regex namePattern;
@@ -199,10 +199,10 @@ internal abstract class FontFile3 : FontBase
 
     internal FontFile3()
     {
-        this.tables = new bsq();
+        this.tables = new ExtraFontTables();
     }
 
-    internal bsq GetTables()
+    internal ExtraFontTables GetTables()
     {
         return this.tables;
     }

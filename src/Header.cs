@@ -185,7 +185,7 @@ internal sealed partial class Header : GlyphTableBase
 
                     case 8:
                     {
-                        subtable = new kp(platformId, encodingId, this);
+                        subtable = new MixedCodeCharMap(platformId, encodingId, this);
                         break;
                     }
 

@@ -1,3 +1,3 @@
 internal interface IBuilder {
-	bsq Build();
+	ExtraFontTables Build();
 }

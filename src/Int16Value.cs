@@ -108,7 +108,7 @@ internal sealed class Int16Value : AtomBase
                 this.SetValue((short)((DecimalValue)paramSrc).ccz());
                 break;
             case 22:
-                this.SetValue(Convert.ToInt16(((kf)paramSrc).dtc()));
+                this.SetValue(Convert.ToInt16(((FloatValue)paramSrc).dtc()));
                 break;
             case 20:
                 this.SetValue((short)((CharValue)paramSrc).fug());

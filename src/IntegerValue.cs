@@ -105,7 +105,7 @@ internal sealed class IntegerValue : AtomBase
                 SetValue(Convert.ToInt32(((DecimalValue)source).ccz()));
                 break;
             case 22:
-                SetValue(Convert.ToInt32((object)((kf)(object)source).dtc()));
+                SetValue(Convert.ToInt32((object)((FloatValue)(object)source).dtc()));
                 break;
             case 5:
                 SetValue(Convert.ToInt32(((SizeAtom)source).hyy()));

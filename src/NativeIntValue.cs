@@ -87,7 +87,7 @@ internal sealed class NativeIntValue : AtomBase
             case 22:
                 // Convert.ToInt64 rounds to the nearest integer and throws on values it cannot
                 // convert.
-                this.Value(new IntPtr(System.Convert.ToInt64(((kf)source).dtc())));
+                this.Value(new IntPtr(System.Convert.ToInt64(((FloatValue)source).dtc())));
                 break;
             case 12:
                 // A double is truncated toward zero by the long cast.

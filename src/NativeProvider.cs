@@ -10,7 +10,7 @@ internal static class NativeProvider
   /// <returns></returns>
   public static IByteStore CreateDefault()
   {
-    return TryCreateNative() ?? new bv();
+    return TryCreateNative() ?? new ManagedByteStore();
   }
   /// <summary>
   /// Helper function to create the native provider.

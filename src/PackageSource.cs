@@ -307,7 +307,7 @@ internal sealed class PackageSource
         XmlElement root = document.CreateElement("Relationships", RelationshipsNamespace);
         document.AppendChild(root);
         int index = 0;
-        foreach (bs relationship in source)
+        foreach (PartRelationship relationship in source)
         {
             XmlElement element = document.CreateElement("Relationship", RelationshipsNamespace);
             element.SetAttribute("Id", "R" + (++index).ToString(CultureInfo.InvariantCulture));

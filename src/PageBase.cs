@@ -76,7 +76,7 @@ internal abstract class PageBase
             return;
         }
 
-        bs relationship = relationships.eex(TicketRelationship);
+        PartRelationship relationship = relationships.eex(TicketRelationship);
         if (relationship == null)
         {
             return;

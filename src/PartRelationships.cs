@@ -4,17 +4,17 @@ using System.Collections.Generic;
 /// <summary>
 /// The relationships of the package, or of one part, in the order they were added.
 /// </summary>
-internal sealed class PartRelationships : IEnumerable<bs>
+internal sealed class PartRelationships : IEnumerable<PartRelationship>
 {
-    private readonly List<bs> items = new List<bs>();
+    private readonly List<PartRelationship> items = new List<PartRelationship>();
 
     /// <summary>
     /// Adds a relationship of the given type to the target; external marks a target outside the
     /// package.
     /// </summary>
-    internal bs eew(string relationshipType, string target, bool external)
+    internal PartRelationship eew(string relationshipType, string target, bool external)
     {
-        bs relationship = new bs(relationshipType, target, external);
+        PartRelationship relationship = new PartRelationship(relationshipType, target, external);
         items.Add(relationship);
         return relationship;
     }
@@ -22,9 +22,9 @@ internal sealed class PartRelationships : IEnumerable<bs>
     /// <summary>
     /// The first relationship of the given type, or null when there is none.
     /// </summary>
-    internal bs eex(string relationshipType)
+    internal PartRelationship eex(string relationshipType)
     {
-        foreach (bs relationship in items)
+        foreach (PartRelationship relationship in items)
         {
             if (relationship.GetRelationshipType() == relationshipType)
             {
@@ -39,7 +39,7 @@ internal sealed class PartRelationships : IEnumerable<bs>
         get { return items.Count; }
     }
 
-    public IEnumerator<bs> GetEnumerator()
+    public IEnumerator<PartRelationship> GetEnumerator()
     {
         return items.GetEnumerator();
     }

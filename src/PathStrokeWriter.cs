@@ -87,7 +87,7 @@ internal sealed class PathStrokeWriter
             WriteSolidFill((BrushSource)source, flag);
             return;
         }
-        brx patternBrush = this.resources.nyq(source);
+        RasterBrushPattern patternBrush = this.resources.nyq(source);
         this.context.rfd().SetPaintColor(PaintColor.hbj(), flag, this.builder);
         this.builder.cai(StringTable.Lookup(-823310568), patternBrush.jaa(), flag ? StringTable.Lookup(-823310425) : StringTable.Lookup(-823310419));
     }
@@ -104,7 +104,7 @@ internal sealed class PathStrokeWriter
         this.context.rfd().SetColorWithAlpha(color, flag, this.builder);
     }
 
-    internal void WriteImage(byte[] imageData, ImageData imageFormat, System.Drawing.RectangleF baseRect, bwp interpolationMode, bool flag)
+    internal void WriteImage(byte[] imageData, ImageData imageFormat, System.Drawing.RectangleF baseRect, ImageInterpolation interpolationMode, bool flag)
     {
         // The state save and restore around the matrix keep the image placement out of the drawing
         // that follows.

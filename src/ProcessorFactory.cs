@@ -87,13 +87,13 @@ internal sealed class ProcessorFactory : IResolver
                 {
                     break;
                 }
-                return new TernaryFormula(operands, new kd());
+                return new TernaryFormula(operands, new AddSubtractCalculator());
             case 4220379804u:
                 if (!(name == StringTable.kup(-823299487)))
                 {
                     break;
                 }
-                return new BearingProvider(operands, new bxo());
+                return new BearingProvider(operands, new CosineFunction());
         }
         // A second switch on the same hash covers the remaining names; order between the two
         // switches does not matter because hashes are distinct.
@@ -116,13 +116,13 @@ internal sealed class ProcessorFactory : IResolver
                 {
                     break;
                 }
-                return new TernaryFormula(operands, new jh());
+                return new TernaryFormula(operands, new AngularYProjector());
             case 709362235u:
                 if (!(name == StringTable.kup(-823269690)))
                 {
                     break;
                 }
-                return new UnaryOperation(operands, new bws());
+                return new UnaryOperation(operands, new IdentityScaler());
         }
         // Unknown names end up here, so every name that can be resolved must appear in one of the
         // two switches.

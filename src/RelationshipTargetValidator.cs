@@ -20,7 +20,7 @@ internal static class RelationshipTargetValidator
 
     private static void Check(PackageSource package, PartRelationships relationships, bool allowExternal)
     {
-        foreach (bs relationship in relationships)
+        foreach (PartRelationship relationship in relationships)
         {
             if (relationship.IsExternal())
             {

@@ -64,7 +64,7 @@ internal sealed class ResourceStore : FontComponent
     /// An image object for encoded image bytes, cropped to the source rectangle when one is given,
     /// and smoothed when scaled if the mode asks for it.
     /// </summary>
-    internal NamedPdfImage nyq(byte[] data, ImageData source, bwp interpolation)
+    internal NamedPdfImage nyq(byte[] data, ImageData source, ImageInterpolation interpolation)
     {
         PdfImage image;
         using (System.IO.MemoryStream stream = new System.IO.MemoryStream(data))
@@ -84,7 +84,7 @@ internal sealed class ResourceStore : FontComponent
                 image = PdfImage.Create(izz(), bitmap);
             }
         }
-        image.SetInterpolate(interpolation == bwp.Smooth);
+        image.SetInterpolate(interpolation == ImageInterpolation.Smooth);
         return new NamedPdfImage(image, AddObject(image));
     }
 

@@ -32,17 +32,17 @@ internal sealed class RunProperties
     /// <summary>
     /// Only the four script slots are valid; any other value throws ArgumentOutOfRangeException.
     /// </summary>
-    public ContentHandlerBase GetFont(fl font)
+    public ContentHandlerBase GetFont(ScriptFontSlot font)
     {
         switch (font)
         {
-            case fl.LatinFont:
+            case ScriptFontSlot.LatinFont:
                 return GetLatinFont();
-            case fl.EastAsianFont:
+            case ScriptFontSlot.EastAsianFont:
                 return GetEastAsianFont();
-            case fl.SymbolFont:
+            case ScriptFontSlot.SymbolFont:
                 return GetSymbolFont();
-            case fl.ComplexScriptFont:
+            case ScriptFontSlot.ComplexScriptFont:
                 return GetComplexScriptFont();
             default:
                 throw new ArgumentOutOfRangeException("font");

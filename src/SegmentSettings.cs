@@ -8,7 +8,7 @@ internal sealed class SegmentSettings : KindedRecord
 
     private bool hidden;
 
-    private c[] items;
+    private SegmentSettingsItem[] items;
 
     /// <summary>
     /// -1 marks an index as not yet set.
@@ -44,11 +44,11 @@ internal sealed class SegmentSettings : KindedRecord
         hidden = value;
     }
 
-    public c[] GetItems() {
+    public SegmentSettingsItem[] GetItems() {
         return items;
     }
 
-    public void SetItems(c[] value) {
+    public void SetItems(SegmentSettingsItem[] value) {
         items = value;
     }
 

@@ -14,7 +14,7 @@ internal abstract class StyleLoaderBase
         {
             return new StyleLoader();
         }
-        throw new fm();
+        throw new UnsupportedFontKindException();
     }
 
     /// <summary>

@@ -4,13 +4,13 @@ using System.Collections.Generic;
 /// Format 8 of the character map (mixed 16 and 32-bit codes): groups of consecutive codes, each
 /// mapped to consecutive glyphs from the group's first glyph.
 /// </summary>
-internal sealed class kp : CharMapBase3
+internal sealed class MixedCodeCharMap : CharMapBase3
 {
     private uint[] startCodes;
     private uint[] endCodes;
     private uint[] startGlyphs;
 
-    internal kp(ushort platformId, ushort encodingId, Header header) : base(platformId, encodingId, header)
+    internal MixedCodeCharMap(ushort platformId, ushort encodingId, Header header) : base(platformId, encodingId, header)
     {
     }
 

@@ -1,7 +1,7 @@
 /// <summary>
 /// Names a font source in log messages.
 /// </summary>
-internal static class btj
+internal static class FontDisplayName
 {
     /// <summary>
     /// The full name of the font, or its family name when the full name is empty.

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Byte store in managed memory; the fallback when the native store cannot be used.
 /// </summary>
-internal sealed class bv : IByteStore
+internal sealed class ManagedByteStore : IByteStore
 {
   /// <summary>
   /// The stored values.

@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// Command given by one point.
 /// </summary>
-internal sealed class bx : ParseNode
+internal sealed class SinglePointCommand : ParseNode
 {
   /// <summary>
   /// The point; null until set.

@@ -1,7 +1,7 @@
 /// <summary>
 /// The script slot a run names a font for.
 /// </summary>
-internal enum fl
+internal enum ScriptFontSlot
 {
     LatinFont = 0,
     EastAsianFont = 1,

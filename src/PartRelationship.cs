@@ -2,13 +2,13 @@
 /// A relationship of a package or of one of its parts: its type and the part (or external
 /// address) it points to.
 /// </summary>
-internal sealed class bs
+internal sealed class PartRelationship
 {
     private readonly string relationshipType;
     private readonly string target;
     private readonly bool external;
 
-    internal bs(string relationshipType, string target, bool external)
+    internal PartRelationship(string relationshipType, string target, bool external)
     {
         this.relationshipType = relationshipType;
         this.target = target;

@@ -1,7 +1,7 @@
 /// <summary>
 /// How an image is sampled when scaled: the nearest pixel, or smoothed by the reader.
 /// </summary>
-internal enum bwp
+internal enum ImageInterpolation
 {
     NearestNeighbor = 0,
     Smooth = 1,

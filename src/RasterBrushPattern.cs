@@ -5,7 +5,7 @@ using System.Drawing;
 /// with the brush drawn into an image at two pixels per point. The image's first row is the top
 /// of the page, which is where the unit square puts it in the pattern's y-up space.
 /// </summary>
-internal sealed class brx : ContentStreamBuilder
+internal sealed class RasterBrushPattern : ContentStreamBuilder
 {
     private const float PixelsPerPoint = 2f;
 
@@ -13,7 +13,7 @@ internal sealed class brx : ContentStreamBuilder
     private readonly PdfImage image;
     private readonly string name;
 
-    internal brx(DocumentContext3 context, FontSource2 source, SizeF pageSize) : base(context)
+    internal RasterBrushPattern(DocumentContext3 context, FontSource2 source, SizeF pageSize) : base(context)
     {
         size = pageSize;
         int width = System.Math.Max(1, (int)System.Math.Ceiling(pageSize.Width * PixelsPerPoint));

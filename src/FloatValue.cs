@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// Atom that holds a single-precision number; its kind code is 22.
 /// </summary>
-internal sealed class kf : AtomBase
+internal sealed class FloatValue : AtomBase
 {
     private float value;
 

@@ -1,6 +1,6 @@
 /// <summary>
 /// One item of a SegmentSettings record.
 /// </summary>
-internal sealed class c
+internal sealed class SegmentSettingsItem
 {
 }

@@ -4,7 +4,7 @@ using System;
 /// Returns value times cos(angle), where the angle is first converted from sixty-thousandths of a
 /// degree, the counterpart of <see cref="SineFunction"/>.
 /// </summary>
-internal sealed class bxo : IRangeMapper
+internal sealed class CosineFunction : IRangeMapper
 {
     public double MapRange(double value, double angle)
     {

@@ -1,7 +1,7 @@
 /// <summary>
 /// How a block is drawn: the border around it and the colour that fills it.
 /// </summary>
-internal sealed class gs
+internal sealed class BlockStyle
 {
     /// <summary>
     /// The border, or null for none.
@@ -13,7 +13,7 @@ internal sealed class gs
     /// </summary>
     public Color2 dir;
 
-    public gs(RectBorder border, Color2 fill)
+    public BlockStyle(RectBorder border, Color2 fill)
     {
         this.dis = border;
         this.dir = fill;
