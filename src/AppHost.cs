@@ -44,12 +44,12 @@ internal sealed class AppHost
 
     internal sealed class Logging
     {
-        private readonly pz logger = new pz();
+        private readonly TraceLogger logger = new TraceLogger();
 
         /// <summary>
         /// The shared logger.
         /// </summary>
-        public pz izc()
+        public TraceLogger izc()
         {
             return logger;
         }

@@ -1,18 +1,18 @@
 using System;
 
 /// <summary>
-/// Command given by two lengths (<see cref="mh"/>) and two angles (<see cref="PathAngle"/>).
+/// Command given by two lengths (<see cref="PathCoordinate"/>) and two angles (<see cref="PathAngle"/>).
 /// </summary>
 internal sealed class ArcCommand : ParseNode
 {
   /// <summary>
   /// The first length.
   /// </summary>
-  private mh firstLength;
+  private PathCoordinate firstLength;
   /// <summary>
   /// The second length.
   /// </summary>
-  private mh secondLength;
+  private PathCoordinate secondLength;
   /// <summary>
   /// The first angle.
   /// </summary>
@@ -25,14 +25,14 @@ internal sealed class ArcCommand : ParseNode
   /// <summary>
   /// Sets the first length.
   /// </summary>
-  internal void keg(mh value)
+  internal void keg(PathCoordinate value)
   {
     this.firstLength = value;
   }
   /// <summary>
   /// Sets the second length.
   /// </summary>
-  internal void keh(mh value)
+  internal void keh(PathCoordinate value)
   {
     this.secondLength = value;
   }

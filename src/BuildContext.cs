@@ -5,7 +5,7 @@ internal interface BuildContext
 {
     IRunFontResolver GetHandler();
 
-    og GetOptions();
+    IRunColorResolver GetOptions();
 
     /// <summary>
     /// The pass that turns a run into its layout steps.

@@ -171,8 +171,8 @@ internal sealed class ConfigParser
   {
     ArcCommand rectangle = new ArcCommand();
 
-    rectangle.keg(new mh(this.reader.hiu(StringTable.Lookup(-823302891), string.Empty)));
-    rectangle.keh(new mh(this.reader.hiu(StringTable.Lookup(-823302900), string.Empty)));
+    rectangle.keg(new PathCoordinate(this.reader.hiu(StringTable.Lookup(-823302891), string.Empty)));
+    rectangle.keh(new PathCoordinate(this.reader.hiu(StringTable.Lookup(-823302900), string.Empty)));
     rectangle.keg(new PathAngle(this.reader.hiu(StringTable.Lookup(-823302905), string.Empty)));
     rectangle.keh(new PathAngle(this.reader.hiu(StringTable.Lookup(-823302853), string.Empty)));
 

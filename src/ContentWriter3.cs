@@ -13,7 +13,7 @@ internal abstract class ContentWriter3 {
     if (font is TrueTypeSubsetFont)
       writer = (ContentWriter3) new SubsetFontWriter();
     else if (font is FontFile2)
-      writer = (ContentWriter3) new qg();
+      writer = (ContentWriter3) new TrueTypeFontWriter();
     else if (font is FontSource)
       writer = (ContentWriter3) new Type1FontWriter();
     else if (font is CffFont)

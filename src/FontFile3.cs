@@ -7,7 +7,7 @@ using Aspose.Xps;
 
 internal abstract class FontFile3 : FontBase
 {
-    private static pz logger = null;
+    private static TraceLogger logger = null;
     private ExtraFontTables tables;
 
 

@@ -46,7 +46,7 @@ internal abstract class GlyphBase : LayoutStep, Dimensions
         System.Drawing.SizeF size = new System.Drawing.SizeF((float)Width(), (float)Height());
         angle = UnitConverter.PointsToRoundedEmu(GetFont().GetSpacing().rhf());
         System.Drawing.PointF p = new System.Drawing.PointF((float)GetOffset(), (float)0.0);
-        og resources = context.GetOptions();
+        IRunColorResolver resources = context.GetOptions();
         sStyle = resources.ResolveStyle(GetFont());
         eStyle = resources.ResolveParentStyle(GetFont());
 

@@ -6,7 +6,7 @@ using System.Threading;
 /// Contains data which is always located in the beginning of TTF-file
 /// and represents its properties. Length is always 54 bytes.
 /// </summary>
-internal sealed class HeadTable4 : nd
+internal sealed class HeadTable4 : ByteBackedFontTable
 {
   /// <summary>
   /// Fixed-point table version number.
@@ -82,7 +82,7 @@ internal sealed class HeadTable4 : nd
   /// </summary>
   /// <param name="tableData">Array of the bytes from the table data.</param>
   public HeadTable4(byte[] tableData)
-    : base(pd.erq, tableData)
+    : base(ByteBackedTableTag.erq, tableData)
   {
     BinaryCursor reader = new BinaryCursor(tableData);
 

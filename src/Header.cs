@@ -179,7 +179,7 @@ internal sealed partial class Header : GlyphTableBase
 
                     case 6:
                     {
-                        subtable = new s(platformId, encodingId, this);
+                        subtable = new Format6CharMap(platformId, encodingId, this);
                         break;
                     }
 

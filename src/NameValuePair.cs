@@ -10,11 +10,11 @@ internal sealed class NameValuePair
   /// <summary>
   /// The first value.
   /// </summary>
-  private mh name;
+  private PathCoordinate name;
   /// <summary>
   /// The second value.
   /// </summary>
-  private mh value;
+  private PathCoordinate value;
   /// <summary>
   /// Initializes a new instance of the <see cref="NameValuePair"/> class from string representation.
   /// </summary>
@@ -22,8 +22,8 @@ internal sealed class NameValuePair
   /// <param name="y">The second value.</param>
   internal NameValuePair(string x, string y)
   {
-    this.SetName(new mh(x));
-    this.SetValue(new mh(y));
+    this.SetName(new PathCoordinate(x));
+    this.SetValue(new PathCoordinate(y));
   }
   /// <summary>
   /// Initializes a new instance of the <see cref="NameValuePair"/> class from numerical representation.
@@ -32,8 +32,8 @@ internal sealed class NameValuePair
   /// <param name="y">The second value.</param>
   internal NameValuePair(double x, double y)
   {
-    this.SetName(new mh(x));
-    this.SetValue(new mh(y));
+    this.SetName(new PathCoordinate(x));
+    this.SetValue(new PathCoordinate(y));
   }
 
   /// <summary>
@@ -41,15 +41,15 @@ internal sealed class NameValuePair
   /// </summary>
   internal NameValuePair()
   {
-    this.SetName(new mh(0d));
-    this.SetValue(new mh(0d));
+    this.SetName(new PathCoordinate(0d));
+    this.SetValue(new PathCoordinate(0d));
   }
 
   /// <summary>
   /// Gets or sets the first display unit.
   /// </summary>
   /// <value>The first display unit.</value>
-  internal mh GetName()
+  internal PathCoordinate GetName()
   {
     return this.name;
   }
@@ -57,16 +57,16 @@ internal sealed class NameValuePair
   /// Gets or sets the first display unit.
   /// </summary>
   /// <value>The first display unit.</value>
-  internal void SetName(mh value)
+  internal void SetName(PathCoordinate value)
   {
-    this.name = value != null ? value : new mh(0d);
+    this.name = value != null ? value : new PathCoordinate(0d);
   }
 
   /// <summary>
   /// Gets or sets the second display unit.
   /// </summary>
   /// <value>The second display unit.</value>
-  internal mh GetValue()
+  internal PathCoordinate GetValue()
   {
     return this.value;
   }
@@ -74,8 +74,8 @@ internal sealed class NameValuePair
   /// Gets or sets the second display unit.
   /// </summary>
   /// <value>The second display unit.</value>
-  internal void SetValue(mh value)
+  internal void SetValue(PathCoordinate value)
   {
-    this.value = value != null ? value : new mh(0d);
+    this.value = value != null ? value : new PathCoordinate(0d);
   }
 }

@@ -5,7 +5,7 @@ using System.Threading;
 /// <summary>
 /// Represents a versioned font table.
 /// </summary>
-internal sealed class Os2Table2 : nd
+internal sealed class Os2Table2 : ByteBackedFontTable
 {
   /// <summary>
   /// 0x00010000 or 0x00005000.
@@ -35,7 +35,7 @@ internal sealed class Os2Table2 : nd
   /// Initializes a new instance of the <see cref="Os2Table2"/> class.
   /// </summary>
   public Os2Table2(byte[] tableData)
-    : base(pd.ert, tableData)
+    : base(ByteBackedTableTag.ert, tableData)
   {
     BinaryCursor reader = new BinaryCursor(tableData);
     this.Version = reader.cdg();

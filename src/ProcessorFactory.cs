@@ -45,7 +45,7 @@ internal sealed class ProcessorFactory : IResolver
                 {
                     break;
                 }
-                return new UnaryOperation(operands, new ux());
+                return new UnaryOperation(operands, new SquareRootFunction());
             case 2633446552u:
                 if (!(name == StringTable.kup(-823299362)))
                 {
@@ -104,7 +104,7 @@ internal sealed class ProcessorFactory : IResolver
                 {
                     break;
                 }
-                return new TernaryFormula(operands, new ub());
+                return new TernaryFormula(operands, new AddDivideCalculator());
             case 81525637u:
                 if (!(name == StringTable.kup(-823299503)))
                 {

@@ -5,7 +5,7 @@ using System.Threading;
 /// <summary>
 /// Holds a count.
 /// </summary>
-internal sealed class RecordCounter : oe
+internal sealed class RecordCounter : ICountHolder
 {
   /// <summary>
   /// The count.

@@ -76,7 +76,7 @@ internal sealed class RunProperties
     /// <summary>
     /// Binds the run to a container value through a ValueBinding layer.
     /// </summary>
-    internal void SetBinding(RunContainer container, va value)
+    internal void SetBinding(RunContainer container, ContainerRunProperties value)
     {
         holder.Property(new ValueBinding(container, value));
     }
@@ -130,11 +130,11 @@ internal sealed class RunProperties
         Set(RunProperty.BookmarkLinkTarget, value);
     }
 
-    public py GetCapitalization()
+    public CapitalizationStyle GetCapitalization()
     {
-        return (py)Get(RunProperty.Capitalization);
+        return (CapitalizationStyle)Get(RunProperty.Capitalization);
     }
-    public void SetCapitalization(py value)
+    public void SetCapitalization(CapitalizationStyle value)
     {
         Set(RunProperty.Capitalization, value);
     }
@@ -274,11 +274,11 @@ internal sealed class RunProperties
         Set(RunProperty.Fill, value);
     }
 
-    public le GetOutline()
+    public RunOutline GetOutline()
     {
-        return (le)Get(RunProperty.Outline);
+        return (RunOutline)Get(RunProperty.Outline);
     }
-    public void SetOutline(le value)
+    public void SetOutline(RunOutline value)
     {
         Set(RunProperty.Outline, value);
     }
@@ -334,8 +334,8 @@ internal sealed class RunProperties
     internal sealed class ValueBinding : IStateHolder
     {
         private readonly RunContainer container;
-        private readonly va value;
-        public ValueBinding(RunContainer container, va value)
+        private readonly ContainerRunProperties value;
+        public ValueBinding(RunContainer container, ContainerRunProperties value)
         {
             this.container = container;
             this.value = value;

@@ -10,7 +10,7 @@ internal sealed class RunPropertyDefaults : PropertyBag
     {
         SetValue(RunProperty.Bold, false);
         SetValue(RunProperty.Baseline, new FixedDecimal());
-        SetValue(RunProperty.Capitalization, py.None);
+        SetValue(RunProperty.Capitalization, CapitalizationStyle.None);
         SetValue(RunProperty.IsDirty, false);
         SetValue(RunProperty.HasSpellingError, false);
         SetValue(RunProperty.Italics, false);
@@ -25,7 +25,7 @@ internal sealed class RunPropertyDefaults : PropertyBag
         // 18 points, the size a run has when it names none.
         SetValue(RunProperty.FontSize, new PointLength(18));
         SetValue(RunProperty.Underline, UnderlineStyle.None);
-        SetValue(RunProperty.Outline, new le(null));
+        SetValue(RunProperty.Outline, new RunOutline(null));
         SetValue(RunProperty.LatinFont, new RecordDefaults());
         SetValue(RunProperty.EastAsianFont, new EmptyHandler());
         SetValue(RunProperty.SymbolFont, new RunSymbolFont());

@@ -5,7 +5,7 @@ using System.Threading;
 /// <summary>
 /// Resolves run properties against a render context.
 /// </summary>
-internal sealed class StyleResolverContext : og
+internal sealed class StyleResolverContext : IRunColorResolver
 {
   private readonly RenderContext context;
   /// <summary>

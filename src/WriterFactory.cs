@@ -2,6 +2,6 @@ internal sealed class WriterFactory : IContextFactory
 {
     public ILayoutSink CreateContext(GlyphBody port)
     {
-        return new uz(port);
+        return new GlyphBodyTransformer(port);
     }
 }

@@ -31,7 +31,7 @@ internal sealed class XpsSaveWriter : SaveVisitorBase
   internal override void EndSave()
   {
     this.context.mgi();
-    yh.gaq(this.resources, false);
+    PackageRelationshipWriter.gaq(this.resources, false);
     RelationshipTargetValidator.lwe(this.resources, false);
   }
 

@@ -1,7 +1,7 @@
 /// <summary>
 /// How the letters of a run are capitalised when drawn.
 /// </summary>
-internal enum py
+internal enum CapitalizationStyle
 {
     None = 0,
     Small = 1,

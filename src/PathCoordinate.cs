@@ -5,7 +5,7 @@ using System.Globalization;
 /// A length or coordinate of a path description: either a number or the name of a value
 /// defined elsewhere in the description.
 /// </summary>
-internal sealed class mh
+internal sealed class PathCoordinate
 {
   /// <summary>
   /// The number; 0 when the value is a name.
@@ -17,17 +17,17 @@ internal sealed class mh
   private readonly string name;
 
   /// <summary>
-  /// Initializes a new instance of the <see cref="mh"/> class from a number.
+  /// Initializes a new instance of the <see cref="PathCoordinate"/> class from a number.
   /// </summary>
-  internal mh(double value)
+  internal PathCoordinate(double value)
   {
     this.number = value;
   }
   /// <summary>
-  /// Initializes a new instance of the <see cref="mh"/> class from attribute text: text that reads
+  /// Initializes a new instance of the <see cref="PathCoordinate"/> class from attribute text: text that reads
   /// as a number gives that number, other non-empty text is kept as a name, empty text gives 0.
   /// </summary>
-  internal mh(string text)
+  internal PathCoordinate(string text)
   {
     double value;
     if (double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))

@@ -1,7 +1,7 @@
 /// <summary>
 /// Something that keeps a count that its owner sets and reads back.
 /// </summary>
-internal interface oe
+internal interface ICountHolder
 {
     int GetCount();
 

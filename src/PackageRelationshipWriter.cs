@@ -1,7 +1,7 @@
 /// <summary>
 /// Package-level relationships of a saved XPS package.
 /// </summary>
-internal static class yh
+internal static class PackageRelationshipWriter
 {
     /// <summary>
     /// Relates the package to its fixed document sequence part, the part a reader starts from.

@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// The square root of its operand; negative operands give NaN.
 /// </summary>
-internal sealed class ux : IScaler
+internal sealed class SquareRootFunction : IScaler
 {
     public double Scale(double value)
     {

@@ -1,7 +1,7 @@
 /// <summary>
 /// Resolves the colours a run is drawn with from its formatting.
 /// </summary>
-internal interface og
+internal interface IRunColorResolver
 {
     /// <summary>
     /// The fill colour of the run.

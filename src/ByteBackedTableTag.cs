@@ -1,7 +1,7 @@
 /// <summary>
 /// Tags of the font tables kept as byte arrays, as their four characters read big-endian.
 /// </summary>
-internal enum pd : uint
+internal enum ByteBackedTableTag : uint
 {
     /// <summary>
     /// The font header table.

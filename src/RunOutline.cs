@@ -1,11 +1,11 @@
 /// <summary>
 /// The outline drawn around the glyphs of a run. Its fill is null when the run has no outline.
 /// </summary>
-internal sealed class le
+internal sealed class RunOutline
 {
     private readonly RenderNodeBase fill;
 
-    public le(RenderNodeBase fill)
+    public RunOutline(RenderNodeBase fill)
     {
         this.fill = fill;
     }

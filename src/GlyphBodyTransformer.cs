@@ -2,11 +2,11 @@
 /// Moves or transforms the outline of a glyph body in place, every point of every element, and
 /// hands the body back when done.
 /// </summary>
-internal sealed class uz : ILayoutSink
+internal sealed class GlyphBodyTransformer : ILayoutSink
 {
     private readonly GlyphBody body;
 
-    public uz(GlyphBody body)
+    public GlyphBodyTransformer(GlyphBody body)
     {
         this.body = body;
     }

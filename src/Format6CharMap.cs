@@ -1,12 +1,12 @@
 /// <summary>
 /// Format 6 of the character map: one dense run of glyph indices for the codes from firstCode on.
 /// </summary>
-internal sealed class s : CharMapBase3
+internal sealed class Format6CharMap : CharMapBase3
 {
     private ushort firstCode;
     private ushort[] glyphIds;
 
-    internal s(ushort platformId, ushort encodingId, Header header) : base(platformId, encodingId, header)
+    internal Format6CharMap(ushort platformId, ushort encodingId, Header header) : base(platformId, encodingId, header)
     {
     }
 

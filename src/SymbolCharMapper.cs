@@ -2,7 +2,7 @@
 /// Maps between the characters of a symbol font and the private-use codes they are stored at
 /// (U+F000 plus the character code) in a symbol character map.
 /// </summary>
-internal static class oq
+internal static class SymbolCharMapper
 {
     /// <summary>
     /// True for a code in the symbol range U+F000 to U+F0FF.

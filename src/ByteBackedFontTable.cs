@@ -2,12 +2,12 @@
 /// A font table held as its bytes. The setters of a table's fields write the new value into the
 /// bytes at the field's offset, so the array given at construction always holds the current table.
 /// </summary>
-internal abstract class nd
+internal abstract class ByteBackedFontTable
 {
-    private readonly pd tag;
+    private readonly ByteBackedTableTag tag;
     private readonly byte[] data;
 
-    protected nd(pd tag, byte[] tableData)
+    protected ByteBackedFontTable(ByteBackedTableTag tag, byte[] tableData)
     {
         this.tag = tag;
         this.data = tableData;

@@ -5,7 +5,7 @@ using System.IO;
 /// Writes a TrueType font as a font file: the table directory, sorted by tag, then each table's
 /// bytes padded to four bytes, with the 'head' checksum adjustment set for the whole file.
 /// </summary>
-internal class qg : ContentWriter3
+internal class TrueTypeFontWriter : ContentWriter3
 {
     public override void Write()
     {

@@ -5,9 +5,9 @@ using System.Diagnostics;
 /// The library's logger: writes each message, and the exception that goes with it, to the trace
 /// listeners.
 /// </summary>
-internal sealed class pz
+internal sealed class TraceLogger
 {
-    public pz()
+    public TraceLogger()
     {
     }
 
