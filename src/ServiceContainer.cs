@@ -8,7 +8,7 @@ internal sealed class ServiceContainer : BuildContext
   private readonly IFontProvider fontProvider;
   private readonly bgn xmlSource;
   private LayoutPass layoutPass;
-  private og options;
+  private IRunColorResolver options;
   private IRunFontResolver handler;
 
   public ServiceContainer(IFontProvider resource, bgn xml)
@@ -17,7 +17,7 @@ internal sealed class ServiceContainer : BuildContext
     this.xmlSource = xml;
     this.handler = (IRunFontResolver) new bsp(this.fontProvider);
     this.layoutPass = (LayoutPass) new brt(this);
-    this.options = (og) new zk(xml.ruf());
+    this.options = (IRunColorResolver) new zk(xml.ruf());
   }
 
   public yo CreateProcessor() => (yo) new avn();
@@ -30,5 +30,5 @@ internal sealed class ServiceContainer : BuildContext
 
   public LayoutPass GetLayoutPass() => this.layoutPass;
 
-  public og GetOptions() => this.options;
+  public IRunColorResolver GetOptions() => this.options;
 }
