@@ -15,15 +15,15 @@ internal sealed class ArcBuilder
     /// <summary>
     /// The counter-clockwise arc.
     /// </summary>
-    public EllipseArc gmn(RectangleF bounds, PointF start, PointF end)
+    public EllipseArc CreateArc(RectangleF bounds, PointF start, PointF end)
     {
-        return gmn(bounds, start, end, ArcMode.CounterClockwise);
+        return CreateArc(bounds, start, end, ArcMode.CounterClockwise);
     }
 
     /// <summary>
     /// Equal start and end angles give the whole ellipse.
     /// </summary>
-    public EllipseArc gmn(RectangleF bounds, PointF start, PointF end, ArcMode mode)
+    public EllipseArc CreateArc(RectangleF bounds, PointF start, PointF end, ArcMode mode)
     {
         PointF center = new PointF(bounds.X + bounds.Width / 2f, bounds.Y + bounds.Height / 2f);
         double startAngle = AngleOf(center, start);

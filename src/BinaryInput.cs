@@ -153,7 +153,7 @@ internal sealed class BinaryInput : IDisposable
         return (short)ReadUInt16();
     }
 
-    public uint plc()
+    public uint ReadUInt32()
     {
         Fill(4);
         return ((uint)buffer[0] << 24) | ((uint)buffer[1] << 16) | ((uint)buffer[2] << 8) | buffer[3];
@@ -164,7 +164,7 @@ internal sealed class BinaryInput : IDisposable
     /// </summary>
     public float ReadSingle()
     {
-        return (int)plc() / 65536f;
+        return (int)ReadUInt32() / 65536f;
     }
 
     /// <summary>

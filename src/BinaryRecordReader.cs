@@ -18,9 +18,9 @@ internal sealed class BinaryRecordReader : MetafileRecordReader
             case MetafileRecordType.StretchDib:
                 // Skips the 22 bytes of record parameters before the bitmap; the rest of the
                 // record is taken as the bitmap data.
-                rsn().BaseStream.Position += 22L;
+                GetReader().BaseStream.Position += 22L;
                 int num = size - 22;
-                payload = ImageInspector.BuildDibFile(rsn(), num);
+                payload = ImageInspector.BuildDibFile(GetReader(), num);
                 return false;
             case MetafileRecordType.SetWindowOrg:
             case MetafileRecordType.SetWindowExt:

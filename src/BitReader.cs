@@ -20,7 +20,7 @@ internal sealed class BitReader
   /// <summary>
   /// Moves the reader to the start of the given byte.
   /// </summary>
-  public void fuv(int bytePosition)
+  public void SetBytePosition(int bytePosition)
   {
     bitPosition = bytePosition * 8;
   }
@@ -28,7 +28,7 @@ internal sealed class BitReader
   /// <summary>
   /// The byte after the last bit read; a partly read byte counts as used.
   /// </summary>
-  public int fuv()
+  public int GetBytePosition()
   {
     return (bitPosition + 7) / 8;
   }
@@ -36,7 +36,7 @@ internal sealed class BitReader
   /// <summary>
   /// Reads the next bit; true for a one bit.
   /// </summary>
-  public bool qiq()
+  public bool ReadBit()
   {
     int index = bitPosition >> 3;
     if (index >= data.Length)

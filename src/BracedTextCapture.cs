@@ -13,7 +13,7 @@ internal sealed class BracedTextCapture : IOperator
 
     public BracedTextCapture(IOperator parent, byte[] buf) : base(parent, buf)
     {
-        dtx(true);
+        SetEndRequired(true);
         dtl = new byte[1][] { Encoding.ASCII.GetBytes(StringTable.Lookup(-823263938)) };
         dtk = new byte[1][] { Encoding.ASCII.GetBytes(StringTable.Lookup(-823263946)) };
         buffer = new StringBuilder();
@@ -44,7 +44,7 @@ internal sealed class BracedTextCapture : IOperator
     protected override byte[] FindMatch(int i, out int pos)
     {
         pos = -1;
-        byte[] array = dtw()[0];
+        byte[] array = GetEndMarkers()[0];
         if (ByteHelper.MatchesAt(dtn, i, array) && depth == 0)
         {
             pos = i;

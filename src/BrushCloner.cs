@@ -12,7 +12,7 @@ internal static class BrushCloner
     /// A gradient without stops, a source of another kind or null gives null. With
     /// applyTransform the fill's own transform is set on the brush.
     /// </summary>
-    public static Brush idd(FontSource2 source, bool applyTransform)
+    public static Brush CreateBrush(FontSource2 source, bool applyTransform)
     {
         if (source == null)
         {

@@ -177,7 +177,7 @@ internal static class BrushSerializer
         // Replace the path gradient with an image covering the area enclosing its path.
         using (BitmapCanvas image = new BitmapCanvas((int)areaEnclosingPath.Width, (int)areaEnclosingPath.Height))
         {
-            using (PathGradientBrush gdiBrush = (PathGradientBrush) BrushCloner.idd(brush, true))
+            using (PathGradientBrush gdiBrush = (PathGradientBrush) BrushCloner.CreateBrush(brush, true))
             {
                 AffineMatrix2 transformInBrush = MatrixConverter.erc(gdiBrush.Transform);
                 // The path is drawn into a bitmap whose origin is the top-left of the path bounds,
@@ -224,7 +224,7 @@ internal static class BrushSerializer
         float yScale;
         xScale = yScale = 1;
 
-        using (LinearGradientBrush linearBrush = (LinearGradientBrush) BrushCloner.idd(b, true))
+        using (LinearGradientBrush linearBrush = (LinearGradientBrush) BrushCloner.CreateBrush(b, true))
         {
             PointF[] points = new[]
             {
@@ -254,7 +254,7 @@ internal static class BrushSerializer
         {
             using (CanvasGraphics graphics = new CanvasGraphics(image))
             {
-                using (LinearGradientBrush gdiBrush = (LinearGradientBrush) BrushCloner.idd(b, true))
+                using (LinearGradientBrush gdiBrush = (LinearGradientBrush) BrushCloner.CreateBrush(b, true))
                 {
                     using (MemoryStream m = new MemoryStream())
                     {

@@ -305,7 +305,7 @@ internal class CffFont : FontFile3
     public override double GetKerning(string text, double size)
     {
         double totalAdvanceWidth = 0d;
-        NameIndexMap encodingVector = ((CharsetTable)(object)((FontFile3)this).GetCharMap()).frl();
+        NameIndexMap encodingVector = ((CharsetTable)(object)((FontFile3)this).GetCharMap()).GetGlyphsByName();
 
         // For each character, only the first candidate name found in the encoding counts; the rest
         // are skipped.

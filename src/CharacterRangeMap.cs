@@ -18,10 +18,10 @@ internal sealed class CharacterRangeMap : CharMapBase3
 	/// </summary>
 	internal override void ReadTable(BinaryInput input)
 	{
-		input.plc();
-		input.plc();
-		firstCode = input.plc();
-		entryCount = input.plc();
+		input.ReadUInt32();
+		input.ReadUInt32();
+		firstCode = input.ReadUInt32();
+		entryCount = input.ReadUInt32();
 		List<ushort> entries = new List<ushort>();
 		for (long i = 0L; i < (long)((ulong)entryCount); i++)
 		{

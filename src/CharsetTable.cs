@@ -110,7 +110,7 @@ internal sealed class CharsetTable : CharMapBase2, ICharMap
     /// <summary>
     /// Glyph names to glyph indexes, from the charset; the lowest glyph wins.
     /// </summary>
-    public NameIndexMap frl()
+    public NameIndexMap GetGlyphsByName()
     {
         if (glyphsByName == null)
         {
@@ -196,9 +196,9 @@ internal sealed class CharsetTable : CharMapBase2, ICharMap
         for (int i = 0; i < count; i++)
         {
             string name = NameClassifier.bzp().Split(c, i);
-            if (frl().HasKey(name))
+            if (GetGlyphsByName().HasKey(name))
             {
-                return new CodePointRange(frl()[name]);
+                return new CodePointRange(GetGlyphsByName()[name]);
             }
         }
         return CodePointRange.ljd;

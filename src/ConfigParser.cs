@@ -27,40 +27,40 @@ internal sealed class ConfigParser
   /// </summary>
   private void ParseCommands()
   {
-    result.efo(reader.hiu(StringTable.Lookup(-823288177), -1d));
+    result.SetWidth(reader.hiu(StringTable.Lookup(-823288177), -1d));
 
-    result.efm(reader.hiu(StringTable.Lookup(-823288313), -1d));
+    result.SetHeight(reader.hiu(StringTable.Lookup(-823288313), -1d));
 
-    result.efm(reader.hiu(StringTable.Lookup(-823302960), true));
+    result.SetStroked(reader.hiu(StringTable.Lookup(-823302960), true));
 
-    result.efm(ParseFillRule());
+    result.SetFillRule(ParseFillRule());
 
     while (reader.hiu(StringTable.Lookup(-823321329)))
     {
       string name = reader.hix();
       if (name == StringTable.Lookup(-823302969))
       {
-        result.efm(ParseCloseFigure());
+        result.AddCommand(ParseCloseFigure());
       }
       else if (name == StringTable.Lookup(-823302917))
       {
-        result.efm(ParsePolygon());
+        result.AddCommand(ParsePolygon());
       }
       else if (name == StringTable.Lookup(-823302932))
       {
-        result.efm(ParseEllipse());
+        result.AddCommand(ParseEllipse());
       }
       else if (name == StringTable.Lookup(-823302941))
       {
-        result.efm(ParseRectangle());
+        result.AddCommand(ParseRectangle());
       }
       else if (name == StringTable.Lookup(-823303017))
       {
-        result.efm(ParsePath());
+        result.AddCommand(ParsePath());
       }
       else if (name == StringTable.Lookup(-823303034))
       {
-        result.efm(ParsePsPath());
+        result.AddCommand(ParsePsPath());
       }
       else
       {
@@ -200,7 +200,7 @@ internal sealed class ConfigParser
       string name = this.reader.hix();
       if (name == StringTable.Lookup(-823302814))
       {
-        polygon.noe(this.ParsePoint());
+        polygon.AddPoint(this.ParsePoint());
       }
       else
       {

@@ -128,7 +128,7 @@ internal class ContentStreamBuilder : FontComponent
     /// </summary>
     internal virtual FilterDescriptor CreateFilter()
     {
-        switch (SettingsProvider.rev().rij())
+        switch (SettingsProvider.rev().GetTextCompression())
         {
             case PdfTextCompressionCore.Flate:
             case PdfTextCompressionCore.Lzw:

@@ -102,7 +102,7 @@ internal sealed class ConversionContext
         }
 
         part = new TicketOptions(GetPartName(page), StringTable.Lookup(-823304955));
-        package.phy().hyh(part);
+        package.phy().AddOrReplace(part);
     }
 
     /// <summary>
@@ -145,11 +145,11 @@ internal sealed class ConversionContext
             content.Position = position;
             copy.Position = 0;
             string contentType = resource != null ? resource.GetContentType() : sourcePart.GetContentType();
-            package.phy().hyh(new TicketOptions(name, contentType, copy));
+            package.phy().AddOrReplace(new TicketOptions(name, contentType, copy));
         }
 
         string relationshipType = resource != null ? resource.GetRelationshipType() : null;
-        part.ric().eew(relationshipType ?? StringTable.Lookup(-823305047), name, false);
+        part.GetRelationships().eew(relationshipType ?? StringTable.Lookup(-823305047), name, false);
     }
 
     /// <summary>
@@ -325,7 +325,7 @@ internal sealed class ConversionContext
     /// </summary>
     private string GetPartName(PageDocument pageDocument)
     {
-        string documentPath = documents[pageDocument].Value == null ? null : documents[pageDocument].Value.rei();
+        string documentPath = documents[pageDocument].Value == null ? null : documents[pageDocument].Value.GetPath();
         string folder = string.IsNullOrEmpty(documentPath) ? string.Empty : (Path.GetDirectoryName(documentPath) ?? string.Empty).Replace('\\', '/').TrimEnd('/');
         return ToPartName(folder + '/' + string.Format(StringTable.Lookup(-823304856), numbers[pageDocument]));
     }

@@ -46,7 +46,7 @@ internal sealed class DocumentContext3
     /// </summary>
     internal bool IsEnabled()
     {
-        return options.rim() != PdfComplianceCore.Pdf15;
+        return options.GetCompliance() != PdfComplianceCore.Pdf15;
     }
 
     /// <summary>

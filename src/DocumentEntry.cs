@@ -65,7 +65,7 @@ internal sealed class DocumentEntry : PageBase
     /// <summary>
     /// The part name; null for a document not read from or written to a package yet.
     /// </summary>
-    internal string rei()
+    internal string GetPath()
     {
         return path;
     }
@@ -86,8 +86,8 @@ internal sealed class DocumentEntry : PageBase
         path = directory + StringTable.Lookup(-823204310);
         context.DocumentEntry(new KeyValuePair<int, DocumentEntry>(context.DocumentEntry().Key + 1, this));
         TicketOptions part = new TicketOptions(path, DocumentContentType);
-        package.phy().hyh(part);
-        lal(context, package, part);
+        package.phy().AddOrReplace(part);
+        WriteTicket(context, package, part);
 
         XmlDocument document = new XmlDocument();
         DashArrayFormatter.Normalize(document);
@@ -100,7 +100,7 @@ internal sealed class DocumentEntry : PageBase
                 break;
             }
 
-            page.lal(this);
+            page.InheritTicketItems(this);
             int number = context.PageEntry().Key + 1;
             context.PageEntry(new KeyValuePair<int, PageDocument>(number, page));
             XmlElement element = document.CreateElement(PageContentElement, StringTable.Lookup(-823222156));

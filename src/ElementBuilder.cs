@@ -12,22 +12,22 @@ internal sealed class ElementBuilder : ElementWriter
     {
     }
 
-    public void ewb(double value)
+    public void SetChildOffsetX(double value)
     {
         thirdX = value;
     }
 
-    public void ewc(double value)
+    public void SetChildOffsetY(double value)
     {
         thirdY = value;
     }
 
-    public void ewd(double value)
+    public void SetChildExtentX(double value)
     {
         fourthX = value;
     }
 
-    public void ewe(double value)
+    public void SetChildExtentY(double value)
     {
         fourthY = value;
     }

@@ -227,7 +227,7 @@ internal sealed class FlatteningVisitor : RenderVisitorBase
 				outline.Transform(brushInverse);
 				outline.Transform(new Matrix(pointScale, 0f, 0f, pointScale, 0f, 0f));
 
-				TextureBrush textureBrush = (TextureBrush)BrushCloner.idd(path.GetFontSource(), true);
+				TextureBrush textureBrush = (TextureBrush)BrushCloner.CreateBrush(path.GetFontSource(), true);
 				textureBrush.MultiplyTransform(brushInverse);
 				textureBrush.ScaleTransform(pointScale, pointScale);
 

@@ -6,7 +6,7 @@ internal static class FontDisplayName
     /// <summary>
     /// The full name of the font, or its family name when the full name is empty.
     /// </summary>
-    public static string oaj(FontFile4 font)
+    public static string GetDisplayName(FontFile4 font)
     {
         string name = font.GetFullName();
         if (string.IsNullOrEmpty(name))

@@ -34,7 +34,7 @@ internal abstract class FontFile3 : FontBase
         }
         catch (Exception ex)
         {
-            logger.evv(string.Format(StringTable.Lookup(-823264166), FontDisplayName.oaj(paramFontOp)), ex);
+            logger.evv(string.Format(StringTable.Lookup(-823264166), FontDisplayName.GetDisplayName(paramFontOp)), ex);
             throw;
         }
     }

@@ -52,7 +52,7 @@ internal sealed class FontHeadTable : GlyphTableBase
     {
         base.ReadBody(input);
         input.Seek(GetOffset() + 4L);
-        fontRevision = input.plc();
+        fontRevision = input.ReadUInt32();
         input.Seek(GetOffset() + 18L);
         unitsPerEm = input.ReadUShort();
         input.Seek(GetOffset() + 50L);

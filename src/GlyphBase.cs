@@ -29,7 +29,7 @@ internal abstract class GlyphBase : LayoutStep, Dimensions
 	{
         context = aFont;
         this.owner = owner;
-        glyphName = mcGlyph.cuk();
+        glyphName = mcGlyph.GetName();
         kind = mcGlyph.GetKind();
 		InitializeGlyph();
 	}

@@ -15,7 +15,7 @@ internal sealed class GlyphStyle
     /// <summary>
     /// The glyph's name.
     /// </summary>
-    public string cuk()
+    public string GetName()
     {
         return name;
     }

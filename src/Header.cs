@@ -143,7 +143,7 @@ internal sealed partial class Header : GlyphTableBase
             {
                 platformId = input.pli();
                 encodingId = input.pli();
-                uint offset = input.plc();
+                uint offset = input.ReadUInt32();
                 long returnPosition = input.crv();
                 // Each subtable offset is measured from the table start. The reader returns to the
                 // saved record position afterward so that the next 12-byte record is read in

@@ -38,12 +38,12 @@ internal abstract class IOperator
     }
 
     /// <summary>When set, a section that reaches the end of the buffer without an end marker is an error.</summary>
-    protected void dtx(bool value)
+    protected void SetEndRequired(bool value)
     {
         endRequired = value;
     }
 
-    protected byte[][] dtw()
+    protected byte[][] GetEndMarkers()
     {
         return dtl;
     }
@@ -104,7 +104,7 @@ internal abstract class IOperator
     /// </summary>
     protected virtual byte[] FindMatch(int index, out int position)
     {
-        foreach (byte[] marker in dtw())
+        foreach (byte[] marker in GetEndMarkers())
         {
             if (ByteHelper.MatchesAt(dtn, index, marker))
             {

@@ -21,17 +21,17 @@ internal sealed class LineElement : ContentNode
         visitor.Enter(this);
     }
 
-    public PointF lax()
+    public PointF GetLocation()
     {
         return location;
     }
 
-    public void lax(PointF value)
+    public void SetLocation(PointF value)
     {
         location = value;
     }
 
-    public string rmw()
+    public string GetText()
     {
         return text;
     }

@@ -67,7 +67,7 @@ internal class LocaOffsetTable : GlyphTableBase
         input.Seek(GetOffset());
         for (int i = 0; i < count; i++)
         {
-            offsets.Add(longOffsets ? input.plc() : (uint)input.ReadUShort() * 2u);
+            offsets.Add(longOffsets ? input.ReadUInt32() : (uint)input.ReadUShort() * 2u);
         }
     }
 }

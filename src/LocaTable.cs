@@ -10,7 +10,7 @@ internal sealed class LocaTable : ContentStreamBuilder
 {
     internal LocaTable(DocumentContext3 context) : base(context)
     {
-        string conformance = context.rev().rim() == PdfComplianceCore.PdfA1a ? "A" : "B";
+        string conformance = context.rev().GetCompliance() == PdfComplianceCore.PdfA1a ? "A" : "B";
         string date = DateTime.Now.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture);
         cai("<?xpacket begin=\"\xEF\xBB\xBF\" id=\"W5M0MpCehiHzreSzNTczkc9d\"?>");
         cai("<x:xmpmeta xmlns:x=\"adobe:ns:meta/\">");

@@ -44,7 +44,7 @@ internal sealed class LookupReader
             if (lookupType == extensionType)
             {
                 type = input.ReadUInt16();
-                position += input.plc();
+                position += input.ReadUInt32();
                 input.Seek(position);
                 format = input.ReadUInt16();
                 resolvedType = type;

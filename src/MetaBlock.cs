@@ -29,7 +29,7 @@ internal sealed class MetaBlock : BinaryRecord
         List<long> offsets = new List<long>(count);
         for (int i = 0; i < count; i++)
         {
-            offsets.Add((long)input.plc());
+            offsets.Add((long)input.ReadUInt32());
         }
         // All offsets are read before any coverage, because reading one moves the input away.
         sets = new CmapTable2[count];

@@ -38,7 +38,7 @@ internal abstract class MetafileRecordReader
         }
     }
 
-    protected BinaryReader rsn()
+    protected BinaryReader GetReader()
     {
         return reader;
     }

@@ -20,18 +20,18 @@ internal sealed class MixedCodeCharMap : CharMapBase3
     /// </summary>
     internal override void ReadTable(BinaryInput input)
     {
-        input.plc();
-        input.plc();
+        input.ReadUInt32();
+        input.ReadUInt32();
         input.ReadBytes(8192);
-        uint count = input.plc();
+        uint count = input.ReadUInt32();
         startCodes = new uint[count];
         endCodes = new uint[count];
         startGlyphs = new uint[count];
         for (uint i = 0; i < count; i++)
         {
-            startCodes[i] = input.plc();
-            endCodes[i] = input.plc();
-            startGlyphs[i] = input.plc();
+            startCodes[i] = input.ReadUInt32();
+            endCodes[i] = input.ReadUInt32();
+            startGlyphs[i] = input.ReadUInt32();
         }
         base.ReadTable(input);
     }

@@ -35,7 +35,7 @@ internal sealed class ModelCodec {
 			channels[c] = channel;
 			short scaleX = cursor.phn();
 			short scaleY = cursor.phn();
-			bits.fuv(cursor.cde());
+			bits.SetBytePosition(cursor.cde());
 			channel.points = new ModelCodec.SegmentPoint[(int)channel.pointCount];
 			// The first point index is coded as a delta from 8, and each later one as a delta from
 			// the previous index plus one.
@@ -66,7 +66,7 @@ internal sealed class ModelCodec {
 
 			// Moves the byte cursor to where the bit reader stopped, so the next channel header is
 			// read after this channel's packed bits.
-			cursor.cde(bits.fuv());
+			cursor.cde(bits.GetBytePosition());
 		}
 
 		// The whole input must be used up. Trailing bytes are treated as corrupt input.
@@ -130,11 +130,11 @@ internal sealed class ModelCodec {
 	/// </summary>
 	private static sbyte ReadSignedUnary(BitReader a) {
 		sbyte b = 0;
-		while (a.qiq()) {
+		while (a.ReadBit()) {
 			b++;
 		}
 
-		if (b != 0 && !a.qiq()) {
+		if (b != 0 && !a.ReadBit()) {
 			b *= -1;
 		}
 

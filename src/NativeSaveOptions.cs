@@ -21,47 +21,47 @@ internal sealed class NativeSaveOptions
     {
     }
 
-    internal void kfs(int value)
+    internal void SetOutlineTreeHeight(int value)
     {
         outlineTreeHeight = value;
     }
 
-    internal void kft(int value)
+    internal void SetOutlineTreeExpansionLevel(int value)
     {
         outlineTreeExpansionLevel = value;
     }
 
-    internal void kfs(PdfTextCompressionCore value)
+    internal void SetTextCompression(PdfTextCompressionCore value)
     {
         textCompression = value;
     }
 
-    internal void kfs(PdfImageCompressionCore value)
+    internal void SetImageCompression(PdfImageCompressionCore value)
     {
         imageCompression = value;
     }
 
-    internal void kfv(int value)
+    internal void SetJpegQuality(int value)
     {
         jpegQuality = value;
     }
 
-    internal void kfs(PdfComplianceCore value)
+    internal void SetCompliance(PdfComplianceCore value)
     {
         compliance = value;
     }
 
-    internal void kfs(ImageEncodingSettings value)
+    internal void SetImageEncoding(ImageEncodingSettings value)
     {
         imageEncoding = value;
     }
 
-    internal void kfs(EncryptionInfo value)
+    internal void SetEncryption(EncryptionInfo value)
     {
         encryption = value;
     }
 
-    internal void kfs(SignatureInfo value)
+    internal void SetSignature(SignatureInfo value)
     {
         signature = value;
     }
@@ -69,12 +69,12 @@ internal sealed class NativeSaveOptions
     /// <summary>
     /// Flags for the fonts the file embeds (see RenderFlags).
     /// </summary>
-    internal void kfs(uint value)
+    internal void SetRenderFlags(uint value)
     {
         renderFlags = value;
     }
 
-    internal void kfv(bool value)
+    internal void SetEmbedFonts(bool value)
     {
         embedFonts = value;
     }
@@ -92,7 +92,7 @@ internal sealed class NativeSaveOptions
     /// <summary>
     /// The text compression.
     /// </summary>
-    internal PdfTextCompressionCore rij()
+    internal PdfTextCompressionCore GetTextCompression()
     {
         return textCompression;
     }
@@ -110,7 +110,7 @@ internal sealed class NativeSaveOptions
     /// <summary>
     /// The compliance level.
     /// </summary>
-    internal PdfComplianceCore rim()
+    internal PdfComplianceCore GetCompliance()
     {
         return compliance;
     }
@@ -133,7 +133,7 @@ internal sealed class NativeSaveOptions
     /// <summary>
     /// The flags for embedded fonts.
     /// </summary>
-    internal RenderFlags ris()
+    internal RenderFlags GetRenderFlags()
     {
         return (RenderFlags)renderFlags;
     }

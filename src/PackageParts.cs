@@ -19,14 +19,14 @@ internal sealed class PackageParts : IEnumerable<TicketOptions>
     /// <summary>
     /// Adds the part; a part of the same name is replaced.
     /// </summary>
-    internal void hyh(TicketOptions part)
+    internal void AddOrReplace(TicketOptions part)
     {
         TicketOptions existing;
-        if (byName.TryGetValue(part.kdv(), out existing))
+        if (byName.TryGetValue(part.GetName(), out existing))
         {
             items.Remove(existing);
         }
-        byName[part.kdv()] = part;
+        byName[part.GetName()] = part;
         items.Add(part);
     }
 

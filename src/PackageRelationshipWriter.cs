@@ -11,7 +11,7 @@ internal static class PackageRelationshipWriter
         TicketOptions sequence = null;
         foreach (TicketOptions part in package.phy())
         {
-            if (part.kdv().TrimStart('/') == StringTable.Lookup(-823222267).TrimStart('/'))
+            if (part.GetName().TrimStart('/') == StringTable.Lookup(-823222267).TrimStart('/'))
             {
                 sequence = part;
             }
@@ -27,6 +27,6 @@ internal static class PackageRelationshipWriter
             return;
         }
 
-        package.phz().eew(StringTable.Lookup(-823221938), sequence.kdv(), external);
+        package.phz().eew(StringTable.Lookup(-823221938), sequence.GetName(), external);
     }
 }

@@ -96,7 +96,7 @@ internal sealed class PackageSource
                 string extension = Path.GetExtension(name).TrimStart('.');
                 defaults.TryGetValue(extension, out contentType);
             }
-            parts.hyh(new TicketOptions(name, contentType, entries[name]));
+            parts.AddOrReplace(new TicketOptions(name, contentType, entries[name]));
         }
 
         foreach (string name in order)
@@ -118,7 +118,7 @@ internal sealed class PackageSource
                 {
                     continue;
                 }
-                target = part.ric();
+                target = part.GetRelationships();
             }
             ReadRelationships(LoadXml(entries[name]), target);
         }
@@ -178,7 +178,7 @@ internal sealed class PackageSource
     internal PartRelationships GetRelationships(string name)
     {
         TicketOptions part = FindPart(name, null);
-        return part == null ? new PartRelationships() : part.ric();
+        return part == null ? new PartRelationships() : part.GetRelationships();
     }
 
     /// <summary>
@@ -189,7 +189,7 @@ internal sealed class PackageSource
         Dictionary<string, string> types = new Dictionary<string, string>(PackageParts.NameComparer);
         foreach (TicketOptions part in parts)
         {
-            types[part.kdv()] = part.GetContentType();
+            types[part.GetName()] = part.GetContentType();
         }
         return types;
     }
@@ -212,7 +212,7 @@ internal sealed class PackageSource
             foreach (TicketOptions part in parts)
             {
                 XmlElement item = types.CreateElement("Override", ContentTypesNamespace);
-                item.SetAttribute("PartName", ToPartName(part.kdv()));
+                item.SetAttribute("PartName", ToPartName(part.GetName()));
                 item.SetAttribute("ContentType", part.GetContentType() ?? string.Empty);
                 root.AppendChild(item);
             }
@@ -220,7 +220,7 @@ internal sealed class PackageSource
 
             foreach (TicketOptions part in parts)
             {
-                ZipArchiveEntry entry = archive.CreateEntry(part.kdv().TrimStart('/'));
+                ZipArchiveEntry entry = archive.CreateEntry(part.GetName().TrimStart('/'));
                 using (Stream target = entry.Open())
                 {
                     Stream source = part.GetStream();
@@ -237,14 +237,14 @@ internal sealed class PackageSource
             }
             foreach (TicketOptions part in parts)
             {
-                if (part.ric().Count == 0)
+                if (part.GetRelationships().Count == 0)
                 {
                     continue;
                 }
-                string name = part.kdv().TrimStart('/');
+                string name = part.GetName().TrimStart('/');
                 int slash = name.LastIndexOf('/');
                 string entryName = name.Substring(0, slash + 1) + RelationshipsFolder + name.Substring(slash + 1) + RelationshipsExtension;
-                WriteEntry(archive, entryName, WriteRelationships(part.ric()));
+                WriteEntry(archive, entryName, WriteRelationships(part.GetRelationships()));
             }
         }
     }

@@ -52,7 +52,7 @@ internal abstract class PageBase
     /// <summary>
     /// Takes the ticket items in force from the container; null for the top of the structure.
     /// </summary>
-    internal void lal(PageBase container)
+    internal void InheritTicketItems(PageBase container)
     {
         ticketItems.Clear();
         if (container == null)
@@ -115,7 +115,7 @@ internal abstract class PageBase
     /// Writes the node's ticket to the package and relates the node's part to it. A node with no
     /// ticket shares the default ticket already written for its key, or writes it.
     /// </summary>
-    internal void lal(DocumentContext2 documentContext, PackageSource package, TicketOptions part)
+    internal void WriteTicket(DocumentContext2 documentContext, PackageSource package, TicketOptions part)
     {
         PrintTicket ticket = documentContext.GetPrintTicket(this);
         string name;
@@ -137,11 +137,11 @@ internal abstract class PageBase
         {
             TicketOptions ticketPart = new TicketOptions(name, TicketContentType);
             ticket.Save(ticketPart.GetStream());
-            package.phy().hyh(ticketPart);
+            package.phy().AddOrReplace(ticketPart);
             SavePrintTicket(ticket);
         }
 
-        part.ric().eew(TicketRelationship, name, false);
+        part.GetRelationships().eew(TicketRelationship, name, false);
     }
 
     /// <summary>

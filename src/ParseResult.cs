@@ -30,35 +30,35 @@ internal sealed class ParseResult
   /// <summary>
   /// Sets the width.
   /// </summary>
-  internal void efo(double value)
+  internal void SetWidth(double value)
   {
     this.width = value;
   }
   /// <summary>
   /// Sets the height.
   /// </summary>
-  internal void efm(double value)
+  internal void SetHeight(double value)
   {
     this.height = value;
   }
   /// <summary>
   /// Sets whether the path is stroked.
   /// </summary>
-  internal void efm(bool value)
+  internal void SetStroked(bool value)
   {
     this.stroke = value;
   }
   /// <summary>
   /// Sets the fill mode.
   /// </summary>
-  internal void efm(ValueKind value)
+  internal void SetFillRule(ValueKind value)
   {
     this.fill = value;
   }
   /// <summary>
   /// Appends a command.
   /// </summary>
-  internal void efm(ParseNode command)
+  internal void AddCommand(ParseNode command)
   {
     this.commands.Add(command);
   }

@@ -129,7 +129,7 @@ internal sealed class PdfContentVisitor : ElementVisitor
         FontInfo info = textBlock.GetContainer();
         if (info == null || info.GetSize() < 0.1f || string.IsNullOrEmpty(textBlock.GetText()) || !CanFill(textBlock.GetStartNode()))
             return;
-        StyledFontBase font = context.GetResources().nyq(info, false, context.rev().ris());
+        StyledFontBase font = context.GetResources().nyq(info, false, context.rev().GetRenderFlags());
         Aspose.Xps.FontSubsetElement subset = font as Aspose.Xps.FontSubsetElement;
         if (subset == null)
             return;
@@ -235,7 +235,7 @@ internal sealed class PdfContentVisitor : ElementVisitor
     {
         if (source == null)
             return false;
-        using (Brush brush = BrushCloner.idd(source, true))
+        using (Brush brush = BrushCloner.CreateBrush(source, true))
         {
             SolidBrush solid = brush as SolidBrush;
             return brush != null && (solid == null || ScaleAlpha(solid.Color).GetAlpha() > 0);
@@ -261,7 +261,7 @@ internal sealed class PdfContentVisitor : ElementVisitor
     /// </summary>
     private void SetFill(FontSource2 source)
     {
-        using (Brush brush = BrushCloner.idd(source, true))
+        using (Brush brush = BrushCloner.CreateBrush(source, true))
         {
             SolidBrush solid = brush as SolidBrush;
             if (solid == null)

@@ -11,7 +11,7 @@ internal static class PenFactory
     /// </summary>
     public static Pen ggp(StrokeStyle style)
     {
-        Brush brush = BrushCloner.idd(style.GetBrush(), true);
+        Brush brush = BrushCloner.CreateBrush(style.GetBrush(), true);
         if (brush == null)
         {
             return null;

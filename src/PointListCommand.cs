@@ -14,7 +14,7 @@ internal sealed class PointListCommand : ParseNode
   /// <summary>
   /// Appends a point.
   /// </summary>
-  internal void noe(NameValuePair point)
+  internal void AddPoint(NameValuePair point)
   {
     this.points.Add(point);
   }

@@ -95,7 +95,7 @@ internal sealed class PostTable : FontComponent
     }
     internal StyledFontBase AddReference(FontInfo info)
     {
-        StyledFontBase font = SettingsProvider.GetResources().nyq(info, true, izz().rev().ris());
+        StyledFontBase font = SettingsProvider.GetResources().nyq(info, true, izz().rev().GetRenderFlags());
         // Fonts are keyed by the same value used in their section entry. Adding a font with the
         // same key replaces the earlier one instead of throwing.
         this.fonts[font.GetName()] = font;

@@ -20,16 +20,16 @@ internal sealed class RangeCharMap : CharMapBase3
 	{
 		// The first two values read are skipped; only the count and the ranges after them are
 		// kept.
-		input.plc();
-		input.plc();
-		uint count = input.plc();
+		input.ReadUInt32();
+		input.ReadUInt32();
+		uint count = input.ReadUInt32();
 		List<CharRange> list = new List<CharRange>();
 		for (uint i = 0; i < count; i++)
 		{
 			CharRange range = new CharRange();
-			range.StartCode = input.plc();
-			range.EndCode = input.plc();
-			range.StartGlyph = input.plc();
+			range.StartCode = input.ReadUInt32();
+			range.EndCode = input.ReadUInt32();
+			range.StartGlyph = input.ReadUInt32();
 			list.Add(range);
 		}
 		ranges = list.ToArray();

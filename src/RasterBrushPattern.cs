@@ -21,7 +21,7 @@ internal sealed class RasterBrushPattern : ContentStreamBuilder
         using (Bitmap bitmap = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
         {
             using (Graphics graphics = Graphics.FromImage(bitmap))
-            using (Brush brush = BrushCloner.idd(source, true))
+            using (Brush brush = BrushCloner.CreateBrush(source, true))
             {
                 graphics.ScaleTransform(PixelsPerPoint, PixelsPerPoint);
                 if (brush != null)

@@ -14,7 +14,7 @@ internal static class RelationshipTargetValidator
         Check(package, package.phz(), allowExternal);
         foreach (TicketOptions part in package.phy())
         {
-            Check(package, part.ric(), allowExternal);
+            Check(package, part.GetRelationships(), allowExternal);
         }
     }
 
@@ -44,7 +44,7 @@ internal static class RelationshipTargetValidator
         string name = DashArrayFormatter.Normalize(target).TrimStart('/');
         foreach (TicketOptions part in package.phy())
         {
-            if (string.Equals(DashArrayFormatter.Normalize(part.kdv()).TrimStart('/'), name, StringComparison.OrdinalIgnoreCase))
+            if (string.Equals(DashArrayFormatter.Normalize(part.GetName()).TrimStart('/'), name, StringComparison.OrdinalIgnoreCase))
             {
                 return true;
             }

@@ -115,7 +115,7 @@ internal class RenderVisitorBase : ElementVisitor
             {
                 if (muf(glyphPath.GetFontSource()))
                 {
-                    using (Brush brush = BrushCloner.idd(glyphPath.GetFontSource(), true))
+                    using (Brush brush = BrushCloner.CreateBrush(glyphPath.GetFontSource(), true))
                     {
                         if (brush != null)
                         {
@@ -188,7 +188,7 @@ internal class RenderVisitorBase : ElementVisitor
             return;
         }
         muf((IVisitable)textBlock);
-        using (Brush brush = BrushCloner.idd(textBlock.GetStartNode(), true))
+        using (Brush brush = BrushCloner.CreateBrush(textBlock.GetStartNode(), true))
         using (Font font = new Font(info.GetFamilyName(), info.GetSize(), info.GetStyle(), GraphicsUnit.Point))
         {
             if (brush != null)

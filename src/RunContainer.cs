@@ -15,7 +15,7 @@ internal sealed class RunContainer
     /// <summary>
     /// The runs in reading order.
     /// </summary>
-    public IEnumerable<ILayoutPass> jbm()
+    public IEnumerable<ILayoutPass> GetRuns()
     {
         return runs;
     }

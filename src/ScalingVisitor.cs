@@ -163,7 +163,7 @@ internal sealed class ScalingVisitor : ElementVisitor
 	
 	public override void Enter(LineElement element)
 	{
-		element.lax(this.Scale(element.lax()));
+		element.SetLocation(this.Scale(element.GetLocation()));
 	}
 
 	

@@ -20,14 +20,14 @@ internal sealed class SectionExporter : ImageLoader
     internal override string ExportText(FontMetrics2 font)
     {
         string name = base.ExportText(font);
-        currentSection.ric().eew(StringTable.Lookup(-823305047), name, false);
+        currentSection.GetRelationships().eew(StringTable.Lookup(-823305047), name, false);
         return name;
     }
 
     internal override ResourceEntry3 ExportBinary(byte[] data, ImageData image)
     {
         ResourceEntry3 entry = base.ExportBinary(data, image);
-        currentSection.ric().eew(StringTable.Lookup(-823305047), entry.GetName(), false);
+        currentSection.GetRelationships().eew(StringTable.Lookup(-823305047), entry.GetName(), false);
         return entry;
     }
 
@@ -37,12 +37,12 @@ internal sealed class SectionExporter : ImageLoader
         // added first, then one part per image entry.
         foreach (KeyValuePair<string, CharacterCodeEncoder> pair in rri())
         {
-            host.phy().hyh(ResourceBuilder.mfj(pair.Value, pair.Key, options.rjw()));
+            host.phy().AddOrReplace(ResourceBuilder.mfj(pair.Value, pair.Key, options.rjw()));
         }
         foreach (ResourceEntry3 entry in rrk().Values)
         {
             TicketOptions part = CreatePart(entry);
-            host.phy().hyh(part);
+            host.phy().AddOrReplace(part);
         }
     }
 
@@ -51,7 +51,7 @@ internal sealed class SectionExporter : ImageLoader
         // The index forms the part name, so reusing an index yields a second part with the same
         // name.
         TicketOptions section = new TicketOptions(string.Format(StringTable.Lookup(-823304856), index), StringTable.Lookup(-823304955));
-        host.phy().hyh(section);
+        host.phy().AddOrReplace(section);
         // Exports made after this point register with this section until the next call.
         currentSection = section;
     }

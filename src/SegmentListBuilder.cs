@@ -18,7 +18,7 @@ internal sealed class SegmentListBuilder : SubtableBuilderBase
     public List<SegmentNode> BuildSegments(RunContainer container)
     {
         this.segments = new List<SegmentNode>();
-        foreach (ILayoutPass runObj in container.jbm())
+        foreach (ILayoutPass runObj in container.GetRuns())
         {
             TextRun group = runObj as TextRun;
             if (group != null)

@@ -46,7 +46,7 @@ internal sealed class ShapeFactory
         BezierSegment figure = new BezierSegment();
         path.AddChild(figure);
         ArcBuilder arcBuilder = new ArcBuilder();
-        EllipseArc arc = arcBuilder.gmn(bounds, start, end);
+        EllipseArc arc = arcBuilder.CreateArc(bounds, start, end);
         figure.hnm(arc);
         return path;
     }
@@ -81,7 +81,7 @@ internal sealed class ShapeFactory
         BezierSegment figure = new BezierSegment();
         path.AddChild(figure);
         ArcBuilder arcBuilder = new ArcBuilder();
-        EllipseArc arc = arcBuilder.gmn(bounds, start, end, ArcMode.Clockwise);
+        EllipseArc arc = arcBuilder.CreateArc(bounds, start, end, ArcMode.Clockwise);
         figure.hnm(arc);
         Polyline line2 = new Polyline();
         line2.GetPoints().Add(arc.GetCenter());
@@ -114,7 +114,7 @@ internal sealed class ShapeFactory
         BezierSegment figure = new BezierSegment();
         path.AddChild(figure);
         ArcBuilder arcBuilder = new ArcBuilder();
-        EllipseArc arc = arcBuilder.gmn(bounds, start, end, ArcMode.Clockwise);
+        EllipseArc arc = arcBuilder.CreateArc(bounds, start, end, ArcMode.Clockwise);
         figure.hnm(arc);
         Polyline line = new Polyline();
         line.GetPoints().Add(arc.StartPoint());
@@ -142,7 +142,7 @@ internal sealed class ShapeFactory
         figure.AddChild(line1);
 
         ArcBuilder arcBuilder = new ArcBuilder();
-        EllipseArc arc1 = arcBuilder.gmn(new RectangleF(a.Right - b.Width, a.Top, b.Width, b.Height), new PointF(a.Right - sizeF.Width, a.Top), new PointF(a.Right, a.Top + sizeF.Height));
+        EllipseArc arc1 = arcBuilder.CreateArc(new RectangleF(a.Right - b.Width, a.Top, b.Width, b.Height), new PointF(a.Right - sizeF.Width, a.Top), new PointF(a.Right, a.Top + sizeF.Height));
         figure.hnm(arc1);
 
         // Each line after the first adds only its end point, relying on the figure to continue
@@ -151,21 +151,21 @@ internal sealed class ShapeFactory
         line2.GetPoints().Add(new PointF(a.Right, a.Bottom - sizeF.Height));
         figure.AddChild(line2);
 
-        EllipseArc arc2 = arcBuilder.gmn(new RectangleF(a.Right - b.Width, a.Bottom - b.Height, b.Width, b.Height), new PointF(a.Right, a.Bottom - sizeF.Height), new PointF(a.Right - sizeF.Width, a.Bottom));
+        EllipseArc arc2 = arcBuilder.CreateArc(new RectangleF(a.Right - b.Width, a.Bottom - b.Height, b.Width, b.Height), new PointF(a.Right, a.Bottom - sizeF.Height), new PointF(a.Right - sizeF.Width, a.Bottom));
         figure.hnm(arc2);
 
         Polyline line3 = new Polyline();
         line3.GetPoints().Add(new PointF(a.Left + sizeF.Width, a.Bottom));
         figure.AddChild(line3);
 
-        EllipseArc arc3 = arcBuilder.gmn(new RectangleF(a.Left, a.Bottom - b.Height, b.Width, b.Height), new PointF(a.Left + sizeF.Width, a.Bottom), new PointF(a.Left, a.Bottom - sizeF.Height));
+        EllipseArc arc3 = arcBuilder.CreateArc(new RectangleF(a.Left, a.Bottom - b.Height, b.Width, b.Height), new PointF(a.Left + sizeF.Width, a.Bottom), new PointF(a.Left, a.Bottom - sizeF.Height));
         figure.hnm(arc3);
 
         Polyline line4 = new Polyline();
         line4.GetPoints().Add(new PointF(a.Left, a.Top + sizeF.Height));
         figure.AddChild(line4);
 
-        EllipseArc arc4 = arcBuilder.gmn(new RectangleF(a.Left, a.Top, b.Width, b.Height), new PointF(a.Left, a.Top + sizeF.Height), new PointF(a.Left + sizeF.Width, a.Top));
+        EllipseArc arc4 = arcBuilder.CreateArc(new RectangleF(a.Left, a.Top, b.Width, b.Height), new PointF(a.Left, a.Top + sizeF.Height), new PointF(a.Left + sizeF.Width, a.Top));
         figure.hnm(arc4);
 
         return path;

@@ -50,7 +50,7 @@ internal sealed class SvgWriter : ElementVisitor
 
 	public override void Enter(LineElement element)
 	{
-		state.Draw(element.lax(), element.rmw());
+		state.Draw(element.GetLocation(), element.GetText());
 	}
 
 	public override void Enter(LabeledPoint2 element)

@@ -25,7 +25,7 @@ internal sealed class TicketOptions
     /// <summary>
     /// The part name, with a leading slash.
     /// </summary>
-    internal string kdv()
+    internal string GetName()
     {
         return name;
     }
@@ -46,7 +46,7 @@ internal sealed class TicketOptions
     /// <summary>
     /// The relationships whose source is this part.
     /// </summary>
-    internal PartRelationships ric()
+    internal PartRelationships GetRelationships()
     {
         return relationships;
     }

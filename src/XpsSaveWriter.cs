@@ -55,7 +55,7 @@ internal sealed class XpsSaveWriter : SaveVisitorBase
   internal override void VisitExit(PageDocument a)
   {
     this.context.mgg(a);
-    a.lal(this.document.GetContext(), this.resources, this.context.rtx());
+    a.WriteTicket(this.document.GetContext(), this.resources, this.context.rtx());
     this.writer.FinishDocument(a);
   }
 
@@ -97,14 +97,14 @@ internal sealed class XpsSaveWriter : SaveVisitorBase
 
   internal override void VisitEnterGlyphs(Aspose.Xps.XpsModel.XpsGlyphs glyphs)
   {
-    glyphs.pbw(glyphs.Font.GetPath());
+    glyphs.SetFontUri(glyphs.Font.GetPath());
     this.writer.WriteGlyphs(glyphs);
   }
 
   internal override void VisitExitGlyphs(Aspose.Xps.XpsModel.XpsGlyphs glyphs)
   {
     this.writer.FinishGlyphs(glyphs);
-    this.context.mgf(glyphs.pbw());
+    this.context.mgf(glyphs.GetFontUri());
     SerializeBrushResources(glyphs.Fill);
     SerializeBrushResources(glyphs.OpacityMask);
   }
@@ -279,7 +279,7 @@ internal sealed class XpsSaveWriter : SaveVisitorBase
       {
         if (gs.Color is Aspose.Xps.XpsModel.XpsIccBasedColor)
         {
-          this.context.mgf(((Aspose.Xps.XpsModel.XpsIccBasedColor)gs.Color).pcl());
+          this.context.mgf(((Aspose.Xps.XpsModel.XpsIccBasedColor)gs.Color).GetProfilePath());
         }
       }
     }
@@ -289,7 +289,7 @@ internal sealed class XpsSaveWriter : SaveVisitorBase
       Aspose.Xps.XpsModel.XpsSolidColorBrush solidBrush = (Aspose.Xps.XpsModel.XpsSolidColorBrush)brush;
       if (solidBrush.Color is Aspose.Xps.XpsModel.XpsIccBasedColor)
       {
-        this.context.mgf(((Aspose.Xps.XpsModel.XpsIccBasedColor)solidBrush.Color).pcl());
+        this.context.mgf(((Aspose.Xps.XpsModel.XpsIccBasedColor)solidBrush.Color).GetProfilePath());
       }
     }
   }

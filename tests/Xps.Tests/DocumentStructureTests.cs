@@ -63,14 +63,14 @@ namespace Xps.Tests
                 PageDocument page = sequence.GetPages()[number - 1].GetPages()[0];
                 TicketOptions part = new TicketOptions(string.Format(StringTable.Lookup(-823304856), number), StringTable.Lookup(-823304955));
                 new System.Xml.XmlDocument { InnerXml = "<FixedPage/>" }.Save(part.GetStream());
-                package.phy().hyh(part);
+                package.phy().AddOrReplace(part);
                 context.DocumentEntry(new KeyValuePair<int, DocumentEntry>(number, sequence.GetPages()[number - 1]));
                 context.PageEntry(new KeyValuePair<int, PageDocument>(number, page));
-                page.lal(context, package, part);
+                page.WriteTicket(context, package, part);
                 pageParts.Add(part);
             }
             // Pages of one size share one default ticket, across documents too.
-            Assert.Equal(pageParts[0].ric().Single().clg(), pageParts[1].ric().Single().clg());
+            Assert.Equal(pageParts[0].GetRelationships().Single().clg(), pageParts[1].GetRelationships().Single().clg());
 
             MemoryStream zip = new MemoryStream();
             package.Save(zip);

@@ -64,14 +64,14 @@ namespace Aspose.Xps
                 if (name == StringTable.Lookup(-823298130))
                 {
                     // Missing attributes default to 0.
-                    element.ewb(reader.hiu(StringTable.Lookup(-823298986), 0d));
-                    element.ewc(reader.hiu(StringTable.Lookup(-823298999), 0d));
+                    element.SetChildOffsetX(reader.hiu(StringTable.Lookup(-823298986), 0d));
+                    element.SetChildOffsetY(reader.hiu(StringTable.Lookup(-823298999), 0d));
                     continue;
                 }
                 if (name == StringTable.Lookup(-823298142))
                 {
-                    element.ewd(reader.hiu(StringTable.Lookup(-823288305), 0d));
-                    element.ewe(reader.hiu(StringTable.Lookup(-823288297), 0d));
+                    element.SetChildExtentX(reader.hiu(StringTable.Lookup(-823288305), 0d));
+                    element.SetChildExtentY(reader.hiu(StringTable.Lookup(-823288297), 0d));
                     continue;
                 }
 

@@ -20,7 +20,7 @@ namespace Aspose.Xps
             this.SetOutlined(BitFlags.fmu((int)flags, 4));
             displayName = BuildDisplayName();
             // The third argument is true only for non-outlined fonts under PDF 1.5 compliance.
-            encoder = new CharacterCodeEncoder(fontMetrics, IsOutlined(), !IsOutlined() && context.rev().rim() == Aspose.Rendering.Pdf.PdfComplianceCore.Pdf15);
+            encoder = new CharacterCodeEncoder(fontMetrics, IsOutlined(), !IsOutlined() && context.rev().GetCompliance() == Aspose.Rendering.Pdf.PdfComplianceCore.Pdf15);
             // Encodes 'A' ahead of any text so the subset always holds at least one code.
             encoder.mvg('A');
         }

@@ -141,18 +141,18 @@ namespace Aspose.Xps
 		internal NativeSaveOptions ToNativeOptions()
 		{
 			NativeSaveOptions options = new NativeSaveOptions();
-			options.kfs(this.outlineTreeHeight);
-			options.kft(this.outlineTreeExpansionLevel);
-			options.kfs((PdfTextCompressionCore)Enum.Parse(typeof(PdfTextCompressionCore), Enum.GetName(typeof(PdfTextCompression), this.textCompression)));
-			options.kfs((PdfImageCompressionCore)Enum.Parse(typeof(PdfImageCompressionCore), Enum.GetName(typeof(PdfImageCompression), this.imageCompression)));
-			options.kfv(this.jpegQuality);
-			options.kfs((PdfComplianceCore)Enum.Parse(typeof(PdfComplianceCore), Enum.GetName(typeof(PdfCompliance), this.compliance)));
-			options.kfs(new ImageEncodingSettings());
+			options.SetOutlineTreeHeight(this.outlineTreeHeight);
+			options.SetOutlineTreeExpansionLevel(this.outlineTreeExpansionLevel);
+			options.SetTextCompression((PdfTextCompressionCore)Enum.Parse(typeof(PdfTextCompressionCore), Enum.GetName(typeof(PdfTextCompression), this.textCompression)));
+			options.SetImageCompression((PdfImageCompressionCore)Enum.Parse(typeof(PdfImageCompressionCore), Enum.GetName(typeof(PdfImageCompression), this.imageCompression)));
+			options.SetJpegQuality(this.jpegQuality);
+			options.SetCompliance((PdfComplianceCore)Enum.Parse(typeof(PdfComplianceCore), Enum.GetName(typeof(PdfCompliance), this.compliance)));
+			options.SetImageEncoding(new ImageEncodingSettings());
 			// A null encryption or signature setting is passed on as null.
-			options.kfs((this.encryptionDetails == null) ? null : this.encryptionDetails.ToCore());
-			options.kfs((this.signature == null) ? null : this.signature.rsf());
-			options.kfs(0u);
-			options.kfv(true);
+			options.SetEncryption((this.encryptionDetails == null) ? null : this.encryptionDetails.ToCore());
+			options.SetSignature((this.signature == null) ? null : this.signature.rsf());
+			options.SetRenderFlags(0u);
+			options.SetEmbedFonts(true);
 			return options;
 		}
 	}

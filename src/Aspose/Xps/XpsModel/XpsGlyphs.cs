@@ -60,12 +60,12 @@ namespace Aspose.Xps.XpsModel
         /// <summary>
         /// Sets the URI of the font part, as the saver gives it when it places the font.
         /// </summary>
-        internal void pbw(string uri)
+        internal void SetFontUri(string uri)
         {
             fontUri = uri;
         }
 
-        internal string pbw()
+        internal string GetFontUri()
         {
             return fontUri;
         }

@@ -29,7 +29,7 @@ namespace Aspose.Xps.XpsModel
         /// <summary>
         /// Path of the profile part, which the saver writes beside the page.
         /// </summary>
-        internal string pcl()
+        internal string GetProfilePath()
         {
             return profile.GetPath();
         }
