@@ -32,7 +32,7 @@ internal sealed class AppHost
     /// <summary>
     /// The logging services of the host.
     /// </summary>
-    public Logging qur()
+    public Logging LoggingServices()
     {
         return logging;
     }
@@ -49,7 +49,7 @@ internal sealed class AppHost
         /// <summary>
         /// The shared logger.
         /// </summary>
-        public TraceLogger izc()
+        public TraceLogger Logger()
         {
             return logger;
         }

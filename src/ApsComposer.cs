@@ -99,7 +99,7 @@ internal sealed class ApsComposer
         XmlDocument sequenceXml = CreateRoot(StringTable.Lookup(-823222041));
         AddSource(sequenceXml, StringTable.Lookup(-823222133), documentName);
         sequenceXml.Save(sequence.GetStream());
-        package.phz().eew(StringTable.Lookup(-823221938), sequence.GetName(), false);
+        package.phz().Add(StringTable.Lookup(-823221938), sequence.GetName(), false);
     }
 
     private static XmlDocument CreateRoot(string name)

@@ -8,12 +8,12 @@ internal abstract class AtomBase
 {
     private string name;
 
-    public string hnr()
+    public string GetName()
     {
         return name;
     }
 
-    public void hnr(string value)
+    public void SetName(string value)
     {
         name = value;
     }
@@ -40,7 +40,7 @@ internal abstract class AtomBase
     /// </summary>
     public virtual AtomBase CopyFrom(AtomBase source)
     {
-        hnr(source.hnr());
+        SetName(source.GetName());
         SetBoxedValue(source.GetBoxedValue());
         return this;
     }

@@ -130,7 +130,7 @@ internal sealed class BezierSegment : ShapeContainer
     /// Appends cubic curves: the first point starts the run and every following three (two
     /// control points and an end) make one curve; a short tail is dropped.
     /// </summary>
-    public void hnn(PointF[] points)
+    public void AddBeziers(PointF[] points)
     {
         for (int i = 0; i + 3 < points.Length; i += 3)
         {
@@ -141,7 +141,7 @@ internal sealed class BezierSegment : ShapeContainer
     /// <summary>
     /// Appends straight lines through the points.
     /// </summary>
-    public void qvc(PointF[] points)
+    public void AddLines(PointF[] points)
     {
         AddChild(new Polyline(points));
     }

@@ -46,7 +46,7 @@ internal sealed class BigEndianWriter : ByteSource
     return total;
   }
 
-  public override ByteSource csw(int offset, int count)
+  public override ByteSource Slice(int offset, int count)
   {
     return new BigEndianWriter(data, Position(offset, count), count);
   }

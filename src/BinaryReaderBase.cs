@@ -23,7 +23,7 @@ internal class BinaryReaderBase : GlyphRecord
     /// </summary>
     protected int ReadInt()
     {
-        return BinaryBuffer.mle(0);
+        return BinaryBuffer.ReadInt32(0);
     }
 
     /// <summary>
@@ -37,14 +37,14 @@ internal class BinaryReaderBase : GlyphRecord
         int i = 0;
         for (; i + 4 <= size; i += 4)
         {
-            sum += BinaryBuffer.ruv(i);
+            sum += BinaryBuffer.ReadUInt32(i);
         }
         if (i < size)
         {
             long word = 0;
             for (int k = 0; k < 4; k++)
             {
-                word = (word << 8) | (uint)(i + k < size ? BinaryBuffer.ruu(i + k) : 0);
+                word = (word << 8) | (uint)(i + k < size ? BinaryBuffer.ReadByte(i + k) : 0);
             }
             sum += word;
         }

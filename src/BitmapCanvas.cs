@@ -58,7 +58,7 @@ internal sealed class BitmapCanvas : IDisposable
     }
 
     /// <summary>The format of the bytes the canvas was decoded from.</summary>
-    public ImageFormat2 rjd()
+    public ImageFormat2 GetFormat()
     {
         return format;
     }

@@ -51,15 +51,15 @@ internal class ByteSource
   /// <summary>
   /// The view from offset to its end.
   /// </summary>
-  public virtual ByteSource csw(int offset)
+  public virtual ByteSource Slice(int offset)
   {
-    return csw(offset, length - offset);
+    return Slice(offset, length - offset);
   }
 
   /// <summary>
   /// The view of count bytes from offset.
   /// </summary>
-  public virtual ByteSource csw(int offset, int count)
+  public virtual ByteSource Slice(int offset, int count)
   {
     return new ByteSource(data, Position(offset, count), count);
   }
@@ -67,7 +67,7 @@ internal class ByteSource
   /// <summary>
   /// An unsigned byte.
   /// </summary>
-  public int ruu(int index)
+  public int ReadByte(int index)
   {
     return data[Position(index, 1)];
   }
@@ -75,15 +75,15 @@ internal class ByteSource
   /// <summary>
   /// A signed 16-bit value.
   /// </summary>
-  public int mla(int index)
+  public int ReadInt16(int index)
   {
-    return (short)mkz(index);
+    return (short)ReadUInt16(index);
   }
 
   /// <summary>
   /// An unsigned 16-bit value.
   /// </summary>
-  public int mkz(int index)
+  public int ReadUInt16(int index)
   {
     int p = Position(index, 2);
     return (data[p] << 8) | data[p + 1];
@@ -92,15 +92,15 @@ internal class ByteSource
   /// <summary>
   /// A signed 16-bit value (FWORD).
   /// </summary>
-  public int mlg(int index)
+  public int ReadFWord(int index)
   {
-    return (short)mkz(index);
+    return (short)ReadUInt16(index);
   }
 
   /// <summary>
   /// An unsigned 32-bit value.
   /// </summary>
-  public long ruv(int index)
+  public long ReadUInt32(int index)
   {
     int p = Position(index, 4);
     return ((long)data[p] << 24) | ((long)data[p + 1] << 16) | ((long)data[p + 2] << 8) | data[p + 3];
@@ -109,17 +109,17 @@ internal class ByteSource
   /// <summary>
   /// A signed 32-bit value; a 16.16 fixed number is read the same way.
   /// </summary>
-  public int mle(int index)
+  public int ReadInt32(int index)
   {
-    return (int)ruv(index);
+    return (int)ReadUInt32(index);
   }
 
   /// <summary>
   /// An unsigned 32-bit value used as a count or offset; one above int.MaxValue cannot be one.
   /// </summary>
-  public int mlc(int index)
+  public int ReadUInt32AsInt(int index)
   {
-    long value = ruv(index);
+    long value = ReadUInt32(index);
     if (value > int.MaxValue)
     {
       throw new OverflowException();
@@ -130,7 +130,7 @@ internal class ByteSource
   /// <summary>
   /// Copies count bytes from index into target; returns the number copied.
   /// </summary>
-  public int mkw(int index, byte[] target, int targetOffset, int count)
+  public int ReadBytes(int index, byte[] target, int targetOffset, int count)
   {
     Buffer.BlockCopy(data, Position(index, count), target, targetOffset, count);
     return count;
@@ -139,7 +139,7 @@ internal class ByteSource
   /// <summary>
   /// Writes the whole view to the writer's stream; returns the number of bytes written.
   /// </summary>
-  public int mkw(StreamWriter writer)
+  public int WriteTo(StreamWriter writer)
   {
     writer.Flush();
     writer.BaseStream.Write(data, start, length);
@@ -151,18 +151,18 @@ internal class ByteSource
   /// startIndex + i * startStride and the ends at endIndex + i * endStride. Returns the record
   /// whose range holds key, or -1.
   /// </summary>
-  public int mkx(int startIndex, int startStride, int endIndex, int endStride, int count, int key)
+  public int SearchRanges(int startIndex, int startStride, int endIndex, int endStride, int count, int key)
   {
     int low = 0;
     int high = count;
     while (low < high)
     {
       int middle = (low + high) / 2;
-      if (key < mlc(startIndex + middle * startStride))
+      if (key < ReadUInt32AsInt(startIndex + middle * startStride))
       {
         high = middle;
       }
-      else if (key <= mlc(endIndex + middle * endStride))
+      else if (key <= ReadUInt32AsInt(endIndex + middle * endStride))
       {
         return middle;
       }

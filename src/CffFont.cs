@@ -311,10 +311,10 @@ internal class CffFont : FontFile3
         // are skipped.
         for (int charIndex = 0; charIndex < text.Length; charIndex++)
         {
-            int nameCount = NameClassifier.bzp().GetSourceLength(text[charIndex]);
+            int nameCount = NameClassifier.GetSharedInstance().GetSourceLength(text[charIndex]);
             for (int nameIndex = 0; nameIndex < nameCount; nameIndex++)
             {
-                string glyphName = NameClassifier.bzp().Split(text[charIndex], nameIndex);
+                string glyphName = NameClassifier.GetSharedInstance().Split(text[charIndex], nameIndex);
                 if (encodingVector.HasKey(glyphName))
                 {
                     int glyphIndex = encodingVector[glyphName];

@@ -278,15 +278,15 @@ internal sealed class CharMapTable
         internal static TableBuilder ejx(FontTableEncoder encoder, BigEndianWriter bytes, int offset)
         {
             TableBuilder builder = new TableBuilder(encoder);
-            builder.entryCount = bytes.mkz(offset + 4);
-            builder.searchRange = bytes.mkz(offset + 6);
-            builder.entrySelector = bytes.mkz(offset + 8);
-            builder.rangeShift = bytes.mkz(offset + 10);
+            builder.entryCount = bytes.ReadUInt16(offset + 4);
+            builder.searchRange = bytes.ReadUInt16(offset + 6);
+            builder.entrySelector = bytes.ReadUInt16(offset + 8);
+            builder.rangeShift = bytes.ReadUInt16(offset + 10);
             for (int i = 0; i < builder.entryCount; i++)
             {
                 int entry = offset + 12 + i * 16;
-                FontDataSource record = new FontDataSource(bytes.mle(entry), bytes.ruv(entry + 4), bytes.mlc(entry + 8), bytes.mlc(entry + 12));
-                builder.writers[record] = (BigEndianWriter)bytes.csw(record.GetOffset(), record.GetLength());
+                FontDataSource record = new FontDataSource(bytes.ReadInt32(entry), bytes.ReadUInt32(entry + 4), bytes.ReadUInt32AsInt(entry + 8), bytes.ReadUInt32AsInt(entry + 12));
+                builder.writers[record] = (BigEndianWriter)bytes.Slice(record.GetOffset(), record.GetLength());
             }
             return builder;
         }

@@ -104,7 +104,7 @@ internal sealed class CharStringWriter
 
         if (nMaxSize > 0)
         {
-            paramGeometry.GetSource().mkw(m_SegmentTypesStreamWriter);
+            paramGeometry.GetSource().WriteTo(m_SegmentTypesStreamWriter);
         }
     }
 
@@ -172,34 +172,34 @@ internal sealed class CharStringWriter
         this.WriteShort(paramGeometry.ValueAt4());
         this.WriteShort(paramGeometry.ValueAt6());
         this.WriteShort(paramGeometry.ValueAt8());
-        for (int i = 0; i < paramGeometry.oqi(); i++)
+        for (int i = 0; i < paramGeometry.GetComponentCount(); i++)
         {
-            int type = paramGeometry.oqi(i);
+            int type = paramGeometry.GetComponentFlags(i);
             this.WriteShort(type);
             // Only the last component's flag is kept, so the trailing data is written only when
             // the final component has the oqa bit set.
             hasBezier = (type & CompositeSegment.oqa) != 0;
 
-            this.WriteShort(paramGeometry.oqj(i));
+            this.WriteShort(paramGeometry.GetComponentGlyphIndex(i));
 
             // When the ops bit is clear, the two arguments are written as single bytes; when it is
             // set, they are written as shorts.
             if ((type & CompositeSegment.ops) == 0)
             {
-                m_PathStreamWriter.BaseStream.WriteByte((byte)paramGeometry.oqk(i));
-                m_PathStreamWriter.BaseStream.WriteByte((byte)paramGeometry.oql(i));
+                m_PathStreamWriter.BaseStream.WriteByte((byte)paramGeometry.GetFirstArgument(i));
+                m_PathStreamWriter.BaseStream.WriteByte((byte)paramGeometry.GetSecondArgument(i));
             }
             else
             {
-                this.WriteShort(paramGeometry.oqk(i));
-                this.WriteShort(paramGeometry.oql(i));
+                this.WriteShort(paramGeometry.GetFirstArgument(i));
+                this.WriteShort(paramGeometry.GetSecondArgument(i));
             }
 
-            if (paramGeometry.oqm(i) != 0)
+            if (paramGeometry.GetTransformSize(i) != 0)
             {
                 try
                 {
-                    byte[] outB = paramGeometry.skb(i);
+                    byte[] outB = paramGeometry.GetTransformBytes(i);
                     m_PathStreamWriter.BaseStream.Write(outB, 0, outB.Length);
                 }
                 catch (IOException)
@@ -376,7 +376,7 @@ internal sealed class CharStringWriter
         while (pos + 1 < nMaxSize)
         {
             int begin = pos;
-            int v = iterator.ruu(begin++);
+            int v = iterator.ReadByte(begin++);
             int numUnpacked = 0;
             int bytesToUnpack = 0;
             
@@ -384,7 +384,7 @@ internal sealed class CharStringWriter
             // 1-byte values.
             if (v == 64 || v == 65)
             {
-                numUnpacked = iterator.ruu(begin++);
+                numUnpacked = iterator.ReadByte(begin++);
                 bytesToUnpack = (v & 1) + 1;
             }
             else if (v >= 176 && v < 192)
@@ -404,9 +404,9 @@ internal sealed class CharStringWriter
             for (int i = 0; i < numUnpacked; i++)
             {
                 if(bytesToUnpack == 1 )
-                    vertexs.Add(iterator.ruu(begin));
+                    vertexs.Add(iterator.ReadByte(begin));
                 else
-                    vertexs.Add(iterator.mla(begin));
+                    vertexs.Add(iterator.ReadInt16(begin));
 
                 begin += bytesToUnpack;
             }
@@ -426,7 +426,7 @@ internal sealed class CharStringWriter
 
         // add Tail if any.
         if (remainBufferSize > 0)
-            ((ByteSource)iterator.csw(pos)).mkw(m_SegmentTypesStreamWriter);
+            ((ByteSource)iterator.Slice(pos)).WriteTo(m_SegmentTypesStreamWriter);
     }
 
     /// <summary>

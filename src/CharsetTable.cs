@@ -72,7 +72,7 @@ internal sealed class CharsetTable : CharMapBase2, ICharMap
                     Dictionary<int, string> result = new Dictionary<int, string>();
                     for (int code = 0; code < 256; code++)
                     {
-                        ushort standardId = EncodingRegistry.irs().qzn().ghi((byte)code);
+                        ushort standardId = EncodingRegistry.GetInstance().GetStandardEncoding().GetStringId((byte)code);
                         if (standardId != 0 && names[code] != null)
                         {
                             result[standardId] = names[code];
@@ -192,10 +192,10 @@ internal sealed class CharsetTable : CharMapBase2, ICharMap
     /// </summary>
     public CodePoint FindGlyphForChar(char c)
     {
-        int count = NameClassifier.bzp().GetSourceLength(c);
+        int count = NameClassifier.GetSharedInstance().GetSourceLength(c);
         for (int i = 0; i < count; i++)
         {
-            string name = NameClassifier.bzp().Split(c, i);
+            string name = NameClassifier.GetSharedInstance().Split(c, i);
             if (GetGlyphsByName().HasKey(name))
             {
                 return new CodePointRange(GetGlyphsByName()[name]);

@@ -16,8 +16,8 @@ internal sealed class ChunkTable : CmapSubtable
 
 	protected ChunkTable(ByteSource source, FontLoadOptions options) : base(source, 10, options)
 	{
-		firstCode = BinaryBuffer.mlc(12);
-		entryCount = BinaryBuffer.mle(16);
+		firstCode = BinaryBuffer.ReadUInt32AsInt(12);
+		entryCount = BinaryBuffer.ReadInt32(16);
 	}
 
 	public override int GetGlyph(int code)
@@ -31,7 +31,7 @@ internal sealed class ChunkTable : CmapSubtable
 
 		// The 16-bit glyph ids start at byte 20 and are indexed by offset from firstCode, so code 40
 		// with firstCode 32 reads entry 8.
-		return BinaryBuffer.mkz(20 + (code - firstCode) * 2);
+		return BinaryBuffer.ReadUInt16(20 + (code - firstCode) * 2);
 	}
 
 	/// <summary>
@@ -39,7 +39,7 @@ internal sealed class ChunkTable : CmapSubtable
 	/// </summary>
 	public override int GetLanguage()
 	{
-		return BinaryBuffer.mlc(8);
+		return BinaryBuffer.ReadUInt32AsInt(8);
 	}
 
 	public override EnumeratorBase<int> CreateEnumerator()
@@ -53,7 +53,7 @@ internal sealed class ChunkTable : CmapSubtable
 		/// The slice length is read from offset + 4 of the source, so the slice spans exactly the
 		/// length the subtable declares. A null source passes null to the base.
 		/// </summary>
-		internal ChunkEntry(BigEndianWriter source, int offset, FontLoadOptions options) : base(source == null ? null : (BigEndianWriter) source.csw(offset, source.mlc(offset + 4)), CmapFormat.
+		internal ChunkEntry(BigEndianWriter source, int offset, FontLoadOptions options) : base(source == null ? null : (BigEndianWriter) source.Slice(offset, source.ReadUInt32AsInt(offset + 4)), CmapFormat.
 																												   Format10,
 												options)
 		{
@@ -62,7 +62,7 @@ internal sealed class ChunkTable : CmapSubtable
 		internal ChunkEntry(ByteSource source, int offset, FontLoadOptions options)
 			: base(source == null
 					   ? null
-					   : (ByteSource) source.csw(offset, source.mlc(offset + 4)), CmapFormat.Format10, options)
+					   : (ByteSource) source.Slice(offset, source.ReadUInt32AsInt(offset + 4)), CmapFormat.Format10, options)
 		{
 		}
 

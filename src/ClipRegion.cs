@@ -35,12 +35,12 @@ internal sealed class ClipRegion
         this.jumpType = jumpType;
     }
 
-    public RectangleF dqh()
+    public RectangleF GetBounds()
     {
         return bounds;
     }
 
-    public string pst()
+    public string GetTarget()
     {
         return target;
     }

@@ -28,12 +28,12 @@ internal sealed class CmapFormat14 : CmapSubtable
     internal sealed class CmapFormat14Wrapper : CmapSubtable.CmapSubtableBase
     {
         internal CmapFormat14Wrapper(BigEndianWriter data, int offset, FontLoadOptions options)
-            : base(data == null ? null : (BigEndianWriter)data.csw(offset, data.mlc(offset + 2)), CmapFormat.Format14, options)
+            : base(data == null ? null : (BigEndianWriter)data.Slice(offset, data.ReadUInt32AsInt(offset + 2)), CmapFormat.Format14, options)
         {
         }
 
         internal CmapFormat14Wrapper(ByteSource data, int offset, FontLoadOptions options)
-            : base(data == null ? null : (ByteSource)data.csw(offset, data.mlc(offset + 2)), CmapFormat.Format14, options)
+            : base(data == null ? null : (ByteSource)data.Slice(offset, data.ReadUInt32AsInt(offset + 2)), CmapFormat.Format14, options)
         {
         }
 

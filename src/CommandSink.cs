@@ -7,5 +7,5 @@ internal abstract class CommandSink : ElementHandler
     /// <summary>
     /// The bytes of the binary entry with the given index.
     /// </summary>
-    public abstract void cux(int index, byte[] data);
+    public abstract void AddBinaryEntry(int index, byte[] data);
 }

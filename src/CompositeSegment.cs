@@ -70,7 +70,7 @@ internal sealed class CompositeSegment : Segment3
             while ((flags & MoreComponents) == MoreComponents)
             {
                 componentStarts.Add(position);
-                flags = BinaryBuffer.mkz(position);
+                flags = BinaryBuffer.ReadUInt16(position);
                 // Flags and glyph index, then the two arguments.
                 position += 4;
                 position += (flags & ops) == ops ? 4 : 2;
@@ -79,7 +79,7 @@ internal sealed class CompositeSegment : Segment3
             int end = position;
             if ((flags & oqa) == oqa)
             {
-                instructionLength = BinaryBuffer.mkz(position);
+                instructionLength = BinaryBuffer.ReadUInt16(position);
                 instructionsStart = position + 2;
                 end = instructionsStart + instructionLength;
             }
@@ -121,13 +121,13 @@ internal sealed class CompositeSegment : Segment3
     public override ByteSource GetSource()
     {
         Prepare();
-        return BinaryBuffer.csw(instructionsStart, instructionLength);
+        return BinaryBuffer.Slice(instructionsStart, instructionLength);
     }
 
     /// <summary>
     /// The number of components.
     /// </summary>
-    public int oqi()
+    public int GetComponentCount()
     {
         Prepare();
         return componentStarts.Count;
@@ -136,25 +136,25 @@ internal sealed class CompositeSegment : Segment3
     /// <summary>
     /// The flags of component i.
     /// </summary>
-    public int oqi(int i)
+    public int GetComponentFlags(int i)
     {
         Prepare();
-        return BinaryBuffer.mkz(componentStarts[i]);
+        return BinaryBuffer.ReadUInt16(componentStarts[i]);
     }
 
     /// <summary>
     /// The glyph index of component i.
     /// </summary>
-    public int oqj(int i)
+    public int GetComponentGlyphIndex(int i)
     {
         Prepare();
-        return BinaryBuffer.mkz(componentStarts[i] + 2);
+        return BinaryBuffer.ReadUInt16(componentStarts[i] + 2);
     }
 
     /// <summary>
     /// The first argument of component i: an x offset or a point number of the glyph built so far.
     /// </summary>
-    public int oqk(int i)
+    public int GetFirstArgument(int i)
     {
         return ReadArgument(i, 0);
     }
@@ -162,17 +162,17 @@ internal sealed class CompositeSegment : Segment3
     /// <summary>
     /// The second argument of component i: a y offset or a point number of the component.
     /// </summary>
-    public int oql(int i)
+    public int GetSecondArgument(int i)
     {
         return ReadArgument(i, 1);
     }
 
     private int ReadArgument(int i, int which)
     {
-        int flags = oqi(i);
+        int flags = GetComponentFlags(i);
         bool words = (flags & ops) == ops;
         int position = componentStarts[i] + 4 + (words ? 2 : 1) * which;
-        int value = words ? BinaryBuffer.mkz(position) : BinaryBuffer.ruu(position);
+        int value = words ? BinaryBuffer.ReadUInt16(position) : BinaryBuffer.ReadByte(position);
         if ((flags & ArgsAreXyValues) == ArgsAreXyValues)
         {
             value = words ? (short)value : (sbyte)value;
@@ -183,20 +183,20 @@ internal sealed class CompositeSegment : Segment3
     /// <summary>
     /// The number of transform bytes of component i: 0, 2, 4 or 8.
     /// </summary>
-    public int oqm(int i)
+    public int GetTransformSize(int i)
     {
-        return TransformSize(oqi(i));
+        return TransformSize(GetComponentFlags(i));
     }
 
     /// <summary>
     /// A copy of the transform bytes of component i, as stored.
     /// </summary>
-    public byte[] skb(int i)
+    public byte[] GetTransformBytes(int i)
     {
-        int flags = oqi(i);
+        int flags = GetComponentFlags(i);
         int position = componentStarts[i] + 4 + ((flags & ops) == ops ? 4 : 2);
         byte[] transform = new byte[TransformSize(flags)];
-        BinaryBuffer.mkw(position, transform, 0, transform.Length);
+        BinaryBuffer.ReadBytes(position, transform, 0, transform.Length);
         return transform;
     }
 }

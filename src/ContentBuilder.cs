@@ -23,7 +23,7 @@ internal sealed class ContentBuilder : CommandSink, IDisposable
         return reader.GetRootItem();
     }
 
-    public override void cux(int index, byte[] data)
+    public override void AddBinaryEntry(int index, byte[] data)
     {
         reader.Context().Add(index, data);
     }
@@ -31,7 +31,7 @@ internal sealed class ContentBuilder : CommandSink, IDisposable
     /// <summary>
     /// The document starts: text left from an element that never closed is dropped.
     /// </summary>
-    public override void euu()
+    public override void StartDocument()
     {
         texts.Clear();
     }
@@ -79,12 +79,12 @@ internal sealed class ContentBuilder : CommandSink, IDisposable
     /// <summary>
     /// The document ends: no element is open any more.
     /// </summary>
-    public override void euv()
+    public override void EndDocument()
     {
         texts.Clear();
     }
 
-    public override void euv(XmlTextReader element)
+    public override void EndElement(XmlTextReader element)
     {
         if (element.Name == StringTable.Lookup(-823215220))
         {

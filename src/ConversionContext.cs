@@ -149,7 +149,7 @@ internal sealed class ConversionContext
         }
 
         string relationshipType = resource != null ? resource.GetRelationshipType() : null;
-        part.GetRelationships().eew(relationshipType ?? StringTable.Lookup(-823305047), name, false);
+        part.GetRelationships().Add(relationshipType ?? StringTable.Lookup(-823305047), name, false);
     }
 
     /// <summary>

@@ -57,7 +57,7 @@ internal sealed class DerivedOffsetTable : LocaOffsetTable, xq, aup, aim
                         // A glyph that is not kept gets the running offset with zero length. For
                         // example, lengths 10, 20 and 30 with the middle glyph dropped give
                         // offsets 0, 10 and 10.
-                        if (font.glg().siu(charIndex))
+                        if (font.glg().ContainsGlyph(charIndex))
                         {
                             table.Set(charIndex, offset);
                             uint loca = original.Offsets().Get(charIndex);

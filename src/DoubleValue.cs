@@ -32,7 +32,7 @@ internal sealed class DoubleValue : AtomBase
 	{
 		DoubleValue copy = new DoubleValue();
 		copy.SetNumber(this.number);
-		copy.hnr(this.hnr());
+		copy.SetName(this.GetName());
 		return copy;
 	}
 
@@ -43,7 +43,7 @@ internal sealed class DoubleValue : AtomBase
 
 	public override AtomBase CopyFrom(AtomBase source)
 	{
-		this.hnr(source.hnr());
+		this.SetName(source.GetName());
 		switch (source.GetKind())
 		{
 		case 12:

@@ -9,7 +9,7 @@ internal abstract class ElementHandler
     /// <summary>
     /// The document element starts.
     /// </summary>
-    public abstract void euu();
+    public abstract void StartDocument();
 
     /// <summary>
     /// An element starts; the reader stands on it, its attributes readable.
@@ -24,10 +24,10 @@ internal abstract class ElementHandler
     /// <summary>
     /// The document element ends.
     /// </summary>
-    public abstract void euv();
+    public abstract void EndDocument();
 
     /// <summary>
     /// An element ends; empty elements end right after they start.
     /// </summary>
-    public abstract void euv(XmlTextReader reader);
+    public abstract void EndElement(XmlTextReader reader);
 }

@@ -65,7 +65,7 @@ internal sealed class EncodingRegistry
         });
     }
 
-    public static EncodingRegistry irs()
+    public static EncodingRegistry GetInstance()
     {
         return instance;
     }
@@ -73,7 +73,7 @@ internal sealed class EncodingRegistry
     /// <summary>
     /// The standard encoding.
     /// </summary>
-    public PredefinedEncoding qzn()
+    public PredefinedEncoding GetStandardEncoding()
     {
         return standard;
     }
@@ -81,7 +81,7 @@ internal sealed class EncodingRegistry
     /// <summary>
     /// The expert encoding.
     /// </summary>
-    public PredefinedEncoding qzm()
+    public PredefinedEncoding GetExpertEncoding()
     {
         return expert;
     }

@@ -50,10 +50,10 @@ sealed class EntryTable2 : CmapSubtable
   /// <summary>
   /// The view spans the subtable length read from the 32-bit field at offset+4.
   /// </summary>
-  internal EntryView ( BigEndianWriter data, int offset, FontLoadOptions options ) : base(data == null ? null : (BigEndianWriter)data.csw(offset, data.mlc(offset + 4)), CmapFormat.Format8, options)
+  internal EntryView ( BigEndianWriter data, int offset, FontLoadOptions options ) : base(data == null ? null : (BigEndianWriter)data.Slice(offset, data.ReadUInt32AsInt(offset + 4)), CmapFormat.Format8, options)
   {
   }
-  internal EntryView ( ByteSource data, int offset, FontLoadOptions options ) : base(data == null ? null : (ByteSource)data.csw(offset, data.mlc(offset + 4)), CmapFormat.Format8, options)
+  internal EntryView ( ByteSource data, int offset, FontLoadOptions options ) : base(data == null ? null : (ByteSource)data.Slice(offset, data.ReadUInt32AsInt(offset + 4)), CmapFormat.Format8, options)
   {
   }
   protected override CmapSubtable CreateSubtable ( ByteSource data )
@@ -65,25 +65,25 @@ sealed class EntryTable2 : CmapSubtable
  protected EntryTable2 ( ByteSource data, FontLoadOptions options ) : base(data, 8, options)
  {
   // The group count sits at byte 8204; groups begin at 8208.
-  groupCount = BinaryBuffer.mlc(8204);
+  groupCount = BinaryBuffer.ReadUInt32AsInt(8204);
  }
  private int StartCode ( int group )
  {
   // Group g starts at 8208 + 12*g; for group 2 that is byte 8232.
-  return BinaryBuffer.mlc(8208 + group * 12);
+  return BinaryBuffer.ReadUInt32AsInt(8208 + group * 12);
  }
  private int EndCode ( int group )
  {
-  return BinaryBuffer.mlc(8208 + group * 12 + 4);
+  return BinaryBuffer.ReadUInt32AsInt(8208 + group * 12 + 4);
  }
  public override int GetGlyph ( int rowIndex )
  {
   // Binary search over groupCount 12-byte groups, matching start at 8208 and end at 8212.
-  return BinaryBuffer.mkx(8208, 12, 8212, 12, groupCount, rowIndex);
+  return BinaryBuffer.SearchRanges(8208, 12, 8212, 12, groupCount, rowIndex);
  }
  public override int GetLanguage ( )
  {
-  return BinaryBuffer.mlc(8);
+  return BinaryBuffer.ReadUInt32AsInt(8);
  }
  public override EnumeratorBase<int> CreateEnumerator ( )
  {

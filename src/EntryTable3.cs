@@ -24,7 +24,7 @@ internal sealed class EntryTable3 : CmapSubtable
     {
         // The group count sits at byte 12 of the subtable, right after the 12-byte header passed
         // to the base.
-        this.groupCount = BinaryBuffer.mlc(12);
+        this.groupCount = BinaryBuffer.ReadUInt32AsInt(12);
     }
 
     /// <summary>
@@ -36,7 +36,7 @@ internal sealed class EntryTable3 : CmapSubtable
     {
         // Groups start at byte 16 and are 12 bytes each: start char, end char, start glyph. Group
         // 2 begins at 16 + 2 * 12 = 40.
-        return BinaryBuffer.mlc(16 + (i * 12));
+        return BinaryBuffer.ReadUInt32AsInt(16 + (i * 12));
     }
 
     /// <summary>
@@ -47,7 +47,7 @@ internal sealed class EntryTable3 : CmapSubtable
     private int GetGroupEndChar(int i)
     {
         // End character is the second 4-byte field of a group.
-        return BinaryBuffer.mlc(16 + (i * 12) + 4);
+        return BinaryBuffer.ReadUInt32AsInt(16 + (i * 12) + 4);
     }
 
     /// <summary>
@@ -58,7 +58,7 @@ internal sealed class EntryTable3 : CmapSubtable
     private int GetGroupStartGlyph(int i)
     {
         // Start glyph is the third 4-byte field of a group.
-        return BinaryBuffer.mlc(16 + (i * 12) + 8);
+        return BinaryBuffer.ReadUInt32AsInt(16 + (i * 12) + 8);
     }
 
     /// <summary>
@@ -70,7 +70,7 @@ internal sealed class EntryTable3 : CmapSubtable
     {
         // Searches groupCount records of 12 bytes from offset 16 for the character; -1 means no
         // group covers it.
-        int groupIndex = BinaryBuffer.mkx(16, 12, 20, 12, this.groupCount, character);
+        int groupIndex = BinaryBuffer.SearchRanges(16, 12, 20, 12, this.groupCount, character);
         // A miss yields FontConstants.MissingGlyph. A hit returns the group's start glyph without adding
         // the character's distance from the group start, so every character in a group maps to one
         // glyph.
@@ -87,7 +87,7 @@ internal sealed class EntryTable3 : CmapSubtable
     {
         // The value read at byte 8 is taken as the mapping count; it is not derived from
         // groupCount.
-        return BinaryBuffer.mlc(8);
+        return BinaryBuffer.ReadUInt32AsInt(8);
     }
 
     /// <summary>
@@ -112,7 +112,7 @@ internal sealed class EntryTable3 : CmapSubtable
         /// <param name="coverageOffset">The position of the beginning of the table within the data stream.</param>
         /// <param name="index">The <see cref="FontLoadOptions"/> to be used for internal mapping.</param>
         internal TableHeaderReader(BigEndianWriter dataStream, int coverageOffset, FontLoadOptions index)
-            : base(dataStream == null ? null : (BigEndianWriter)dataStream.csw(coverageOffset, dataStream.mlc(coverageOffset + 4)), CmapFormat.Format13, index)
+            : base(dataStream == null ? null : (BigEndianWriter)dataStream.Slice(coverageOffset, dataStream.ReadUInt32AsInt(coverageOffset + 4)), CmapFormat.Format13, index)
         {
         }
 
@@ -129,7 +129,7 @@ internal sealed class EntryTable3 : CmapSubtable
         ///     to be used for internal mapping.
         /// </param>
         internal TableHeaderReader(ByteSource dataStream, int coverageOffset, FontLoadOptions index)
-            : base(dataStream == null ? null : (ByteSource)dataStream.csw(coverageOffset, dataStream.mlc(coverageOffset + 4)), CmapFormat.Format13, index)
+            : base(dataStream == null ? null : (ByteSource)dataStream.Slice(coverageOffset, dataStream.ReadUInt32AsInt(coverageOffset + 4)), CmapFormat.Format13, index)
         {
         }
 

@@ -301,7 +301,7 @@ internal sealed class FlatteningVisitor : RenderVisitorBase
 
 					using (MemoryStream stream = new MemoryStream())
 					{
-						result.Save(stream, source.rjd());
+						result.Save(stream, source.GetFormat());
 						ImageBrush flattened = new ImageBrush(ImageStreamHelper.ReadAllBytes(stream));
 						flattened.SetScale(brush.GetScale());
 						// Prepending 1/scale cancels the upsampling when the bitmap is placed, so

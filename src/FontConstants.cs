@@ -20,12 +20,12 @@ internal sealed partial class FontConstants : ConnectionBase, ITableEnumerable<C
     /// </summary>
     public int ReadRangeCount()
     {
-        return BinaryBuffer.mkz(0);
+        return BinaryBuffer.ReadUInt16(0);
     }
 
     public int ReadEntryCount()
     {
-        return BinaryBuffer.mkz(2);
+        return BinaryBuffer.ReadUInt16(2);
     }
 
     /// <summary>
@@ -44,17 +44,17 @@ internal sealed partial class FontConstants : ConnectionBase, ITableEnumerable<C
 
     public int ReadStartGlyph(int index)
     {
-        return BinaryBuffer.mkz(EntryOffset(index));
+        return BinaryBuffer.ReadUInt16(EntryOffset(index));
     }
 
     public int ReadEndGlyph(int index)
     {
-        return BinaryBuffer.mkz(2 + EntryOffset(index));
+        return BinaryBuffer.ReadUInt16(2 + EntryOffset(index));
     }
 
     public int ReadValueOffset(int index)
     {
-        return BinaryBuffer.mlc(4 + EntryOffset(index));
+        return BinaryBuffer.ReadUInt32AsInt(4 + EntryOffset(index));
     }
 
     public EnumeratorBase<CmapSubtable> CreateEnumerator()
@@ -141,9 +141,9 @@ internal sealed partial class FontConstants : ConnectionBase, ITableEnumerable<C
         /// </summary>
         internal static CmapSubtable.CmapSubtableBase Create(ByteSource data, int index)
         {
-            FontLoadOptions id = FontLoadOptions.Create(data.mkz(EntryOffset(index)), data.mkz(2 + EntryOffset(index)));
-            int offset = data.mlc(4 + EntryOffset(index));
-            switch ((CmapFormat)data.mkz(offset))
+            FontLoadOptions id = FontLoadOptions.Create(data.ReadUInt16(EntryOffset(index)), data.ReadUInt16(2 + EntryOffset(index)));
+            int offset = data.ReadUInt32AsInt(4 + EntryOffset(index));
+            switch ((CmapFormat)data.ReadUInt16(offset))
             {
                 case CmapFormat.Format0:
                     return new Format0Encoding.Format0Subtable(data, offset, id);

@@ -18,7 +18,7 @@ internal abstract class FontFile3 : FontBase
     static FontFile3()
     {
         namePattern = new Regex(StringTable.Lookup(-823263356));
-        logger = AppHost.hkd().qur().izc();
+        logger = AppHost.hkd().LoggingServices().Logger();
     }
 
     /// <summary>
@@ -30,11 +30,11 @@ internal abstract class FontFile3 : FontBase
         // exception.
         try
         {
-            return StyleLoaderBase.hvt(paramFontOp.GetFontType()).Load(paramFontOp);
+            return StyleLoaderBase.GetLoader(paramFontOp.GetFontType()).Load(paramFontOp);
         }
         catch (Exception ex)
         {
-            logger.evv(string.Format(StringTable.Lookup(-823264166), FontDisplayName.GetDisplayName(paramFontOp)), ex);
+            logger.Log(string.Format(StringTable.Lookup(-823264166), FontDisplayName.GetDisplayName(paramFontOp)), ex);
             throw;
         }
     }
@@ -53,7 +53,7 @@ internal abstract class FontFile3 : FontBase
         }
         catch (Exception e)
         {
-            logger.evv(string.Format(StringTable.Lookup(-823264160), e.ToString()));
+            logger.Log(string.Format(StringTable.Lookup(-823264160), e.ToString()));
         }
         return null;
     }

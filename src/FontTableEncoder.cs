@@ -204,14 +204,14 @@ internal sealed class FontTableEncoder
   /// </summary>
   private CharMapTable.TableBuilder[] ReadMultipleRecordsFromBytes(BigEndianWriter bytes)
   {
-    bytes.mlc(0);
-    bytes.mle(FontTableEncoder.headerSize);
+    bytes.ReadUInt32AsInt(0);
+    bytes.ReadInt32(FontTableEncoder.headerSize);
 
-    int packetsCount = bytes.mlc(8);
+    int packetsCount = bytes.ReadUInt32AsInt(8);
     CharMapTable.TableBuilder[] result = new CharMapTable.TableBuilder[packetsCount];
     for (int i = 0, offset = 12; i < packetsCount; ++i, offset += 4)
     {
-      int size = bytes.mlc(offset);
+      int size = bytes.ReadUInt32AsInt(offset);
 
       result[i] = this.ReadRecordAt(bytes, size);
     }
@@ -225,7 +225,7 @@ internal sealed class FontTableEncoder
   private static bool HasMultipleRecords(ByteSource bytes)
   {
     byte[] temp = new byte[FontTableEncoder.headerSize];
-    bytes.mkw(0, temp, 0, temp.Length);
+    bytes.ReadBytes(0, temp, 0, temp.Length);
 
     return CodePointIds.Ttcf == CodePointIds.FromBytes(temp);
   }

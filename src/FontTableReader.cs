@@ -12,7 +12,7 @@ internal sealed class FontTableReader : BinaryReaderBase
     /// </summary>
     public int GetWeightClass()
     {
-        return BinaryBuffer.mkz(4);
+        return BinaryBuffer.ReadUInt16(4);
     }
 
     /// <summary>
@@ -20,7 +20,7 @@ internal sealed class FontTableReader : BinaryReaderBase
     /// </summary>
     public int GetFsType()
     {
-        return BinaryBuffer.mkz(8);
+        return BinaryBuffer.ReadUInt16(8);
     }
 
     /// <summary>
@@ -29,28 +29,28 @@ internal sealed class FontTableReader : BinaryReaderBase
     public byte[] GetPanose()
     {
         byte[] panose = new byte[10];
-        BinaryBuffer.mkw(32, panose, 0, panose.Length);
+        BinaryBuffer.ReadBytes(32, panose, 0, panose.Length);
         return panose;
     }
 
     public long GetUnicodeRange1()
     {
-        return BinaryBuffer.ruv(42);
+        return BinaryBuffer.ReadUInt32(42);
     }
 
     public long GetUnicodeRange2()
     {
-        return BinaryBuffer.ruv(46);
+        return BinaryBuffer.ReadUInt32(46);
     }
 
     public long GetUnicodeRange3()
     {
-        return BinaryBuffer.ruv(50);
+        return BinaryBuffer.ReadUInt32(50);
     }
 
     public long GetUnicodeRange4()
     {
-        return BinaryBuffer.ruv(54);
+        return BinaryBuffer.ReadUInt32(54);
     }
 
     /// <summary>
@@ -58,7 +58,7 @@ internal sealed class FontTableReader : BinaryReaderBase
     /// </summary>
     public int GetStyleFlags()
     {
-        return BinaryBuffer.mkz(62);
+        return BinaryBuffer.ReadUInt16(62);
     }
 
     /// <summary>
@@ -66,7 +66,7 @@ internal sealed class FontTableReader : BinaryReaderBase
     /// </summary>
     public long GetCodePageRange1()
     {
-        return rbs() >= 82 ? BinaryBuffer.ruv(78) : 0L;
+        return rbs() >= 82 ? BinaryBuffer.ReadUInt32(78) : 0L;
     }
 
     /// <summary>
@@ -74,6 +74,6 @@ internal sealed class FontTableReader : BinaryReaderBase
     /// </summary>
     public long GetCodePageRange2()
     {
-        return rbs() >= 86 ? BinaryBuffer.ruv(82) : 0L;
+        return rbs() >= 86 ? BinaryBuffer.ReadUInt32(82) : 0L;
     }
 }

@@ -11,11 +11,11 @@ internal sealed class Format0Encoding : CmapSubtable
         {
             return FontConstants.MissingGlyph;
         }
-        return BinaryBuffer.ruu(code + 6);
+        return BinaryBuffer.ReadByte(code + 6);
     }
     public override int GetLanguage()
     {
-        return BinaryBuffer.mkz(4);
+        return BinaryBuffer.ReadUInt16(4);
     }
     public override EnumeratorBase<int> CreateEnumerator()
     {
@@ -26,10 +26,10 @@ internal sealed class Format0Encoding : CmapSubtable
         /// <summary>
         /// The subtable is sliced to the length stored at offset+2.
         /// </summary>
-        internal Format0Subtable(BigEndianWriter data, int offset, FontLoadOptions options) : base(data == null ? null : (BigEndianWriter)data.csw(offset, data.mkz(offset + 2)), CmapFormat.Format0, options)
+        internal Format0Subtable(BigEndianWriter data, int offset, FontLoadOptions options) : base(data == null ? null : (BigEndianWriter)data.Slice(offset, data.ReadUInt16(offset + 2)), CmapFormat.Format0, options)
         {
         }
-        internal Format0Subtable(ByteSource data, int offset, FontLoadOptions options) : base(data == null ? null : (ByteSource)data.csw(offset, data.mkz(offset + 2)), CmapFormat.Format0, options)
+        internal Format0Subtable(ByteSource data, int offset, FontLoadOptions options) : base(data == null ? null : (ByteSource)data.Slice(offset, data.ReadUInt16(offset + 2)), CmapFormat.Format0, options)
         {
         }
         protected override CmapSubtable CreateSubtable(ByteSource data)

@@ -8,24 +8,24 @@ internal sealed class Format12CmapSubtable : CmapSubtable
     /// </summary>
     protected Format12CmapSubtable(ByteSource ab, FontLoadOptions bd) : base(ab, 12, bd)
     {
-        groupCount = BinaryBuffer.mlc(12);
+        groupCount = BinaryBuffer.ReadUInt32AsInt(12);
     }
     /// <summary>Start character code for the group with index iGroup.</summary>
     private int GetStartCharCode(int iGroup)
     {
         // Each group record is 12 bytes: start code, end code, then start glyph ID, each read as a
         // 32-bit integer.
-        return BinaryBuffer.mlc((16 + iGroup * 12));
+        return BinaryBuffer.ReadUInt32AsInt((16 + iGroup * 12));
     }
     /// <summary>Last character code for the group with index iGroup.</summary>
     private int GetEndCharCode(int iGroup)
     {
-        return BinaryBuffer.mlc((16 + iGroup * 12 + 4));
+        return BinaryBuffer.ReadUInt32AsInt((16 + iGroup * 12 + 4));
     }
     /// <summary>Glyph ID for first character in the group.</summary>
     private int GetStartGlyphId(int iGroup)
     {
-        return BinaryBuffer.mlc((16 + iGroup * 12 + 8));
+        return BinaryBuffer.ReadUInt32AsInt((16 + iGroup * 12 + 8));
     }
     /// <summary>Map character code to glyph index.</summary>
     /// <remarks>Returns the missing glyph index if the character is not covered by this cmap.</remarks>
@@ -34,7 +34,7 @@ internal sealed class Format12CmapSubtable : CmapSubtable
         // Arguments are the first group offset, the record size, the offset of the end code used
         // as a search key, the record size again, the group count and the code sought; -1 means no
         // group covers the code.
-        int num = BinaryBuffer.mkx(16, 12, 20, 12, groupCount, ch);
+        int num = BinaryBuffer.SearchRanges(16, 12, 20, 12, groupCount, ch);
         if (num == -1)
             return FontConstants.MissingGlyph;
         // The glyph index is an offset within the group; for example, start code 0x41 with start
@@ -44,7 +44,7 @@ internal sealed class Format12CmapSubtable : CmapSubtable
     /// <summary>Gets the language field of this subtable.</summary>
     public override int GetLanguage()
     {
-        return BinaryBuffer.mlc(8);
+        return BinaryBuffer.ReadUInt32AsInt(8);
     }
     /// <summary>
     /// Get counted list of all character codes in this cmap.  In 32-bit format.
@@ -63,10 +63,10 @@ internal sealed class Format12CmapSubtable : CmapSubtable
         /// The slice length is the 32-bit value at offset b + 4, so the slice covers only this
         /// subtable; a null source produces a null slice.
         /// </summary>
-        internal Format12Wrapper(BigEndianWriter a, int b, FontLoadOptions g) : base(a == null ? null : (BigEndianWriter)a.csw(b, a.mlc(b + 4)), CmapFormat.Format12, g)
+        internal Format12Wrapper(BigEndianWriter a, int b, FontLoadOptions g) : base(a == null ? null : (BigEndianWriter)a.Slice(b, a.ReadUInt32AsInt(b + 4)), CmapFormat.Format12, g)
         {
         }
-        internal Format12Wrapper(ByteSource a, int b, FontLoadOptions g) : base(a == null ? null : (ByteSource)a.csw(b, a.mlc(b + 4)), CmapFormat.Format12, g)
+        internal Format12Wrapper(ByteSource a, int b, FontLoadOptions g) : base(a == null ? null : (ByteSource)a.Slice(b, a.ReadUInt32AsInt(b + 4)), CmapFormat.Format12, g)
         {
         }
         protected override CmapSubtable CreateSubtable(ByteSource a)

@@ -13,7 +13,7 @@ internal sealed class FormattedTextRun : TextRun
     /// <summary>
     /// The run's formatting.
     /// </summary>
-    public RunProperties fay()
+    public RunProperties GetProperties()
     {
         return properties;
     }

@@ -131,7 +131,7 @@ internal abstract class GlyphBase : LayoutStep, Dimensions
 	/// </summary>
 	protected RunProperties GetFont()
 	{
-		return ((FormattedTextRun)owner).fay();
+		return ((FormattedTextRun)owner).GetProperties();
 	}
 	#endregion
 	

@@ -66,9 +66,9 @@ internal sealed class GlyphOffsetTable : BinaryReaderBase
 		if (this.format == HeadTable.LocaFormat.Short)
 		{
 			// Short-format entries are stored halved, so they are doubled back into byte offsets.
-			return 2 * BinaryBuffer.mkz(index * 2);
+			return 2 * BinaryBuffer.ReadUInt16(index * 2);
 		}
-		return BinaryBuffer.mlc(index * 4);
+		return BinaryBuffer.ReadUInt32AsInt(index * 4);
 	}
 
 	public EnumeratorBase<int> CreateEnumerator()

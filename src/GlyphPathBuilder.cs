@@ -464,7 +464,7 @@ internal sealed class GlyphPathBuilder : IGlyphCommand
 
     private void AddComponent(int code, double dx, double dy)
     {
-        ushort id = EncodingRegistry.irs().qzn().ghi((byte)code);
+        ushort id = EncodingRegistry.GetInstance().GetStandardEncoding().GetStringId((byte)code);
         ushort[] glyphsById = font.GetCharStringIndex().rlh().ern();
         if (id >= glyphsById.Length)
         {

@@ -44,7 +44,7 @@ internal abstract class GlyphRecord
     /// </summary>
     public virtual int WriteTo(StreamWriter writer)
     {
-        return BinaryBuffer.mkw(writer);
+        return BinaryBuffer.WriteTo(writer);
     }
 
     /// <summary>
@@ -93,7 +93,7 @@ internal abstract class GlyphRecord
                 byte[] bytes = new byte[readData == null ? 0 : readData.Size()];
                 if (readData != null)
                 {
-                    readData.mkw(0, bytes, 0, bytes.Length);
+                    readData.ReadBytes(0, bytes, 0, bytes.Length);
                 }
                 writeData = BigEndianWriter.nzm(bytes);
             }

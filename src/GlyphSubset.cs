@@ -30,7 +30,7 @@ internal sealed class GlyphSubset
     /// <summary>
     /// Whether the glyph with the index is in the subset.
     /// </summary>
-    public bool siu(int glyph)
+    public bool ContainsGlyph(int glyph)
     {
         return glyphs.Contains(glyph);
     }

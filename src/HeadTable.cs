@@ -22,7 +22,7 @@ internal sealed class HeadTable : BinaryReaderBase
     /// </summary>
     public long GetChecksumAdjustment()
     {
-        return BinaryBuffer.ruv(8);
+        return BinaryBuffer.ReadUInt32(8);
     }
 
     /// <summary>
@@ -30,6 +30,6 @@ internal sealed class HeadTable : BinaryReaderBase
     /// </summary>
     public int hcu()
     {
-        return BinaryBuffer.mkz(18);
+        return BinaryBuffer.ReadUInt16(18);
     }
 }

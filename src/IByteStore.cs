@@ -8,17 +8,17 @@ internal interface IByteStore
   /// <summary>
   /// Stores a value at an index; storing past the end extends the store, with zeros in any gap.
   /// </summary>
-  void clk(int index, ref byte value);
+  void SetValue(int index, ref byte value);
 
   /// <summary>
   /// Gets the value stored at an index.
   /// </summary>
-  void clj(int index, out byte value);
+  void GetValue(int index, out byte value);
 
   /// <summary>
   /// Gets the number of stored values.
   /// </summary>
-  int clj();
+  int GetCount();
 
   /// <summary>
   /// Removes all stored values.

@@ -35,7 +35,7 @@ internal abstract class ImageElementBase : Element2
     /// <summary>
     /// Moves the element to the top y, keeping its x.
     /// </summary>
-    public void nzk(float y)
+    public void SetLocationY(float y)
     {
         Location = new PointF(Location.X, y);
     }

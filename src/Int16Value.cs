@@ -66,7 +66,7 @@ internal sealed class Int16Value : AtomBase
     {
         Int16Value datum = new Int16Value();
         datum.SetValue(m_Value);
-        datum.hnr(this.hnr());
+        datum.SetName(this.GetName());
         return datum;
     }
 
@@ -84,7 +84,7 @@ internal sealed class Int16Value : AtomBase
     /// </summary>
     public override AtomBase CopyFrom(AtomBase paramSrc)
     {
-        this.hnr(paramSrc.hnr());
+        this.SetName(paramSrc.GetName());
 
         switch (paramSrc.GetKind())
         {

@@ -67,7 +67,7 @@ internal sealed class IntegerValue : AtomBase
     {
         IntegerValue copy = new IntegerValue();
         copy.SetValue(value);
-        copy.hnr(hnr());
+        copy.SetName(GetName());
         return copy;
     }
 
@@ -78,7 +78,7 @@ internal sealed class IntegerValue : AtomBase
 
     public override AtomBase CopyFrom(AtomBase source)
     {
-        hnr(source.hnr());
+        SetName(source.GetName());
         // The type code of the source picks the cast; an unknown code throws
         // ArgumentOutOfRangeException after hnr has already been copied.
         switch (source.GetKind())

@@ -12,7 +12,7 @@ internal sealed class ManagedByteStore : IByteStore
   private readonly List<byte> values = new List<byte>();
 
   /// <inheritdoc />
-  public void clk(int index, ref byte value)
+  public void SetValue(int index, ref byte value)
   {
     if (index < 0)
     {
@@ -26,7 +26,7 @@ internal sealed class ManagedByteStore : IByteStore
   }
 
   /// <inheritdoc />
-  public void clj(int index, out byte value)
+  public void GetValue(int index, out byte value)
   {
     if (index < 0 || index >= this.values.Count)
     {
@@ -36,7 +36,7 @@ internal sealed class ManagedByteStore : IByteStore
   }
 
   /// <inheritdoc />
-  public int clj()
+  public int GetCount()
   {
     return this.values.Count;
   }

@@ -31,7 +31,7 @@ internal sealed class MeasureBox : BinaryReaderBase
     public int Scale(int value)
     {
         // Reads no state of this instance.
-        return BinaryBuffer.mlg(value);
+        return BinaryBuffer.ReadFWord(value);
     }
 
     public int Half()

@@ -16,52 +16,52 @@ internal sealed class Metadata : BinaryReaderBase
     /// </summary>
     public int ReadValueAt0()
     {
-        return BinaryBuffer.mle(0);
+        return BinaryBuffer.ReadInt32(0);
     }
 
     public int ReadValueAt4()
     {
-        return BinaryBuffer.mkz(4);
+        return BinaryBuffer.ReadUInt16(4);
     }
 
     public int ReadValueAt6()
     {
-        return BinaryBuffer.mkz(6);
+        return BinaryBuffer.ReadUInt16(6);
     }
 
     public int ReadValueAt8()
     {
-        return BinaryBuffer.mkz(8);
+        return BinaryBuffer.ReadUInt16(8);
     }
 
     public int ReadValueAt10()
     {
-        return BinaryBuffer.mkz(10);
+        return BinaryBuffer.ReadUInt16(10);
     }
 
     public int ReadValueAt12()
     {
-        return BinaryBuffer.mkz(12);
+        return BinaryBuffer.ReadUInt16(12);
     }
 
     public int ReadValueAt14()
     {
-        return BinaryBuffer.mkz(14);
+        return BinaryBuffer.ReadUInt16(14);
     }
 
     public int ReadValueAt16()
     {
-        return BinaryBuffer.mkz(16);
+        return BinaryBuffer.ReadUInt16(16);
     }
 
     public int ReadValueAt18()
     {
-        return BinaryBuffer.mkz(18);
+        return BinaryBuffer.ReadUInt16(18);
     }
 
     public int ReadValueAt20()
     {
-        return BinaryBuffer.mkz(20);
+        return BinaryBuffer.ReadUInt16(20);
     }
 
     /// <summary>
@@ -69,22 +69,22 @@ internal sealed class Metadata : BinaryReaderBase
     /// </summary>
     public int ReadValueAt24()
     {
-        return BinaryBuffer.mkz(24);
+        return BinaryBuffer.ReadUInt16(24);
     }
 
     public int ReadValueAt26()
     {
-        return BinaryBuffer.mkz(26);
+        return BinaryBuffer.ReadUInt16(26);
     }
 
     public int ReadValueAt28()
     {
-        return BinaryBuffer.mkz(28);
+        return BinaryBuffer.ReadUInt16(28);
     }
 
     public int ReadValueAt30()
     {
-        return BinaryBuffer.mkz(30);
+        return BinaryBuffer.ReadUInt16(30);
     }
 
     internal sealed class ParsedEntry : SubReaderBase

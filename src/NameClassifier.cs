@@ -78,7 +78,7 @@ internal sealed class NameClassifier : KeyLookupBase, ITextSplitter
     /// <summary>
     /// The table shared by callers that only read it.
     /// </summary>
-    public static NameClassifier bzp()
+    public static NameClassifier GetSharedInstance()
     {
         if (instance == null)
         {

@@ -16,16 +16,16 @@ internal sealed class NameTableLookup : BinaryReaderBase
     /// </summary>
     public byte[] GetName(int platformId, int encodingId, int languageId, int nameId)
     {
-        int count = BinaryBuffer.mkz(2);
-        int storage = BinaryBuffer.mkz(4);
+        int count = BinaryBuffer.ReadUInt16(2);
+        int storage = BinaryBuffer.ReadUInt16(4);
         for (int i = 0; i < count; i++)
         {
             int entry = 6 + i * 12;
-            if (BinaryBuffer.mkz(entry) == platformId && BinaryBuffer.mkz(entry + 2) == encodingId
-                && BinaryBuffer.mkz(entry + 4) == languageId && BinaryBuffer.mkz(entry + 6) == nameId)
+            if (BinaryBuffer.ReadUInt16(entry) == platformId && BinaryBuffer.ReadUInt16(entry + 2) == encodingId
+                && BinaryBuffer.ReadUInt16(entry + 4) == languageId && BinaryBuffer.ReadUInt16(entry + 6) == nameId)
             {
-                byte[] name = new byte[BinaryBuffer.mkz(entry + 8)];
-                BinaryBuffer.mkw(storage + BinaryBuffer.mkz(entry + 10), name, 0, name.Length);
+                byte[] name = new byte[BinaryBuffer.ReadUInt16(entry + 8)];
+                BinaryBuffer.ReadBytes(storage + BinaryBuffer.ReadUInt16(entry + 10), name, 0, name.Length);
                 return name;
             }
         }

@@ -29,7 +29,7 @@ internal sealed class NativeByteStore : IByteStore, IDisposable
   }
 
   /// <inheritdoc />
-  public void clk(int index, ref byte value)
+  public void SetValue(int index, ref byte value)
   {
     this.CheckNotDisposed();
     if (index < 0)
@@ -54,7 +54,7 @@ internal sealed class NativeByteStore : IByteStore, IDisposable
   }
 
   /// <inheritdoc />
-  public void clj(int index, out byte value)
+  public void GetValue(int index, out byte value)
   {
     this.CheckNotDisposed();
     if (index < 0 || index >= this.count)
@@ -65,7 +65,7 @@ internal sealed class NativeByteStore : IByteStore, IDisposable
   }
 
   /// <inheritdoc />
-  public int clj()
+  public int GetCount()
   {
     return this.count;
   }

@@ -24,7 +24,7 @@ internal sealed class NativeIntValue : AtomBase
     {
         NativeIntValue item = new NativeIntValue();
         item.Value(this.value);
-        item.hnr(this.hnr());
+        item.SetName(this.GetName());
         return item;
     }
     public override object GetBoxedValue()
@@ -45,7 +45,7 @@ internal sealed class NativeIntValue : AtomBase
     /// </summary>
     public override AtomBase CopyFrom(AtomBase source)
     {
-        this.hnr(source.hnr());
+        this.SetName(source.GetName());
         switch (source.GetKind())
         {
             case 15:

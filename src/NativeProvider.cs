@@ -56,11 +56,11 @@ internal static class NativeProvider
     for (int i = 0; i < testValues.Length; i++)
     {
       byte value = testValues[i];
-      provider.clk(i, ref value);
+      provider.SetValue(i, ref value);
     }
 
     // Check the number of stored values
-    if (provider.clj() != testValues.Length)
+    if (provider.GetCount() != testValues.Length)
     {
       return false;
     }
@@ -69,7 +69,7 @@ internal static class NativeProvider
     for (int i = 0; i < testValues.Length; i++)
     {
       byte tempQuad;
-      provider.clj(i, out tempQuad);
+      provider.GetValue(i, out tempQuad);
       if (tempQuad != testValues[i])
       {
       return false;
@@ -77,7 +77,7 @@ internal static class NativeProvider
     }
 
     provider.Clear();
-    if (provider.clj() != 0)
+    if (provider.GetCount() != 0)
     {
       return false;
     }

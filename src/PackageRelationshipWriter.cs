@@ -6,7 +6,7 @@ internal static class PackageRelationshipWriter
     /// <summary>
     /// Relates the package to its fixed document sequence part, the part a reader starts from.
     /// </summary>
-    internal static void gaq(PackageSource package, bool external)
+    internal static void AddDocumentSequenceRelationship(PackageSource package, bool external)
     {
         TicketOptions sequence = null;
         foreach (TicketOptions part in package.phy())
@@ -22,11 +22,11 @@ internal static class PackageRelationshipWriter
             throw new System.InvalidOperationException("The package has no fixed document sequence part.");
         }
 
-        if (package.phz().eex(StringTable.Lookup(-823221938)) != null)
+        if (package.phz().FindByType(StringTable.Lookup(-823221938)) != null)
         {
             return;
         }
 
-        package.phz().eew(StringTable.Lookup(-823221938), sequence.GetName(), external);
+        package.phz().Add(StringTable.Lookup(-823221938), sequence.GetName(), external);
     }
 }

@@ -297,7 +297,7 @@ internal sealed class PackageSource
             {
                 continue;
             }
-            target.eew(element.GetAttribute("Type"), element.GetAttribute("Target"), element.GetAttribute("TargetMode") == ExternalMode);
+            target.Add(element.GetAttribute("Type"), element.GetAttribute("Target"), element.GetAttribute("TargetMode") == ExternalMode);
         }
     }
 

@@ -49,7 +49,7 @@ internal sealed class PackedIndexTable : Segment3 {
         } else {
             // Byte layout: a 10-byte header, then BaseOffset() two-byte group sizes, then a
             // two-byte index length, then that many index bytes, then the flag bytes.
-            indexLength = BinaryBuffer.mkz(10 + (BaseOffset() * 2));
+            indexLength = BinaryBuffer.ReadUInt16(10 + (BaseOffset() * 2));
             dataStart = 10 + ((BaseOffset() + 1) * 2);
             flagsStart = dataStart + indexLength;
             // The size stored for the last group plus one is the total entry count, so the stored
@@ -114,14 +114,14 @@ internal sealed class PackedIndexTable : Segment3 {
             // value.
             if ((o & FlagPrimaryShort) == FlagPrimaryShort) {
                 if (a) {
-                    primaryValues[i] = BinaryBuffer.ruu(primaryStart + u);
+                    primaryValues[i] = BinaryBuffer.ReadByte(primaryStart + u);
                     primaryValues[i] *= ((o & FlagPrimarySameOrPositive) == FlagPrimarySameOrPositive) ? 1 : -1;
                 }
                 u++;
             }
             else if ((o & FlagPrimarySameOrPositive) != FlagPrimarySameOrPositive) {
                 if (a) {
-                    primaryValues[i] = BinaryBuffer.mla(primaryStart + u);
+                    primaryValues[i] = BinaryBuffer.ReadInt16(primaryStart + u);
                 }
                 u += 2;
             }
@@ -134,14 +134,14 @@ internal sealed class PackedIndexTable : Segment3 {
             // Uses the same encoding as the primary values, with its own flag bits and block.
             if ((o & FlagSecondaryShort) == FlagSecondaryShort) {
                 if (a) {
-                    secondaryValues[i] = BinaryBuffer.ruu(secondaryStart + r);
+                    secondaryValues[i] = BinaryBuffer.ReadByte(secondaryStart + r);
                     secondaryValues[i] *= ((o & FlagSecondarySameOrPositive) == FlagSecondarySameOrPositive) ? 1 : -1;
                 }
                 r++;
             }
             else if ((o & FlagSecondarySameOrPositive) != FlagSecondarySameOrPositive) {
                 if (a) {
-                    secondaryValues[i] = BinaryBuffer.mla(secondaryStart + r);
+                    secondaryValues[i] = BinaryBuffer.ReadInt16(secondaryStart + r);
                 }
                 r += 2;
             }
@@ -156,10 +156,10 @@ internal sealed class PackedIndexTable : Segment3 {
         secondaryLength = r;
     }
     private int GetFlag(int i) {
-        return BinaryBuffer.ruu(flagsStart + i);
+        return BinaryBuffer.ReadByte(flagsStart + i);
     }
     public int GetSegmentSize(int i) {
-        return (BinaryBuffer.mkz(i * 2 + 10));
+        return (BinaryBuffer.ReadUInt16(i * 2 + 10));
     }
     public override int ComputeLength() {
         Prepare();
@@ -167,7 +167,7 @@ internal sealed class PackedIndexTable : Segment3 {
     }
     public override ByteSource GetSource() {
         Prepare();
-        return BinaryBuffer.csw(dataStart, ComputeLength());
+        return BinaryBuffer.Slice(dataStart, ComputeLength());
     }
     /// <summary>
     /// Returns 0 for a group index at or past BaseOffset() instead of indexing past groupStarts.
@@ -213,9 +213,9 @@ internal sealed class PackedIndexTable : Segment3 {
         }
     }
     internal sealed class TableView : Aspose.Xps.ResourceWrapperBase.ChildWrapperBase {
-        public TableView(BigEndianWriter a, int m, int u) : base(a.csw(m, u)) {
+        public TableView(BigEndianWriter a, int m, int u) : base(a.Slice(m, u)) {
         }
-        public TableView(ByteSource a, int m, int u) : base(a.csw(m, u)) {
+        public TableView(ByteSource a, int m, int u) : base(a.Slice(m, u)) {
         }
     }
 }

@@ -76,7 +76,7 @@ internal abstract class PageBase
             return;
         }
 
-        PartRelationship relationship = relationships.eex(TicketRelationship);
+        PartRelationship relationship = relationships.FindByType(TicketRelationship);
         if (relationship == null)
         {
             return;
@@ -141,7 +141,7 @@ internal abstract class PageBase
             SavePrintTicket(ticket);
         }
 
-        part.GetRelationships().eew(TicketRelationship, name, false);
+        part.GetRelationships().Add(TicketRelationship, name, false);
     }
 
     /// <summary>

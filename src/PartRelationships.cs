@@ -12,7 +12,7 @@ internal sealed class PartRelationships : IEnumerable<PartRelationship>
     /// Adds a relationship of the given type to the target; external marks a target outside the
     /// package.
     /// </summary>
-    internal PartRelationship eew(string relationshipType, string target, bool external)
+    internal PartRelationship Add(string relationshipType, string target, bool external)
     {
         PartRelationship relationship = new PartRelationship(relationshipType, target, external);
         items.Add(relationship);
@@ -22,7 +22,7 @@ internal sealed class PartRelationships : IEnumerable<PartRelationship>
     /// <summary>
     /// The first relationship of the given type, or null when there is none.
     /// </summary>
-    internal PartRelationship eex(string relationshipType)
+    internal PartRelationship FindByType(string relationshipType)
     {
         foreach (PartRelationship relationship in items)
         {

@@ -21,7 +21,7 @@ internal sealed class PredefinedEncoding
         }
     }
 
-    public ushort ghi(byte code)
+    public ushort GetStringId(byte code)
     {
         return ids[code];
     }

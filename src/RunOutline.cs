@@ -13,7 +13,7 @@ internal sealed class RunOutline
     /// <summary>
     /// The fill of the outline, or null.
     /// </summary>
-    public RenderNodeBase dwp()
+    public RenderNodeBase GetFill()
     {
         return fill;
     }

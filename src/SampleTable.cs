@@ -15,7 +15,7 @@ internal sealed class SampleTable : BinaryReaderBase
     /// </summary>
     public int lfc()
     {
-        return BinaryBuffer.mkz(2);
+        return BinaryBuffer.ReadUInt16(2);
     }
 
     /// <summary>
@@ -23,7 +23,7 @@ internal sealed class SampleTable : BinaryReaderBase
     /// </summary>
     public int lfd()
     {
-        return BinaryBuffer.mlc(4);
+        return BinaryBuffer.ReadUInt32AsInt(4);
     }
 
     /// <summary>
@@ -31,7 +31,7 @@ internal sealed class SampleTable : BinaryReaderBase
     /// </summary>
     public int lfb(int record)
     {
-        return BinaryBuffer.ruu(RecordStart(record));
+        return BinaryBuffer.ReadByte(RecordStart(record));
     }
 
     /// <summary>
@@ -39,7 +39,7 @@ internal sealed class SampleTable : BinaryReaderBase
     /// </summary>
     public int lfc(int record)
     {
-        return BinaryBuffer.ruu(RecordStart(record) + 1);
+        return BinaryBuffer.ReadByte(RecordStart(record) + 1);
     }
 
     /// <summary>
@@ -47,7 +47,7 @@ internal sealed class SampleTable : BinaryReaderBase
     /// </summary>
     public int lfb(int record, int glyph)
     {
-        return BinaryBuffer.ruu(RecordStart(record) + 2 + glyph);
+        return BinaryBuffer.ReadByte(RecordStart(record) + 2 + glyph);
     }
 
     private int RecordStart(int record)

@@ -203,7 +203,7 @@ internal sealed class ScalingVisitor : ElementVisitor
 	
 	private ClipRegion Scale(ClipRegion region)
 	{
-		return new ClipRegion(this.ScaleRectangle(region.dqh()), region.pst());
+		return new ClipRegion(this.ScaleRectangle(region.GetBounds()), region.GetTarget());
 	}
 
 	

@@ -346,10 +346,10 @@ internal sealed class SceneMarkupWriter
     public void Write(string name, ClipRegion region)
     {
         StartElement(name);
-        if (region.pst() != null)
+        if (region.GetTarget() != null)
         {
             Write(StringTable.Lookup(-823215940), region.GetJumpType());
-            WriteAttribute(StringTable.Lookup(-823323555), region.pst());
+            WriteAttribute(StringTable.Lookup(-823323555), region.GetTarget());
         }
         else if (region.GetJumpType() == Aspose.Rendering.ApsJumpType.NoJump)
         {
@@ -360,7 +360,7 @@ internal sealed class SceneMarkupWriter
         {
             Write(StringTable.Lookup(-823215940), region.GetJumpType());
         }
-        Write(StringTable.Lookup(-823215987), region.dqh());
+        Write(StringTable.Lookup(-823215987), region.GetBounds());
         EndElement();
     }
 

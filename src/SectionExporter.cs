@@ -20,14 +20,14 @@ internal sealed class SectionExporter : ImageLoader
     internal override string ExportText(FontMetrics2 font)
     {
         string name = base.ExportText(font);
-        currentSection.GetRelationships().eew(StringTable.Lookup(-823305047), name, false);
+        currentSection.GetRelationships().Add(StringTable.Lookup(-823305047), name, false);
         return name;
     }
 
     internal override ResourceEntry3 ExportBinary(byte[] data, ImageData image)
     {
         ResourceEntry3 entry = base.ExportBinary(data, image);
-        currentSection.GetRelationships().eew(StringTable.Lookup(-823305047), entry.GetName(), false);
+        currentSection.GetRelationships().Add(StringTable.Lookup(-823305047), entry.GetName(), false);
         return entry;
     }
 

@@ -44,7 +44,7 @@ internal abstract class Segment3 : Aspose.Xps.ResourceWrapperBase
 		if (BinaryBuffer.Size() == 0)
 			_BaseOffset = 0;
 		else
-			_BaseOffset = BinaryBuffer.mlg(0);
+			_BaseOffset = BinaryBuffer.ReadFWord(0);
 	}
 
 	protected Segment3(ByteSource source, int colorComponentCount, int bitsPerComponent, SegmentKind kind) : base(source, colorComponentCount, bitsPerComponent)
@@ -53,7 +53,7 @@ internal abstract class Segment3 : Aspose.Xps.ResourceWrapperBase
 		if (BinaryBuffer.Size() == 0)
 			_BaseOffset = 0;
 		else
-			_BaseOffset = BinaryBuffer.mlg(0);
+			_BaseOffset = BinaryBuffer.ReadFWord(0);
 	}
 
 	#endregion
@@ -67,7 +67,7 @@ internal abstract class Segment3 : Aspose.Xps.ResourceWrapperBase
 		{
 			return SegmentKind.Simple;
 		}
-		else if (source.mlg(index) >= 0)
+		else if (source.ReadFWord(index) >= 0)
 		{
 			return SegmentKind.Simple;
 		}
@@ -111,22 +111,22 @@ internal abstract class Segment3 : Aspose.Xps.ResourceWrapperBase
 
 	public int ValueAt2()
 	{
-		return BinaryBuffer.mlg(2);
+		return BinaryBuffer.ReadFWord(2);
 	}
 
 	public int ValueAt6()
 	{
-		return BinaryBuffer.mlg(6);
+		return BinaryBuffer.ReadFWord(6);
 	}
 
 	public int ValueAt4()
 	{
-		return BinaryBuffer.mlg(4);
+		return BinaryBuffer.ReadFWord(4);
 	}
 
 	public int ValueAt8()
 	{
-		return BinaryBuffer.mlg(8);
+		return BinaryBuffer.ReadFWord(8);
 	}
 
 	public string Summary()

@@ -290,10 +290,10 @@ internal sealed class ShapeFactory
         {
             if (c != SegmentKind.Bezier)
                 return;
-            a.hnn(b.ToArray());
+            a.AddBeziers(b.ToArray());
         }
         else
-            a.qvc(b.ToArray());
+            a.AddLines(b.ToArray());
     }
     #endregion
 }

@@ -28,13 +28,13 @@ internal static class StreamDecoder
     private static byte[] Encode(BitmapCanvas canvas, int format)
     {
         MemoryStream stream = new MemoryStream();
-        switch (canvas.rjd())
+        switch (canvas.GetFormat())
         {
             case ImageFormat2.Png:
             case ImageFormat2.Jpeg:
                 // Keeps the source format if the decoded canvas is already PNG or JPEG; otherwise
                 // it writes the requested format.
-                canvas.Save(stream, canvas.rjd());
+                canvas.Save(stream, canvas.GetFormat());
                 break;
             default:
                 canvas.kha(stream, format);

@@ -105,7 +105,7 @@ internal sealed class StringPoolReader : BinaryReaderBase
     /// </summary>
     public int Format()
     {
-        return BinaryBuffer.mle(0);
+        return BinaryBuffer.ReadInt32(0);
     }
 
     /// <summary>
@@ -113,7 +113,7 @@ internal sealed class StringPoolReader : BinaryReaderBase
     /// </summary>
     public int Version()
     {
-        return BinaryBuffer.mle(4);
+        return BinaryBuffer.ReadInt32(4);
     }
 
     /// <summary>
@@ -121,12 +121,12 @@ internal sealed class StringPoolReader : BinaryReaderBase
     /// </summary>
     public int ItemCount()
     {
-        return BinaryBuffer.mlg(8);
+        return BinaryBuffer.ReadFWord(8);
     }
 
     public long TotalSize()
     {
-        return BinaryBuffer.ruv(12);
+        return BinaryBuffer.ReadUInt32(12);
     }
 
     public bool IsLarge()
@@ -137,22 +137,22 @@ internal sealed class StringPoolReader : BinaryReaderBase
 
     public long Offset16()
     {
-        return BinaryBuffer.ruv(16);
+        return BinaryBuffer.ReadUInt32(16);
     }
 
     public long Offset20()
     {
-        return BinaryBuffer.ruv(20);
+        return BinaryBuffer.ReadUInt32(20);
     }
 
     public long Offset24()
     {
-        return BinaryBuffer.ruv(24);
+        return BinaryBuffer.ReadUInt32(24);
     }
 
     public long Offset28()
     {
-        return BinaryBuffer.ruv(28);
+        return BinaryBuffer.ReadUInt32(28);
     }
 
     /// <summary>
@@ -168,7 +168,7 @@ internal sealed class StringPoolReader : BinaryReaderBase
         }
         else if (Format() == indexedFormat)
         {
-            return BinaryBuffer.mkz(32);
+            return BinaryBuffer.ReadUInt16(32);
         }
 
         // -1 for an unknown format makes every index fail the range check in GetString.
@@ -197,7 +197,7 @@ internal sealed class StringPoolReader : BinaryReaderBase
         {
             // In the indexed format each entry is a two-byte slot starting at offset 34 that holds
             // the actual name number. For example, index 3 is read at 34 + 6 = 40.
-            it = BinaryBuffer.mkz(34 + 2 * index);
+            it = BinaryBuffer.ReadUInt16(34 + 2 * index);
         }
 
         if (it < builtInCount)
@@ -227,9 +227,9 @@ internal sealed class StringPoolReader : BinaryReaderBase
             while (it < rbs())
             {
                 // get name length
-                int len = BinaryBuffer.ruu(it);
+                int len = BinaryBuffer.ReadByte(it);
                 byte[] ptr = new byte[len];
-                BinaryBuffer.mkw(it + 1, ptr, 0, len);
+                BinaryBuffer.ReadBytes(it + 1, ptr, 0, len);
                 try
                 {
                     var dir = System.Text.Encoding.GetEncoding("Windows-1252");

@@ -8,7 +8,7 @@ internal abstract class StyleLoaderBase
     /// The loader for fonts of the kind. Only Type 1 fonts (a font program with its metrics file)
     /// have a loader here; any other kind throws fm.
     /// </summary>
-    public static StyleLoaderBase hvt(FontKind kind)
+    public static StyleLoaderBase GetLoader(FontKind kind)
     {
         if (kind == FontKind.Type1)
         {

@@ -88,7 +88,7 @@ internal sealed class SvgWriter : ElementVisitor
 	public override void Enter(AppearanceStream element)
 	{
 		state = new RenderScope2(state);
-		(state as RenderScope2).dsl((element.lhe() == null) ? string.Empty : element.lhe().pst());
+		(state as RenderScope2).dsl((element.lhe() == null) ? string.Empty : element.lhe().GetTarget());
 	}
 
 	public override void Leave(AppearanceStream element)
@@ -114,7 +114,7 @@ internal sealed class SvgWriter : ElementVisitor
 	{
 		if (clip != null)
 		{
-			return clip.pst();
+			return clip.GetTarget();
 		}
 		return string.Empty;
 	}

@@ -55,7 +55,7 @@ internal sealed class TaggedValue : AtomBase
   /// <returns></returns>
   public override AtomBase CopyFrom(AtomBase original)
   {
-      hnr(original.hnr());
+      SetName(original.GetName());
       int type = original.GetKind();
 
       if (type == 9)
@@ -75,7 +75,7 @@ internal sealed class TaggedValue : AtomBase
   {
       TaggedValue clone = new TaggedValue();
       clone.SetTag(tag);
-      clone.hnr(hnr());
+      clone.SetName(GetName());
       return clone;
   }
 }

@@ -26,7 +26,7 @@ internal sealed class TileSplitter {
 			float r = ((ImageElementBase) a).cvm().Height - ((Block) a).daq();
 			if (r > g.cvm().Height) {
 				float offset = a.moy();
-				g.nzk(offset);
+				g.SetLocationY(offset);
 				((Cell) a).cvl(g);
 				return true;
 			}

@@ -11,12 +11,12 @@ internal sealed class TraceLogger
     {
     }
 
-    public void evv(string message)
+    public void Log(string message)
     {
         Trace.WriteLine(message);
     }
 
-    public void evv(string message, Exception exception)
+    public void Log(string message, Exception exception)
     {
         Trace.WriteLine(message);
         if (exception != null)

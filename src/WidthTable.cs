@@ -21,7 +21,7 @@ internal sealed class WidthTable : BinaryReaderBase
     public int mzn(int glyph)
     {
         if (glyph < metricCount)
-            return BinaryBuffer.mkz(4 * glyph);
-        return BinaryBuffer.mkz(4 * (metricCount - 1));
+            return BinaryBuffer.ReadUInt16(4 * glyph);
+        return BinaryBuffer.ReadUInt16(4 * (metricCount - 1));
     }
 }

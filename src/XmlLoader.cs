@@ -72,7 +72,7 @@ internal sealed class XmlLoader {
 					}
 
 					if (name == StringTable.Lookup(-823215172) && index != -1 && data != null) {
-						sink.cux(index, data);
+						sink.AddBinaryEntry(index, data);
 					}
 
 					break;
@@ -106,7 +106,7 @@ internal sealed class XmlLoader {
 					case XmlNodeType.Element:
 						name = a.Name;
 						if (name == StringTable.Lookup(-823215206)) {
-							this.handler.euu();
+							this.handler.StartDocument();
 						} else {
 							this.handler.euu(a);
 						}
@@ -128,9 +128,9 @@ internal sealed class XmlLoader {
 					case XmlNodeType.EndElement:
 						name = a.Name;
 						if (name == StringTable.Lookup(-823215206)) {
-							this.handler.euv();
+							this.handler.EndDocument();
 						} else {
-							this.handler.euv(a);
+							this.handler.EndElement(a);
 						}
 
 						break;

@@ -31,7 +31,7 @@ internal sealed class XpsSaveWriter : SaveVisitorBase
   internal override void EndSave()
   {
     this.context.mgi();
-    PackageRelationshipWriter.gaq(this.resources, false);
+    PackageRelationshipWriter.AddDocumentSequenceRelationship(this.resources, false);
     RelationshipTargetValidator.lwe(this.resources, false);
   }
 
@@ -168,7 +168,7 @@ internal sealed class XpsSaveWriter : SaveVisitorBase
 
   internal override void VisitImageBrush(Aspose.Xps.XpsModel.XpsImageBrush imageBrush)
   {
-    imageBrush.pcs(imageBrush.Image.GetPath());
+    imageBrush.SetImageSource(imageBrush.Image.GetPath());
     this.writer.WriteImageBrush(imageBrush);
   }
 

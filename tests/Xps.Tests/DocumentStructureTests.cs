@@ -56,7 +56,7 @@ namespace Xps.Tests
             sequence.Save(context, package);
             // What the page writer adds: the start relationship and a part for each page listed,
             // whose ticket is written as the page is finished.
-            package.phz().eew(StringTable.Lookup(-823221938), StringTable.Lookup(-823222267), false);
+            package.phz().Add(StringTable.Lookup(-823221938), StringTable.Lookup(-823222267), false);
             List<TicketOptions> pageParts = new List<TicketOptions>();
             for (int number = 1; number <= 2; number++)
             {

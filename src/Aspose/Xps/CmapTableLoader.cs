@@ -127,14 +127,14 @@ namespace Aspose.Xps
                     case 0:
                         for (standardCode = 0; standardCode <= 0xff; standardCode++)
                         {
-                            mapping.ksd[standardCode] = EncodingRegistry.irs().qzn().ghi((byte)standardCode);
+                            mapping.ksd[standardCode] = EncodingRegistry.GetInstance().GetStandardEncoding().GetStringId((byte)standardCode);
                         }
 
                         break;
                     case 1:
                         for (expertCode = 0; expertCode <= 0xff; expertCode++)
                         {
-                            mapping.ksd[expertCode] = EncodingRegistry.irs().qzm().ghi((byte)expertCode);
+                            mapping.ksd[expertCode] = EncodingRegistry.GetInstance().GetExpertEncoding().GetStringId((byte)expertCode);
                         }
 
                         break;

@@ -27,7 +27,7 @@ abstract class ResourceWrapperBase : GlyphRecord
 	/// source.csw runs before any base constructor, so a null source throws NullReferenceException;
 	/// the wrapper gets no handle.
 	/// </summary>
-	protected ResourceWrapperBase(ByteSource source, int offset, int length) : this(source.csw(offset, length))
+	protected ResourceWrapperBase(ByteSource source, int offset, int length) : this(source.Slice(offset, length))
 	{
 	}
 

@@ -35,7 +35,7 @@ namespace Aspose.Xps.XpsModel
         /// <summary>
         /// Sets the URI of the image part, as the saver gives it when it places the image.
         /// </summary>
-        internal void pcs(string source)
+        internal void SetImageSource(string source)
         {
             imageSource = source;
         }
