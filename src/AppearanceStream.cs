@@ -29,7 +29,7 @@ internal sealed class AppearanceStream : ShapeContainer
     /// <summary>
     /// The clip path, in the group's own coordinates; null draws unclipped.
     /// </summary>
-    public GlyphPath dmw()
+    public GlyphPath GetClipPath()
     {
         return clipPath;
     }
@@ -39,12 +39,12 @@ internal sealed class AppearanceStream : ShapeContainer
         clipPath = value;
     }
 
-    public ClipRegion lhe()
+    public ClipRegion GetLink()
     {
         return link;
     }
 
-    public void lhe(ClipRegion value)
+    public void SetLink(ClipRegion value)
     {
         link = value;
     }

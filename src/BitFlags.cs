@@ -22,7 +22,7 @@ internal static class BitFlags
     /// <summary>
     /// True when every bit of flag is set in value.
     /// </summary>
-    public static bool fmu(int value, int flag)
+    public static bool HasFlags(int value, int flag)
     {
         return (value & flag) == flag;
     }

@@ -41,12 +41,12 @@ internal abstract class Block : ImageElementBase
     /// <summary>
     /// The fill and border the box is drawn with, or null.
     /// </summary>
-    public BlockStyle mpb()
+    public BlockStyle GetStyle()
     {
         return style;
     }
 
-    public void mpb(BlockStyle value)
+    public void SetStyle(BlockStyle value)
     {
         style = value;
     }
@@ -54,7 +54,7 @@ internal abstract class Block : ImageElementBase
     /// <summary>
     /// The height taken: the insets and the children stacked.
     /// </summary>
-    public float daq()
+    public float GetContentHeight()
     {
         return GetNextY() + Margins.Bottom;
     }

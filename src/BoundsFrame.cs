@@ -28,21 +28,21 @@ internal sealed class BoundsFrame : RenderableElement
         // checked name here.
         if (isChecked)
         {
-            writer.nmz(StringTable.Lookup(-823297723), isChecked ? StringTable.Lookup(-823297680) : StringTable.Lookup(-823297665));
+            writer.WriteEntry(StringTable.Lookup(-823297723), isChecked ? StringTable.Lookup(-823297680) : StringTable.Lookup(-823297665));
         }
         // The appearance dictionary maps the unchecked and checked names to their stream
         // references. Both streams are always listed, whatever the state.
         writer.nmx(StringTable.Lookup(-823297686));
-        writer.nna();
+        writer.BeginDictionary();
         writer.nmx(StringTable.Lookup(-823297170));
-        writer.nna();
+        writer.BeginDictionary();
         writer.nmx(StringTable.Lookup(-823297665));
         writer.nmx(uncheckedAppearance.GetReference());
         writer.nmx(StringTable.Lookup(-823297680));
         writer.nmx(checkedAppearance.GetReference());
-        writer.nnb();
-        writer.nnb();
-        writer.nmz(StringTable.Lookup(-823297764), isChecked ? StringTable.Lookup(-823297680) : StringTable.Lookup(-823297665));
+        writer.EndDictionary();
+        writer.EndDictionary();
+        writer.WriteEntry(StringTable.Lookup(-823297764), isChecked ? StringTable.Lookup(-823297680) : StringTable.Lookup(-823297665));
     }
 
     protected override void WriteFooter(ContentWriter writer)

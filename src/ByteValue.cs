@@ -7,7 +7,7 @@ internal sealed class ByteValue : AtomBase
 {
     private byte value;
 
-    public byte dwb()
+    public byte GetValue()
     {
         return value;
     }
@@ -19,7 +19,7 @@ internal sealed class ByteValue : AtomBase
 
     public override object GetBoxedValue()
     {
-        return dwb();
+        return GetValue();
     }
 
     public override void SetBoxedValue(object boxed)

@@ -255,7 +255,7 @@ internal sealed class CharMapTable
         /// <summary>
         /// A builder for a font with no tables yet.
         /// </summary>
-        internal static TableBuilder ejx(FontTableEncoder encoder)
+        internal static TableBuilder Create(FontTableEncoder encoder)
         {
             return new TableBuilder(encoder);
         }
@@ -263,11 +263,11 @@ internal sealed class CharMapTable
         /// <summary>
         /// Reads the whole stream and takes the font that starts at its first byte.
         /// </summary>
-        internal static TableBuilder ejx(FontTableEncoder encoder, StreamReader reader)
+        internal static TableBuilder Read(FontTableEncoder encoder, StreamReader reader)
         {
             BigEndianWriter bytes = BigEndianWriter.nzm((int)reader.BaseStream.Length);
             bytes.nzm(reader);
-            return ejx(encoder, bytes, 0);
+            return Read(encoder, bytes, 0);
         }
 
         /// <summary>
@@ -275,7 +275,7 @@ internal sealed class CharMapTable
         /// count, search range, entry selector, range shift), then 16 bytes per table (tag,
         /// checksum, offset, length). Each table's bytes are kept by its directory entry.
         /// </summary>
-        internal static TableBuilder ejx(FontTableEncoder encoder, BigEndianWriter bytes, int offset)
+        internal static TableBuilder Read(FontTableEncoder encoder, BigEndianWriter bytes, int offset)
         {
             TableBuilder builder = new TableBuilder(encoder);
             builder.entryCount = bytes.ReadUInt16(offset + 4);
@@ -294,7 +294,7 @@ internal sealed class CharMapTable
         /// <summary>
         /// The font made of the tables read, each under its directory entry.
         /// </summary>
-        internal CharMapTable pxp()
+        internal CharMapTable Build()
         {
             CharMapTable font = new CharMapTable(flags, buffer);
             font.tables = new Dictionary<int, BinaryReaderBase>();

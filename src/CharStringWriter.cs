@@ -55,7 +55,7 @@ internal sealed class CharStringWriter
             int mapX = geometries.GetOffset(i);
             int mapY = geometries.GetLength(i);
 
-            Segment3 geometry = s.lpe(mapX, mapY);
+            Segment3 geometry = s.GetGlyph(mapX, mapY);
             this.WriteSegment(geometry);
         }
     }

@@ -22,7 +22,7 @@ internal sealed class ColorTableEncoder
 		SampleTable samples = (SampleTable)table.FindGlyph(CodePointIds.Hdmx);
 		WidthTable widths = (WidthTable)table.FindGlyph(CodePointIds.Hmtx);
 		Metadata metadata = (Metadata)table.FindGlyph(CodePointIds.Maxp);
-		int unitsPerEm = ((HeadTable)table.FindGlyph(CodePointIds.Head)).hcu();
+		int unitsPerEm = ((HeadTable)table.FindGlyph(CodePointIds.Head)).GetUnitsPerEm();
 		int recordCount = samples.lfc();
 		int columnCount = metadata.ReadValueAt4();
 		BitPacker packer = new BitPacker();

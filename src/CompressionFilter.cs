@@ -19,6 +19,6 @@ internal sealed class CompressionFilter : FilterDescriptor
     /// <param name="resultDoc">The result document.</param>
     internal override void WriteOptions(ContentWriter resultDoc)
     {
-        resultDoc.nmz("/Filter", "/RunLengthDecode");
+        resultDoc.WriteEntry("/Filter", "/RunLengthDecode");
     }
 }

@@ -34,12 +34,12 @@ internal sealed class CompressionOptions : FilterDescriptor
 	internal override void WriteOptions(ContentWriter writer)
 	{
 		this.UpdateFormat();
-		writer.nmz(StringTable.Lookup(-823312285), StringTable.Lookup(-823312198));
+		writer.WriteEntry(StringTable.Lookup(-823312285), StringTable.Lookup(-823312198));
 		// Parameters are written only for a real format, and each only when it was explicitly set.
 		if (this.format != CompressionFormat.None)
 		{
 			writer.nmx(StringTable.Lookup(-823312219));
-			writer.nna();
+			writer.BeginDictionary();
 			writer.nmx(StringTable.Lookup(-823312042), (int)this.format);
 			if (this.windowBitsSet)
 			{
@@ -53,7 +53,7 @@ internal sealed class CompressionOptions : FilterDescriptor
 			{
 				writer.nmx(StringTable.Lookup(-823312009), this.chunkBits);
 			}
-			writer.nnb();
+			writer.EndDictionary();
 		}
 	}
 

@@ -28,7 +28,7 @@ internal sealed class Container : Cell
     public override Block Clone()
     {
         Container copy = new Container(Size, GetInsets(), context);
-        copy.mpb(mpb());
+        copy.SetStyle(GetStyle());
         copy.SetLocation(GetLocation());
         return copy;
     }

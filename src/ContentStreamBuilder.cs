@@ -158,12 +158,12 @@ internal class ContentStreamBuilder : FontComponent
         byte[] raw = data.ToArray();
         byte[] encoded = filter == null ? raw : filter.Encode(raw, 0, raw.Length);
         writer.cin(this);
-        writer.nna();
+        writer.BeginDictionary();
         WriteParameters(writer);
         if (filter != null)
             filter.WriteOptions(writer);
         writer.nmx("/Length", encoded.Length);
-        writer.nnb();
+        writer.EndDictionary();
         writer.WriteStreamBody(encoded);
         writer.pjn();
     }

@@ -15,12 +15,12 @@ internal struct CurveSegment
         this.end = end;
     }
 
-    public PointF jvi()
+    public PointF GetControlPoint()
     {
         return control;
     }
 
-    public PointF jvj()
+    public PointF GetEndPoint()
     {
         return end;
     }

@@ -16,7 +16,7 @@ internal sealed class Decorator : Block
 
     public float GetHeight()
     {
-        return daq();
+        return GetContentHeight();
     }
 
     /// <summary>
@@ -25,7 +25,7 @@ internal sealed class Decorator : Block
     public override Block Clone()
     {
         Decorator copy = new Decorator(GetInsets(), context);
-        copy.mpb(mpb());
+        copy.SetStyle(GetStyle());
         copy.SetLocation(GetLocation());
         return copy;
     }

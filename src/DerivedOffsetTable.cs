@@ -30,9 +30,9 @@ internal sealed class DerivedOffsetTable : LocaOffsetTable, xq, aup, aim
     internal void Attach(TrueTypeSubsetFont font)
     {
         this.font = font;
-        font.ecq().djx.Add(this);
-        font.ecq().djy.Add(this);
-        font.ecq().djz.Add(this);
+        font.GetListeners().djx.Add(this);
+        font.GetListeners().djy.Add(this);
+        font.GetListeners().djz.Add(this);
     }
 
     internal override GlyphOffsets Offsets()
@@ -57,7 +57,7 @@ internal sealed class DerivedOffsetTable : LocaOffsetTable, xq, aup, aim
                         // A glyph that is not kept gets the running offset with zero length. For
                         // example, lengths 10, 20 and 30 with the middle glyph dropped give
                         // offsets 0, 10 and 10.
-                        if (font.glg().ContainsGlyph(charIndex))
+                        if (font.GetSubset().ContainsGlyph(charIndex))
                         {
                             table.Set(charIndex, offset);
                             uint loca = original.Offsets().Get(charIndex);

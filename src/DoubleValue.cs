@@ -65,7 +65,7 @@ internal sealed class DoubleValue : AtomBase
 			this.SetNumber((double) ((DecimalValue) source).ccz());
 			break;
 		case 4:
-			this.SetNumber((double) ((ByteValue) source).dwb());
+			this.SetNumber((double) ((ByteValue) source).GetValue());
 			break;
 		case 20:
 			this.SetNumber((double) ((CharValue) source).fug());

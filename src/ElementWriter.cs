@@ -41,12 +41,12 @@ internal class ElementWriter
         primaryY = value;
     }
 
-    public void cxj(double value)
+    public void SetExtentX(double value)
     {
         secondaryX = value;
     }
 
-    public void cxk(double value)
+    public void SetExtentY(double value)
     {
         secondaryY = value;
     }

@@ -20,6 +20,6 @@ internal sealed class EncodedDataFilter : FilterDescriptor
 
     internal override void WriteOptions(ContentWriter writer)
     {
-        writer.nmz("/Filter", filterName);
+        writer.WriteEntry("/Filter", filterName);
     }
 }

@@ -16,17 +16,17 @@ internal sealed class FontFile : ShapeElement
     /// <summary>
     /// The coverage whose index of a glyph is the index of its substitute.
     /// </summary>
-    public CmapTable2 gog()
+    public CmapTable2 GetCoverage()
     {
         return coverage;
     }
 
-    public int qns()
+    public int GetSubstituteCount()
     {
         return substitutes.Length;
     }
 
-    public ushort[] qnt()
+    public ushort[] GetSubstitutes()
     {
         return substitutes;
     }

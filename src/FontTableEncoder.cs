@@ -81,7 +81,7 @@ internal sealed class FontTableEncoder
   /// </summary>
   private CharMapTable ReadSingle(System.IO.StreamReader reader)
   {
-    return this.ReadSingleRecord(reader).pxp();
+    return this.ReadSingleRecord(reader).Build();
     }
 
   /// <summary>
@@ -93,7 +93,7 @@ internal sealed class FontTableEncoder
     CharMapTable[] result = new CharMapTable[rawPackets.Length];
     for (int i = 0; i < result.Length; ++i)
     {
-      result[i] = rawPackets[i].pxp();
+      result[i] = rawPackets[i].Build();
     }
 
     return result;
@@ -109,7 +109,7 @@ internal sealed class FontTableEncoder
       throw new System.IO.IOException(StringTable.Lookup(-823312419));
     }
 
-    return CharMapTable.TableBuilder.ejx(this, reader);
+    return CharMapTable.TableBuilder.Read(this, reader);
   }
 
   /// <summary>
@@ -170,7 +170,7 @@ internal sealed class FontTableEncoder
   /// <returns>Parsed packet.</returns>
   private CharMapTable ReadSingleFromBytes(BigEndianWriter bytes)
   {
-    return this.ReadRecordAt(bytes, 0).pxp();
+    return this.ReadRecordAt(bytes, 0).Build();
   }
 
   /// <summary>
@@ -182,7 +182,7 @@ internal sealed class FontTableEncoder
     CharMapTable[] result = new CharMapTable[rawPackets.Length];
     for (int i = 0; i < result.Length; ++i)
     {
-      result[i] = rawPackets[i].pxp();
+      result[i] = rawPackets[i].Build();
     }
 
     return result;
@@ -196,7 +196,7 @@ internal sealed class FontTableEncoder
   /// <returns>Parsed packet.</returns>
   private CharMapTable.TableBuilder ReadRecordAt(BigEndianWriter bytes, int offset)
   {
-    return CharMapTable.TableBuilder.ejx(this, bytes, offset);
+    return CharMapTable.TableBuilder.Read(this, bytes, offset);
   }
 
   /// <summary>
@@ -254,6 +254,6 @@ internal sealed class FontTableEncoder
   /// </summary>
   public CharMapTable.TableBuilder CreateRecord()
   {
-    return CharMapTable.TableBuilder.ejx(this);
+    return CharMapTable.TableBuilder.Create(this);
   }
 }

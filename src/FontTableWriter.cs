@@ -34,26 +34,26 @@ internal sealed class FontTableWriter : FontComponent
         a.nmx(GetElementName());
         // Registration happens before any content is written.
         a.cin(this);
-        a.nna();
+        a.BeginDictionary();
 
-        a.nmz(StringTable.Lookup(-823297371), StringTable.Lookup(-823297625));
-        a.nmz(StringTable.Lookup(-823296428), nameTable.GetReference());
-        a.nmz(StringTable.Lookup(-823296437), headerTable.GetReference());
+        a.WriteEntry(StringTable.Lookup(-823297371), StringTable.Lookup(-823297625));
+        a.WriteEntry(StringTable.Lookup(-823296428), nameTable.GetReference());
+        a.WriteEntry(StringTable.Lookup(-823296437), headerTable.GetReference());
 
         if (!headerTable.IsDefault())
-            a.nmz(StringTable.Lookup(-823296389), StringTable.Lookup(-823296405));
+            a.WriteEntry(StringTable.Lookup(-823296389), StringTable.Lookup(-823296405));
 
         if (cffTable != null)
-            a.nmz(StringTable.Lookup(-823296492), cffTable.GetReference());
+            a.WriteEntry(StringTable.Lookup(-823296492), cffTable.GetReference());
 
         if (fontFamily != FontFamilyClass.None)
-            a.nmz(StringTable.Lookup(-823296449), EnumLabels.GetLabel(fontFamily));
+            a.WriteEntry(StringTable.Lookup(-823296449), EnumLabels.GetLabel(fontFamily));
 
         if (weightClass != AlignmentKind.None)
         {
             // The same key as the non-default header value is written here too, so both may be
             // present.
-            a.nmz(StringTable.Lookup(-823296389), EnumLabels.GetLabel(weightClass));
+            a.WriteEntry(StringTable.Lookup(-823296389), EnumLabels.GetLabel(weightClass));
             // A Justify weight class sets alignment on the CFF table, creating it if needed; this
             // happens after the CFF reference check above, so that reference is not written for a
             // table created here.
@@ -64,26 +64,26 @@ internal sealed class FontTableWriter : FontComponent
         // HasPostTable is checked instead of calling GetPostTable, which would create an empty
         // table.
         if (HasPostTable())
-            a.nmz(StringTable.Lookup(-823296471), GetPostTable().GetReference());
+            a.WriteEntry(StringTable.Lookup(-823296471), GetPostTable().GetReference());
 
         if (SettingsProvider.IsEnabled())
         {
-            a.nmz(StringTable.Lookup(-823296295), locaTable.GetReference());
-            a.nmz(StringTable.Lookup(-823296311), StringTable.Lookup(-823263954));
+            a.WriteEntry(StringTable.Lookup(-823296295), locaTable.GetReference());
+            a.WriteEntry(StringTable.Lookup(-823296311), StringTable.Lookup(-823263954));
 
             a.nmx(StringTable.Lookup(-823263962));
-            a.nna();
-            a.nmz(StringTable.Lookup(-823297371), StringTable.Lookup(-823296268));
-            a.nmx(StringTable.Lookup(-823296288), StringTable.Lookup(-823296364), true);
-            a.nmz(StringTable.Lookup(-823297201), StringTable.Lookup(-823296324));
-            a.nmx(StringTable.Lookup(-823296337), StringTable.Lookup(-823296178), true);
-            a.nmz(StringTable.Lookup(-823296131), glyphTable.GetReference());
-            a.nnb();
+            a.BeginDictionary();
+            a.WriteEntry(StringTable.Lookup(-823297371), StringTable.Lookup(-823296268));
+            a.WriteEntry(StringTable.Lookup(-823296288), StringTable.Lookup(-823296364), true);
+            a.WriteEntry(StringTable.Lookup(-823297201), StringTable.Lookup(-823296324));
+            a.WriteEntry(StringTable.Lookup(-823296337), StringTable.Lookup(-823296178), true);
+            a.WriteEntry(StringTable.Lookup(-823296131), glyphTable.GetReference());
+            a.EndDictionary();
             a.nmx(StringTable.Lookup(-823263753));
         }
 
         // The referenced tables are written only after the main element is closed and flushed.
-        a.nnb();
+        a.EndDictionary();
         a.pjn();
 
         if (cffTable != null)

@@ -44,7 +44,7 @@ internal abstract class GlyphBase : LayoutStep, Dimensions
         double angle;
         Color2 sStyle, eStyle;
         System.Drawing.SizeF size = new System.Drawing.SizeF((float)Width(), (float)Height());
-        angle = UnitConverter.PointsToRoundedEmu(GetFont().GetSpacing().rhf());
+        angle = UnitConverter.PointsToRoundedEmu(GetFont().GetSpacing().GetPoints());
         System.Drawing.PointF p = new System.Drawing.PointF((float)GetOffset(), (float)0.0);
         IRunColorResolver resources = context.GetOptions();
         sStyle = resources.ResolveStyle(GetFont());

@@ -12,7 +12,7 @@ internal sealed class GlyphDataTable : BinaryReaderBase
     /// The glyph held in length bytes from offset: a simple outline, or a composite of other glyphs
     /// when its contour count is negative. A zero length gives an empty simple glyph.
     /// </summary>
-    public Segment3 lpe(int offset, int length)
+    public Segment3 GetGlyph(int offset, int length)
     {
         return Segment3.Create(this, BinaryBuffer, offset, length);
     }

@@ -28,7 +28,7 @@ internal sealed class HeadTable : BinaryReaderBase
     /// <summary>
     /// The unitsPerEm field at byte 18.
     /// </summary>
-    public int hcu()
+    public int GetUnitsPerEm()
     {
         return BinaryBuffer.ReadUInt16(18);
     }

@@ -63,15 +63,15 @@ internal sealed class HeadTable2 : FontComponent
     public override void WriteTo(ContentWriter writer)
     {
         writer.cin(this);
-        writer.nna();
-        writer.nmx("/Type", "/Outlines", false);
+        writer.BeginDictionary();
+        writer.WriteEntry("/Type", "/Outlines", false);
         if (top.Count > 0)
         {
-            writer.nmz("/First", Reference(top[0].Number));
-            writer.nmz("/Last", Reference(top[top.Count - 1].Number));
+            writer.WriteEntry("/First", Reference(top[0].Number));
+            writer.WriteEntry("/Last", Reference(top[top.Count - 1].Number));
         }
         writer.nmx("/Count", CountVisible(top));
-        writer.nnb();
+        writer.EndDictionary();
         writer.pjn();
         WriteLevel(writer, top, rcy());
     }
@@ -98,21 +98,21 @@ internal sealed class HeadTable2 : FontComponent
         {
             OutlineItem item = items[i];
             writer.cin(item.Number);
-            writer.nna();
-            writer.nmx("/Title", item.Title, true);
-            writer.nmz("/Parent", Reference(parentNumber));
+            writer.BeginDictionary();
+            writer.WriteEntry("/Title", item.Title, true);
+            writer.WriteEntry("/Parent", Reference(parentNumber));
             if (i > 0)
-                writer.nmz("/Prev", Reference(items[i - 1].Number));
+                writer.WriteEntry("/Prev", Reference(items[i - 1].Number));
             if (i < items.Count - 1)
-                writer.nmz("/Next", Reference(items[i + 1].Number));
+                writer.WriteEntry("/Next", Reference(items[i + 1].Number));
             if (item.Children.Count > 0)
             {
-                writer.nmz("/First", Reference(item.Children[0].Number));
-                writer.nmz("/Last", Reference(item.Children[item.Children.Count - 1].Number));
+                writer.WriteEntry("/First", Reference(item.Children[0].Number));
+                writer.WriteEntry("/Last", Reference(item.Children[item.Children.Count - 1].Number));
                 writer.nmx("/Count", IsOpen(item) ? CountVisible(item.Children) : -item.Children.Count);
             }
-            writer.nmz("/Dest", "[" + Reference(item.PageNumber) + " /XYZ 0 " + NumberFormatter.FormatNumber(item.Top) + " 0]");
-            writer.nnb();
+            writer.WriteEntry("/Dest", "[" + Reference(item.PageNumber) + " /XYZ 0 " + NumberFormatter.FormatNumber(item.Top) + " 0]");
+            writer.EndDictionary();
             writer.pjn();
             WriteLevel(writer, item.Children, item.Number);
         }

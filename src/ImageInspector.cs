@@ -416,7 +416,7 @@ internal static class ImageInspector
         stream.Position = 0L;
         // Rewinds the stream first and inspects only a 512-byte prefix, which is enough for every
         // probe.
-        return ImageInspector.DetectMetafileKind(ImageStreamHelper.psh(stream, 512));
+        return ImageInspector.DetectMetafileKind(ImageStreamHelper.ReadBytes(stream, 512));
     }
     
     /// <summary>
@@ -523,7 +523,7 @@ internal static class ImageInspector
             binaryWriter.Flush();
             // Each row is padded to a multiple of 4 bytes; for example, a stride of 5 gives 3
             // padding bytes.
-            int padding = (int)ImageStreamHelper.dpq((long)stride, 4) - stride;
+            int padding = (int)ImageStreamHelper.RoundUpToMultiple((long)stride, 4) - stride;
             int position = (int)fileHeader.offBits;
             // Rows are copied from last to first because the bitmap is stored bottom-up.
             for (int row = height - 1; row >= 0; --row)

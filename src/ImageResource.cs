@@ -19,8 +19,8 @@ internal sealed class ImageResource : KindedBase
     internal override void WriteParameters(ContentWriter writer)
     {
         base.WriteParameters(writer);
-        writer.nmz(StringTable.Lookup(-823297371), StringTable.Lookup(-823310806));
-        writer.nmz(StringTable.Lookup(-823297955), StringTable.Lookup(-823310629));
+        writer.WriteEntry(StringTable.Lookup(-823297371), StringTable.Lookup(-823310806));
+        writer.WriteEntry(StringTable.Lookup(-823297955), StringTable.Lookup(-823310629));
         writer.nmx(StringTable.Lookup(-823310641), 1);
         writer.nmx(StringTable.Lookup(-823310593), bounds);
         // The brush settings attribute is written only when it has been set.

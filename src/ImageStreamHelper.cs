@@ -123,7 +123,7 @@ internal static class ImageStreamHelper
     /// <summary>
     /// Rounds value up to a multiple of size: 5 and 4 give 8.
     /// </summary>
-    public static long dpq(long value, int size)
+    public static long RoundUpToMultiple(long value, int size)
     {
         return (value + size - 1) / size * size;
     }
@@ -131,7 +131,7 @@ internal static class ImageStreamHelper
     /// <summary>
     /// Up to count bytes from the stream's current position; fewer when the stream ends first.
     /// </summary>
-    public static byte[] psh(Stream stream, int count)
+    public static byte[] ReadBytes(Stream stream, int count)
     {
         byte[] buffer = new byte[count];
         int total = 0;
@@ -148,7 +148,7 @@ internal static class ImageStreamHelper
     /// <summary>
     /// An empty byte array.
     /// </summary>
-    public static byte[] psl()
+    public static byte[] EmptyBytes()
     {
         return new byte[0];
     }

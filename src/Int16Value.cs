@@ -96,7 +96,7 @@ internal sealed class Int16Value : AtomBase
                 this.SetValue((short)((BoolAtom)paramSrc).hnt());
                 break;
             case 4:
-                this.SetValue((short)((ByteValue)paramSrc).dwb());
+                this.SetValue((short)((ByteValue)paramSrc).GetValue());
                 break;
             case 13:
                 this.SetValue(((Int16Value)paramSrc).GetValue());

@@ -96,7 +96,7 @@ internal sealed class IntegerValue : AtomBase
                 SetValue(((IntegerValue)source).GetValue());
                 break;
             case 4:
-                SetValue((int)((ByteValue)source).dwb());
+                SetValue((int)((ByteValue)source).GetValue());
                 break;
             case 20:
                 SetValue((int)((CharValue)source).fug());

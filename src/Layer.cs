@@ -18,7 +18,7 @@ internal sealed class Layer : Block
     public override Block Clone()
     {
         Layer copy = new Layer(zOrder, height, context);
-        copy.mpb(mpb());
+        copy.SetStyle(GetStyle());
         copy.SetLocation(GetLocation());
         return copy;
     }

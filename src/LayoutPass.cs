@@ -9,10 +9,10 @@ internal abstract class LayoutPass
     /// <summary>
     /// Lays out the run, replacing the steps of the run before.
     /// </summary>
-    public abstract void mhv(TextRun run);
+    public abstract void LayoutRun(TextRun run);
 
     /// <summary>
     /// The steps of the last run laid out, in reading order.
     /// </summary>
-    public abstract IEnumerable<LayoutStep> mhv();
+    public abstract IEnumerable<LayoutStep> GetSteps();
 }

@@ -35,7 +35,7 @@ internal sealed class LocaTable : ContentStreamBuilder
 
     internal override void WriteParameters(ContentWriter writer)
     {
-        writer.nmx("/Type", "/Metadata", false);
-        writer.nmx("/Subtype", "/XML", false);
+        writer.WriteEntry("/Type", "/Metadata", false);
+        writer.WriteEntry("/Subtype", "/XML", false);
     }
 }

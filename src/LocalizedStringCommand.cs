@@ -13,7 +13,7 @@ internal sealed class LocalizedStringCommand : ContentNode2
     [TableLoadAttribute(true)]
     internal override void WriteParameters(ContentWriter a)
     {
-        a.nmz(StringTable.Lookup(-823297955), this.value);
+        a.WriteEntry(StringTable.Lookup(-823297955), this.value);
     }
 
     [SpecialName]

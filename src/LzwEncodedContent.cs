@@ -23,11 +23,11 @@ internal sealed class LzwEncodedContent : ContentStreamBuilder
 
 	internal override void WriteParameters(ContentWriter writer)
 	{
-		writer.nmz(StringTable.Lookup(-823297371), StringTable.Lookup(-823310806));
-		writer.nmz(StringTable.Lookup(-823297955), StringTable.Lookup(-823311304));
+		writer.WriteEntry(StringTable.Lookup(-823297371), StringTable.Lookup(-823310806));
+		writer.WriteEntry(StringTable.Lookup(-823297955), StringTable.Lookup(-823311304));
 		writer.nmx(StringTable.Lookup(-823311313), width);
 		writer.nmx(StringTable.Lookup(-823311326), height);
-		writer.nmz(StringTable.Lookup(-823311164), StringTable.Lookup(-823308176));
+		writer.WriteEntry(StringTable.Lookup(-823311164), StringTable.Lookup(-823308176));
 		writer.nmx(StringTable.Lookup(-823312009), 8);
 	}
 

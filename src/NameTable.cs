@@ -55,8 +55,8 @@ internal sealed class NameTable : FontComponent
     public override void WriteTo(ContentWriter writer)
     {
         writer.cin(this);
-        writer.nna();
-        writer.nmx("/Type", "/Pages", false);
+        writer.BeginDictionary();
+        writer.WriteEntry("/Type", "/Pages", false);
         StringBuilder kids = new StringBuilder("[");
         for (int i = 0; i < pages.Count; i++)
         {
@@ -65,20 +65,20 @@ internal sealed class NameTable : FontComponent
             kids.Append(Reference(pages[i].Number));
         }
         kids.Append(']');
-        writer.nmz("/Kids", kids.ToString());
+        writer.WriteEntry("/Kids", kids.ToString());
         writer.nmx("/Count", pages.Count);
-        writer.nnb();
+        writer.EndDictionary();
         writer.pjn();
         foreach (PageEntry page in pages)
         {
             page.Content.WriteTo(writer);
             writer.cin(page.Number);
-            writer.nna();
-            writer.nmx("/Type", "/Page", false);
-            writer.nmz("/Parent", GetReference());
-            writer.nmz("/MediaBox", "[0 0 " + NumberFormatter.FormatNumber(page.Size.Width) + " " + NumberFormatter.FormatNumber(page.Size.Height) + "]");
+            writer.BeginDictionary();
+            writer.WriteEntry("/Type", "/Page", false);
+            writer.WriteEntry("/Parent", GetReference());
+            writer.WriteEntry("/MediaBox", "[0 0 " + NumberFormatter.FormatNumber(page.Size.Width) + " " + NumberFormatter.FormatNumber(page.Size.Height) + "]");
             SettingsProvider.GetResources().mrn(writer, "/Resources");
-            writer.nmz("/Contents", page.Content.GetReference());
+            writer.WriteEntry("/Contents", page.Content.GetReference());
             if (page.Annotations != null && page.Annotations.GetAnnotations().Count > 0)
             {
                 StringBuilder annotations = new StringBuilder("[");
@@ -89,9 +89,9 @@ internal sealed class NameTable : FontComponent
                     annotations.Append(annotation.GetReference());
                 }
                 annotations.Append(']');
-                writer.nmz("/Annots", annotations.ToString());
+                writer.WriteEntry("/Annots", annotations.ToString());
             }
-            writer.nnb();
+            writer.EndDictionary();
             writer.pjn();
         }
     }

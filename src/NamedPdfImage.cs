@@ -20,7 +20,7 @@ internal sealed class NamedPdfImage
     /// <summary>
     /// The resource name.
     /// </summary>
-    internal string jaa()
+    internal string GetResourceName()
     {
         return name;
     }

@@ -62,7 +62,7 @@ internal sealed class NativeIntValue : AtomBase
                 this.Value((nint)((IntegerValue)source).GetValue());
                 break;
             case 4:
-                this.Value((nint)(int)((ByteValue)source).dwb());
+                this.Value((nint)(int)((ByteValue)source).GetValue());
                 break;
             case 20:
                 this.Value((nint)(int)((CharValue)source).fug());

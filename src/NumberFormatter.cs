@@ -105,33 +105,33 @@ internal class NumberFormatter
 
     internal void nmx(string key, int value)
     {
-        nmz(key, value.ToString(CultureInfo.InvariantCulture));
+        WriteEntry(key, value.ToString(CultureInfo.InvariantCulture));
     }
 
     internal void nmx(string key, float value)
     {
-        nmz(key, FormatNumber(value));
+        WriteEntry(key, FormatNumber(value));
     }
 
     internal void nmx(string key, bool value)
     {
-        nmz(key, value ? "true" : "false");
+        WriteEntry(key, value ? "true" : "false");
     }
 
     /// <summary>
     /// Writes the key with the value as a literal string when asString is set, else as written.
     /// </summary>
-    internal void nmx(string key, string value, bool asString)
+    internal void WriteEntry(string key, string value, bool asString)
     {
-        nmz(key, asString ? FormatString(value) : value);
+        WriteEntry(key, asString ? FormatString(value) : value);
     }
 
     /// <summary>
     /// Writes the key with an array of the text (as a literal string) and two values.
     /// </summary>
-    internal void nmx(string key, string text, string first, string second)
+    internal void WriteArrayEntry(string key, string text, string first, string second)
     {
-        nmz(key, "[" + FormatString(text) + " " + first + " " + second + "]");
+        WriteEntry(key, "[" + FormatString(text) + " " + first + " " + second + "]");
     }
 
     /// <summary>
@@ -139,18 +139,18 @@ internal class NumberFormatter
     /// </summary>
     internal void nmx(string key, RectangleF rectangle)
     {
-        nmz(key, FormatRectangle(rectangle));
+        WriteEntry(key, FormatRectangle(rectangle));
     }
 
     internal void nmx(string key, AffineMatrix2 matrix)
     {
-        nmz(key, "[" + FormatMatrix(matrix) + "]");
+        WriteEntry(key, "[" + FormatMatrix(matrix) + "]");
     }
 
     /// <summary>
     /// Writes a key and its value on one line.
     /// </summary>
-    internal void nmz(string key, string value)
+    internal void WriteEntry(string key, string value)
     {
         Write(key);
         WriteSpace();
@@ -161,7 +161,7 @@ internal class NumberFormatter
     /// <summary>
     /// Opens a dictionary.
     /// </summary>
-    internal void nna()
+    internal void BeginDictionary()
     {
         Write("<<");
         WriteLine();
@@ -170,7 +170,7 @@ internal class NumberFormatter
     /// <summary>
     /// Closes a dictionary.
     /// </summary>
-    internal void nnb()
+    internal void EndDictionary()
     {
         Write(">>");
         WriteLine();

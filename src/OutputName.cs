@@ -18,15 +18,15 @@ internal sealed class OutputName : FontComponent
     public override void WriteTo(ContentWriter writer)
     {
         writer.cin(this);
-        writer.nna();
-        writer.nmx("/Type", "/Annot", false);
-        writer.nmx("/Subtype", "/Widget", false);
-        writer.nmx("/FT", "/Sig", false);
-        writer.nmx("/T", name, true);
-        writer.nmz("/Rect", "[0 0 0 0]");
+        writer.BeginDictionary();
+        writer.WriteEntry("/Type", "/Annot", false);
+        writer.WriteEntry("/Subtype", "/Widget", false);
+        writer.WriteEntry("/FT", "/Sig", false);
+        writer.WriteEntry("/T", name, true);
+        writer.WriteEntry("/Rect", "[0 0 0 0]");
         writer.nmx("/F", 132);
-        writer.nmz("/P", pageNumber.ToString(CultureInfo.InvariantCulture) + " 0 R");
-        writer.nnb();
+        writer.WriteEntry("/P", pageNumber.ToString(CultureInfo.InvariantCulture) + " 0 R");
+        writer.EndDictionary();
         writer.pjn();
     }
 }

@@ -55,13 +55,13 @@ internal sealed class PageStructureWriter: FontComponent
   private void WriteDescriptor(ContentWriter writer)
   {
     writer.cin(this);
-    writer.nna();
-    writer.nmz(
+    writer.BeginDictionary();
+    writer.WriteEntry(
       StringTable.Lookup(
         -823297371),
       StringTable.Lookup(
         -823296207));
-    writer.nmz(
+    writer.WriteEntry(
       StringTable.Lookup(
         -823311904),
       string.Format(
@@ -98,7 +98,7 @@ internal sealed class PageStructureWriter: FontComponent
       font.GetBounds());
     if (SettingsProvider.IsEnabled())
     {
-      writer.nmz(
+      writer.WriteEntry(
         StringTable.Lookup(
           -823310747),
         extraStream.GetReference());
@@ -107,11 +107,11 @@ internal sealed class PageStructureWriter: FontComponent
     // file.
     if (fontFile != null)
     {
-      writer.nmz(
+      writer.WriteEntry(
         fontFile.GetKey(),
         fontFile.GetReference());
     }
-    writer.nnb();
+    writer.EndDictionary();
     writer.pjn();
   }
 }

@@ -30,7 +30,7 @@ internal sealed class PaintColor
     /// <summary>
     /// The colour space of pattern brushes.
     /// </summary>
-    internal static PaintColor hbj()
+    internal static PaintColor GetPattern()
     {
         return PatternSpace;
     }

@@ -152,33 +152,33 @@ internal sealed class PaintStyle : FontComponent
 	public override void WriteTo(ContentWriter writer)
 	{
 		writer.cin(this);
-		writer.nna();
+		writer.BeginDictionary();
 
 		if (leftMargin != DefaultMargin)
 		{
-			writer.nmz(StringTable.Lookup(-823306269), EnumLabels.GetLabel(leftMargin));
+			writer.WriteEntry(StringTable.Lookup(-823306269), EnumLabels.GetLabel(leftMargin));
 		}
 
 		if (rightMargin != DefaultMargin)
 		{
-			writer.nmz(StringTable.Lookup(-823306350), EnumLabels.GetLabel(rightMargin));
+			writer.WriteEntry(StringTable.Lookup(-823306350), EnumLabels.GetLabel(rightMargin));
 		}
 
 		if (topMargin != DefaultMargin)
 		{
-			writer.nmz(StringTable.Lookup(-823306307), EnumLabels.GetLabel(topMargin));
+			writer.WriteEntry(StringTable.Lookup(-823306307), EnumLabels.GetLabel(topMargin));
 		}
 
 		if (bottomMargin != DefaultMargin)
 		{
-			writer.nmz(StringTable.Lookup(-823306323), EnumLabels.GetLabel(bottomMargin));
+			writer.WriteEntry(StringTable.Lookup(-823306323), EnumLabels.GetLabel(bottomMargin));
 		}
 
 		// Alignment is written only when it has been marked as set and differs from the default.
 		// Setting it alone does not cause it to be written.
 		if (hasAlignment && !alignment.Equals(DefaultAlignment))
 		{
-			writer.nmz(StringTable.Lookup(-823307171), EnumLabels.GetLabel(alignment));
+			writer.WriteEntry(StringTable.Lookup(-823307171), EnumLabels.GetLabel(alignment));
 		}
 
 		// Flags are written only when true, so false is the implied value when reading.
@@ -212,7 +212,7 @@ internal sealed class PaintStyle : FontComponent
 			writer.nmx(StringTable.Lookup(-823307043), showBorder);
 		}
 
-		writer.nnb();
+		writer.EndDictionary();
 		writer.pjn();
 	}
 }

@@ -147,7 +147,7 @@ internal sealed class PathPlotter : ElementVisitor
         }
         foreach (CurveSegment m in curve.GetQuad().rwa())
         {
-            CurveTo(m.jvi(), m.jvj());
+            CurveTo(m.GetControlPoint(), m.GetEndPoint());
         }
     }
 }

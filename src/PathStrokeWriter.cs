@@ -88,8 +88,8 @@ internal sealed class PathStrokeWriter
             return;
         }
         RasterBrushPattern patternBrush = this.resources.nyq(source);
-        this.context.rfd().SetPaintColor(PaintColor.hbj(), flag, this.builder);
-        this.builder.cai(StringTable.Lookup(-823310568), patternBrush.jaa(), flag ? StringTable.Lookup(-823310425) : StringTable.Lookup(-823310419));
+        this.context.rfd().SetPaintColor(PaintColor.GetPattern(), flag, this.builder);
+        this.builder.cai(StringTable.Lookup(-823310568), patternBrush.GetResourceName(), flag ? StringTable.Lookup(-823310425) : StringTable.Lookup(-823310419));
     }
 
     private void WriteSolidFill(BrushSource brush, bool flag)
@@ -118,7 +118,7 @@ internal sealed class PathStrokeWriter
             valMatrix = new AffineMatrix2(baseRect.Width, 0f, 0f, baseRect.Height, baseRect.X, baseRect.Y);
         this.context.rfd().ApplyTransform(valMatrix, this.builder);
         NamedPdfImage imageBrush = this.resources.nyq(imageData, imageFormat, interpolationMode);
-        this.builder.cai(StringTable.Lookup(-823311271), imageBrush.jaa());
+        this.builder.cai(StringTable.Lookup(-823311271), imageBrush.GetResourceName());
         this.context.rfd().RestoreState(this.builder);
     }
 

@@ -48,7 +48,7 @@ internal sealed class PdfContentVisitor : ElementVisitor
     {
         state.SaveState(builder);
         opacities.Push(opacities.Peek() * System.Math.Max(0f, System.Math.Min(1f, canvas.GetOpacity())));
-        ApplyTransformAndClip(canvas.GetTransform(), canvas.dmw());
+        ApplyTransformAndClip(canvas.GetTransform(), canvas.GetClipPath());
     }
 
     public override void Leave(AppearanceStream canvas)

@@ -86,10 +86,10 @@ internal sealed class PdfDocumentWriter
         int number = context.AllocateNumber();
         string date = "D:" + DateTime.Now.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
         writer.cin(number);
-        writer.nna();
-        writer.nmx("/CreationDate", date, true);
-        writer.nmx("/ModDate", date, true);
-        writer.nnb();
+        writer.BeginDictionary();
+        writer.WriteEntry("/CreationDate", date, true);
+        writer.WriteEntry("/ModDate", date, true);
+        writer.EndDictionary();
         writer.pjn();
         return number;
     }
@@ -104,15 +104,15 @@ internal sealed class PdfDocumentWriter
             return 0;
         int number = context.AllocateNumber();
         writer.cin(number);
-        writer.nna();
-        writer.nmx("/Filter", "/Standard", false);
+        writer.BeginDictionary();
+        writer.WriteEntry("/Filter", "/Standard", false);
         writer.nmx("/V", security.GetRevision() == 2 ? 1 : 2);
         writer.nmx("/R", security.GetRevision());
         writer.nmx("/Length", security.GetKeyBits());
-        writer.nmz("/O", Hex(security.GetOwnerEntry()));
-        writer.nmz("/U", Hex(security.GetUserEntry()));
+        writer.WriteEntry("/O", Hex(security.GetOwnerEntry()));
+        writer.WriteEntry("/U", Hex(security.GetUserEntry()));
         writer.nmx("/P", security.GetPermissions());
-        writer.nnb();
+        writer.EndDictionary();
         writer.pjn();
         return number;
     }
@@ -141,15 +141,15 @@ internal sealed class PdfDocumentWriter
         writer.Write(table.ToString());
         writer.Write("trailer");
         writer.WriteLine();
-        writer.nna();
+        writer.BeginDictionary();
         writer.nmx("/Size", size);
-        writer.nmz("/Root", Reference(catalogNumber));
-        writer.nmz("/Info", Reference(infoNumber));
+        writer.WriteEntry("/Root", Reference(catalogNumber));
+        writer.WriteEntry("/Info", Reference(infoNumber));
         if (encryptNumber != 0)
-            writer.nmz("/Encrypt", Reference(encryptNumber));
+            writer.WriteEntry("/Encrypt", Reference(encryptNumber));
         string id = Hex(fileId);
-        writer.nmz("/ID", "[" + id + " " + id + "]");
-        writer.nnb();
+        writer.WriteEntry("/ID", "[" + id + " " + id + "]");
+        writer.EndDictionary();
         writer.Write("startxref");
         writer.WriteLine();
         writer.Write(xrefOffset.ToString(CultureInfo.InvariantCulture));

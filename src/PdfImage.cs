@@ -102,14 +102,14 @@ internal sealed class PdfImage : ContentStreamBuilder
 
     internal override void WriteParameters(ContentWriter writer)
     {
-        writer.nmx("/Type", "/XObject", false);
-        writer.nmx("/Subtype", "/Image", false);
+        writer.WriteEntry("/Type", "/XObject", false);
+        writer.WriteEntry("/Subtype", "/Image", false);
         writer.nmx("/Width", width);
         writer.nmx("/Height", height);
-        writer.nmx("/ColorSpace", isMask ? "/DeviceGray" : "/DeviceRGB", false);
+        writer.WriteEntry("/ColorSpace", isMask ? "/DeviceGray" : "/DeviceRGB", false);
         writer.nmx("/BitsPerComponent", 8);
         if (softMask != null)
-            writer.nmz("/SMask", softMask.GetReference());
+            writer.WriteEntry("/SMask", softMask.GetReference());
         if (interpolate)
             writer.nmx("/Interpolate", true);
     }

@@ -18,7 +18,7 @@ internal sealed class PointLength
     /// <summary>
     /// The length in document units (EMU), rounded to whole units.
     /// </summary>
-    public double jvm()
+    public double GetEmu()
     {
         return UnitConverter.PointsToRoundedEmu(points);
     }
@@ -26,7 +26,7 @@ internal sealed class PointLength
     /// <summary>
     /// The length in points.
     /// </summary>
-    public double rhf()
+    public double GetPoints()
     {
         return points;
     }

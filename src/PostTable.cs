@@ -11,14 +11,14 @@ internal sealed class PostTable : FontComponent
     public override void WriteTo(ContentWriter writer)
     {
         writer.cin(this);
-        writer.nna();
+        writer.BeginDictionary();
         if (this.hasFileName)
         {
             writer.nmx(StringTable.Lookup(-823297061), 2);
         }
-        writer.nmz(StringTable.Lookup(-823297077), this.BuildNameList());
+        writer.WriteEntry(StringTable.Lookup(-823297077), this.BuildNameList());
         this.WriteSection((NumberFormatter)writer, StringTable.Lookup(-823297031));
-        writer.nnb();
+        writer.EndDictionary();
         writer.pjn();
         // Items are written in sorted key order because the list sorts by display name.
         foreach (RenderableElement item in this.items.Values)
@@ -37,15 +37,15 @@ internal sealed class PostTable : FontComponent
             return;
         }
         formatter.nmx(name);
-        formatter.nna();
+        formatter.BeginDictionary();
         formatter.nmx(StringTable.Lookup(-823297037));
-        formatter.nna();
+        formatter.BeginDictionary();
         foreach (StyledFontBase font in this.fonts.Values)
         {
-            formatter.nmz(string.Format(StringTable.Lookup(-823297049), font.GetName()), font.GetReference());
+            formatter.WriteEntry(string.Format(StringTable.Lookup(-823297049), font.GetName()), font.GetReference());
         }
-        formatter.nnb();
-        formatter.nnb();
+        formatter.EndDictionary();
+        formatter.EndDictionary();
     }
     public void Add(ResourceEntry4 entry, ParentContext parent)
     {

@@ -37,7 +37,7 @@ internal sealed class RasterBrushPattern : ContentStreamBuilder
     /// <summary>
     /// The resource name.
     /// </summary>
-    internal string jaa()
+    internal string GetResourceName()
     {
         return name;
     }
@@ -46,14 +46,14 @@ internal sealed class RasterBrushPattern : ContentStreamBuilder
     {
         string width = NumberFormatter.FormatNumber(size.Width);
         string height = NumberFormatter.FormatNumber(size.Height);
-        writer.nmx("/Type", "/Pattern", false);
+        writer.WriteEntry("/Type", "/Pattern", false);
         writer.nmx("/PatternType", 1);
         writer.nmx("/PaintType", 1);
         writer.nmx("/TilingType", 1);
-        writer.nmz("/BBox", "[0 0 " + width + " " + height + "]");
-        writer.nmz("/XStep", width);
-        writer.nmz("/YStep", height);
-        writer.nmz("/Resources", "<< /XObject << /Im " + image.GetReference() + " >> >>");
+        writer.WriteEntry("/BBox", "[0 0 " + width + " " + height + "]");
+        writer.WriteEntry("/XStep", width);
+        writer.WriteEntry("/YStep", height);
+        writer.WriteEntry("/Resources", "<< /XObject << /Im " + image.GetReference() + " >> >>");
     }
 
     public override void WriteTo(ContentWriter writer)

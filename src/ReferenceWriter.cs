@@ -10,10 +10,10 @@ internal sealed class ReferenceWriter : Exporter {
 	/// </summary>
 	public override void Write(NumberFormatter a) {
 		a.nmx(StringTable.Lookup(-823297358));
-		a.nna();
-		a.nmz(StringTable.Lookup(-823297371), StringTable.Lookup(-823297191));
-		a.nmz(StringTable.Lookup(-823297201), StringTable.Lookup(-823297210));
-		a.nmx(StringTable.Lookup(-823297210), this.reference, true);
-		a.nnb();
+		a.BeginDictionary();
+		a.WriteEntry(StringTable.Lookup(-823297371), StringTable.Lookup(-823297191));
+		a.WriteEntry(StringTable.Lookup(-823297201), StringTable.Lookup(-823297210));
+		a.WriteEntry(StringTable.Lookup(-823297210), this.reference, true);
+		a.EndDictionary();
 	}
 }

@@ -82,7 +82,7 @@ internal class RenderVisitorBase : ElementVisitor
     {
         states.Push(graphics.Save());
         opacities.Push(opacities.Peek() * Math.Max(0f, Math.Min(1f, canvas.GetOpacity())));
-        ApplyTransformAndClip(canvas.GetTransform(), canvas.dmw());
+        ApplyTransformAndClip(canvas.GetTransform(), canvas.GetClipPath());
     }
 
     public override void Leave(AppearanceStream canvas)

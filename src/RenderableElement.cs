@@ -74,18 +74,18 @@ internal abstract class RenderableElement : FontComponent
     public override void WriteTo(ContentWriter writer)
     {
         writer.cin(this);
-        writer.nna();
-        writer.nmx("/Type", "/Annot", false);
-        writer.nmx("/Subtype", "/Widget", false);
+        writer.BeginDictionary();
+        writer.WriteEntry("/Type", "/Annot", false);
+        writer.WriteEntry("/Subtype", "/Widget", false);
         RectangleF rectangle = RectangleF.FromLTRB(bounds.Left, owner.GetHeight() - bounds.Bottom, bounds.Right, owner.GetHeight() - bounds.Top);
         writer.nmx("/Rect", rectangle);
         // Print flag: the field is printed with the page.
         writer.nmx("/F", 4);
-        writer.nmx("/T", displayName, true);
-        writer.nmx("/FT", GetContentType() == LevelKind.Choice ? "/Ch" : GetContentType() == LevelKind.None ? "/Btn" : "/Tx", false);
+        writer.WriteEntry("/T", displayName, true);
+        writer.WriteEntry("/FT", GetContentType() == LevelKind.Choice ? "/Ch" : GetContentType() == LevelKind.None ? "/Btn" : "/Tx", false);
         writer.nmx("/Ff", GetHiddenFlag());
         WriteBody(writer);
-        writer.nnb();
+        writer.EndDictionary();
         writer.pjn();
         WriteFooter(writer);
     }

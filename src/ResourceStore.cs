@@ -121,26 +121,26 @@ internal sealed class ResourceStore : FontComponent
     /// </summary>
     internal void mrn(NumberFormatter writer, string key)
     {
-        writer.nmz(key, GetReference());
+        writer.WriteEntry(key, GetReference());
     }
 
     public override void WriteTo(ContentWriter writer)
     {
         writer.cin(this);
-        writer.nna();
-        writer.nmz("/ProcSet", "[/PDF /Text /ImageB /ImageC /ImageI]");
+        writer.BeginDictionary();
+        writer.WriteEntry("/ProcSet", "[/PDF /Text /ImageB /ImageC /ImageI]");
         WriteGroup(writer, "/Font", fonts);
         WriteGroup(writer, "/XObject", objects);
         WriteGroup(writer, "/Pattern", patterns);
         if (stateEntries.Count > 0)
         {
             writer.nmx("/ExtGState");
-            writer.nna();
+            writer.BeginDictionary();
             foreach (ShadingPattern entry in stateEntries)
                 entry.WriteTo(writer);
-            writer.nnb();
+            writer.EndDictionary();
         }
-        writer.nnb();
+        writer.EndDictionary();
         writer.pjn();
         WriteItems(writer, fonts);
         WriteItems(writer, objects);
@@ -152,10 +152,10 @@ internal sealed class ResourceStore : FontComponent
         if (list.Count == 0)
             return;
         writer.nmx(key);
-        writer.nna();
+        writer.BeginDictionary();
         foreach (KeyValuePair<string, FontComponent> pair in list)
-            writer.nmz(pair.Key, pair.Value.GetReference());
-        writer.nnb();
+            writer.WriteEntry(pair.Key, pair.Value.GetReference());
+        writer.EndDictionary();
     }
 
     private static void WriteItems(ContentWriter writer, List<KeyValuePair<string, FontComponent>> list)

@@ -46,13 +46,13 @@ internal sealed class ResourceUnpacker {
 
 				// When bit 4 of options is set the content is refused before any image bytes are
 				// read.
-				if (BitFlags.fmu(options, 4)) return null;
+				if (BitFlags.HasFlags(options, 4)) return null;
 
 				byte[] image = reader.ReadBytes(imageLength);
 				
 				// XOR with 80 is its own inverse, so applying it twice restores the input; the
 				// array is changed in place.
-				if (BitFlags.fmu(options, 0x10000000)) Decrypt(image);
+				if (BitFlags.HasFlags(options, 0x10000000)) Decrypt(image);
 
 				return image;
 			}

@@ -20,7 +20,7 @@ internal sealed class RunProperties
     /// <summary>
     /// Static and shared by all instances, so it must not be changed through one of them.
     /// </summary>
-    private static IStateHolder defaultSettings = new PropertyBagLayer((IPropertyBag)RunPropertyDefaults.hee());
+    private static IStateHolder defaultSettings = new PropertyBagLayer((IPropertyBag)RunPropertyDefaults.GetInstance());
     /// <summary>
     /// Layers this run over the properties of the other run instead of copying each value.
     /// </summary>

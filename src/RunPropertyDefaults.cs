@@ -38,7 +38,7 @@ internal sealed class RunPropertyDefaults : PropertyBag
     /// </summary>
     private static readonly RunPropertyDefaults instance = new RunPropertyDefaults();
 
-    public static RunPropertyDefaults hee()
+    public static RunPropertyDefaults GetInstance()
     {
         return instance;
     }

@@ -64,13 +64,13 @@ internal sealed class ScalingVisitor : ElementVisitor
 		{
 			this.Scale(element.GetTransform());
 		}
-		if (element.lhe() != null)
+		if (element.GetLink() != null)
 		{
-			element.lhe(this.Scale(element.lhe()));
+			element.SetLink(this.Scale(element.GetLink()));
 		}
-		if (element.dmw() != null)
+		if (element.GetClipPath() != null)
 		{
-			element.dmw().Render(this);
+			element.GetClipPath().Render(this);
 		}
 	}
 

@@ -41,8 +41,8 @@ internal sealed class SegmentListBuilder : SubtableBuilderBase
             blockToDrawOn = (ActiveSegment)(object)this.segments[this.segments.Count - 1];
         }
         LayoutPass output = this.context.GetLayoutPass();
-        output.mhv(run);
-        foreach (LayoutStep layer in output.mhv())
+        output.LayoutRun(run);
+        foreach (LayoutStep layer in output.GetSteps())
         {
             if (NeedsNewSegment(layer, blockToDrawOn))
             {

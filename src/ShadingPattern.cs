@@ -38,10 +38,10 @@ internal sealed class ShadingPattern
     internal void WriteTo(NumberFormatter writer)
     {
         writer.nmx(name);
-        writer.nna();
-        writer.nmx("/Type", "/ExtGState", false);
+        writer.BeginDictionary();
+        writer.WriteEntry("/Type", "/ExtGState", false);
         writer.nmx("/ca", fillAlpha);
         writer.nmx("/CA", strokeAlpha);
-        writer.nnb();
+        writer.EndDictionary();
     }
 }

@@ -24,7 +24,7 @@ internal sealed class ShapeFactory3
 	/// </summary>
 	public ContentNode[] GetSubShapes( Block glyphRun) {
 		List<ContentNode> scenes = new List<ContentNode>();
-	    BlockStyle brush = glyphRun.mpb();
+	    BlockStyle brush = glyphRun.GetStyle();
 
 	    // Produces nothing when the run has no brush or the brush has no fill source.
 	    if (brush != null && brush.dis != null) {
@@ -39,7 +39,7 @@ internal sealed class ShapeFactory3
 	/// 	 Gets nodes according with a given font and a Stroke brush type .
 	/// </summary>
 	public ContentNode[] GetOutlineShapes(Block glyphRun) {
-		BlockStyle brush = glyphRun.mpb();
+		BlockStyle brush = glyphRun.GetStyle();
 		List<ContentNode> scenes = new List<ContentNode>();
 
 		// Skipped when the stroke colour is missing or equals Color2.hty.

@@ -21,29 +21,29 @@ internal sealed class StatusReportWriter : FontComponent
 
         saver.cin(this);
 
-        saver.nna();
+        saver.BeginDictionary();
 
-        saver.nmz(StringTable.kup(-823297371), StringTable.kup(-823297037));
-        saver.nmz(StringTable.kup(-823297955), GetRenderModeName());
-	    saver.nmz(StringTable.kup(-823296156), string.Format(StringTable.kup(-823297049), this.subset.GetDisplayName()));
-        saver.nmz(StringTable.kup(-823296236), StringTable.kup(-823296255));
-        saver.nmz(StringTable.kup(-823296207), this.structureWriter.GetReference());
+        saver.WriteEntry(StringTable.kup(-823297371), StringTable.kup(-823297037));
+        saver.WriteEntry(StringTable.kup(-823297955), GetRenderModeName());
+	    saver.WriteEntry(StringTable.kup(-823296156), string.Format(StringTable.kup(-823297049), this.subset.GetDisplayName()));
+        saver.WriteEntry(StringTable.kup(-823296236), StringTable.kup(-823296255));
+        saver.WriteEntry(StringTable.kup(-823296207), this.structureWriter.GetReference());
 
         // Widths use a scale of 1000, which matches the 0x3e8 passed to BuildWidthsArray; the two
         // must stay equal.
         saver.nmx(StringTable.kup(-823296033), 1000);
-	    saver.nmz(StringTable.kup(-823296047), this.subset.BuildWidthsArray(0x3e8));
+	    saver.WriteEntry(StringTable.kup(-823296047), this.subset.BuildWidthsArray(0x3e8));
         saver.nmx(StringTable.kup(-823296056));
 
-        saver.nna();
+        saver.BeginDictionary();
 
-        saver.nmx(StringTable.kup(-823296010), StringTable.kup(-823296026), true);
-        saver.nmx(StringTable.kup(-823296105), StringTable.kup(-823296121), true);
+        saver.WriteEntry(StringTable.kup(-823296010), StringTable.kup(-823296026), true);
+        saver.WriteEntry(StringTable.kup(-823296105), StringTable.kup(-823296121), true);
         saver.nmx(StringTable.kup(-823296069), 0);
 
-        saver.nnb();
+        saver.EndDictionary();
 
-		saver.nnb();
+		saver.EndDictionary();
 
         saver.pjn();
 

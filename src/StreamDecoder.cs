@@ -21,7 +21,7 @@ internal static class StreamDecoder
         }
         catch
         {
-            return ImageStreamHelper.psl();
+            return ImageStreamHelper.EmptyBytes();
         }
     }
 

@@ -16,7 +16,7 @@ internal sealed class StringNode : ContentNode2
 
 	internal override void WriteParameters(ContentWriter writer)
 	{
-		writer.nmz(StringTable.Lookup(-823310821), this.strings.GetReference());
+		writer.WriteEntry(StringTable.Lookup(-823310821), this.strings.GetReference());
 	}
 
 	internal override string GetKey()

@@ -88,7 +88,7 @@ internal sealed class SvgWriter : ElementVisitor
 	public override void Enter(AppearanceStream element)
 	{
 		state = new RenderScope2(state);
-		(state as RenderScope2).dsl((element.lhe() == null) ? string.Empty : element.lhe().GetTarget());
+		(state as RenderScope2).dsl((element.GetLink() == null) ? string.Empty : element.GetLink().GetTarget());
 	}
 
 	public override void Leave(AppearanceStream element)

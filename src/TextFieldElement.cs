@@ -40,12 +40,12 @@ internal sealed class TextFieldElement : RenderableElement
 
     protected override void WriteBody(ContentWriter writer)
     {
-        writer.nmx("/V", text, true);
-        writer.nmx("/DA", DescribeElement(font, color), true);
+        writer.WriteEntry("/V", text, true);
+        writer.WriteEntry("/DA", DescribeElement(font, color), true);
         writer.nmx("/AP");
-        writer.nna();
-        writer.nmz("/N", appearance.GetReference());
-        writer.nnb();
+        writer.BeginDictionary();
+        writer.WriteEntry("/N", appearance.GetReference());
+        writer.EndDictionary();
     }
 
     protected override void WriteFooter(ContentWriter writer)

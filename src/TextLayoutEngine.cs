@@ -25,7 +25,7 @@ internal sealed class TextLayoutEngine : TextWrapperBase
             int ii = 0;
             while (j + ii < words.Length)
             {
-                var itemLabelString = ljy(str + words[j + ii], measureFont).Width;
+                var itemLabelString = MeasureText(str + words[j + ii], measureFont).Width;
                 // A word joins the line only while the line stays strictly narrower than width.
                 // The measurement excludes the trailing space that is appended afterwards.
                 if (itemLabelString < width)
@@ -66,7 +66,7 @@ internal sealed class TextLayoutEngine : TextWrapperBase
         // overshoot.
         float num = width - (continuationItemLabelWidth / 2.0f);
         int j = 0;
-        while ((ljy(text, label.sjf()).Width < num) && (j != -1))
+        while ((MeasureText(text, label.sjf()).Width < num) && (j != -1))
         {
             j = text.IndexOf(' ', j);
             if ((j != -1) && (j < text.Length))

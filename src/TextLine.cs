@@ -20,7 +20,7 @@ internal sealed class TextLine : ImageElementBase
 
     public override SizeF Size
     {
-        get { return wrapper.ljy(text, font); }
+        get { return wrapper.MeasureText(text, font); }
     }
 
     /// <summary>

@@ -13,7 +13,7 @@ internal abstract class TextWrapperBase
     /// <summary>
     /// Size of the text set on one line: its advance width and the font's line spacing.
     /// </summary>
-    public SizeF ljy(string text, FontInfo font)
+    public SizeF MeasureText(string text, FontInfo font)
     {
         return new SizeF(font.GetMetric(text), font.GetLineSpacing());
     }

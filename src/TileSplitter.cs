@@ -22,8 +22,8 @@ internal sealed class TileSplitter {
 		}
 
 		ImageElementBase g = (ImageElementBase) b;
-		if (((Block) a).daq() < ((ImageElementBase) a).cvm().Height) {
-			float r = ((ImageElementBase) a).cvm().Height - ((Block) a).daq();
+		if (((Block) a).GetContentHeight() < ((ImageElementBase) a).cvm().Height) {
+			float r = ((ImageElementBase) a).cvm().Height - ((Block) a).GetContentHeight();
 			if (r > g.cvm().Height) {
 				float offset = a.moy();
 				g.SetLocationY(offset);

@@ -40,7 +40,7 @@ internal sealed class TrueTypeSubsetFont : FontFile2
     /// <summary>
     /// The glyphs the subset keeps.
     /// </summary>
-    internal GlyphSubset glg()
+    internal GlyphSubset GetSubset()
     {
         return subset;
     }
@@ -48,7 +48,7 @@ internal sealed class TrueTypeSubsetFont : FontFile2
     /// <summary>
     /// The listeners told when the subset changes.
     /// </summary>
-    internal SubsetListeners ecq()
+    internal SubsetListeners GetListeners()
     {
         return listeners;
     }

@@ -38,16 +38,16 @@ internal sealed class Type1FontElement : StyledFontBase
     public override void WriteTo(ContentWriter writer)
     {
         writer.cin(this);
-        writer.nna();
-        writer.nmx("/Type", "/Font", false);
-        writer.nmx("/Subtype", "/Type1", false);
-        writer.nmx("/BaseFont", "/" + displayName, false);
+        writer.BeginDictionary();
+        writer.WriteEntry("/Type", "/Font", false);
+        writer.WriteEntry("/Subtype", "/Type1", false);
+        writer.WriteEntry("/BaseFont", "/" + displayName, false);
         writer.nmx("/FirstChar", FirstCode);
         writer.nmx("/LastChar", LastCode);
-        writer.nmz("/Widths", BuildWidths());
-        writer.nmx("/Encoding", "/WinAnsiEncoding", false);
-        writer.nmz("/FontDescriptor", descriptor.GetReference());
-        writer.nnb();
+        writer.WriteEntry("/Widths", BuildWidths());
+        writer.WriteEntry("/Encoding", "/WinAnsiEncoding", false);
+        writer.WriteEntry("/FontDescriptor", descriptor.GetReference());
+        writer.EndDictionary();
         writer.pjn();
         descriptor.WriteTo(writer);
     }

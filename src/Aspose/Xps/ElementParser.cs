@@ -115,8 +115,8 @@ namespace Aspose.Xps
 
         private void ReadSecondaryValues(ElementWriter element)
         {
-            element.cxj(reader.hiu(StringTable.Lookup(-823288305), 0d));
-            element.cxk(reader.hiu(StringTable.Lookup(-823288297), 0d));
+            element.SetExtentX(reader.hiu(StringTable.Lookup(-823288305), 0d));
+            element.SetExtentY(reader.hiu(StringTable.Lookup(-823288297), 0d));
         }
 
         private void ReadPrimaryValues(ElementWriter element)

@@ -17,7 +17,7 @@ namespace Aspose.Xps
             contentBuilder = new ContentStreamBuilder(context);
             // Bit 4 of the flags selects outlined mode, and the encoder below depends on it, so
             // this must run first.
-            this.SetOutlined(BitFlags.fmu((int)flags, 4));
+            this.SetOutlined(BitFlags.HasFlags((int)flags, 4));
             displayName = BuildDisplayName();
             // The third argument is true only for non-outlined fonts under PDF 1.5 compliance.
             encoder = new CharacterCodeEncoder(fontMetrics, IsOutlined(), !IsOutlined() && context.rev().GetCompliance() == Aspose.Rendering.Pdf.PdfComplianceCore.Pdf15);
@@ -144,14 +144,14 @@ namespace Aspose.Xps
         private void WriteFontDictionary(ContentWriter writer)
         {
             writer.cin(this);
-            writer.nna();
-            writer.nmz(StringTable.Lookup(-823297371), StringTable.Lookup(-823297037));
-            writer.nmz(StringTable.Lookup(-823297955), StringTable.Lookup(-823307996));
-            writer.nmz(StringTable.Lookup(-823308197), StringTable.Lookup(-823307813));
-            writer.nmz(StringTable.Lookup(-823296156), string.Format(StringTable.Lookup(-823297049), displayName));
-            writer.nmz(StringTable.Lookup(-823307835), string.Format(StringTable.Lookup(-823307790), reportWriter.GetReference()));
-            writer.nmz(StringTable.Lookup(-823307802), contentBuilder.GetReference());
-            writer.nnb();
+            writer.BeginDictionary();
+            writer.WriteEntry(StringTable.Lookup(-823297371), StringTable.Lookup(-823297037));
+            writer.WriteEntry(StringTable.Lookup(-823297955), StringTable.Lookup(-823307996));
+            writer.WriteEntry(StringTable.Lookup(-823308197), StringTable.Lookup(-823307813));
+            writer.WriteEntry(StringTable.Lookup(-823296156), string.Format(StringTable.Lookup(-823297049), displayName));
+            writer.WriteEntry(StringTable.Lookup(-823307835), string.Format(StringTable.Lookup(-823307790), reportWriter.GetReference()));
+            writer.WriteEntry(StringTable.Lookup(-823307802), contentBuilder.GetReference());
+            writer.EndDictionary();
             writer.pjn();
         }
 

@@ -19,7 +19,7 @@ namespace Aspose.Xps
         /// </summary>
         public bool TryFind(GlyphRun run, ref int position)
         {
-            int index = fontFile.gog().IndexOf(run.GlyphAt(position).dgo());
+            int index = fontFile.GetCoverage().IndexOf(run.GlyphAt(position).dgo());
             if (index == -1)
             {
                 return false;
@@ -32,12 +32,12 @@ namespace Aspose.Xps
         {
             // An index beyond the font's last glyph means corrupt font tables, so it throws
             // instead of reading out of range.
-            if (index > fontFile.qns() - 1)
+            if (index > fontFile.GetSubstituteCount() - 1)
             {
                 throw new InvalidTableException(string.Format(StringTable.Lookup(-823278176), fontFile.Describe()));
             }
 
-            run.Glyphs()[position] = new GlyphEntry(new CodePointRange(fontFile.qnt()[index]));
+            run.Glyphs()[position] = new GlyphEntry(new CodePointRange(fontFile.GetSubstitutes()[index]));
             // Moves past the replaced glyph only on success, so the caller's scan continues after
             // it.
             position++;

@@ -45,13 +45,13 @@ namespace Aspose.Xps
                 writer.WriteSpace();
             }
             writer.Write(StringTable.Lookup(-823263753));
-            writer.nmx(StringTable.Lookup(-823297756), options[selectedIndex], true);
-            writer.nmx(StringTable.Lookup(-823297569), this.DescribeElement(font, color), false);
+            writer.WriteEntry(StringTable.Lookup(-823297756), options[selectedIndex], true);
+            writer.WriteEntry(StringTable.Lookup(-823297569), this.DescribeElement(font, color), false);
             writer.Write(StringTable.Lookup(-823297686));
-            writer.nna();
+            writer.BeginDictionary();
             writer.nmx(StringTable.Lookup(-823297170));
             writer.nmx(appearance.GetReference());
-            writer.nnb();
+            writer.EndDictionary();
         }
         protected override void WriteFooter(ContentWriter writer)
         {
