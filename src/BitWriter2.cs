@@ -38,7 +38,7 @@ internal sealed class BitWriter2
   /// <summary>
   /// Writes the low 16 bits of the value, high byte first; signed and unsigned values alike.
   /// </summary>
-  public void dwu(int value)
+  public void WriteInt16(int value)
   {
     data[position++] = (byte)((value >> 8) & 255);
     data[position++] = (byte)(value & 255);
@@ -46,12 +46,12 @@ internal sealed class BitWriter2
 
   public void WriteUInt16(ushort value)
   {
-    dwu(value);
+    WriteInt16(value);
   }
 
   public void WriteUInt32(uint value)
   {
-    dwu((int)(value >> 16));
-    dwu((int)(value & 65535u));
+    WriteInt16((int)(value >> 16));
+    WriteInt16((int)(value & 65535u));
   }
 }

@@ -37,7 +37,7 @@ internal sealed class BitmapCanvas : IDisposable
     /// Decodes the brush's image. With keepPixelFormat false the pixels are copied into a 32-bit
     /// ARGB bitmap, so the result can be drawn on whatever format the image came in.
     /// </summary>
-    public BitmapCanvas(ImageBrush brush, bool keepPixelFormat) : this(brush.kgj())
+    public BitmapCanvas(ImageBrush brush, bool keepPixelFormat) : this(brush.GetImageData())
     {
         if (!keepPixelFormat && bitmap.PixelFormat != PixelFormat.Format32bppArgb)
         {

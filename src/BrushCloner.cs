@@ -124,12 +124,12 @@ internal static class BrushCloner
 
     private static Brush CreateTexture(ImageBrush source, bool applyTransform)
     {
-        if (source == null || source.kgj() == null)
+        if (source == null || source.GetImageData() == null)
         {
             return null;
         }
         Image image;
-        using (MemoryStream stream = new MemoryStream(source.kgj()))
+        using (MemoryStream stream = new MemoryStream(source.GetImageData()))
         using (Image decoded = Image.FromStream(stream))
         {
             image = new Bitmap(decoded);

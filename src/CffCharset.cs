@@ -10,7 +10,7 @@ internal sealed class CffCharset
     /// <summary>
     /// The id of each glyph, by glyph index.
     /// </summary>
-    public ushort[] erm()
+    public ushort[] GetIdsByGlyph()
     {
         return glyphIds;
     }
@@ -18,7 +18,7 @@ internal sealed class CffCharset
     /// <summary>
     /// The glyph index of each id.
     /// </summary>
-    public ushort[] ern()
+    public ushort[] GetGlyphsById()
     {
         return glyphsById;
     }

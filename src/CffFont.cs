@@ -280,7 +280,7 @@ internal class CffFont : FontFile3
         processor.SetContext(builder);
         // The style's default width is set before the charstring runs, so the charstring can
         // change it.
-        builder.res().lra(width);
+        builder.GetPen().lra(width);
 
         processor.Accept(new GlyphRange(charStrings.koj().GetData(), start, length));
         return result;
@@ -357,7 +357,7 @@ internal class CffFont : FontFile3
     /// </summary>
     public ushort[] GetCodePoints()
     {
-        return charStrings.rlh().erm();
+        return charStrings.rlh().GetIdsByGlyph();
     }
 
     /// <summary>
@@ -366,11 +366,11 @@ internal class CffFont : FontFile3
     public double GetGlyphWidth(int glyphIndex)
     {
         // An index out of range returns -1 instead of throwing.
-        if (glyphIndex < 0 || charStrings.rlh().ern().Length <= glyphIndex)
+        if (glyphIndex < 0 || charStrings.rlh().GetGlyphsById().Length <= glyphIndex)
         {
             return -1d;
         }
 
-        return GetGlyphByIndex((int)charStrings.rlh().ern()[glyphIndex]).OffsetXValue();
+        return GetGlyphByIndex((int)charStrings.rlh().GetGlyphsById()[glyphIndex]).OffsetXValue();
     }
 }

@@ -7,7 +7,7 @@ internal sealed class CharValue : AtomBase
 {
     private char value;
 
-    public char fug()
+    public char GetValue()
     {
         return value;
     }
@@ -19,7 +19,7 @@ internal sealed class CharValue : AtomBase
 
     public override object GetBoxedValue()
     {
-        return fug();
+        return GetValue();
     }
 
     public override void SetBoxedValue(object boxed)

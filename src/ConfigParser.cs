@@ -35,9 +35,9 @@ internal sealed class ConfigParser
 
     result.SetFillRule(ParseFillRule());
 
-    while (reader.hiu(StringTable.Lookup(-823321329)))
+    while (reader.MoveToNextChild(StringTable.Lookup(-823321329)))
     {
-      string name = reader.hix();
+      string name = reader.GetLocalName();
       if (name == StringTable.Lookup(-823302969))
       {
         result.AddCommand(ParseCloseFigure());
@@ -64,7 +64,7 @@ internal sealed class ConfigParser
       }
       else
       {
-        reader.hiu();
+        reader.SkipElement();
       }
     }
   }
@@ -109,9 +109,9 @@ internal sealed class ConfigParser
   {
     NameValuePair[] points = new NameValuePair[2];
     int count = 0;
-    while (this.reader.hiu(StringTable.Lookup(-823303034)))
+    while (this.reader.MoveToNextChild(StringTable.Lookup(-823303034)))
     {
-      string name = this.reader.hix();
+      string name = this.reader.GetLocalName();
       if (name == StringTable.Lookup(-823302814))
       {
         if (count < points.Length)
@@ -121,12 +121,12 @@ internal sealed class ConfigParser
         }
         else
         {
-          this.reader.hiu();
+          this.reader.SkipElement();
         }
       }
       else
       {
-        this.reader.hiu();
+        this.reader.SkipElement();
       }
     }
 
@@ -140,9 +140,9 @@ internal sealed class ConfigParser
   {
     NameValuePair[] points = new NameValuePair[3];
     int count = 0;
-    while (this.reader.hiu(StringTable.Lookup(-823303017)))
+    while (this.reader.MoveToNextChild(StringTable.Lookup(-823303017)))
     {
-      string name = this.reader.hix();
+      string name = this.reader.GetLocalName();
       if (name == StringTable.Lookup(-823302814))
       {
         if (count < points.Length)
@@ -152,12 +152,12 @@ internal sealed class ConfigParser
         }
         else
         {
-          this.reader.hiu();
+          this.reader.SkipElement();
         }
       }
       else
       {
-        this.reader.hiu();
+        this.reader.SkipElement();
       }
     }
 
@@ -195,16 +195,16 @@ internal sealed class ConfigParser
   {
     PointListCommand polygon = new PointListCommand();
 
-    while (this.reader.hiu(StringTable.Lookup(-823302917)))
+    while (this.reader.MoveToNextChild(StringTable.Lookup(-823302917)))
     {
-      string name = this.reader.hix();
+      string name = this.reader.GetLocalName();
       if (name == StringTable.Lookup(-823302814))
       {
         polygon.AddPoint(this.ParsePoint());
       }
       else
       {
-        this.reader.hiu();
+        this.reader.SkipElement();
       }
     }
 
@@ -217,7 +217,7 @@ internal sealed class ConfigParser
   private NameValuePair ParsePoint()
   {
     // Look for attributes
-    if (this.reader.hix() != StringTable.Lookup(-823302814))
+    if (this.reader.GetLocalName() != StringTable.Lookup(-823302814))
     {
       throw new System.InvalidOperationException(StringTable.Lookup(-823302865));
     }
@@ -234,16 +234,16 @@ internal sealed class ConfigParser
   private ParseNode ParseEllipse()
   {
     SinglePointCommand ellipse = new SinglePointCommand();
-    while (this.reader.hiu(StringTable.Lookup(-823302932)))
+    while (this.reader.MoveToNextChild(StringTable.Lookup(-823302932)))
     {
-      string name = this.reader.hix();
+      string name = this.reader.GetLocalName();
       if (name == StringTable.Lookup(-823302814))
       {
         ellipse.clp(this.ParsePoint());
 
         return ellipse;
       }
-      this.reader.hiu();
+      this.reader.SkipElement();
     }
 
     return ellipse;
@@ -256,7 +256,7 @@ internal sealed class ConfigParser
   /// <returns></returns>
   internal ParseResult Parse(TokenReader2 reader)
   {
-    if (reader.hix() != StringTable.Lookup(-823321329))
+    if (reader.GetLocalName() != StringTable.Lookup(-823321329))
     {
       return null;
     }

@@ -38,7 +38,7 @@ internal sealed class ContentStateWriter
     /// </summary>
     internal void SaveState(ContentStreamBuilder builder)
     {
-        builder.cai(StringTable.Lookup(-823288105));
+        builder.WriteLine(StringTable.Lookup(-823288105));
         graphicsStateStack.Push(graphicsState.Clone());
     }
 
@@ -47,7 +47,7 @@ internal sealed class ContentStateWriter
     /// </summary>
     internal void RestoreState(ContentStreamBuilder builder)
     {
-        builder.cai(StringTable.Lookup(-823287837));
+        builder.WriteLine(StringTable.Lookup(-823287837));
         graphicsState = graphicsStateStack.Pop();
     }
 
@@ -112,7 +112,7 @@ internal sealed class ContentStateWriter
         }
         // The state is updated before the operator is written; both branches fall through to this
         // single write.
-        builder.cai(StringTable.Lookup(-823310568), paint.GetName(), isStroking ? StringTable.Lookup(-823310583) : StringTable.Lookup(-823301740));
+        builder.WriteLineFormat(StringTable.Lookup(-823310568), paint.GetName(), isStroking ? StringTable.Lookup(-823310583) : StringTable.Lookup(-823301740));
     }
 
     /// <summary>
@@ -178,7 +178,7 @@ internal sealed class ContentStateWriter
             stateEntry.SetStrokeAlpha(graphicsState.GetStrokeAlpha());
             WriteStateEntry(stateEntry, builder);
         }
-        builder.cai(StringTable.Lookup(-823353218), NumberFormatter.FormatColor(color), isStroking ? StringTable.Lookup(-823310533) : StringTable.Lookup(-823310592));
+        builder.WriteLineFormat(StringTable.Lookup(-823353218), NumberFormatter.FormatColor(color), isStroking ? StringTable.Lookup(-823310533) : StringTable.Lookup(-823310592));
     }
 
     /// <summary>
@@ -192,7 +192,7 @@ internal sealed class ContentStateWriter
             return;
         }
         graphicsState.SetLineWidth(width);
-        builder.cai(StringTable.Lookup(-823310542), NumberFormatter.FormatNumber(width));
+        builder.WriteLineFormat(StringTable.Lookup(-823310542), NumberFormatter.FormatNumber(width));
     }
 
     /// <summary>
@@ -208,7 +208,7 @@ internal sealed class ContentStateWriter
         }
         graphicsState.SetFont(font);
         graphicsState.SetFontSize(size);
-        builder.cai(StringTable.Lookup(-823310559), font.GetName(), NumberFormatter.FormatNumber(size));
+        builder.WriteLineFormat(StringTable.Lookup(-823310559), font.GetName(), NumberFormatter.FormatNumber(size));
     }
 
     /// <summary>
@@ -221,7 +221,7 @@ internal sealed class ContentStateWriter
             return;
         }
         graphicsState.SetRenderingIntent(intent);
-        builder.cai(StringTable.Lookup(-823310381), NumberFormatter2.FormatNumber(intent));
+        builder.WriteLineFormat(StringTable.Lookup(-823310381), NumberFormatter2.FormatNumber(intent));
     }
 
     /// <summary>
@@ -234,7 +234,7 @@ internal sealed class ContentStateWriter
             return;
         }
         graphicsState.SetCharacterSpacing(spacing);
-        builder.cai(StringTable.Lookup(-823310394), NumberFormatter.FormatNumber(spacing));
+        builder.WriteLineFormat(StringTable.Lookup(-823310394), NumberFormatter.FormatNumber(spacing));
     }
 
     /// <summary>
@@ -247,7 +247,7 @@ internal sealed class ContentStateWriter
             return;
         }
         graphicsState.SetWordSpacing(spacing);
-        builder.cai(StringTable.Lookup(-823310347), NumberFormatter.FormatNumber(spacing));
+        builder.WriteLineFormat(StringTable.Lookup(-823310347), NumberFormatter.FormatNumber(spacing));
     }
 
     /// <summary>
@@ -260,7 +260,7 @@ internal sealed class ContentStateWriter
             return;
         }
         graphicsState.SetTextRenderingMode(mode);
-        builder.cai(StringTable.Lookup(-823310359), NumberFormatter2.FormatNumber(mode));
+        builder.WriteLineFormat(StringTable.Lookup(-823310359), NumberFormatter2.FormatNumber(mode));
     }
 
     /// <summary>
@@ -273,7 +273,7 @@ internal sealed class ContentStateWriter
             return;
         }
         graphicsState.SetLineCapStyle(style);
-        builder.cai(StringTable.Lookup(-823310435), NumberFormatter2.FormatNumber(style));
+        builder.WriteLineFormat(StringTable.Lookup(-823310435), NumberFormatter2.FormatNumber(style));
     }
 
     /// <summary>
@@ -286,7 +286,7 @@ internal sealed class ContentStateWriter
             return;
         }
         graphicsState.SetLineJoinStyle(style);
-        builder.cai(NumberFormatter.FormatNumber(style) + " j");
+        builder.WriteLine(NumberFormatter.FormatNumber(style) + " j");
     }
 
     /// <summary>
@@ -299,7 +299,7 @@ internal sealed class ContentStateWriter
             return;
         }
         graphicsState.SetMiterLimit(limit);
-        builder.cai(NumberFormatter.FormatNumber(limit) + " M");
+        builder.WriteLine(NumberFormatter.FormatNumber(limit) + " M");
     }
 
     /// <summary>
@@ -312,7 +312,7 @@ internal sealed class ContentStateWriter
             return;
         }
         graphicsState.SetHorizontalScale(scale);
-        builder.cai(StringTable.Lookup(-823310447), NumberFormatter.FormatNumber(scale));
+        builder.WriteLineFormat(StringTable.Lookup(-823310447), NumberFormatter.FormatNumber(scale));
     }
 
     /// <summary>
@@ -320,7 +320,7 @@ internal sealed class ContentStateWriter
     /// </summary>
     private static void WriteStateEntry(ShadingPattern stateEntry, ContentStreamBuilder builder)
     {
-        builder.cai(StringTable.Lookup(-823310459), stateEntry.GetName());
+        builder.WriteLineFormat(StringTable.Lookup(-823310459), stateEntry.GetName());
     }
 
     /// <summary>

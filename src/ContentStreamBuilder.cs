@@ -71,7 +71,7 @@ internal class ContentStreamBuilder : FontComponent
         cah(builder.ToString());
     }
 
-    internal void cah(string format, string first)
+    internal void WriteFormat(string format, string first)
     {
         cah(string.Format(CultureInfo.InvariantCulture, format, first));
     }
@@ -89,26 +89,26 @@ internal class ContentStreamBuilder : FontComponent
     /// <summary>
     /// Writes the text and ends the line.
     /// </summary>
-    internal void cai(string line)
+    internal void WriteLine(string line)
     {
         cah(line);
         data.WriteByte((byte)'\n');
     }
 
-    internal void cai(string format, string first)
+    internal void WriteLineFormat(string format, string first)
     {
-        cai(string.Format(CultureInfo.InvariantCulture, format, first));
+        WriteLine(string.Format(CultureInfo.InvariantCulture, format, first));
     }
 
-    internal void cai(string format, string first, string second)
+    internal void WriteLineFormat(string format, string first, string second)
     {
-        cai(string.Format(CultureInfo.InvariantCulture, format, first, second));
+        WriteLine(string.Format(CultureInfo.InvariantCulture, format, first, second));
     }
 
     /// <summary>
     /// Writes one token followed by a space.
     /// </summary>
-    internal void caj(string token)
+    internal void WriteToken(string token)
     {
         cah(token);
         data.WriteByte((byte)' ');
@@ -119,7 +119,7 @@ internal class ContentStreamBuilder : FontComponent
     /// </summary>
     internal void WriteMatrix(AffineMatrix2 matrix, string op)
     {
-        cai(NumberFormatter.FormatMatrix(matrix) + " " + op);
+        WriteLine(NumberFormatter.FormatMatrix(matrix) + " " + op);
     }
 
     /// <summary>
@@ -128,7 +128,7 @@ internal class ContentStreamBuilder : FontComponent
     /// </summary>
     internal virtual FilterDescriptor CreateFilter()
     {
-        switch (SettingsProvider.rev().GetTextCompression())
+        switch (SettingsProvider.GetSaveOptions().GetTextCompression())
         {
             case PdfTextCompressionCore.Flate:
             case PdfTextCompressionCore.Lzw:

@@ -7,7 +7,7 @@ internal sealed class DateAtom : AtomBase
 {
     private ushort value;
 
-    public ushort hvr()
+    public ushort GetValue()
     {
         return value;
     }
@@ -19,7 +19,7 @@ internal sealed class DateAtom : AtomBase
 
     public override object GetBoxedValue()
     {
-        return hvr();
+        return GetValue();
     }
 
     public override void SetBoxedValue(object boxed)

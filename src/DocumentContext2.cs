@@ -140,7 +140,7 @@ internal sealed class DocumentContext2
     /// Registers the selected page with all its elements in the group of its element registry,
     /// for the page writer to find; ixh forgets these registrations.
     /// </summary>
-    internal void ixc(ElementOptions group)
+    internal void RegisterCurrentPage(ElementOptions group)
     {
         PageDocument page = currentPage.Value;
         page.RegisterElementScoped(page.Page(), group, true);
@@ -153,7 +153,7 @@ internal sealed class DocumentContext2
     /// <summary>
     /// Ends a save: empties the content and resource groups of the pages registered with ixc.
     /// </summary>
-    internal void ixh()
+    internal void ClearRegisteredPages()
     {
         foreach (PageDocument page in registeredPages)
         {

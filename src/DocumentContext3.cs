@@ -22,7 +22,7 @@ internal sealed class DocumentContext3
     /// <summary>
     /// The save options.
     /// </summary>
-    internal NativeSaveOptions rev()
+    internal NativeSaveOptions GetSaveOptions()
     {
         return options;
     }
@@ -30,7 +30,7 @@ internal sealed class DocumentContext3
     /// <summary>
     /// The graphics state writer of the current page.
     /// </summary>
-    internal ContentStateWriter rfd()
+    internal ContentStateWriter GetStateWriter()
     {
         return stateWriter;
     }

@@ -49,7 +49,7 @@ internal static class DocumentMetadataWriter {
       return;
     w.StartElement(StringTable.Lookup(-823324266) + tagName);
     w.WriteAttribute(StringTable.Lookup(-823324281), StringTable.Lookup(-823324236));
-    w.WriteText(NumberFormatter2.nwx(dt));
+    w.WriteText(NumberFormatter2.FormatDateTime(dt));
     w.EndElement();
   }
 }

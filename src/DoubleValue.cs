@@ -68,13 +68,13 @@ internal sealed class DoubleValue : AtomBase
 			this.SetNumber((double) ((ByteValue) source).GetValue());
 			break;
 		case 20:
-			this.SetNumber((double) ((CharValue) source).fug());
+			this.SetNumber((double) ((CharValue) source).GetValue());
 			break;
 		case 2:
 			this.SetNumber((double) ((ShortAtom) source).kbk());
 			break;
 		case 11:
-			this.SetNumber((double) ((DateAtom) source).hvr());
+			this.SetNumber((double) ((DateAtom) source).GetValue());
 			break;
 		case 5:
 			this.SetNumber((double) ((SizeAtom) source).hyy());

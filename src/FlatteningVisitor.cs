@@ -168,7 +168,7 @@ internal sealed class FlatteningVisitor : RenderVisitorBase
 			case BrushType.Solid:
 				return ((BrushSource)source).GetColor().GetAlpha() != 255;
 			case BrushType.Texture:
-				using (BitmapCanvas canvas = new BitmapCanvas(((ImageBrush)source).kgj()))
+				using (BitmapCanvas canvas = new BitmapCanvas(((ImageBrush)source).GetImageData()))
 				{
 					if (!Image.IsAlphaPixelFormat(canvas.GetBitmap().PixelFormat))
 						return false;

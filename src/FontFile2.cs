@@ -44,7 +44,7 @@ internal partial class FontFile2 : FontFile3
     /// <summary>
     /// Creates an empty TrueType font.
     /// </summary>
-    internal static FontFile2 rao()
+    internal static FontFile2 CreateEmpty()
     {
         return new FontFile2();
     }
@@ -54,7 +54,7 @@ internal partial class FontFile2 : FontFile3
     /// character it shows. The flag is set when a glyph of the source has no outline and is left
     /// out, so later glyphs move up one index.
     /// </summary>
-    internal static FontFile2 ivb(FontFile3 source, FlagHolder2 converter)
+    internal static FontFile2 CreateFromFont(FontFile3 source, FlagHolder2 converter)
     {
         FontFile2 target = new FontFile2();
         target.SetVendor(source.GetPostScriptName());
@@ -72,7 +72,7 @@ internal partial class FontFile2 : FontFile3
                 }
                 continue;
             }
-            ushort index = target.ivb(glyph);
+            ushort index = target.AddGlyph(glyph);
             char c = source.GetCharMap().GetCharFromGlyph(glyphs[i]);
             if (c != '\0')
             {
@@ -87,7 +87,7 @@ internal partial class FontFile2 : FontFile3
     /// then. The new glyph's place follows the last one in 'loca' and its advance is the glyph's
     /// own.
     /// </summary>
-    internal ushort ivb(LayerItem glyph)
+    internal ushort AddGlyph(LayerItem glyph)
     {
         if (Glyf().HasEntry(glyph))
         {

@@ -98,7 +98,7 @@ internal abstract class FontFile3 : FontBase
         // Only FontKind.TTF is supported; any other kind throws fm.
         if (paramType == FontKind.TTF)
         {
-            return FontFile2.rao();
+            return FontFile2.CreateEmpty();
         }
         throw new UnsupportedFontKindException();
     }
@@ -113,7 +113,7 @@ internal abstract class FontFile3 : FontBase
     {
         if (fontType == FontKind.TTF)
         {
-            return FontFile2.ivb(fontFrom, converter);
+            return FontFile2.CreateFromFont(fontFrom, converter);
         }
         throw new UnsupportedFontKindException();
     }
@@ -156,7 +156,7 @@ internal abstract class FontFile3 : FontBase
                 LayerItem glyph = fontSrc.GetGlyph(glyphIndex);
                 char uni_value = this.GetCharMap().GetCharFromGlyph(glyphIndex);
 
-                ushort outglyph = fontTarget.ivb(glyph);
+                ushort outglyph = fontTarget.AddGlyph(glyph);
                 ((FontFile3)fontTarget).GetCharMap().SetGlyphIndex(outglyph, uni_value);
                 // Add throws if ivb returns the same output index twice.
                 glyphMap.Add(outglyph, i);

@@ -31,11 +31,11 @@ internal sealed partial class FontTableCodec {
    if (PointCount == 0) {
     return;
    }
-   writer.dwu(PointCount);
-   writer.dwu(MinX);
-   writer.dwu(MinY);
-   writer.dwu(MaxX);
-   writer.dwu(MaxY);
+   writer.WriteInt16(PointCount);
+   writer.WriteInt16(MinX);
+   writer.WriteInt16(MinY);
+   writer.WriteInt16(MaxX);
+   writer.WriteInt16(MaxY);
    for (int contour = 0; contour < EndIndices.Length; contour++) {
     writer.WriteUInt16(EndIndices[contour]);
    }
@@ -63,7 +63,7 @@ internal sealed partial class FontTableCodec {
     if (size == 1) {
      writer.WriteByte((byte)(delta < 0 ? -delta : delta));
     } else if (size == 2) {
-     writer.dwu(delta);
+     writer.WriteInt16(delta);
     }
    }
   }
@@ -121,11 +121,11 @@ internal sealed partial class FontTableCodec {
   }
 
   public override void WriteTo(BitWriter2 writer) {
-   writer.dwu(PointCount);
-   writer.dwu(MinX);
-   writer.dwu(MinY);
-   writer.dwu(MaxX);
-   writer.dwu(MaxY);
+   writer.WriteInt16(PointCount);
+   writer.WriteInt16(MinX);
+   writer.WriteInt16(MinY);
+   writer.WriteInt16(MaxX);
+   writer.WriteInt16(MaxY);
    writer.WriteBytes(Payload);
    if (HasInstructions()) {
     writer.WriteUInt16((ushort)Hints.Length);

@@ -34,7 +34,7 @@ internal sealed class GlyphPathBuilder : IGlyphCommand
     /// <summary>
     /// The pen, which also keeps the advance width of the glyph.
     /// </summary>
-    public GlyphPenState res()
+    public GlyphPenState GetPen()
     {
         return pen;
     }
@@ -465,7 +465,7 @@ internal sealed class GlyphPathBuilder : IGlyphCommand
     private void AddComponent(int code, double dx, double dy)
     {
         ushort id = EncodingRegistry.GetInstance().GetStandardEncoding().GetStringId((byte)code);
-        ushort[] glyphsById = font.GetCharStringIndex().rlh().ern();
+        ushort[] glyphsById = font.GetCharStringIndex().rlh().GetGlyphsById();
         if (id >= glyphsById.Length)
         {
             return;

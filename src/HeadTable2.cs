@@ -33,7 +33,7 @@ internal sealed class HeadTable2 : FontComponent
     /// </summary>
     internal void AddEntry(string title, int level, int pageNumber, float top)
     {
-        int height = SettingsProvider.rev().GetOutlineTreeHeight();
+        int height = SettingsProvider.GetSaveOptions().GetOutlineTreeHeight();
         level = Math.Max(1, level);
         if (height > 0 && level > height)
             return;
@@ -78,7 +78,7 @@ internal sealed class HeadTable2 : FontComponent
 
     private bool IsOpen(OutlineItem item)
     {
-        return item.Level < SettingsProvider.rev().GetOutlineTreeExpansionLevel();
+        return item.Level < SettingsProvider.GetSaveOptions().GetOutlineTreeExpansionLevel();
     }
 
     private int CountVisible(List<OutlineItem> items)

@@ -23,7 +23,7 @@ internal sealed class ImageBrush : WrappedBrush
     }
 
     /// <summary>The encoded image bytes.</summary>
-    public byte[] kgj()
+    public byte[] GetImageData()
     {
         return data;
     }

@@ -111,13 +111,13 @@ internal sealed class Int16Value : AtomBase
                 this.SetValue(Convert.ToInt16(((FloatValue)paramSrc).dtc()));
                 break;
             case 20:
-                this.SetValue((short)((CharValue)paramSrc).fug());
+                this.SetValue((short)((CharValue)paramSrc).GetValue());
                 break;
             case 2:
                 this.SetValue((short)((ShortAtom)paramSrc).kbk());
                 break;
             case 11:
-                this.SetValue((short)((DateAtom)paramSrc).hvr());
+                this.SetValue((short)((DateAtom)paramSrc).GetValue());
                 break;
             case 12:
                 this.SetValue((short)((DoubleValue)paramSrc).GetNumber());

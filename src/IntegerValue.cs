@@ -99,7 +99,7 @@ internal sealed class IntegerValue : AtomBase
                 SetValue((int)((ByteValue)source).GetValue());
                 break;
             case 20:
-                SetValue((int)((CharValue)source).fug());
+                SetValue((int)((CharValue)source).GetValue());
                 break;
             case 7:
                 SetValue(Convert.ToInt32(((DecimalValue)source).ccz()));
@@ -123,7 +123,7 @@ internal sealed class IntegerValue : AtomBase
                 SetValue((int)((DoubleValue)source).GetNumber());
                 break;
             case 11:
-                SetValue((int)((DateAtom)source).hvr());
+                SetValue((int)((DateAtom)source).GetValue());
                 break;
             case 2:
                 SetValue((int)((ShortAtom)source).kbk());

@@ -22,12 +22,12 @@ internal sealed class LibraryEntry
         this.data = reader.ReadBytes(length);
     }
 
-    public Guid qwa()
+    public Guid GetId()
     {
         return id;
     }
 
-    public byte[] hxk()
+    public byte[] GetData()
     {
         return data;
     }

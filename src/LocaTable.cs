@@ -10,22 +10,22 @@ internal sealed class LocaTable : ContentStreamBuilder
 {
     internal LocaTable(DocumentContext3 context) : base(context)
     {
-        string conformance = context.rev().GetCompliance() == PdfComplianceCore.PdfA1a ? "A" : "B";
+        string conformance = context.GetSaveOptions().GetCompliance() == PdfComplianceCore.PdfA1a ? "A" : "B";
         string date = DateTime.Now.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture);
-        cai("<?xpacket begin=\"\xEF\xBB\xBF\" id=\"W5M0MpCehiHzreSzNTczkc9d\"?>");
-        cai("<x:xmpmeta xmlns:x=\"adobe:ns:meta/\">");
-        cai("<rdf:RDF xmlns:rdf=\"http://www.w3.org/1999/02/22-rdf-syntax-ns#\">");
-        cai("<rdf:Description rdf:about=\"\" xmlns:pdfaid=\"http://www.aiim.org/pdfa/ns/id/\">");
-        cai("<pdfaid:part>1</pdfaid:part>");
-        cai("<pdfaid:conformance>" + conformance + "</pdfaid:conformance>");
-        cai("</rdf:Description>");
-        cai("<rdf:Description rdf:about=\"\" xmlns:xmp=\"http://ns.adobe.com/xap/1.0/\">");
-        cai("<xmp:CreateDate>" + date + "</xmp:CreateDate>");
-        cai("<xmp:ModifyDate>" + date + "</xmp:ModifyDate>");
-        cai("</rdf:Description>");
-        cai("</rdf:RDF>");
-        cai("</x:xmpmeta>");
-        cai("<?xpacket end=\"w\"?>");
+        WriteLine("<?xpacket begin=\"\xEF\xBB\xBF\" id=\"W5M0MpCehiHzreSzNTczkc9d\"?>");
+        WriteLine("<x:xmpmeta xmlns:x=\"adobe:ns:meta/\">");
+        WriteLine("<rdf:RDF xmlns:rdf=\"http://www.w3.org/1999/02/22-rdf-syntax-ns#\">");
+        WriteLine("<rdf:Description rdf:about=\"\" xmlns:pdfaid=\"http://www.aiim.org/pdfa/ns/id/\">");
+        WriteLine("<pdfaid:part>1</pdfaid:part>");
+        WriteLine("<pdfaid:conformance>" + conformance + "</pdfaid:conformance>");
+        WriteLine("</rdf:Description>");
+        WriteLine("<rdf:Description rdf:about=\"\" xmlns:xmp=\"http://ns.adobe.com/xap/1.0/\">");
+        WriteLine("<xmp:CreateDate>" + date + "</xmp:CreateDate>");
+        WriteLine("<xmp:ModifyDate>" + date + "</xmp:ModifyDate>");
+        WriteLine("</rdf:Description>");
+        WriteLine("</rdf:RDF>");
+        WriteLine("</x:xmpmeta>");
+        WriteLine("<?xpacket end=\"w\"?>");
     }
 
     internal override FilterDescriptor CreateFilter()

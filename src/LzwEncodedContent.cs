@@ -33,7 +33,7 @@ internal sealed class LzwEncodedContent : ContentStreamBuilder
 
 	internal override FilterDescriptor CreateFilter()
 	{
-		Aspose.Rendering.Pdf.PdfTextCompressionCore compression = SettingsProvider.rev().GetTextCompression();
+		Aspose.Rendering.Pdf.PdfTextCompressionCore compression = SettingsProvider.GetSaveOptions().GetTextCompression();
 		// Both an unset setting and Lzw select these options; any other setting falls back to the
 		// base filter.
 		if (compression == default(Aspose.Rendering.Pdf.PdfTextCompressionCore) || compression == Aspose.Rendering.Pdf.PdfTextCompressionCore.Lzw)

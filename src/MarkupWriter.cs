@@ -117,7 +117,7 @@ internal sealed class MarkupWriter
     /// </summary>
     internal void WriteElement(string name, DateTime value)
     {
-        this.WriteElement(name, NumberFormatter2.nwx(value));
+        this.WriteElement(name, NumberFormatter2.FormatDateTime(value));
     }
 
     /// <summary>

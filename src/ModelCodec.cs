@@ -92,31 +92,31 @@ internal sealed class ModelCodec {
 
 		byte[] result = new byte[size];
 		BitWriter2 writer = new BitWriter2(result);
-		writer.dwu(version);
-		writer.dwu((ushort)channels.Length);
-		writer.dwu((ushort)segments.Length);
+		writer.WriteInt16(version);
+		writer.WriteInt16((ushort)channels.Length);
+		writer.WriteInt16((ushort)segments.Length);
 		for (int s = 0; s < segments.Length; s++) {
 			ModelCodec.SegmentInfo segment = segments[s];
-			writer.dwu(segment.factorA);
-			writer.dwu(segment.factorB);
-			writer.dwu(segment.factorC);
-			writer.dwu(segment.factorD);
+			writer.WriteInt16(segment.factorA);
+			writer.WriteInt16(segment.factorB);
+			writer.WriteInt16(segment.factorC);
+			writer.WriteInt16(segment.factorD);
 		}
 
 		for (int s = 0; s < segmentValues.Length; s++) {
-			writer.dwu(segmentValues[s]);
+			writer.WriteInt16(segmentValues[s]);
 		}
 
 		for (int c = 0; c < channels.Length; c++) {
 			ModelCodec.ChannelData channel = channels[c];
-			writer.dwu(channel.pointCount);
-			writer.dwu(channel.startIndex);
-			writer.dwu(channel.endIndex);
+			writer.WriteInt16(channel.pointCount);
+			writer.WriteInt16(channel.startIndex);
+			writer.WriteInt16(channel.endIndex);
 			for (int p = 0; p < channel.points.Length; p++) {
 				ModelCodec.SegmentPoint point = channel.points[p];
-				writer.dwu(point.index);
-				writer.dwu(point.offsetX);
-				writer.dwu(point.offsetY);
+				writer.WriteInt16(point.index);
+				writer.WriteInt16(point.offsetX);
+				writer.WriteInt16(point.offsetY);
 			}
 		}
 

@@ -7,7 +7,7 @@ internal sealed class NativeHandleValue : AtomBase
 {
     private nint value;
 
-    public nint rsl()
+    public nint GetValue()
     {
         return value;
     }
@@ -19,7 +19,7 @@ internal sealed class NativeHandleValue : AtomBase
 
     public override object GetBoxedValue()
     {
-        return rsl();
+        return GetValue();
     }
 
     public override void SetBoxedValue(object boxed)

@@ -65,7 +65,7 @@ internal sealed class NativeIntValue : AtomBase
                 this.Value((nint)(int)((ByteValue)source).GetValue());
                 break;
             case 20:
-                this.Value((nint)(int)((CharValue)source).fug());
+                this.Value((nint)(int)((CharValue)source).GetValue());
                 break;
             case 2:
                 this.Value((nint)(long)((ShortAtom)source).kbk());
@@ -76,7 +76,7 @@ internal sealed class NativeIntValue : AtomBase
                 this.Value((nint)((DecimalValue)source).ccz());
                 break;
             case 11:
-                this.Value((nint)(long)((DateAtom)source).hvr());
+                this.Value((nint)(long)((DateAtom)source).GetValue());
                 break;
             case 5:
                 this.Value((nint)((SizeAtom)source).hyy());
@@ -94,7 +94,7 @@ internal sealed class NativeIntValue : AtomBase
                 this.Value((nint)(long)((DoubleValue)source).GetNumber());
                 break;
             case 17:
-                this.Value(((NativeHandleValue)source).rsl());
+                this.Value(((NativeHandleValue)source).GetValue());
                 break;
             default:
                 throw new ArgumentOutOfRangeException();

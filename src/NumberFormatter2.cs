@@ -39,7 +39,7 @@ internal static class NumberFormatter2
     /// <summary>
     /// Upper-case hexadecimal text of an integer, at least four digits (a 16-bit code).
     /// </summary>
-    public static string nxi(int value)
+    public static string FormatHex(int value)
     {
         return value.ToString("X4", CultureInfo.InvariantCulture);
     }
@@ -47,7 +47,7 @@ internal static class NumberFormatter2
     /// <summary>
     /// W3C date-time text of the moment in UTC.
     /// </summary>
-    public static string nwx(DateTime value)
+    public static string FormatDateTime(DateTime value)
     {
         return XmlConvert.ToString(value, XmlDateTimeSerializationMode.Utc);
     }

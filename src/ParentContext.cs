@@ -36,7 +36,7 @@ internal sealed class ParentContext
     /// <summary>
     /// Places the field's annotation on the page.
     /// </summary>
-    internal void cml(FontComponent item)
+    internal void AddAnnotation(FontComponent item)
     {
         annotations.Add(item);
     }

@@ -45,7 +45,7 @@ internal sealed class PathPlotter : ElementVisitor
     {
         // Only the figure start uses absolute coordinates. Later segments are deltas from the
         // point the target tracks.
-        target.hkq(ImageStreamHelper.dpp(newPt.X), ImageStreamHelper.dpp(newPt.Y));
+        target.MoveTo(ImageStreamHelper.dpp(newPt.X), ImageStreamHelper.dpp(newPt.Y));
     }
 
     /// <summary>
@@ -54,13 +54,13 @@ internal sealed class PathPlotter : ElementVisitor
     /// <param name="newPt">End point.</param>
     private void LineTo(PointF newPt)
     {
-        int newXDelta = ImageStreamHelper.dpp(newPt.X) - target.quu();
-        int newYDelta = ImageStreamHelper.dpp(newPt.Y) - target.quv();
+        int newXDelta = ImageStreamHelper.dpp(newPt.X) - target.GetCurrentX();
+        int newYDelta = ImageStreamHelper.dpp(newPt.Y) - target.GetCurrentY();
         // A segment that rounds to zero length in integer units is dropped.
         if ((newXDelta == 0) && (newYDelta == 0))
             return; // skipping zero-length segments
 
-        target.hkr(newXDelta, newYDelta);
+        target.WriteStraightEdge(newXDelta, newYDelta);
     }
 
     /// <summary>
@@ -79,7 +79,7 @@ internal sealed class PathPlotter : ElementVisitor
         int newYDelta = ImageStreamHelper.dpp(newPt.Y) - lastY;
 
         // adding segment
-        target.hkq(lastX - target.quu(), lastY - target.quv(), newXDelta, newYDelta);
+        target.WriteCurvedEdge(lastX - target.GetCurrentX(), lastY - target.GetCurrentY(), newXDelta, newYDelta);
     }
 
     /// <summary>
@@ -89,9 +89,9 @@ internal sealed class PathPlotter : ElementVisitor
     {
         // Closing adds a line back to the figure start, even when the current point already sits
         // there.
-        target.hkr(
-            ImageStreamHelper.dpp(startPoint.X) - target.quu(),
-            ImageStreamHelper.dpp(startPoint.Y) - target.quv());
+        target.WriteStraightEdge(
+            ImageStreamHelper.dpp(startPoint.X) - target.GetCurrentX(),
+            ImageStreamHelper.dpp(startPoint.Y) - target.GetCurrentY());
     }
 
     public override void Enter(BezierSegment mo)

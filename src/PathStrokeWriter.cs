@@ -45,13 +45,13 @@ internal sealed class PathStrokeWriter
     internal void WriteStrokeStyle(StrokeStyle a)
     {
         this.WriteBrushFill(a.GetBrush(), true);
-        context.rfd().SetLineWidth(a.GetWidth(), builder);
+        context.GetStateWriter().SetLineWidth(a.GetWidth(), builder);
         int num1 = GetLineCapCode(a);
-        context.rfd().SetLineCapStyle(num1, builder);
+        context.GetStateWriter().SetLineCapStyle(num1, builder);
         int val = GetLineJoinCode(a);
-        context.rfd().SetLineJoinStyle(val, builder);
+        context.GetStateWriter().SetLineJoinStyle(val, builder);
         if (a.pjs() == System.Drawing.Drawing2D.LineJoin.MiterClipped)
-            context.rfd().SetMiterLimit(a.pjx(), builder);
+            context.GetStateWriter().SetMiterLimit(a.pjx(), builder);
         if (a.pjv() != System.Drawing.Drawing2D.DashStyle.Solid)
         {
             int val1 = 0;
@@ -60,7 +60,7 @@ internal sealed class PathStrokeWriter
             if (num1 == 0)
             {
                 val1 = GetDashCapCode(a);
-                context.rfd().SetLineCapStyle(val1, builder);
+                context.GetStateWriter().SetLineCapStyle(val1, builder);
             }
             // When the caps are round or square, dashes are lengthened and gaps shortened to make
             // room for the cap extending past each dash end.
@@ -88,8 +88,8 @@ internal sealed class PathStrokeWriter
             return;
         }
         RasterBrushPattern patternBrush = this.resources.nyq(source);
-        this.context.rfd().SetPaintColor(PaintColor.GetPattern(), flag, this.builder);
-        this.builder.cai(StringTable.Lookup(-823310568), patternBrush.GetResourceName(), flag ? StringTable.Lookup(-823310425) : StringTable.Lookup(-823310419));
+        this.context.GetStateWriter().SetPaintColor(PaintColor.GetPattern(), flag, this.builder);
+        this.builder.WriteLineFormat(StringTable.Lookup(-823310568), patternBrush.GetResourceName(), flag ? StringTable.Lookup(-823310425) : StringTable.Lookup(-823310419));
     }
 
     private void WriteSolidFill(BrushSource brush, bool flag)
@@ -101,14 +101,14 @@ internal sealed class PathStrokeWriter
         {
             color = Color2.hua(color, new Color2(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue));
         }
-        this.context.rfd().SetColorWithAlpha(color, flag, this.builder);
+        this.context.GetStateWriter().SetColorWithAlpha(color, flag, this.builder);
     }
 
     internal void WriteImage(byte[] imageData, ImageData imageFormat, System.Drawing.RectangleF baseRect, ImageInterpolation interpolationMode, bool flag)
     {
         // The state save and restore around the matrix keep the image placement out of the drawing
         // that follows.
-        this.context.rfd().SaveState(this.builder);
+        this.context.GetStateWriter().SaveState(this.builder);
         AffineMatrix2 valMatrix;
         // With flag set, the image is flipped vertically by a negative height scale and moved up
         // by its height, so the rectangle it fills stays the same.
@@ -116,10 +116,10 @@ internal sealed class PathStrokeWriter
             valMatrix = new AffineMatrix2(baseRect.Width, 0f, 0f, -baseRect.Height, baseRect.X, baseRect.Y + baseRect.Height);
         else
             valMatrix = new AffineMatrix2(baseRect.Width, 0f, 0f, baseRect.Height, baseRect.X, baseRect.Y);
-        this.context.rfd().ApplyTransform(valMatrix, this.builder);
+        this.context.GetStateWriter().ApplyTransform(valMatrix, this.builder);
         NamedPdfImage imageBrush = this.resources.nyq(imageData, imageFormat, interpolationMode);
-        this.builder.cai(StringTable.Lookup(-823311271), imageBrush.GetResourceName());
-        this.context.rfd().RestoreState(this.builder);
+        this.builder.WriteLineFormat(StringTable.Lookup(-823311271), imageBrush.GetResourceName());
+        this.context.GetStateWriter().RestoreState(this.builder);
     }
 
     /// <summary>

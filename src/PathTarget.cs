@@ -18,7 +18,7 @@ internal sealed class PathTarget
     /// <summary>
     /// X of the current point.
     /// </summary>
-    public int quu()
+    public int GetCurrentX()
     {
         return currentX;
     }
@@ -26,7 +26,7 @@ internal sealed class PathTarget
     /// <summary>
     /// Y of the current point.
     /// </summary>
-    public int quv()
+    public int GetCurrentY()
     {
         return currentY;
     }
@@ -34,7 +34,7 @@ internal sealed class PathTarget
     /// <summary>
     /// Selects the first fill style for the edges that follow.
     /// </summary>
-    public void hks()
+    public void SelectFillStyle()
     {
         WriteStyleChange(false, false, true, false);
         context.Output().WriteValue(1, 1, false);
@@ -43,7 +43,7 @@ internal sealed class PathTarget
     /// <summary>
     /// Selects the first line style for the edges that follow.
     /// </summary>
-    public void hkr()
+    public void SelectLineStyle()
     {
         WriteStyleChange(false, true, false, false);
         context.Output().WriteValue(1, 1, false);
@@ -52,7 +52,7 @@ internal sealed class PathTarget
     /// <summary>
     /// Moves the current point to an absolute position, starting a new figure.
     /// </summary>
-    public void hkq(int x, int y)
+    public void MoveTo(int x, int y)
     {
         ChunkStreamWriter output = context.Output();
         WriteStyleChange(false, false, false, true);
@@ -67,7 +67,7 @@ internal sealed class PathTarget
     /// <summary>
     /// A straight edge by the given deltas, always in the general form that carries both.
     /// </summary>
-    public void hkr(int deltaX, int deltaY)
+    public void WriteStraightEdge(int deltaX, int deltaY)
     {
         ChunkStreamWriter output = context.Output();
         int bitCount = EdgeBitCount(deltaX, deltaY);
@@ -85,7 +85,7 @@ internal sealed class PathTarget
     /// A quadratic curve: the control point relative to the current point, then the end point
     /// relative to the control point.
     /// </summary>
-    public void hkq(int controlDeltaX, int controlDeltaY, int anchorDeltaX, int anchorDeltaY)
+    public void WriteCurvedEdge(int controlDeltaX, int controlDeltaY, int anchorDeltaX, int anchorDeltaY)
     {
         ChunkStreamWriter output = context.Output();
         int bitCount = System.Math.Max(EdgeBitCount(controlDeltaX, controlDeltaY), EdgeBitCount(anchorDeltaX, anchorDeltaY));
@@ -103,7 +103,7 @@ internal sealed class PathTarget
     /// <summary>
     /// Ends the outline and pads it to a whole byte, so the next shape starts on a byte.
     /// </summary>
-    public void hkq()
+    public void WriteEndRecord()
     {
         ChunkStreamWriter output = context.Output();
         output.WriteValue(0, 6, false);

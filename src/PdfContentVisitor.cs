@@ -27,7 +27,7 @@ internal sealed class PdfContentVisitor : ElementVisitor
         this.page = page;
         context = document.GetContext();
         this.builder = builder;
-        state = context.rfd();
+        state = context.GetStateWriter();
         opacities.Push(1f);
     }
 
@@ -87,11 +87,11 @@ internal sealed class PdfContentVisitor : ElementVisitor
             WritePath(outline);
             bool evenOdd = outline.FillMode == FillMode.Alternate;
             if (fill && stroke)
-                builder.cai(evenOdd ? "B*" : "B");
+                builder.WriteLine(evenOdd ? "B*" : "B");
             else if (fill)
-                builder.cai(evenOdd ? "f*" : "f");
+                builder.WriteLine(evenOdd ? "f*" : "f");
             else
-                builder.cai("S");
+                builder.WriteLine("S");
             state.RestoreState(builder);
         }
     }
@@ -129,21 +129,21 @@ internal sealed class PdfContentVisitor : ElementVisitor
         FontInfo info = textBlock.GetContainer();
         if (info == null || info.GetSize() < 0.1f || string.IsNullOrEmpty(textBlock.GetText()) || !CanFill(textBlock.GetStartNode()))
             return;
-        StyledFontBase font = context.GetResources().nyq(info, false, context.rev().GetRenderFlags());
+        StyledFontBase font = context.GetResources().nyq(info, false, context.GetSaveOptions().GetRenderFlags());
         Aspose.Xps.FontSubsetElement subset = font as Aspose.Xps.FontSubsetElement;
         if (subset == null)
             return;
         state.SaveState(builder);
         ApplyTransformAndClip(textBlock.GetFillStyle(), textBlock.GetLineStyle());
         SetFill(textBlock.GetStartNode());
-        builder.cai("BT");
+        builder.WriteLine("BT");
         state.SetFontAndSize(font, info.GetSize(), builder);
         PointF origin = textBlock.GetLocation();
-        builder.cai("1 0 0 -1 " + Point(origin) + " Tm");
+        builder.WriteLine("1 0 0 -1 " + Point(origin) + " Tm");
         builder.cah("<");
         subset.ScanText(textBlock.GetText(), new NumberFormatter(builder.GetStream()));
-        builder.cai("> Tj");
-        builder.cai("ET");
+        builder.WriteLine("> Tj");
+        builder.WriteLine("ET");
         state.RestoreState(builder);
     }
 
@@ -181,13 +181,13 @@ internal sealed class PdfContentVisitor : ElementVisitor
             ShadingPattern entry = context.GetResources().CreateStateEntry();
             entry.SetFillAlpha(opacities.Peek());
             entry.SetStrokeAlpha(opacities.Peek());
-            builder.cai(entry.GetName() + " gs");
+            builder.WriteLine(entry.GetName() + " gs");
         }
         RectangleF area = tile.quk();
         // The image fills the unit square with its first row at the top; the page's y axis points
         // down, so the square is flipped into the rectangle.
         builder.WriteMatrix(new AffineMatrix2(area.Width, 0f, 0f, -area.Height, area.X, area.Y + area.Height), "cm");
-        builder.cai(name + " Do");
+        builder.WriteLine(name + " Do");
         state.RestoreState(builder);
     }
 
@@ -289,7 +289,7 @@ internal sealed class PdfContentVisitor : ElementVisitor
                 for (int i = 0; i < pattern.Length; i++)
                     pattern[i] *= unit;
                 builder.cah(pattern);
-                builder.cai(" " + NumberFormatter.FormatNumber(pen.DashOffset * unit) + " d");
+                builder.WriteLine(" " + NumberFormatter.FormatNumber(pen.DashOffset * unit) + " d");
             }
         }
     }
@@ -310,7 +310,7 @@ internal sealed class PdfContentVisitor : ElementVisitor
                 clip.Render(recorder);
                 GraphicsPath path = recorder.kyv();
                 WritePath(path);
-                builder.cai(path.FillMode == FillMode.Alternate ? "W* n" : "W n");
+                builder.WriteLine(path.FillMode == FillMode.Alternate ? "W* n" : "W n");
             }
         }
     }
@@ -329,19 +329,19 @@ internal sealed class PdfContentVisitor : ElementVisitor
             int type = types[i] & (int)PathPointType.PathTypeMask;
             if (type == (int)PathPointType.Start)
             {
-                builder.cai(Point(points[i]) + " m");
+                builder.WriteLine(Point(points[i]) + " m");
             }
             else if (type == (int)PathPointType.Bezier && i + 2 < points.Length)
             {
-                builder.cai(Point(points[i]) + " " + Point(points[i + 1]) + " " + Point(points[i + 2]) + " c");
+                builder.WriteLine(Point(points[i]) + " " + Point(points[i + 1]) + " " + Point(points[i + 2]) + " c");
                 i += 2;
             }
             else
             {
-                builder.cai(Point(points[i]) + " l");
+                builder.WriteLine(Point(points[i]) + " l");
             }
             if ((types[i] & (int)PathPointType.CloseSubpath) != 0)
-                builder.cai("h");
+                builder.WriteLine("h");
         }
     }
 

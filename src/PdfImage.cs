@@ -31,7 +31,7 @@ internal sealed class PdfImage : ContentStreamBuilder
     /// </summary>
     internal static PdfImage Create(DocumentContext3 context, Bitmap bitmap)
     {
-        NativeSaveOptions options = context.rev();
+        NativeSaveOptions options = context.GetSaveOptions();
         int width = bitmap.Width;
         int height = bitmap.Height;
         byte[] rgb = new byte[width * height * 3];

@@ -70,7 +70,7 @@ internal sealed class PostTable : FontComponent
     /// </summary>
     private void AddItem(RenderableElement item)
     {
-        item.GetOwner().cml(item);
+        item.GetOwner().AddAnnotation(item);
         if (this.items.ContainsKey(item.GetDisplayName()))
         {
             throw new System.ArgumentException(StringTable.Lookup(-823297128));
@@ -95,7 +95,7 @@ internal sealed class PostTable : FontComponent
     }
     internal StyledFontBase AddReference(FontInfo info)
     {
-        StyledFontBase font = SettingsProvider.GetResources().nyq(info, true, izz().rev().GetRenderFlags());
+        StyledFontBase font = SettingsProvider.GetResources().nyq(info, true, izz().GetSaveOptions().GetRenderFlags());
         // Fonts are keyed by the same value used in their section entry. Adding a font with the
         // same key replaces the earlier one instead of throwing.
         this.fonts[font.GetName()] = font;

@@ -29,8 +29,8 @@ internal sealed class RasterBrushPattern : ContentStreamBuilder
             }
             image = PdfImage.Create(context, bitmap);
         }
-        cai(NumberFormatter.FormatNumber(size.Width) + " 0 0 " + NumberFormatter.FormatNumber(size.Height) + " 0 0 cm");
-        cai("/Im Do");
+        WriteLine(NumberFormatter.FormatNumber(size.Width) + " 0 0 " + NumberFormatter.FormatNumber(size.Height) + " 0 0 cm");
+        WriteLine("/Im Do");
         name = context.GetResources().AddPattern(this);
     }
 

@@ -9,7 +9,7 @@ internal static class RelationshipTargetValidator
     /// Every relationship inside the package, of the package itself and of each part, must point
     /// to a part the package holds; external targets are accepted only when allowed.
     /// </summary>
-    internal static void lwe(PackageSource package, bool allowExternal)
+    internal static void Validate(PackageSource package, bool allowExternal)
     {
         Check(package, package.phz(), allowExternal);
         foreach (TicketOptions part in package.phy())

@@ -95,7 +95,7 @@ internal abstract class RenderableElement : FontComponent
     /// </summary>
     protected string DescribeElement(FontInfo font, Color2 color)
     {
-        StyledFontBase resource = SettingsProvider.GetResources().nyq(font, true, SettingsProvider.rev().GetRenderFlags());
+        StyledFontBase resource = SettingsProvider.GetResources().nyq(font, true, SettingsProvider.GetSaveOptions().GetRenderFlags());
         return resource.GetName() + " " + NumberFormatter.FormatNumber(font.GetSize()) + " Tf " + NumberFormatter.FormatColor(color) + " rg";
     }
 
@@ -104,7 +104,7 @@ internal abstract class RenderableElement : FontComponent
     /// </summary>
     protected StyledFontBase WriteReference(NumberFormatter formatter, FontInfo font)
     {
-        StyledFontBase resource = SettingsProvider.GetResources().nyq(font, true, SettingsProvider.rev().GetRenderFlags());
+        StyledFontBase resource = SettingsProvider.GetResources().nyq(font, true, SettingsProvider.GetSaveOptions().GetRenderFlags());
         formatter.Write(resource.GetName() + " " + NumberFormatter.FormatNumber(font.GetSize()) + " Tf\n");
         return resource;
     }

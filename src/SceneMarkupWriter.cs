@@ -210,7 +210,7 @@ internal sealed class SceneMarkupWriter
     private void WriteImageBrush(ImageBrush brush)
     {
         StartElement(StringTable.Lookup(-823214875));
-        Write(StringTable.Lookup(-823214469), owner.Context().Add(brush.kgj()));
+        Write(StringTable.Lookup(-823214469), owner.Context().Add(brush.GetImageData()));
         if (brush.GetTransform() != null)
         {
             Write(StringTable.Lookup(-823304316), brush.GetTransform());

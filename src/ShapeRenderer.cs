@@ -48,11 +48,11 @@ internal sealed class ShapeRenderer : ContentWriter2
         PathTarget f = new PathTarget(this.Context());
         // The begin calls must come before the plotter visits the path, and hkq closes the path
         // after it.
-        f.hkr();
-        f.hks();
+        f.SelectLineStyle();
+        f.SelectFillStyle();
         PathPlotter h = new PathPlotter(this.Context());
         h.Accept(paramVisualBrush);
-        f.hkq();
+        f.WriteEndRecord();
 
         // The block is closed with chunk kind 83, which fixes the length prefix written at
         // BeginBlock.

@@ -4,8 +4,8 @@ using System.Xml;
 
 /// <summary>
 /// Walks the elements of an XML document for a parser: attributes are read on the current element,
-/// <see cref="hiu(string)"/> steps through the child elements of an open element and
-/// <see cref="hiu()"/> skips the current element whole.
+/// <see cref="MoveToNextChild(string)"/> steps through the child elements of an open element and
+/// <see cref="SkipElement()"/> skips the current element whole.
 /// </summary>
 internal sealed class TokenReader2
 {
@@ -18,7 +18,7 @@ internal sealed class TokenReader2
   /// </summary>
   private readonly Stack<KeyValuePair<string, int>> open = new Stack<KeyValuePair<string, int>>();
   /// <summary>
-  /// Whether the reader stands on a child element handed out by <see cref="hiu(string)"/>
+  /// Whether the reader stands on a child element handed out by <see cref="MoveToNextChild(string)"/>
   /// that the caller has neither entered nor skipped.
   /// </summary>
   private bool pending;
@@ -35,7 +35,7 @@ internal sealed class TokenReader2
   /// <summary>
   /// Gets the local name of the current element.
   /// </summary>
-  internal string hix()
+  internal string GetLocalName()
   {
     this.reader.MoveToContent();
     return this.reader.LocalName;
@@ -48,7 +48,7 @@ internal sealed class TokenReader2
   /// <param name="name">Local name of the element whose children are walked.</param>
   /// <returns>True when the reader stands on a child; false once the element has ended
   /// (the reader is then past its end).</returns>
-  internal bool hiu(string name)
+  internal bool MoveToNextChild(string name)
   {
     if (this.IsOpen(name))
     {
@@ -87,7 +87,7 @@ internal sealed class TokenReader2
   /// <summary>
   /// Skips the current element with everything in it.
   /// </summary>
-  internal void hiu()
+  internal void SkipElement()
   {
     this.reader.Skip();
     this.pending = false;

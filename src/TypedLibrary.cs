@@ -81,9 +81,9 @@ internal sealed class TypedLibrary
             for (int i = 0; i < this.entries.Count; ++i)
             {
                 LibraryEntry item = this.entries[i];
-                binaryWriter.Write(item.qwa().ToByteArray());
+                binaryWriter.Write(item.GetId().ToByteArray());
                 binaryWriter.Write(num + (int)memoryStream.Length);
-                byte[] dataToBin = item.hxk();
+                byte[] dataToBin = item.GetData();
                 memoryStream.Write(dataToBin, 0, dataToBin.Length);
             }
             stream.Write(memoryStream.GetBuffer(), 0, (int)memoryStream.Length);

@@ -32,7 +32,7 @@ internal sealed class XpsSaveWriter : SaveVisitorBase
   {
     this.context.mgi();
     PackageRelationshipWriter.AddDocumentSequenceRelationship(this.resources, false);
-    RelationshipTargetValidator.lwe(this.resources, false);
+    RelationshipTargetValidator.Validate(this.resources, false);
   }
 
   internal override void FinishSave()
@@ -41,7 +41,7 @@ internal sealed class XpsSaveWriter : SaveVisitorBase
 
   internal override void Cleanup()
   {
-    this.document.GetContext().ixh();
+    this.document.GetContext().ClearRegisteredPages();
   }
 
   internal override void VisitEnter(PageDocument a)
@@ -238,8 +238,8 @@ internal sealed class XpsSaveWriter : SaveVisitorBase
       {
         this.document.SelectActivePage(idx + 1);
 
-        this.cfv().ixc(ElementOptions.Resources);
-        this.cfv().ixc(ElementOptions.Content);
+        this.cfv().RegisterCurrentPage(ElementOptions.Resources);
+        this.cfv().RegisterCurrentPage(ElementOptions.Content);
 
         this.context.mgf();
         pageCount++;

@@ -14,7 +14,7 @@ namespace Aspose.Xps
         /// </summary>
         public ElementBuilder ParseElement(TokenReader2 tokenReader)
         {
-            if (tokenReader.hix() != StringTable.Lookup(-823302650))
+            if (tokenReader.GetLocalName() != StringTable.Lookup(-823302650))
             {
                 return null;
             }
@@ -29,7 +29,7 @@ namespace Aspose.Xps
 
         public ElementWriter ParseWriterElement(TokenReader2 tokenReader)
         {
-            if (tokenReader.hix() != StringTable.Lookup(-823302650))
+            if (tokenReader.GetLocalName() != StringTable.Lookup(-823302650))
             {
                 return null;
             }
@@ -48,9 +48,9 @@ namespace Aspose.Xps
         {
             ReadAttributes(element);
             // Loops until the enclosing element closes; each pass handles one child element.
-            while (reader.hiu(StringTable.Lookup(-823302650)))
+            while (reader.MoveToNextChild(StringTable.Lookup(-823302650)))
             {
-                string name = reader.hix();
+                string name = reader.GetLocalName();
                 if (name == StringTable.Lookup(-823298174))
                 {
                     ReadPrimaryValues(element);
@@ -77,7 +77,7 @@ namespace Aspose.Xps
 
                 // Unknown children are skipped whole so the loop stays aligned with the element
                 // structure.
-                reader.hiu();
+                reader.SkipElement();
             }
         }
 
@@ -87,9 +87,9 @@ namespace Aspose.Xps
         private void ParseChildren(ElementWriter element)
         {
             ReadAttributes(element);
-            while (reader.hiu(StringTable.Lookup(-823302650)))
+            while (reader.MoveToNextChild(StringTable.Lookup(-823302650)))
             {
-                string name = reader.hix();
+                string name = reader.GetLocalName();
                 if (name == StringTable.Lookup(-823298174))
                 {
                     ReadPrimaryValues(element);
@@ -101,7 +101,7 @@ namespace Aspose.Xps
                     continue;
                 }
 
-                reader.hiu();
+                reader.SkipElement();
             }
         }
 

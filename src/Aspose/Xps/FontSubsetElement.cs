@@ -20,7 +20,7 @@ namespace Aspose.Xps
             this.SetOutlined(BitFlags.HasFlags((int)flags, 4));
             displayName = BuildDisplayName();
             // The third argument is true only for non-outlined fonts under PDF 1.5 compliance.
-            encoder = new CharacterCodeEncoder(fontMetrics, IsOutlined(), !IsOutlined() && context.rev().GetCompliance() == Aspose.Rendering.Pdf.PdfComplianceCore.Pdf15);
+            encoder = new CharacterCodeEncoder(fontMetrics, IsOutlined(), !IsOutlined() && context.GetSaveOptions().GetCompliance() == Aspose.Rendering.Pdf.PdfComplianceCore.Pdf15);
             // Encodes 'A' ahead of any text so the subset always holds at least one code.
             encoder.mvg('A');
         }
@@ -62,7 +62,7 @@ namespace Aspose.Xps
                 {
                     builder.cah(StringTable.Lookup(-823263761));
                     builder.cah(code);
-                    builder.caj(StringTable.Lookup(-823263769));
+                    builder.WriteToken(StringTable.Lookup(-823263769));
 
                     if (adjustments != null)
                     {
@@ -70,7 +70,7 @@ namespace Aspose.Xps
                         // int.MinValue marks "no adjustment" and writes a fixed token; other
                         // values are subtracted from the glyph's advance before conversion to
                         // units.
-                        builder.caj(adjustments[index] == int.MinValue ? StringTable.Lookup(-823350404) : this.ToUnits(glyph.Height() - adjustments[index]).ToString());
+                        builder.WriteToken(adjustments[index] == int.MinValue ? StringTable.Lookup(-823350404) : this.ToUnits(glyph.Height() - adjustments[index]).ToString());
                     }
                 }
 
@@ -157,27 +157,27 @@ namespace Aspose.Xps
 
         private void WriteCMap(ContentWriter writer)
         {
-            contentBuilder.cai(StringTable.Lookup(-823307887));
-            contentBuilder.cai(StringTable.Lookup(-823307862));
-            contentBuilder.cai(StringTable.Lookup(-823306666));
-            contentBuilder.cai(StringTable.Lookup(-823306682));
-            contentBuilder.cai(StringTable.Lookup(-823306643));
-            contentBuilder.cai(StringTable.Lookup(-823306730));
-            contentBuilder.cai(StringTable.Lookup(-823306692));
-            contentBuilder.cai(StringTable.Lookup(-823306712));
-            contentBuilder.cai(StringTable.Lookup(-823306529));
-            contentBuilder.cai(StringTable.Lookup(-823306505));
-            contentBuilder.cai(StringTable.Lookup(-823306595));
-            contentBuilder.cai(StringTable.Lookup(-823306623));
-            contentBuilder.cai(StringTable.Lookup(-823306574));
+            contentBuilder.WriteLine(StringTable.Lookup(-823307887));
+            contentBuilder.WriteLine(StringTable.Lookup(-823307862));
+            contentBuilder.WriteLine(StringTable.Lookup(-823306666));
+            contentBuilder.WriteLine(StringTable.Lookup(-823306682));
+            contentBuilder.WriteLine(StringTable.Lookup(-823306643));
+            contentBuilder.WriteLine(StringTable.Lookup(-823306730));
+            contentBuilder.WriteLine(StringTable.Lookup(-823306692));
+            contentBuilder.WriteLine(StringTable.Lookup(-823306712));
+            contentBuilder.WriteLine(StringTable.Lookup(-823306529));
+            contentBuilder.WriteLine(StringTable.Lookup(-823306505));
+            contentBuilder.WriteLine(StringTable.Lookup(-823306595));
+            contentBuilder.WriteLine(StringTable.Lookup(-823306623));
+            contentBuilder.WriteLine(StringTable.Lookup(-823306574));
             // Mappings must sit between the fixed header and trailer lines of the stream.
             WriteCodeMappings();
-            contentBuilder.cai(StringTable.Lookup(-823306406));
-            contentBuilder.cai(StringTable.Lookup(-823306424));
+            contentBuilder.WriteLine(StringTable.Lookup(-823306406));
+            contentBuilder.WriteLine(StringTable.Lookup(-823306424));
             // The same closing line is written twice on purpose, each one ending a level of
             // nesting opened earlier.
-            contentBuilder.cai(StringTable.Lookup(-823274881));
-            contentBuilder.cai(StringTable.Lookup(-823274881));
+            contentBuilder.WriteLine(StringTable.Lookup(-823274881));
+            contentBuilder.WriteLine(StringTable.Lookup(-823274881));
             contentBuilder.WriteTo(writer);
         }
 
@@ -185,15 +185,15 @@ namespace Aspose.Xps
         {
             SortedKeyValueList codeMap = BuildCodeMap();
             // The count written first must equal the number of entries that follow.
-            contentBuilder.cah(StringTable.Lookup(-823306476), NumberFormatter2.nwy(codeMap.GetCount()));
+            contentBuilder.WriteFormat(StringTable.Lookup(-823306476), NumberFormatter2.nwy(codeMap.GetCount()));
             for (int index = 0; index < codeMap.GetCount(); index++)
             {
                 int code = codeMap.GetKeyAt(index);
                 int character = (int)codeMap.GetValueAt(index);
-                contentBuilder.cah(StringTable.Lookup(-823306494), NumberFormatter2.nxi(code), NumberFormatter2.nxi(character));
+                contentBuilder.cah(StringTable.Lookup(-823306494), NumberFormatter2.FormatHex(code), NumberFormatter2.FormatHex(character));
             }
 
-            contentBuilder.cai(StringTable.Lookup(-823306451));
+            contentBuilder.WriteLine(StringTable.Lookup(-823306451));
         }
 
         /// <summary>
