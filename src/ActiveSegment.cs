@@ -20,7 +20,7 @@ internal abstract class ActiveSegment : SegmentNode
     /// <summary>
     /// Adds a step at the end of the segment. Steps are measured glyphs.
     /// </summary>
-    public void ede(LayoutStep step)
+    public void AddStep(LayoutStep step)
     {
         GlyphBase glyph = (GlyphBase)step;
         glyph.SetOffset(x + GetWidth());

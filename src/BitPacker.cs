@@ -15,7 +15,7 @@ internal sealed class BitPacker
     /// <summary>
     /// Appends one value.
     /// </summary>
-    public void ccr(int value)
+    public void WriteValue(int value)
     {
         int magnitude = value < 0 ? -value : value;
         for (int i = 0; i < magnitude; i++)
@@ -32,7 +32,7 @@ internal sealed class BitPacker
     /// <summary>
     /// Writes out the last partial byte, its unused low bits left at zero.
     /// </summary>
-    public void ccq()
+    public void Flush()
     {
         bits.Flush();
     }
@@ -40,7 +40,7 @@ internal sealed class BitPacker
     /// <summary>
     /// The bytes packed so far.
     /// </summary>
-    public byte[] phh()
+    public byte[] ToByteArray()
     {
         return bits.ToByteArray();
     }

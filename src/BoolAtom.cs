@@ -7,7 +7,7 @@ internal sealed class BoolAtom : AtomBase
 {
     private long value;
 
-    public long hnt()
+    public long GetValue()
     {
         return value;
     }
@@ -19,7 +19,7 @@ internal sealed class BoolAtom : AtomBase
 
     public override object GetBoxedValue()
     {
-        return hnt();
+        return GetValue();
     }
 
     public override void SetBoxedValue(object boxed)

@@ -166,7 +166,7 @@ internal class CffFont : FontFile3
     /// </summary>
     public override int GetGlyphCount()
     {
-        return GetCharStringIndex().koj().GetCount();
+        return GetCharStringIndex().GetCharStrings().GetCount();
     }
 
     public override IGlyphLoader GetGlyphLoader()
@@ -259,7 +259,7 @@ internal class CffFont : FontFile3
         // falls back to the default style.
         if (alternateStyles != null && alternateStyles.Length != 0)
         {
-            byte styleIndex = GetCharStringIndex().rlf().mhe(index);
+            byte styleIndex = GetCharStringIndex().GetFdSelect().mhe(index);
             if (styleIndex < alternateStyles.Length)
             {
                 style = alternateStyles[styleIndex];
@@ -270,7 +270,7 @@ internal class CffFont : FontFile3
 
         int start;
         int length;
-        charStrings.koj().enu(index, out start, out length);
+        charStrings.GetCharStrings().enu(index, out start, out length);
 
         // The processor always uses the default style's data, even when the glyph uses an
         // alternate style.
@@ -280,17 +280,17 @@ internal class CffFont : FontFile3
         processor.SetContext(builder);
         // The style's default width is set before the charstring runs, so the charstring can
         // change it.
-        builder.GetPen().lra(width);
+        builder.GetPen().SetAdvanceWidth(width);
 
-        processor.Accept(new GlyphRange(charStrings.koj().GetData(), start, length));
+        processor.Accept(new GlyphRange(charStrings.GetCharStrings().GetData(), start, length));
         return result;
     }
 
     public override CodePoint[] GetAllGlyphs()
     {
-        CodePoint[] glyphs = new CodePoint[charStrings.koj().GetCount()];
+        CodePoint[] glyphs = new CodePoint[charStrings.GetCharStrings().GetCount()];
         int count = 0;
-        for (int i = 0; i < charStrings.koj().GetCount(); i++)
+        for (int i = 0; i < charStrings.GetCharStrings().GetCount(); i++)
         {
             glyphs[count] = new CodePointRange(i);
             count++;
@@ -357,7 +357,7 @@ internal class CffFont : FontFile3
     /// </summary>
     public ushort[] GetCodePoints()
     {
-        return charStrings.rlh().GetIdsByGlyph();
+        return charStrings.GetCharset().GetIdsByGlyph();
     }
 
     /// <summary>
@@ -366,11 +366,11 @@ internal class CffFont : FontFile3
     public double GetGlyphWidth(int glyphIndex)
     {
         // An index out of range returns -1 instead of throwing.
-        if (glyphIndex < 0 || charStrings.rlh().GetGlyphsById().Length <= glyphIndex)
+        if (glyphIndex < 0 || charStrings.GetCharset().GetGlyphsById().Length <= glyphIndex)
         {
             return -1d;
         }
 
-        return GetGlyphByIndex((int)charStrings.rlh().GetGlyphsById()[glyphIndex]).OffsetXValue();
+        return GetGlyphByIndex((int)charStrings.GetCharset().GetGlyphsById()[glyphIndex]).OffsetXValue();
     }
 }

@@ -17,7 +17,7 @@ internal sealed class CffIndexBuilder
     /// <summary>
     /// Adds an item after the ones added so far.
     /// </summary>
-    public void mtj(byte[] item)
+    public void AddItem(byte[] item)
     {
         items.Add(item);
     }
@@ -25,7 +25,7 @@ internal sealed class CffIndexBuilder
     /// <summary>
     /// The index block of the items added so far.
     /// </summary>
-    public RowData mtj()
+    public RowData Build()
     {
         int[] offsets = new int[items.Count + 1];
         int total = 0;

@@ -25,7 +25,7 @@ internal abstract class CharMapBase3
     /// <summary>
     /// Platform ID of the subtable.
     /// </summary>
-    public ushort qgx()
+    public ushort GetPlatformId()
     {
         return platformId;
     }
@@ -33,7 +33,7 @@ internal abstract class CharMapBase3
     /// <summary>
     /// Encoding ID of the subtable.
     /// </summary>
-    public ushort fmh()
+    public ushort GetEncodingId()
     {
         return encodingId;
     }
@@ -41,7 +41,7 @@ internal abstract class CharMapBase3
     /// <summary>
     /// The 'cmap' table that holds the subtable.
     /// </summary>
-    internal Header fmg()
+    internal Header GetOwnerTable()
     {
         return owner;
     }
@@ -127,7 +127,7 @@ internal abstract class CharMapBase3
     /// True for the pairs whose codes are UTF-16 code units: platform 0, and platform 3 with
     /// encoding 0 (symbol), 1 (BMP) or 10 (full repertoire).
     /// </summary>
-    protected bool qgy()
+    protected bool IsUnicodeEncoding()
     {
         return CharMapBase.IsUnicodePair(platformId, encodingId);
     }
@@ -136,7 +136,7 @@ internal abstract class CharMapBase3
     /// The character's bytes in the code page of the platform and encoding pair: one byte for a
     /// single-byte code, two (lead byte first) for a double-byte one.
     /// </summary>
-    protected byte[] fmg(char character)
+    protected byte[] GetCharacterBytes(char character)
     {
         if (encoding == null)
         {

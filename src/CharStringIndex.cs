@@ -16,7 +16,7 @@ internal sealed class CharStringIndex
     /// <summary>
     /// The charstrings index: one charstring per glyph.
     /// </summary>
-    public RowData koj()
+    public RowData GetCharStrings()
     {
         return charStrings;
     }
@@ -24,12 +24,12 @@ internal sealed class CharStringIndex
     /// <summary>
     /// The font dictionary selector.
     /// </summary>
-    public TableSink rlf()
+    public TableSink GetFdSelect()
     {
         return selector;
     }
 
-    public CffCharset rlh()
+    public CffCharset GetCharset()
     {
         return charset;
     }

@@ -68,8 +68,8 @@ internal sealed class CharacterMap : CharMapBase3 {
         GlyphRange bitmap;
         byte secondChar;
         byte[] bufc = System.BitConverter.GetBytes((short)a);
-        if (!qgy()) {
-            bufc = fmg(a);
+        if (!IsUnicodeEncoding()) {
+            bufc = GetCharacterBytes(a);
         }
         byte ch = bufc[0];
         int arrayIndex;

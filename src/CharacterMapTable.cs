@@ -247,7 +247,7 @@ internal sealed partial class CharacterMapTable : FontOptions
         for (int i = 0; i < records.Length; i++)
         {
             // This call has to run before Length and Data are read below.
-            records[i].iba();
+            records[i].Serialize();
             writer.WriteUInt16(records[i].PlatformId);
             writer.WriteUInt16(records[i].EncodingId);
             // Offsets count from the table start: a 4-byte header plus 8 bytes per record. With
@@ -316,7 +316,7 @@ internal sealed partial class CharacterMapTable : FontOptions
         /// <summary>
         /// Writes the subtable into Data and sets Length to its size in bytes.
         /// </summary>
-        public void iba()
+        public void Serialize()
         {
             System.IO.MemoryStream stream = new System.IO.MemoryStream();
             this.Subtable.Save(new FontWriter(stream));

@@ -115,7 +115,7 @@ internal sealed class CharsetTable : CharMapBase2, ICharMap
         if (glyphsByName == null)
         {
             NameIndexMap result = new NameIndexMap();
-            ushort[] ids = font.GetCharStringIndex().rlh().GetIdsByGlyph();
+            ushort[] ids = font.GetCharStringIndex().GetCharset().GetIdsByGlyph();
             for (int glyph = 0; glyph < ids.Length; glyph++)
             {
                 string name = NameOf(ids[glyph]);

@@ -131,7 +131,7 @@ internal sealed class CmapTable : CharMapBase3
 
     public override int GetGlyphIndex(char character)
     {
-        if (fmg().IsModified())
+        if (GetOwnerTable().IsModified())
         {
             if (mappings.ContainsKey((ushort)character))
             {
@@ -173,7 +173,7 @@ internal sealed class CmapTable : CharMapBase3
     public override List<uint> GetCodePoints()
     {
         List<uint> codePoints = new List<uint>();
-        if (fmg().IsModified())
+        if (GetOwnerTable().IsModified())
         {
             foreach (ushort code in mappings.Keys)
             {
@@ -222,6 +222,6 @@ internal sealed class CmapTable : CharMapBase3
                 AddMapping((ushort)character, (ushort)glyph);
             }
         }
-        fmg().SetModified(true);
+        GetOwnerTable().SetModified(true);
     }
 }

@@ -39,13 +39,13 @@ internal sealed class ColorTableEncoder
 				// Only the difference from the expected value is packed, so values that match the
 				// width exactly store as zero.
 				int value = samples.lfb(i, j) - expected;
-				packer.ccr(value);
+				packer.WriteValue(value);
 			}
 		}
 		// Called once after all values so the packer can finish its last partial unit before phh
 		// returns the bytes.
-		packer.ccq();
-		byte[] array = packer.phh();
+		packer.Flush();
+		byte[] array = packer.ToByteArray();
 		// Layout: an 8-byte header, then two bytes per record, then the packed bytes.
 		BigEndianWriter writer = BigEndianWriter.nzm(array.Length + HeaderSize + EntrySize * recordCount);
 		writer.WriteUInt16(0, 0);

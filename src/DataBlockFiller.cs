@@ -17,7 +17,7 @@ internal sealed class DataBlockFiller
         this.reader.Seek(this.font.GetDefaultStyle().igl().cpd);
         sink.mhe(this.reader.ReadByte());
         int size = 0;
-        byte format = sink.rue();
+        byte format = sink.GetFormat();
         switch (format)
         {
             case 0:
@@ -33,9 +33,9 @@ internal sealed class DataBlockFiller
             }
         }
         sink.mhe(new byte[size]);
-        for (int i = 0; i < sink.mhe().Length; i++)
+        for (int i = 0; i < sink.GetData().Length; i++)
         {
-            sink.mhe()[i] = this.reader.ReadByte();
+            sink.GetData()[i] = this.reader.ReadByte();
         }
     }
 }

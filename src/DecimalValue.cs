@@ -7,7 +7,7 @@ internal sealed class DecimalValue : AtomBase
 {
     private decimal value;
 
-    public decimal ccz()
+    public decimal GetValue()
     {
         return value;
     }
@@ -19,7 +19,7 @@ internal sealed class DecimalValue : AtomBase
 
     public override object GetBoxedValue()
     {
-        return ccz();
+        return GetValue();
     }
 
     public override void SetBoxedValue(object boxed)

@@ -50,10 +50,10 @@ internal sealed class DoubleValue : AtomBase
 			this.SetNumber(((DoubleValue) source).GetNumber());
 			break;
 		case 21:
-			this.SetNumber((double) ((IntegerAtom) source).jvt());
+			this.SetNumber((double) ((IntegerAtom) source).GetValue());
 			break;
 		case 10:
-			this.SetNumber((double) ((BoolAtom) source).hnt());
+			this.SetNumber((double) ((BoolAtom) source).GetValue());
 			break;
 		case 13:
 			this.SetNumber((double) ((Int16Value) source).GetValue());
@@ -62,7 +62,7 @@ internal sealed class DoubleValue : AtomBase
 			this.SetNumber((double) ((IntegerValue) source).GetValue());
 			break;
 		case 7:
-			this.SetNumber((double) ((DecimalValue) source).ccz());
+			this.SetNumber((double) ((DecimalValue) source).GetValue());
 			break;
 		case 4:
 			this.SetNumber((double) ((ByteValue) source).GetValue());
@@ -71,7 +71,7 @@ internal sealed class DoubleValue : AtomBase
 			this.SetNumber((double) ((CharValue) source).GetValue());
 			break;
 		case 2:
-			this.SetNumber((double) ((ShortAtom) source).kbk());
+			this.SetNumber((double) ((ShortAtom) source).GetValue());
 			break;
 		case 11:
 			this.SetNumber((double) ((DateAtom) source).GetValue());

@@ -27,7 +27,7 @@ internal abstract class ErrorBase
     /// <summary>
     /// Appends an argument.
     /// </summary>
-    internal void jkn(object argument)
+    internal void AddArgument(object argument)
     {
         arguments.Add(argument);
     }
@@ -35,7 +35,7 @@ internal abstract class ErrorBase
     /// <summary>
     /// Sets the end of a range entry; the start goes in as an argument.
     /// </summary>
-    internal void jko(long end)
+    internal void SetRangeEnd(long end)
     {
         rangeEnd = end;
     }

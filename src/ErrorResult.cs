@@ -6,8 +6,8 @@ internal sealed class ErrorResult : ErrorBase
     /// </summary>
     internal ErrorResult(string message, bool flag, int value, int offset, Operand operand) : base(message, (InstructionKind)(flag?9:10))
     {
-        jkn(value);
-        jkn(operand);
+        AddArgument(value);
+        AddArgument(operand);
         this.offset = offset;
     }
     /// <summary>
@@ -22,10 +22,10 @@ internal sealed class ErrorResult : ErrorBase
     internal static ErrorResult CreateDetailed(string message, Operand operand, long first, long second)
     {
         ErrorResult result = new ErrorResult(message, (InstructionKind)16);
-        result.jkn(message);
-        result.jkn(operand);
-        result.jkn(first);
-        result.jko(second);
+        result.AddArgument(message);
+        result.AddArgument(operand);
+        result.AddArgument(first);
+        result.SetRangeEnd(second);
         return result;
     }
     internal static ErrorResult CreateSimple(string message)

@@ -400,21 +400,21 @@ internal sealed class FlatteningVisitor : RenderVisitorBase
 
 		RectangleF imageRect;
 		// The image is decoded only to read its pixel size.
-		using (MemoryStream input = new MemoryStream(image.qul()))
+		using (MemoryStream input = new MemoryStream(image.GetData()))
 		using (Image decoded = Image.FromStream(input))
 		{
 			imageRect = new RectangleF(0f, 0f, decoded.Size.Width, decoded.Size.Height);
 		}
 
-		RectangleF area = image.quk();
+		RectangleF area = image.GetBounds();
 		using (Bitmap pageBitmap = new Bitmap(page.GetWidthPixels(), page.GetHeightPixels()))
 		using (Graphics pageGraphics = Graphics.FromImage(pageBitmap))
 		{
 			muf(page, pageGraphics);
 			// Taking the larger of image and page size in each direction keeps the crop canvas at
 			// least as large as the page.
-			int width = UnitConverter.PointsToRoundedPixels((double)Math.Max(image.quj().Width, page.GetWidth()));
-			int height = UnitConverter.PointsToRoundedPixels((double)Math.Max(image.quj().Height, page.GetHeight()));
+			int width = UnitConverter.PointsToRoundedPixels((double)Math.Max(image.GetSize().Width, page.GetWidth()));
+			int height = UnitConverter.PointsToRoundedPixels((double)Math.Max(image.GetSize().Height, page.GetHeight()));
 
 			using (Bitmap cropped = new Bitmap(width, height))
 			{
@@ -452,8 +452,8 @@ internal sealed class FlatteningVisitor : RenderVisitorBase
 						stream.Seek(0L, SeekOrigin.Begin);
 						// The new tile keeps the original's other properties; only the pixel data
 						// changes.
-						ImageTile result = new ImageTile(image.qui(), image.quj(), stream.ToArray(), image.qun(), image.qup());
-						result.hjs(image.quo());
+						ImageTile result = new ImageTile(image.GetLocation(), image.GetSize(), stream.ToArray(), image.GetCrop(), image.GetTransform());
+						result.hjs(image.GetLink());
 						return result;
 					}
 				}

@@ -22,7 +22,7 @@ internal sealed class GdiImageInfo
         }
     }
 
-    public float qya()
+    public float GetHorizontalResolution()
     {
         return horizontalResolution;
     }
@@ -30,12 +30,12 @@ internal sealed class GdiImageInfo
     /// <summary>
     /// The size in pixels.
     /// </summary>
-    public SizeF qyc()
+    public SizeF GetSize()
     {
         return size;
     }
 
-    public float qye()
+    public float GetVerticalResolution()
     {
         return verticalResolution;
     }

@@ -23,7 +23,7 @@ internal abstract class GeometryBase : BinaryRecord
         foreach (Segment2 segment in segments)
         {
             // Each nak() must stay below limit: limit 8 allows 0 to 7.
-            if (segment.nak() > limit - 1)
+            if (segment.GetSequenceIndex() > limit - 1)
             {
                 throw new InvalidTableException(StringTable.Lookup(-823276701));
             }

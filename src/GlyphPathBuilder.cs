@@ -260,7 +260,7 @@ internal sealed class GlyphPathBuilder : IGlyphCommand
         widthRead = true;
         if (hasWidth)
         {
-            pen.lra(style.qyv().NominalWidth + Stack()[0]);
+            pen.SetAdvanceWidth(style.qyv().NominalWidth + Stack()[0]);
             return 1;
         }
         return 0;
@@ -465,7 +465,7 @@ internal sealed class GlyphPathBuilder : IGlyphCommand
     private void AddComponent(int code, double dx, double dy)
     {
         ushort id = EncodingRegistry.GetInstance().GetStandardEncoding().GetStringId((byte)code);
-        ushort[] glyphsById = font.GetCharStringIndex().rlh().GetGlyphsById();
+        ushort[] glyphsById = font.GetCharStringIndex().GetCharset().GetGlyphsById();
         if (id >= glyphsById.Length)
         {
             return;

@@ -19,7 +19,7 @@ internal sealed class GlyphPenState
     /// <summary>
     /// Sets the advance width of the glyph.
     /// </summary>
-    public void lra(double width)
+    public void SetAdvanceWidth(double width)
     {
         glyph.SetOffsetXValue(width);
     }

@@ -7,7 +7,7 @@ internal sealed partial class Header
         /// </summary>
         public ushort mrv()
         {
-            return subtable.qgx();
+            return subtable.GetPlatformId();
         }
 
         /// <summary>
@@ -15,7 +15,7 @@ internal sealed partial class Header
         /// </summary>
         public ushort mrw()
         {
-            return subtable.fmh();
+            return subtable.GetEncodingId();
         }
 
         /// <summary>

@@ -59,12 +59,12 @@ internal sealed partial class Header : GlyphTableBase
             foreach (Header.CmapEntry entry in this.entries[key])
             {
                 subtable = entry.subtable;
-                platform = subtable.qgx();
+                platform = subtable.GetPlatformId();
                 switch (platform)
                 {
                     case 0:
                     {
-                        platform = subtable.fmh();
+                        platform = subtable.GetEncodingId();
                         if (platform == 4)
                         {
                             candidates.Insert(0, subtable);
@@ -84,21 +84,21 @@ internal sealed partial class Header : GlyphTableBase
 
                     case 3:
                     {
-                        if (subtable.fmh() == 0)
+                        if (subtable.GetEncodingId() == 0)
                         {
                             candidates.Insert(0, subtable);
                             found = true;
                         }
-                        else if (subtable.fmh() == 1)
+                        else if (subtable.GetEncodingId() == 1)
                         {
                             candidates.Add(subtable);
                         }
-                        else if (subtable.fmh() == 10)
+                        else if (subtable.GetEncodingId() == 10)
                         {
                             candidates.Insert(0, subtable);
                             found = true;
                         }
-                        else if (subtable.fmh() == 4)
+                        else if (subtable.GetEncodingId() == 4)
                         {
                             candidates.Add(subtable);
                         }
@@ -297,7 +297,7 @@ internal sealed partial class Header : GlyphTableBase
             return false;
         }
         this.entries.Remove(key);
-        if (this.primary != null && this.primary.qgx() == platformId && this.primary.fmh() == encodingId)
+        if (this.primary != null && this.primary.GetPlatformId() == platformId && this.primary.GetEncodingId() == encodingId)
         {
             this.primary = null;
         }

@@ -743,9 +743,9 @@ internal static class ImageInspector
         try
         {
             PlaceableMetafileReader metafileReader = new PlaceableMetafileReader();
-            metafileReader.hzy(new BinaryReader(memoryStream));
-            RectangleF bounds = metafileReader.qwx();
-            FontFile5 info = FontFile5.fkh((int)bounds.Left, (int)bounds.Top, (int)bounds.Right, (int)bounds.Bottom, (double)metafileReader.qwy(), (double)metafileReader.qwy());
+            metafileReader.ReadHeader(new BinaryReader(memoryStream));
+            RectangleF bounds = metafileReader.GetBounds();
+            FontFile5 info = FontFile5.fkh((int)bounds.Left, (int)bounds.Top, (int)bounds.Right, (int)bounds.Bottom, (double)metafileReader.GetUnitsPerInch(), (double)metafileReader.GetUnitsPerInch());
             // Falls back to GDI+ when the placeable bounds give an empty size.
             return (info.GetPixelWidth() > 0 || info.GetPixelHeight() > 0) ? info : ImageInspector.ReadGdiImageInfo(data);
         }
@@ -758,7 +758,7 @@ internal static class ImageInspector
     private static FontFile5 ReadGdiImageInfo(byte[] data)
     {
         GdiImageInfo imageInfo = new GdiImageInfo(data);
-        return FontFile5.fkh((int)imageInfo.qyc().Width, (int)imageInfo.qyc().Height, (double)imageInfo.qya(), (double)imageInfo.qye());
+        return FontFile5.fkh((int)imageInfo.GetSize().Width, (int)imageInfo.GetSize().Height, (double)imageInfo.GetHorizontalResolution(), (double)imageInfo.GetVerticalResolution());
     }
     
     public static FontFile5 ReadEmfInfo(byte[] data)

@@ -34,7 +34,7 @@ internal sealed class ImageTile : ContentNode
     }
 
     /// <summary>Top-left corner, in page units.</summary>
-    public PointF qui()
+    public PointF GetLocation()
     {
         return location;
     }
@@ -45,7 +45,7 @@ internal sealed class ImageTile : ContentNode
     }
 
     /// <summary>Drawn size, in page units.</summary>
-    public SizeF quj()
+    public SizeF GetSize()
     {
         return size;
     }
@@ -56,24 +56,24 @@ internal sealed class ImageTile : ContentNode
     }
 
     /// <summary>The area the image covers.</summary>
-    public RectangleF quk()
+    public RectangleF GetBounds()
     {
         return new RectangleF(location, size);
     }
 
     /// <summary>The encoded image bytes.</summary>
-    public byte[] qul()
+    public byte[] GetData()
     {
         return data;
     }
 
     /// <summary>Part of the image to draw, in image pixels; null draws all of it.</summary>
-    public ImageData qun()
+    public ImageData GetCrop()
     {
         return crop;
     }
 
-    public ClipRegion quo()
+    public ClipRegion GetLink()
     {
         return link;
     }
@@ -84,7 +84,7 @@ internal sealed class ImageTile : ContentNode
     }
 
     /// <summary>Transform applied before drawing; null for none.</summary>
-    public AffineMatrix2 qup()
+    public AffineMatrix2 GetTransform()
     {
         return transform;
     }

@@ -10,8 +10,8 @@ internal sealed class Instruction : ErrorBase
     /// </summary>
     internal Instruction(string name, bool isJump, int value, int instructionIndex, Operand operand, string instructionLabel) : base(name, isJump ? InstructionKind.Jump : InstructionKind.ConditionalJump)
     {
-        jkn(value);
-        jkn(operand);
+        AddArgument(value);
+        AddArgument(operand);
         this.index = instructionIndex;
         label = instructionLabel;
     }
@@ -33,7 +33,7 @@ internal sealed class Instruction : ErrorBase
     internal static Instruction CreateJump(string name, Operand operand, string instructionLabel)
     {
         Instruction instruction = new Instruction(name, InstructionKind.Jump);
-        instruction.jkn(operand);
+        instruction.AddArgument(operand);
         instruction.label = instructionLabel;
         return instruction;
     }
@@ -41,7 +41,7 @@ internal sealed class Instruction : ErrorBase
     internal static Instruction CreateCall(string name, Operand operand, string instructionLabel)
     {
         Instruction instruction = new Instruction(name, InstructionKind.Call);
-        instruction.jkn(operand);
+        instruction.AddArgument(operand);
         instruction.label = instructionLabel;
         return instruction;
     }
@@ -49,7 +49,7 @@ internal sealed class Instruction : ErrorBase
     internal static Instruction CreateConditionalJump(string name, Operand operand, string instructionLabel)
     {
         Instruction instruction = new Instruction(name, InstructionKind.ConditionalJump);
-        instruction.jkn(operand);
+        instruction.AddArgument(operand);
         instruction.label = instructionLabel;
         return instruction;
     }
@@ -73,12 +73,12 @@ internal sealed class Instruction : ErrorBase
     internal static Instruction CreateRange(string name, Operand operand, long start, long end)
     {
         Instruction instruction = new Instruction(name, InstructionKind.Range);
-        instruction.jkn(name);
-        instruction.jkn(operand);
-        instruction.jkn(start);
+        instruction.AddArgument(name);
+        instruction.AddArgument(operand);
+        instruction.AddArgument(start);
         // The end goes through jko, unlike the start and the other values, which all go through
         // jkn.
-        instruction.jko(end);
+        instruction.SetRangeEnd(end);
         return instruction;
     }
 

@@ -14,7 +14,7 @@ internal sealed class Instruction2 : ErrorBase
 	internal static Instruction2 CreateIndexed(string name, int index)
 	{
 		Instruction2 instruction = new Instruction2(name, InstructionKind.Indexed);
-		instruction.jkn(index);
+		instruction.AddArgument(index);
 		return instruction;
 	}
 
@@ -23,8 +23,8 @@ internal sealed class Instruction2 : ErrorBase
 		Instruction2 instruction = new Instruction2(name, InstructionKind.WithOperand);
 		// Arguments are added in call order: the index goes in first and the operand second, the
 		// reverse of the parameter list.
-		instruction.jkn(index);
-		instruction.jkn(operand);
+		instruction.AddArgument(index);
+		instruction.AddArgument(operand);
 		return instruction;
 	}
 
@@ -36,9 +36,9 @@ internal sealed class Instruction2 : ErrorBase
 	internal static Instruction2 CreateWithRange(string name, Operand operand, long start, long end)
 	{
 		Instruction2 instruction = new Instruction2(name, InstructionKind.WithRange);
-		instruction.jkn(operand);
-		instruction.jkn(start);
-		instruction.jko(end);
+		instruction.AddArgument(operand);
+		instruction.AddArgument(start);
+		instruction.SetRangeEnd(end);
 		return instruction;
 	}
 	

@@ -93,7 +93,7 @@ internal sealed class Int16Value : AtomBase
                 this.SetValue(Convert.ToByte(((BooleanValue)paramSrc).nki()));
                 break;
             case 10:
-                this.SetValue((short)((BoolAtom)paramSrc).hnt());
+                this.SetValue((short)((BoolAtom)paramSrc).GetValue());
                 break;
             case 4:
                 this.SetValue((short)((ByteValue)paramSrc).GetValue());
@@ -105,7 +105,7 @@ internal sealed class Int16Value : AtomBase
                 this.SetValue((short)((IntegerValue)paramSrc).GetValue());
                 break;
             case 7:
-                this.SetValue((short)((DecimalValue)paramSrc).ccz());
+                this.SetValue((short)((DecimalValue)paramSrc).GetValue());
                 break;
             case 22:
                 this.SetValue(Convert.ToInt16(((FloatValue)paramSrc).dtc()));
@@ -114,7 +114,7 @@ internal sealed class Int16Value : AtomBase
                 this.SetValue((short)((CharValue)paramSrc).GetValue());
                 break;
             case 2:
-                this.SetValue((short)((ShortAtom)paramSrc).kbk());
+                this.SetValue((short)((ShortAtom)paramSrc).GetValue());
                 break;
             case 11:
                 this.SetValue((short)((DateAtom)paramSrc).GetValue());
@@ -123,7 +123,7 @@ internal sealed class Int16Value : AtomBase
                 this.SetValue((short)((DoubleValue)paramSrc).GetNumber());
                 break;
             case 21:
-                this.SetValue((short)((IntegerAtom)paramSrc).jvt());
+                this.SetValue((short)((IntegerAtom)paramSrc).GetValue());
                 break;
             case 15:
                 this.SetValue((short)(int)((NativeIntValue)paramSrc).Value());

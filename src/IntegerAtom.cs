@@ -7,7 +7,7 @@ internal sealed class IntegerAtom : AtomBase
 {
     private uint value;
 
-    public uint jvt()
+    public uint GetValue()
     {
         return value;
     }
@@ -19,7 +19,7 @@ internal sealed class IntegerAtom : AtomBase
 
     public override object GetBoxedValue()
     {
-        return jvt();
+        return GetValue();
     }
 
     public override void SetBoxedValue(object boxed)

@@ -87,7 +87,7 @@ internal sealed class IntegerValue : AtomBase
                 SetValue(Convert.ToByte(((BooleanValue)source).nki()));
                 break;
             case 10:
-                SetValue((int)((BoolAtom)source).hnt());
+                SetValue((int)((BoolAtom)source).GetValue());
                 break;
             case 13:
                 SetValue((int)((Int16Value)source).GetValue());
@@ -102,7 +102,7 @@ internal sealed class IntegerValue : AtomBase
                 SetValue((int)((CharValue)source).GetValue());
                 break;
             case 7:
-                SetValue(Convert.ToInt32(((DecimalValue)source).ccz()));
+                SetValue(Convert.ToInt32(((DecimalValue)source).GetValue()));
                 break;
             case 22:
                 SetValue(Convert.ToInt32((object)((FloatValue)(object)source).dtc()));
@@ -114,10 +114,10 @@ internal sealed class IntegerValue : AtomBase
                 SetValue((int)((NativeIntValue)source).Value());
                 break;
             case 18:
-                SetValue((int)(uint)((NativeUIntValue)(object)source).cgt());
+                SetValue((int)(uint)((NativeUIntValue)(object)source).GetValue());
                 break;
             case 21:
-                SetValue((int)((IntegerAtom)source).jvt());
+                SetValue((int)((IntegerAtom)source).GetValue());
                 break;
             case 12:
                 SetValue((int)((DoubleValue)source).GetNumber());
@@ -126,7 +126,7 @@ internal sealed class IntegerValue : AtomBase
                 SetValue((int)((DateAtom)source).GetValue());
                 break;
             case 2:
-                SetValue((int)((ShortAtom)source).kbk());
+                SetValue((int)((ShortAtom)source).GetValue());
                 break;
             default:
                 throw new ArgumentOutOfRangeException();

@@ -16,8 +16,8 @@ internal sealed class LineStyleWriter : ContentWriter2
         output.Write(1);
         output.WriteValue(ImageStreamHelper.dpp(pen.GetWidth()));
         bool hasFill = pen.GetBrush().GetFont() != BrushType.Solid;
-        int join = GetJoinStyle(pen.pjs());
-        output.WriteValue(GetCapStyle(pen.pjr()), 2, false);
+        int join = GetJoinStyle(pen.GetLineJoin());
+        output.WriteValue(GetCapStyle(pen.GetStartCap()), 2, false);
         output.WriteValue(join, 2, false);
         output.WriteValue(hasFill ? 1 : 0, 1, false);
         // No horizontal or vertical scaling exemptions, no pixel hinting, five reserved bits, and
@@ -27,11 +27,11 @@ internal sealed class LineStyleWriter : ContentWriter2
         output.WriteValue(0, 1, false);
         output.WriteValue(0, 5, false);
         output.WriteValue(0, 1, false);
-        output.WriteValue(GetCapStyle(pen.ckm()), 2, false);
+        output.WriteValue(GetCapStyle(pen.GetEndCap()), 2, false);
         if (join == 2)
         {
             // The miter limit is an 8.8 fixed-point value.
-            output.WriteValue(ImageStreamHelper.dpp(pen.pjx() * 256.0));
+            output.WriteValue(ImageStreamHelper.dpp(pen.GetMiterLimit() * 256.0));
         }
         if (hasFill)
         {

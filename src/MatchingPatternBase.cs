@@ -36,10 +36,10 @@ internal abstract class MatchingPatternBase : IPositionFinder
             }
             int num3 = offset;
             bool flag = false;
-            if (num2 < subrules.Length && num == subrules[num2].nak())
+            if (num2 < subrules.Length && num == subrules[num2].GetSequenceIndex())
             {
                 // The finder may move offset forward, and num then counts every glyph it consumed.
-                flag = matcher.CreateFinder(cache, subrules[num2].nal()).TryMatch(context, ref offset, offset + length);
+                flag = matcher.CreateFinder(cache, subrules[num2].GetLookupIndex()).TryMatch(context, ref offset, offset + length);
                 num2++;
             }
             if (!flag)

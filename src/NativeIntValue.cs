@@ -53,7 +53,7 @@ internal sealed class NativeIntValue : AtomBase
                 break;
             case 10:
                 // Through an int cast the value is truncated to 32 bits before widening.
-                this.Value((nint)(int)((BoolAtom)source).hnt());
+                this.Value((nint)(int)((BoolAtom)source).GetValue());
                 break;
             case 13:
                 this.Value((nint)(int)((Int16Value)source).GetValue());
@@ -68,12 +68,12 @@ internal sealed class NativeIntValue : AtomBase
                 this.Value((nint)(int)((CharValue)source).GetValue());
                 break;
             case 2:
-                this.Value((nint)(long)((ShortAtom)source).kbk());
+                this.Value((nint)(long)((ShortAtom)source).GetValue());
                 break;
             case 7:
                 // An explicit decimal-to-nint conversion throws OverflowException when the value
                 // is out of range.
-                this.Value((nint)((DecimalValue)source).ccz());
+                this.Value((nint)((DecimalValue)source).GetValue());
                 break;
             case 11:
                 this.Value((nint)(long)((DateAtom)source).GetValue());
@@ -82,7 +82,7 @@ internal sealed class NativeIntValue : AtomBase
                 this.Value((nint)((SizeAtom)source).hyy());
                 break;
             case 21:
-                this.Value((nint)(long)((IntegerAtom)source).jvt());
+                this.Value((nint)(long)((IntegerAtom)source).GetValue());
                 break;
             case 22:
                 // Convert.ToInt64 rounds to the nearest integer and throws on values it cannot

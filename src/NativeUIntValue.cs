@@ -7,7 +7,7 @@ internal sealed class NativeUIntValue : AtomBase
 {
     private nuint value;
 
-    public nuint cgt()
+    public nuint GetValue()
     {
         return value;
     }
@@ -19,7 +19,7 @@ internal sealed class NativeUIntValue : AtomBase
 
     public override object GetBoxedValue()
     {
-        return cgt();
+        return GetValue();
     }
 
     public override void SetBoxedValue(object boxed)

@@ -312,7 +312,7 @@ internal sealed class PackageSource
             XmlElement element = document.CreateElement("Relationship", RelationshipsNamespace);
             element.SetAttribute("Id", "R" + (++index).ToString(CultureInfo.InvariantCulture));
             element.SetAttribute("Type", relationship.GetRelationshipType());
-            element.SetAttribute("Target", relationship.clg());
+            element.SetAttribute("Target", relationship.GetTarget());
             if (relationship.IsExternal())
             {
                 element.SetAttribute("TargetMode", ExternalMode);

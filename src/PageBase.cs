@@ -82,13 +82,13 @@ internal abstract class PageBase
             return;
         }
 
-        Stream stream = package.GetStream(relationship.clg(), null);
+        Stream stream = package.GetStream(relationship.GetTarget(), null);
         if (stream.Length == 0L)
         {
             return;
         }
 
-        documentContext.SetPrintTicket(this, CreateTicket(relationship.clg(), stream));
+        documentContext.SetPrintTicket(this, CreateTicket(relationship.GetTarget(), stream));
     }
 
     /// <summary>

@@ -23,7 +23,7 @@ internal sealed class PartRelationship
     /// <summary>
     /// The target, as written in the relationship.
     /// </summary>
-    internal string clg()
+    internal string GetTarget()
     {
         return target;
     }

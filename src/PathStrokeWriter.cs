@@ -50,9 +50,9 @@ internal sealed class PathStrokeWriter
         context.GetStateWriter().SetLineCapStyle(num1, builder);
         int val = GetLineJoinCode(a);
         context.GetStateWriter().SetLineJoinStyle(val, builder);
-        if (a.pjs() == System.Drawing.Drawing2D.LineJoin.MiterClipped)
-            context.GetStateWriter().SetMiterLimit(a.pjx(), builder);
-        if (a.pjv() != System.Drawing.Drawing2D.DashStyle.Solid)
+        if (a.GetLineJoin() == System.Drawing.Drawing2D.LineJoin.MiterClipped)
+            context.GetStateWriter().SetMiterLimit(a.GetMiterLimit(), builder);
+        if (a.GetDashStyle() != System.Drawing.Drawing2D.DashStyle.Solid)
         {
             int val1 = 0;
             // A dash cap is written only when the line itself has a flat cap, so a line cap is
@@ -64,7 +64,7 @@ internal sealed class PathStrokeWriter
             }
             // When the caps are round or square, dashes are lengthened and gaps shortened to make
             // room for the cap extending past each dash end.
-            WriteDashPattern(GetDashPattern(a, num1 != 0 || val1 != 0), a.ckn(), builder);
+            WriteDashPattern(GetDashPattern(a, num1 != 0 || val1 != 0), a.GetDashOffset(), builder);
         }
     }
 
@@ -127,14 +127,14 @@ internal sealed class PathStrokeWriter
     /// </summary>
     private static int GetLineCapCode(StrokeStyle a)
     {
-        switch (a.pjr())
+        switch (a.GetStartCap())
         {
             case System.Drawing.Drawing2D.LineCap.Square:
                 return 2;
             case System.Drawing.Drawing2D.LineCap.Round:
                 return 1;
             default:
-                switch (a.ckm())
+                switch (a.GetEndCap())
                 {
                     case System.Drawing.Drawing2D.LineCap.Square:
                         return 2;
@@ -148,7 +148,7 @@ internal sealed class PathStrokeWriter
 
     private static int GetLineJoinCode(StrokeStyle a)
     {
-        switch (a.pjs())
+        switch (a.GetLineJoin())
         {
             case System.Drawing.Drawing2D.LineJoin.Bevel:
                 return 2;
@@ -161,7 +161,7 @@ internal sealed class PathStrokeWriter
 
     private static int GetDashCapCode(StrokeStyle a)
     {
-        System.Drawing.Drawing2D.DashCap dashCap = a.pju();
+        System.Drawing.Drawing2D.DashCap dashCap = a.GetDashCap();
         if (dashCap == System.Drawing.Drawing2D.DashCap.Round)
             return 1;
         return 0;
@@ -170,7 +170,7 @@ internal sealed class PathStrokeWriter
     private static float[] GetDashPattern(StrokeStyle a, bool flag)
     {
         float[] afValues;
-        switch (a.pjv())
+        switch (a.GetDashStyle())
         {
             case System.Drawing.Drawing2D.DashStyle.Solid:
                 afValues = SolidPattern;
@@ -193,7 +193,7 @@ internal sealed class PathStrokeWriter
                 break;
 
             case System.Drawing.Drawing2D.DashStyle.Custom:
-                afValues = a.pjw();
+                afValues = a.GetDashPattern();
                 break;
 
             default:

@@ -152,15 +152,15 @@ internal sealed class PdfContentVisitor : ElementVisitor
     /// </summary>
     public override void Enter(ImageTile tile)
     {
-        if (tile.qul() == null || tile.qul().Length == 0 || opacities.Peek() <= 0f)
+        if (tile.GetData() == null || tile.GetData().Length == 0 || opacities.Peek() <= 0f)
             return;
         PdfImage image;
-        using (MemoryStream stream = new MemoryStream(tile.qul()))
+        using (MemoryStream stream = new MemoryStream(tile.GetData()))
         using (Image decoded = Image.FromStream(stream))
         {
-            RectangleF source = ImageData.IsNullOrEmpty(tile.qun())
+            RectangleF source = ImageData.IsNullOrEmpty(tile.GetCrop())
                 ? new RectangleF(0f, 0f, decoded.Width, decoded.Height)
-                : tile.qun().ToRectangleF();
+                : tile.GetCrop().ToRectangleF();
             int width = System.Math.Max(1, (int)System.Math.Round(source.Width));
             int height = System.Math.Max(1, (int)System.Math.Round(source.Height));
             using (Bitmap bitmap = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
@@ -174,8 +174,8 @@ internal sealed class PdfContentVisitor : ElementVisitor
         }
         string name = context.GetResources().AddObject(image);
         state.SaveState(builder);
-        if (!AffineMatrix2.IsNullOrIdentity(tile.qup()))
-            state.ApplyTransform(tile.qup(), builder);
+        if (!AffineMatrix2.IsNullOrIdentity(tile.GetTransform()))
+            state.ApplyTransform(tile.GetTransform(), builder);
         if (opacities.Peek() < 1f)
         {
             ShadingPattern entry = context.GetResources().CreateStateEntry();
@@ -183,7 +183,7 @@ internal sealed class PdfContentVisitor : ElementVisitor
             entry.SetStrokeAlpha(opacities.Peek());
             builder.WriteLine(entry.GetName() + " gs");
         }
-        RectangleF area = tile.quk();
+        RectangleF area = tile.GetBounds();
         // The image fills the unit square with its first row at the top; the page's y axis points
         // down, so the square is flipped into the rectangle.
         builder.WriteMatrix(new AffineMatrix2(area.Width, 0f, 0f, -area.Height, area.X, area.Y + area.Height), "cm");

@@ -17,26 +17,26 @@ internal static class PenFactory
             return null;
         }
         Pen pen = new Pen(brush, style.GetWidth());
-        pen.StartCap = style.pjr();
-        pen.EndCap = style.ckm();
-        pen.LineJoin = style.pjs();
-        pen.MiterLimit = style.pjx();
-        if (style.pjv() == DashStyle.Custom)
+        pen.StartCap = style.GetStartCap();
+        pen.EndCap = style.GetEndCap();
+        pen.LineJoin = style.GetLineJoin();
+        pen.MiterLimit = style.GetMiterLimit();
+        if (style.GetDashStyle() == DashStyle.Custom)
         {
             // GDI+ rejects an empty or zero-length custom pattern, so such a pattern draws solid.
-            float[] pattern = style.pjw();
+            float[] pattern = style.GetDashPattern();
             if (pattern != null && pattern.Length > 0 && HasLength(pattern))
             {
                 pen.DashPattern = pattern;
-                pen.DashOffset = style.ckn();
-                pen.DashCap = style.pju();
+                pen.DashOffset = style.GetDashOffset();
+                pen.DashCap = style.GetDashCap();
             }
         }
-        else if (style.pjv() != DashStyle.Solid)
+        else if (style.GetDashStyle() != DashStyle.Solid)
         {
-            pen.DashStyle = style.pjv();
-            pen.DashOffset = style.ckn();
-            pen.DashCap = style.pju();
+            pen.DashStyle = style.GetDashStyle();
+            pen.DashOffset = style.GetDashOffset();
+            pen.DashCap = style.GetDashCap();
         }
         if (style.GetCompoundArray() != null && style.GetCompoundArray().Length > 1)
         {

@@ -13,7 +13,7 @@ internal sealed class PlaceableMetafileReader
     private short bottom;
     private ushort unitsPerInch;
 
-    public void hzy(BinaryReader reader)
+    public void ReadHeader(BinaryReader reader)
     {
         reader.ReadUInt32();
         reader.ReadInt16();
@@ -29,7 +29,7 @@ internal sealed class PlaceableMetafileReader
     /// <summary>
     /// The bounding box, in metafile units.
     /// </summary>
-    public RectangleF qwx()
+    public RectangleF GetBounds()
     {
         return RectangleF.FromLTRB(left, top, right, bottom);
     }
@@ -37,7 +37,7 @@ internal sealed class PlaceableMetafileReader
     /// <summary>
     /// Metafile units per inch.
     /// </summary>
-    public ushort qwy()
+    public ushort GetUnitsPerInch()
     {
         return unitsPerInch;
     }

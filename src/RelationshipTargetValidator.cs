@@ -26,15 +26,15 @@ internal static class RelationshipTargetValidator
             {
                 if (!allowExternal)
                 {
-                    throw new InvalidOperationException("The package relates to an external target: " + relationship.clg());
+                    throw new InvalidOperationException("The package relates to an external target: " + relationship.GetTarget());
                 }
 
                 continue;
             }
 
-            if (!Holds(package, relationship.clg()))
+            if (!Holds(package, relationship.GetTarget()))
             {
-                throw new InvalidOperationException("The package relates to a part it does not hold: " + relationship.clg());
+                throw new InvalidOperationException("The package relates to a part it does not hold: " + relationship.GetTarget());
             }
         }
     }

@@ -202,21 +202,21 @@ internal class RenderVisitorBase : ElementVisitor
 
     public virtual void Visit(ImageTile tile)
     {
-        if (tile.qul() == null || tile.qul().Length == 0)
+        if (tile.GetData() == null || tile.GetData().Length == 0)
         {
             return;
         }
         states.Push(graphics.Save());
-        if (tile.qup() != null)
+        if (tile.GetTransform() != null)
         {
-            graphics.MultiplyTransform(MatrixConverter.erc(tile.qup()), MatrixOrder.Prepend);
+            graphics.MultiplyTransform(MatrixConverter.erc(tile.GetTransform()), MatrixOrder.Prepend);
         }
-        using (MemoryStream stream = new MemoryStream(tile.qul()))
+        using (MemoryStream stream = new MemoryStream(tile.GetData()))
         using (Image image = Image.FromStream(stream))
         {
-            RectangleF source = ImageData.IsNullOrEmpty(tile.qun())
+            RectangleF source = ImageData.IsNullOrEmpty(tile.GetCrop())
                 ? new RectangleF(0f, 0f, image.Width, image.Height)
-                : tile.qun().ToRectangleF();
+                : tile.GetCrop().ToRectangleF();
             float opacity = opacities.Peek();
             if (opacity < 1f)
             {
@@ -225,14 +225,14 @@ internal class RenderVisitorBase : ElementVisitor
                     System.Drawing.Imaging.ColorMatrix matrix = new System.Drawing.Imaging.ColorMatrix();
                     matrix.Matrix33 = opacity;
                     attributes.SetColorMatrix(matrix);
-                    RectangleF area = tile.quk();
+                    RectangleF area = tile.GetBounds();
                     PointF[] corners = new PointF[] { area.Location, new PointF(area.Right, area.Top), new PointF(area.Left, area.Bottom) };
                     graphics.DrawImage(image, corners, source, GraphicsUnit.Pixel, attributes);
                 }
             }
             else
             {
-                graphics.DrawImage(image, tile.quk(), source, GraphicsUnit.Pixel);
+                graphics.DrawImage(image, tile.GetBounds(), source, GraphicsUnit.Pixel);
             }
         }
         graphics.Restore(states.Pop());

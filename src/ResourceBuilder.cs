@@ -8,7 +8,7 @@ internal static class ResourceBuilder
     /// recorded with their character map, or the whole font when wholeFont is set. The content
     /// type is the one the library's own font resources carry.
     /// </summary>
-    internal static TicketOptions mfj(CharacterCodeEncoder encoder, string name, bool wholeFont)
+    internal static TicketOptions CreateFontPart(CharacterCodeEncoder encoder, string name, bool wholeFont)
     {
         TicketOptions part = new TicketOptions(name, "font");
         encoder.mvg(part.GetStream(), true, wholeFont);

@@ -152,12 +152,12 @@ internal sealed class ScalingVisitor : ElementVisitor
 	
 	public override void Enter(ImageTile element)
 	{
-		if (element.quo() != null)
+		if (element.GetLink() != null)
 		{
-			element.hjs(this.Scale(element.quo()));
+			element.hjs(this.Scale(element.GetLink()));
 		}
-		element.hjs(this.Scale(element.qui()));
-		element.hjs(this.Scale(element.quj()));
+		element.hjs(this.Scale(element.GetLocation()));
+		element.hjs(this.Scale(element.GetSize()));
 	}
 
 	

@@ -320,17 +320,17 @@ internal sealed class SceneMarkupWriter
         {
             Write(StringTable.Lookup(-823215872), pen.GetCompoundArray());
         }
-        Write(StringTable.Lookup(-823215828), pen.pju());
-        Write(StringTable.Lookup(-823215838), pen.ckn());
-        if (pen.pjw() != null)
+        Write(StringTable.Lookup(-823215828), pen.GetDashCap());
+        Write(StringTable.Lookup(-823215838), pen.GetDashOffset());
+        if (pen.GetDashPattern() != null)
         {
-            Write(StringTable.Lookup(-823215667), pen.pjw());
+            Write(StringTable.Lookup(-823215667), pen.GetDashPattern());
         }
-        Write(StringTable.Lookup(-823215617), pen.pjv());
-        Write(StringTable.Lookup(-823215633), pen.ckm());
-        Write(StringTable.Lookup(-823215646), pen.pjs());
-        Write(StringTable.Lookup(-823215725), pen.pjx());
-        Write(StringTable.Lookup(-823215742), pen.pjr());
+        Write(StringTable.Lookup(-823215617), pen.GetDashStyle());
+        Write(StringTable.Lookup(-823215633), pen.GetEndCap());
+        Write(StringTable.Lookup(-823215646), pen.GetLineJoin());
+        Write(StringTable.Lookup(-823215725), pen.GetMiterLimit());
+        Write(StringTable.Lookup(-823215742), pen.GetStartCap());
         Write(StringTable.Lookup(-823221187), pen.GetWidth());
         if (pen.GetBrush() != null)
         {

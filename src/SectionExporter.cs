@@ -37,7 +37,7 @@ internal sealed class SectionExporter : ImageLoader
         // added first, then one part per image entry.
         foreach (KeyValuePair<string, CharacterCodeEncoder> pair in rri())
         {
-            host.phy().AddOrReplace(ResourceBuilder.mfj(pair.Value, pair.Key, options.rjw()));
+            host.phy().AddOrReplace(ResourceBuilder.CreateFontPart(pair.Value, pair.Key, options.rjw()));
         }
         foreach (ResourceEntry3 entry in rrk().Values)
         {

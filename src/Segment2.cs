@@ -13,12 +13,12 @@ internal sealed class Segment2
         this.lookupIndex = lookupIndex;
     }
 
-    public ushort nak()
+    public ushort GetSequenceIndex()
     {
         return position;
     }
 
-    public ushort nal()
+    public ushort GetLookupIndex()
     {
         return lookupIndex;
     }

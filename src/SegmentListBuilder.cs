@@ -48,7 +48,7 @@ internal sealed class SegmentListBuilder : SubtableBuilderBase
             {
                 blockToDrawOn = this.StartSegment(layer);
             }
-            blockToDrawOn.ede(layer);
+            blockToDrawOn.AddStep(layer);
         }
     }
 

@@ -7,7 +7,7 @@ internal sealed class ShortAtom : AtomBase
 {
     private sbyte value;
 
-    public sbyte kbk()
+    public sbyte GetValue()
     {
         return value;
     }
@@ -19,7 +19,7 @@ internal sealed class ShortAtom : AtomBase
 
     public override object GetBoxedValue()
     {
-        return kbk();
+        return GetValue();
     }
 
     public override void SetBoxedValue(object boxed)

@@ -56,7 +56,7 @@ internal sealed class StrokeStyle
     }
 
     /// <summary>Start cap.</summary>
-    public LineCap pjr()
+    public LineCap GetStartCap()
     {
         return startCap;
     }
@@ -67,7 +67,7 @@ internal sealed class StrokeStyle
     }
 
     /// <summary>End cap.</summary>
-    public LineCap ckm()
+    public LineCap GetEndCap()
     {
         return endCap;
     }
@@ -78,7 +78,7 @@ internal sealed class StrokeStyle
     }
 
     /// <summary>Line join.</summary>
-    public LineJoin pjs()
+    public LineJoin GetLineJoin()
     {
         return lineJoin;
     }
@@ -89,7 +89,7 @@ internal sealed class StrokeStyle
     }
 
     /// <summary>Dash cap.</summary>
-    public DashCap pju()
+    public DashCap GetDashCap()
     {
         return dashCap;
     }
@@ -100,7 +100,7 @@ internal sealed class StrokeStyle
     }
 
     /// <summary>Dash style; Custom takes the dash pattern.</summary>
-    public DashStyle pjv()
+    public DashStyle GetDashStyle()
     {
         return dashStyle;
     }
@@ -111,7 +111,7 @@ internal sealed class StrokeStyle
     }
 
     /// <summary>Custom dash pattern, in multiples of the width; null when none was set.</summary>
-    public float[] pjw()
+    public float[] GetDashPattern()
     {
         return dashPattern;
     }
@@ -122,7 +122,7 @@ internal sealed class StrokeStyle
     }
 
     /// <summary>Miter limit.</summary>
-    public float pjx()
+    public float GetMiterLimit()
     {
         return miterLimit;
     }
@@ -133,7 +133,7 @@ internal sealed class StrokeStyle
     }
 
     /// <summary>Dash offset.</summary>
-    public float ckn()
+    public float GetDashOffset()
     {
         return dashOffset;
     }

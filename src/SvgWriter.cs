@@ -107,7 +107,7 @@ internal sealed class SvgWriter : ElementVisitor
 
 	public override void Enter(ImageTile element)
 	{
-		state.Draw(element.quj(), element.qui(), element.qul(), element.qun(), FormatClip(element.quo()));
+		state.Draw(element.GetSize(), element.GetLocation(), element.GetData(), element.GetCrop(), FormatClip(element.GetLink()));
 	}
 
 	private static string FormatClip(ClipRegion clip)

@@ -7,7 +7,7 @@ internal sealed class TableSink
     private byte format;
     private byte[] data = new byte[0];
 
-    public byte rue()
+    public byte GetFormat()
     {
         return format;
     }
@@ -17,7 +17,7 @@ internal sealed class TableSink
         format = value;
     }
 
-    public byte[] mhe()
+    public byte[] GetData()
     {
         return data;
     }

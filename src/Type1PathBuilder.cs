@@ -46,7 +46,7 @@ internal sealed class Type1PathBuilder : IGlyphCommand
     /// <summary>
     /// The pen, which also keeps the advance width of the glyph.
     /// </summary>
-    public GlyphPenState res()
+    public GlyphPenState GetPen()
     {
         return pen;
     }
@@ -68,14 +68,14 @@ internal sealed class Type1PathBuilder : IGlyphCommand
         {
             // Operator 13: side bearing x and width.
             SetOrigin(stack[0], 0d);
-            pen.lra(stack[1]);
+            pen.SetAdvanceWidth(stack[1]);
             stack.Clear();
         }
         else if (text == StringTable.Lookup(-823271807))
         {
             // Escape 7: side bearing point and width vector.
             SetOrigin(stack[0], stack[1]);
-            pen.lra(stack[2]);
+            pen.SetAdvanceWidth(stack[2]);
             stack.Clear();
         }
         else if (text == StringTable.Lookup(-823270977))

@@ -17,8 +17,8 @@ internal sealed class TypedValue : ErrorBase
 	{
 		var result = new TypedValue(name, InstructionKind.WithOperand);
 		// The value is added before the operand, reversing the parameter order.
-		result.jkn(value);
-		result.jkn(operand);
+		result.AddArgument(value);
+		result.AddArgument(operand);
 
 		return result;
 	}

@@ -70,7 +70,7 @@ namespace Xps.Tests
                 pageParts.Add(part);
             }
             // Pages of one size share one default ticket, across documents too.
-            Assert.Equal(pageParts[0].GetRelationships().Single().clg(), pageParts[1].GetRelationships().Single().clg());
+            Assert.Equal(pageParts[0].GetRelationships().Single().GetTarget(), pageParts[1].GetRelationships().Single().GetTarget());
 
             MemoryStream zip = new MemoryStream();
             package.Save(zip);

@@ -19,7 +19,7 @@ namespace Aspose.Xps
             ushort searchIndex;
             int standardCode, expertCode;
             ushort candidate, rangeGlyph;
-            int glyphCount = font.GetCharStringIndex().koj().GetCount();
+            int glyphCount = font.GetCharStringIndex().GetCharStrings().GetCount();
             int rangeIndex, supplementIndex;
             byte format, encodingFormat, codeByte, firstCode, supplementCode;
             ushort sid;
@@ -52,7 +52,7 @@ namespace Aspose.Xps
                                 if (glyphIndex < glyphCount)
                                 {
                                     mapping.ksc[codeByte] = glyphIndex;
-                                    mapping.ksd[codeByte] = font.GetCharStringIndex().rlh().GetIdsByGlyph()[glyphIndex];
+                                    mapping.ksd[codeByte] = font.GetCharStringIndex().GetCharset().GetIdsByGlyph()[glyphIndex];
                                 }
                             }
 
@@ -79,7 +79,7 @@ namespace Aspose.Xps
                                     if (code <= 0xff && rangeGlyph < glyphCount)
                                     {
                                         mapping.ksc[code] = rangeGlyph;
-                                        mapping.ksd[code] = font.GetCharStringIndex().rlh().GetIdsByGlyph()[rangeGlyph];
+                                        mapping.ksd[code] = font.GetCharStringIndex().GetCharset().GetIdsByGlyph()[rangeGlyph];
                                     }
 
                                     // Advances even for skipped codes so later codes keep their
@@ -107,7 +107,7 @@ namespace Aspose.Xps
                         // Linear search from glyph 0; the first glyph whose name id matches wins.
                         for (searchIndex = 0; searchIndex < glyphCount; searchIndex++)
                         {
-                            if (font.GetCharStringIndex().rlh().GetIdsByGlyph()[searchIndex] == sid)
+                            if (font.GetCharStringIndex().GetCharset().GetIdsByGlyph()[searchIndex] == sid)
                             {
                                 mapping.ksc[supplementCode] = searchIndex;
                                 break;
@@ -150,7 +150,7 @@ namespace Aspose.Xps
                         // Starts at 1, so glyph 0 can never be chosen here.
                         for (candidate = 1; candidate < glyphCount; candidate++)
                         {
-                            if (font.GetCharStringIndex().rlh().GetIdsByGlyph()[candidate] == mapping.ksd[code])
+                            if (font.GetCharStringIndex().GetCharset().GetIdsByGlyph()[candidate] == mapping.ksd[code])
                             {
                                 mapping.ksc[code] = candidate;
                                 found = true;

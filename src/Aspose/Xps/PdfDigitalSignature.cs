@@ -29,7 +29,7 @@ namespace Aspose.Xps
         /// The core form of the settings; the hash algorithm is mapped by its value, the two enums
         /// being numbered alike.
         /// </summary>
-        internal SignatureInfo rsf()
+        internal SignatureInfo ToCore()
         {
             return new SignatureInfo(certificate, signerName, reason, signingTime, (PdfDigitalSignatureHashAlgorithmCore)hashAlgorithm);
         }

@@ -150,7 +150,7 @@ namespace Aspose.Xps
 			options.SetImageEncoding(new ImageEncodingSettings());
 			// A null encryption or signature setting is passed on as null.
 			options.SetEncryption((this.encryptionDetails == null) ? null : this.encryptionDetails.ToCore());
-			options.SetSignature((this.signature == null) ? null : this.signature.rsf());
+			options.SetSignature((this.signature == null) ? null : this.signature.ToCore());
 			options.SetRenderFlags(0u);
 			options.SetEmbedFonts(true);
 			return options;
