@@ -59,7 +59,7 @@ internal sealed class AlphaScan
     /// <summary>
     /// True when any counted pixel is not opaque.
     /// </summary>
-    public bool pwb()
+    public bool HasTransparency()
     {
         return transparent + translucent > 0;
     }

@@ -25,28 +25,28 @@ internal sealed class ArcCommand : ParseNode
   /// <summary>
   /// Sets the first length.
   /// </summary>
-  internal void keg(PathCoordinate value)
+  internal void SetFirst(PathCoordinate value)
   {
     this.firstLength = value;
   }
   /// <summary>
   /// Sets the second length.
   /// </summary>
-  internal void keh(PathCoordinate value)
+  internal void SetSecond(PathCoordinate value)
   {
     this.secondLength = value;
   }
   /// <summary>
   /// Sets the first angle.
   /// </summary>
-  internal void keg(PathAngle value)
+  internal void SetFirst(PathAngle value)
   {
     this.firstAngle = value;
   }
   /// <summary>
   /// Sets the second angle.
   /// </summary>
-  internal void keh(PathAngle value)
+  internal void SetSecond(PathAngle value)
   {
     this.secondAngle = value;
   }

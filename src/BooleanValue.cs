@@ -5,7 +5,7 @@ internal sealed class BooleanValue : AtomBase
     /// </summary>
     private bool value;
 
-    public bool nki()
+    public bool GetValue()
     {
         return value;
     }
@@ -17,7 +17,7 @@ internal sealed class BooleanValue : AtomBase
 
     public override object GetBoxedValue()
     {
-        return nki();
+        return GetValue();
     }
 
     public override void SetBoxedValue(object boxed)

@@ -16,7 +16,7 @@ internal class BoundsCalculator
         using (PathRecorder recorder = new PathRecorder())
         {
             path.Render(recorder);
-            GraphicsPath outline = recorder.kyv();
+            GraphicsPath outline = recorder.GetPath();
             RectangleF bounds = outline.PointCount > 0 ? outline.GetBounds() : RectangleF.Empty;
             return Normalize(bounds);
         }

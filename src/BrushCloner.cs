@@ -73,7 +73,7 @@ internal static class BrushCloner
         brush.WrapMode = shading.GetSpreadMethod() == Aspose.Foundation.Drawing.GradientSpreadMethod.Reflect ? WrapMode.TileFlipXY : WrapMode.Tile;
         if (applyTransform && !AffineMatrix2.IsNullOrIdentity(shading.GetTransform()))
         {
-            brush.MultiplyTransform(MatrixConverter.erc(shading.GetTransform()), MatrixOrder.Append);
+            brush.MultiplyTransform(MatrixConverter.Convert(shading.GetTransform()), MatrixOrder.Append);
         }
         return brush;
     }
@@ -92,11 +92,11 @@ internal static class BrushCloner
         using (PathRecorder recorder = new PathRecorder())
         {
             shading.GetPath().Render(recorder);
-            if (recorder.kyv().PointCount == 0)
+            if (recorder.GetPath().PointCount == 0)
             {
                 return null;
             }
-            PathGradientBrush brush = new PathGradientBrush(recorder.kyv());
+            PathGradientBrush brush = new PathGradientBrush(recorder.GetPath());
             brush.CenterPoint = shading.GetCenter();
             brush.FocusScales = shading.GetFocusScales();
             // GDI+ blend positions run from the outline (0) to the centre (1), the reverse of the
@@ -116,7 +116,7 @@ internal static class BrushCloner
             brush.WrapMode = shading.GetWrapMode();
             if (applyTransform && !AffineMatrix2.IsNullOrIdentity(shading.GetTransform()))
             {
-                brush.MultiplyTransform(MatrixConverter.erc(shading.GetTransform()), MatrixOrder.Append);
+                brush.MultiplyTransform(MatrixConverter.Convert(shading.GetTransform()), MatrixOrder.Append);
             }
             return brush;
         }
@@ -137,7 +137,7 @@ internal static class BrushCloner
         TextureBrush brush = new TextureBrush(image, source.GetWrapMode());
         if (applyTransform && !AffineMatrix2.IsNullOrIdentity(source.GetTransform()))
         {
-            brush.MultiplyTransform(MatrixConverter.erc(source.GetTransform()), MatrixOrder.Append);
+            brush.MultiplyTransform(MatrixConverter.Convert(source.GetTransform()), MatrixOrder.Append);
         }
         return brush;
     }

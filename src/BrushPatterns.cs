@@ -9,7 +9,7 @@ internal static class BrushPatterns
     /// </summary>
     internal static RasterBrushPattern nyq(this ResourceStore resources, FontSource2 source)
     {
-        DocumentContext3 context = resources.izz();
+        DocumentContext3 context = resources.GetDocumentContext();
         return new RasterBrushPattern(context, source, context.GetPageSize());
     }
 }

@@ -179,7 +179,7 @@ internal static class BrushSerializer
         {
             using (PathGradientBrush gdiBrush = (PathGradientBrush) BrushCloner.CreateBrush(brush, true))
             {
-                AffineMatrix2 transformInBrush = MatrixConverter.erc(gdiBrush.Transform);
+                AffineMatrix2 transformInBrush = MatrixConverter.Convert(gdiBrush.Transform);
                 // The path is drawn into a bitmap whose origin is the top-left of the path bounds,
                 // so the offset is subtracted here and added back below with a prepended
                 // translation.
@@ -258,7 +258,7 @@ internal static class BrushSerializer
                 {
                     using (MemoryStream m = new MemoryStream())
                     {
-                        AffineMatrix2 transformInBrush = MatrixConverter.erc(gdiBrush.Transform);
+                        AffineMatrix2 transformInBrush = MatrixConverter.Convert(gdiBrush.Transform);
                         // The gradient is drawn untransformed into the bitmap. Its original matrix
                         // is moved onto the image brush, so it is applied only once.
                         gdiBrush.Transform = new Matrix();

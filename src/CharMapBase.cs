@@ -25,7 +25,7 @@ internal abstract class CharMapBase
     /// <summary>
     /// Platform ID of the subtable.
     /// </summary>
-    public ushort rtu()
+    public ushort GetPlatformId()
     {
         return platformId;
     }
@@ -33,7 +33,7 @@ internal abstract class CharMapBase
     /// <summary>
     /// Encoding ID of the subtable.
     /// </summary>
-    public ushort mfr()
+    public ushort GetEncodingId()
     {
         return encodingId;
     }

@@ -29,7 +29,7 @@ internal sealed class CharStringReader : Node
         }
         if ((int)first <= 250)
         {
-            if (this.djt + 1 < this.djs.qsc())
+            if (this.djt + 1 < this.djs.GetLength())
             {
                 this.djt++;
                 int second = (int)this.djs[this.djt];
@@ -38,14 +38,14 @@ internal sealed class CharStringReader : Node
         }
         else if ((int)first <= 254)
         {
-            if (this.djt + 1 < this.djs.qsc())
+            if (this.djt + 1 < this.djs.GetLength())
             {
                 this.djt++;
                 int second = (int)this.djs[this.djt];
                 return -(((int)first - 251) * 256) - second - 108;
             }
         }
-        else if (this.djt + 4 < this.djs.qsc())
+        else if (this.djt + 4 < this.djs.GetLength())
         {
             this.djt++;
             byte byte1 = this.djs[this.djt];
@@ -159,7 +159,7 @@ internal sealed class CharStringReader : Node
             // codes.
             case 12:
             {
-                if (this.djt + 1 < this.djs.qsc())
+                if (this.djt + 1 < this.djs.GetLength())
                 {
                     this.djt++;
                     int escapeCode = (int)this.djs[this.djt];

@@ -163,7 +163,7 @@ internal sealed partial class CharacterMapTable : FontOptions
             foreach (SubtableRecord record in this.subtablesByKey[key])
             {
                 CharMapBase subtable = record.Subtable;
-                switch (subtable.rtu())
+                switch (subtable.GetPlatformId())
                 {
                     case 0:
                         candidates.Add(subtable);
@@ -172,21 +172,21 @@ internal sealed partial class CharacterMapTable : FontOptions
                         candidates.Add(subtable);
                         break;
                     case 3:
-                        if (subtable.mfr() == 0)
+                        if (subtable.GetEncodingId() == 0)
                         {
                             candidates.Insert(0, subtable);
                             found = true;
                         }
-                        else if (subtable.mfr() == 1)
+                        else if (subtable.GetEncodingId() == 1)
                         {
                             candidates.Insert(0, subtable);
                             found = true;
                         }
-                        else if (subtable.mfr() == 10)
+                        else if (subtable.GetEncodingId() == 10)
                         {
                             candidates.Add(subtable);
                         }
-                        else if (subtable.mfr() == 4)
+                        else if (subtable.GetEncodingId() == 4)
                         {
                             candidates.Add(subtable);
                         }

@@ -20,7 +20,7 @@ internal sealed class ChunkStreamWriter
     /// <summary>
     /// The underlying writer, with any pending bit fields padded out to a byte first.
     /// </summary>
-    public BinaryWriter rms()
+    public BinaryWriter GetAlignedWriter()
     {
         Align();
         return writer;
@@ -50,7 +50,7 @@ internal sealed class ChunkStreamWriter
     /// </summary>
     public void WriteValue(int value)
     {
-        rms().Write((ushort)value);
+        GetAlignedWriter().Write((ushort)value);
     }
 
     /// <summary>
@@ -58,7 +58,7 @@ internal sealed class ChunkStreamWriter
     /// </summary>
     public void WriteValue(Color2 color)
     {
-        BinaryWriter output = rms();
+        BinaryWriter output = GetAlignedWriter();
         output.Write((byte)color.GetRed());
         output.Write((byte)color.GetGreen());
         output.Write((byte)color.GetBlue());
@@ -70,7 +70,7 @@ internal sealed class ChunkStreamWriter
     /// </summary>
     public void WriteMarker(int value)
     {
-        rms().Write(value);
+        GetAlignedWriter().Write(value);
     }
 
     /// <summary>
@@ -78,12 +78,12 @@ internal sealed class ChunkStreamWriter
     /// </summary>
     public void Write(int value)
     {
-        rms().Write((byte)value);
+        GetAlignedWriter().Write((byte)value);
     }
 
     public void Write(byte[] data)
     {
-        rms().Write(data);
+        GetAlignedWriter().Write(data);
     }
 
     /// <summary>
@@ -91,7 +91,7 @@ internal sealed class ChunkStreamWriter
     /// </summary>
     public void Write(string text)
     {
-        BinaryWriter output = rms();
+        BinaryWriter output = GetAlignedWriter();
         output.Write(Encoding.UTF8.GetBytes(text));
         output.Write((byte)0);
     }
@@ -103,7 +103,7 @@ internal sealed class ChunkStreamWriter
     /// </summary>
     public void Write(DataChunk chunk, int length)
     {
-        BinaryWriter output = rms();
+        BinaryWriter output = GetAlignedWriter();
         output.Write((ushort)(((int)chunk << 6) | 0x3F));
         output.Write(length);
     }

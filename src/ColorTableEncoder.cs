@@ -35,7 +35,7 @@ internal sealed class ColorTableEncoder
 				// em, scaled by 64 with rounding, then brought back by 64 with rounding. Example:
 				// size 12, width 500, 1000 units gives (384000+500)/1000 = 384, then (384+32)/64 =
 				// 6.
-				int expected = ((64 * size * widths.mzn(j) + unitsPerEm / 2) / unitsPerEm + 32) / 64;
+				int expected = ((64 * size * widths.GetAdvanceWidth(j) + unitsPerEm / 2) / unitsPerEm + 32) / 64;
 				// Only the difference from the expected value is packed, so values that match the
 				// width exactly store as zero.
 				int value = samples.lfb(i, j) - expected;

@@ -171,10 +171,10 @@ internal sealed class ConfigParser
   {
     ArcCommand rectangle = new ArcCommand();
 
-    rectangle.keg(new PathCoordinate(this.reader.hiu(StringTable.Lookup(-823302891), string.Empty)));
-    rectangle.keh(new PathCoordinate(this.reader.hiu(StringTable.Lookup(-823302900), string.Empty)));
-    rectangle.keg(new PathAngle(this.reader.hiu(StringTable.Lookup(-823302905), string.Empty)));
-    rectangle.keh(new PathAngle(this.reader.hiu(StringTable.Lookup(-823302853), string.Empty)));
+    rectangle.SetFirst(new PathCoordinate(this.reader.hiu(StringTable.Lookup(-823302891), string.Empty)));
+    rectangle.SetSecond(new PathCoordinate(this.reader.hiu(StringTable.Lookup(-823302900), string.Empty)));
+    rectangle.SetFirst(new PathAngle(this.reader.hiu(StringTable.Lookup(-823302905), string.Empty)));
+    rectangle.SetSecond(new PathAngle(this.reader.hiu(StringTable.Lookup(-823302853), string.Empty)));
 
     return rectangle;
   }
@@ -239,7 +239,7 @@ internal sealed class ConfigParser
       string name = this.reader.GetLocalName();
       if (name == StringTable.Lookup(-823302814))
       {
-        ellipse.clp(this.ParsePoint());
+        ellipse.SetPoint(this.ParsePoint());
 
         return ellipse;
       }

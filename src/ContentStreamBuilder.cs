@@ -157,7 +157,7 @@ internal class ContentStreamBuilder : FontComponent
         FilterDescriptor filter = CreateFilter();
         byte[] raw = data.ToArray();
         byte[] encoded = filter == null ? raw : filter.Encode(raw, 0, raw.Length);
-        writer.cin(this);
+        writer.BeginObject(this);
         writer.BeginDictionary();
         WriteParameters(writer);
         if (filter != null)
@@ -165,6 +165,6 @@ internal class ContentStreamBuilder : FontComponent
         writer.nmx("/Length", encoded.Length);
         writer.EndDictionary();
         writer.WriteStreamBody(encoded);
-        writer.pjn();
+        writer.EndObject();
     }
 }

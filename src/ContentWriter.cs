@@ -22,15 +22,15 @@ internal sealed class ContentWriter : NumberFormatter
     /// <summary>
     /// Starts the indirect object of the component.
     /// </summary>
-    internal void cin(FontComponent component)
+    internal void BeginObject(FontComponent component)
     {
-        cin(component.rcy());
+        BeginObject(component.GetObjectNumber());
     }
 
     /// <summary>
     /// Starts an indirect object, recording where it begins.
     /// </summary>
-    internal void cin(int number)
+    internal void BeginObject(int number)
     {
         EnsureLineStart();
         offsets[number] = GetPosition();
@@ -42,7 +42,7 @@ internal sealed class ContentWriter : NumberFormatter
     /// <summary>
     /// Ends the current indirect object.
     /// </summary>
-    internal void pjn()
+    internal void EndObject()
     {
         EnsureLineStart();
         Write("endobj");

@@ -23,42 +23,42 @@ internal struct ControlPointSet
         control2 = new PointF(end.X + 2f * (control.X - end.X) / 3f, end.Y + 2f * (control.Y - end.Y) / 3f);
     }
 
-    public PointF msx()
+    public PointF GetStartPoint()
     {
         return start;
     }
 
-    public void msx(PointF value)
+    public void SetStartPoint(PointF value)
     {
         start = value;
     }
 
-    public PointF msy()
+    public PointF GetControlPoint1()
     {
         return control1;
     }
 
-    public void msy(PointF value)
+    public void SetControlPoint1(PointF value)
     {
         control1 = value;
     }
 
-    public PointF msz()
+    public PointF GetControlPoint2()
     {
         return control2;
     }
 
-    public void msz(PointF value)
+    public void SetControlPoint2(PointF value)
     {
         control2 = value;
     }
 
-    public PointF mta()
+    public PointF GetEndPoint()
     {
         return end;
     }
 
-    public void mta(PointF value)
+    public void SetEndPoint(PointF value)
     {
         end = value;
     }
@@ -69,7 +69,7 @@ internal struct ControlPointSet
     /// tangents' midpoint estimate puts it) is at most a quarter unit, below the whole units
     /// outlines are rounded to; at most 64 pieces are made.
     /// </summary>
-    public System.Collections.Generic.List<CurveSegment> rwa()
+    public System.Collections.Generic.List<CurveSegment> ToQuadraticSegments()
     {
         System.Collections.Generic.List<CurveSegment> pieces = new System.Collections.Generic.List<CurveSegment>();
         AddQuadratics(start, control1, control2, end, 6, pieces);

@@ -35,13 +35,13 @@ internal sealed class ElementRenderer : RenderVisitorBase
             // fill.
             if (brush != null)
             {
-                this.muf(brush, recorder.kyv());
+                this.muf(brush, recorder.GetPath());
             }
             if (pen != null)
             {
-                this.muf(pen, recorder.kyv());
+                this.muf(pen, recorder.GetPath());
             }
         }
-        this.mug((IVisitable)textBlock);
+        this.RestoreItemState((IVisitable)textBlock);
     }
 }

@@ -38,7 +38,7 @@ sealed class FieldProcessor : ProcessorBase
     {
      for (int i = 0; (long)i < num; i++)
      {
-      reader.dju();
+      reader.MoveNext();
       resources.Push((double)reader.PeekByte());
      }
     }

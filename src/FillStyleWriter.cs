@@ -18,7 +18,7 @@ internal sealed class FillStyleWriter : ContentWriter2
     /// <summary>
     /// Writes a fill style array holding the one brush.
     /// </summary>
-    public void hbn(FontSource2 brush)
+    public void WriteFillStyles(FontSource2 brush)
     {
         Output().Write(1);
         WriteFillStyle(brush);

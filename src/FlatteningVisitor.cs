@@ -172,7 +172,7 @@ internal sealed class FlatteningVisitor : RenderVisitorBase
 				{
 					if (!Image.IsAlphaPixelFormat(canvas.GetBitmap().PixelFormat))
 						return false;
-					return canvas.kha(false, false).pwb();
+					return canvas.kha(false, false).HasTransparency();
 				}
 			default:
 				return false;
@@ -191,7 +191,7 @@ internal sealed class FlatteningVisitor : RenderVisitorBase
 		{
 			if (!Image.IsAlphaPixelFormat(source.GetBitmap().PixelFormat))
 				return;
-			if (!source.kha(false, false).pwb())
+			if (!source.kha(false, false).HasTransparency())
 				return;
 
 			targetPath = path;
@@ -213,8 +213,8 @@ internal sealed class FlatteningVisitor : RenderVisitorBase
 				pageGraphics.PageScale = 1f;
 
 				AffineMatrix2 brushMatrix = brush.GetTransform();
-				Matrix parentInverse = MatrixConverter.erc(path.GetTransform());
-				Matrix brushInverse = MatrixConverter.erc(brushMatrix);
+				Matrix parentInverse = MatrixConverter.Convert(path.GetTransform());
+				Matrix brushInverse = MatrixConverter.Convert(brushMatrix);
 				parentInverse.Invert();
 				brushInverse.Invert();
 				// 0.75 converts pixels to points at 96 DPI. The 4/3 factors below undo it for the
@@ -223,7 +223,7 @@ internal sealed class FlatteningVisitor : RenderVisitorBase
 
 				PathRecorder recorder = new PathRecorder();
 				path.Render(recorder);
-				GraphicsPath outline = recorder.kyv();
+				GraphicsPath outline = recorder.GetPath();
 				outline.Transform(brushInverse);
 				outline.Transform(new Matrix(pointScale, 0f, 0f, pointScale, 0f, 0f));
 
@@ -372,14 +372,14 @@ internal sealed class FlatteningVisitor : RenderVisitorBase
 				tileGraphics.Transform = transform;
 				tileGraphics.DrawImage(pageBitmap, 0, 0);
 
-				JpegEncoder.dqa(tile, stream, 100);
+				JpegEncoder.Encode(tile, stream, 100);
 				ImageBrush flattened = new ImageBrush(stream.ToArray());
 				flattened.GetTransform().Translate(bounds.X, bounds.Y);
 				Matrix scale = new Matrix();
 				// The remainder shrinks the 0.75 factor so the rounded-up tile maps back onto the
 				// original box. For a 10 pt box, 14 px × 0.75 × 0.95 = 9.975 pt.
 				scale.Scale(0.75f + 0.75f * remainderX, 0.75f + 0.75f * remainderY);
-				flattened.GetTransform().MultiplyInPlace(MatrixConverter.erc(scale));
+				flattened.GetTransform().MultiplyInPlace(MatrixConverter.Convert(scale));
 				path.SetFontSource(flattened);
 			}
 		}

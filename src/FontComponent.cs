@@ -23,7 +23,7 @@ internal abstract class FontComponent
         get { return context; }
     }
 
-    internal DocumentContext3 izz()
+    internal DocumentContext3 GetDocumentContext()
     {
         return context;
     }
@@ -31,7 +31,7 @@ internal abstract class FontComponent
     /// <summary>
     /// The object number.
     /// </summary>
-    internal int rcy()
+    internal int GetObjectNumber()
     {
         return number;
     }

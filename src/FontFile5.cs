@@ -24,42 +24,42 @@ internal sealed class FontFile5
     /// <summary>
     /// An image of width by height pixels placed at the origin.
     /// </summary>
-    public static FontFile5 fkh(int width, int height, double dpiX, double dpiY)
+    public static FontFile5 FromSize(int width, int height, double dpiX, double dpiY)
     {
         return new FontFile5(0, 0, width, height, dpiX, dpiY);
     }
 
-    public static FontFile5 fkh(int left, int top, int right, int bottom, double dpiX, double dpiY)
+    public static FontFile5 FromBounds(int left, int top, int right, int bottom, double dpiX, double dpiY)
     {
         return new FontFile5(left, top, right, bottom, dpiX, dpiY);
     }
 
-    public int qgq()
+    public int GetLeft()
     {
         return left;
     }
 
-    public int fki()
+    public int GetTop()
     {
         return top;
     }
 
-    public int fkj()
+    public int GetRight()
     {
         return right;
     }
 
-    public int fkk()
+    public int GetBottom()
     {
         return bottom;
     }
 
-    public double qgr()
+    public double GetDpiX()
     {
         return dpiX;
     }
 
-    public double qgu()
+    public double GetDpiY()
     {
         return dpiY;
     }

@@ -33,7 +33,7 @@ internal sealed class FontTableWriter : FontComponent
     {
         a.nmx(GetElementName());
         // Registration happens before any content is written.
-        a.cin(this);
+        a.BeginObject(this);
         a.BeginDictionary();
 
         a.WriteEntry(StringTable.Lookup(-823297371), StringTable.Lookup(-823297625));
@@ -84,7 +84,7 @@ internal sealed class FontTableWriter : FontComponent
 
         // The referenced tables are written only after the main element is closed and flushed.
         a.EndDictionary();
-        a.pjn();
+        a.EndObject();
 
         if (cffTable != null)
             cffTable.WriteTo(a);

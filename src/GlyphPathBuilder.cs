@@ -165,7 +165,7 @@ internal sealed class GlyphPathBuilder : IGlyphCommand
                 EndChar();
                 return;
             case "callsubr":
-                CallSubroutine(style.qyv().Subrs);
+                CallSubroutine(style.GetPrivateDict().Subrs);
                 return;
             case "callgsubr":
                 CallSubroutine(font.GetCharStringIndex().GetGlobalSubrs());
@@ -260,7 +260,7 @@ internal sealed class GlyphPathBuilder : IGlyphCommand
         widthRead = true;
         if (hasWidth)
         {
-            pen.SetAdvanceWidth(style.qyv().NominalWidth + Stack()[0]);
+            pen.SetAdvanceWidth(style.GetPrivateDict().NominalWidth + Stack()[0]);
             return 1;
         }
         return 0;

@@ -23,7 +23,7 @@ internal sealed class GlyphRange
     /// <summary>
     /// The number of bytes in the run.
     /// </summary>
-    public int qsc()
+    public int GetLength()
     {
         return length;
     }

@@ -62,7 +62,7 @@ internal sealed class HeadTable2 : FontComponent
 
     public override void WriteTo(ContentWriter writer)
     {
-        writer.cin(this);
+        writer.BeginObject(this);
         writer.BeginDictionary();
         writer.WriteEntry("/Type", "/Outlines", false);
         if (top.Count > 0)
@@ -72,8 +72,8 @@ internal sealed class HeadTable2 : FontComponent
         }
         writer.nmx("/Count", CountVisible(top));
         writer.EndDictionary();
-        writer.pjn();
-        WriteLevel(writer, top, rcy());
+        writer.EndObject();
+        WriteLevel(writer, top, GetObjectNumber());
     }
 
     private bool IsOpen(OutlineItem item)
@@ -97,7 +97,7 @@ internal sealed class HeadTable2 : FontComponent
         for (int i = 0; i < items.Count; i++)
         {
             OutlineItem item = items[i];
-            writer.cin(item.Number);
+            writer.BeginObject(item.Number);
             writer.BeginDictionary();
             writer.WriteEntry("/Title", item.Title, true);
             writer.WriteEntry("/Parent", Reference(parentNumber));
@@ -113,7 +113,7 @@ internal sealed class HeadTable2 : FontComponent
             }
             writer.WriteEntry("/Dest", "[" + Reference(item.PageNumber) + " /XYZ 0 " + NumberFormatter.FormatNumber(item.Top) + " 0]");
             writer.EndDictionary();
-            writer.pjn();
+            writer.EndObject();
             WriteLevel(writer, item.Children, item.Number);
         }
     }

@@ -5,7 +5,7 @@ internal sealed partial class Header
         /// <summary>
         /// Platform ID of the entry, the one its subtable was made with.
         /// </summary>
-        public ushort mrv()
+        public ushort GetPlatformId()
         {
             return subtable.GetPlatformId();
         }
@@ -13,7 +13,7 @@ internal sealed partial class Header
         /// <summary>
         /// Encoding ID of the entry.
         /// </summary>
-        public ushort mrw()
+        public ushort GetEncodingId()
         {
             return subtable.GetEncodingId();
         }
@@ -21,7 +21,7 @@ internal sealed partial class Header
         /// <summary>
         /// Writes the subtable into data, and its length into dataLength, for the table's writer.
         /// </summary>
-        public void msb()
+        public void SerializeSubtable()
         {
             subtable.Serialize(out data, out dataLength);
         }

@@ -224,7 +224,7 @@ internal sealed partial class Header : GlyphTableBase
         {
             foreach (Header.CmapEntry entry in this.entries[key])
             {
-                if (entry.mrv() == 0 && entry.mrw() == 3 || (entry.mrv() == 1 && entry.mrw() == 0 || entry.mrv() == 3 && entry.mrw() == 1))
+                if (entry.GetPlatformId() == 0 && entry.GetEncodingId() == 3 || (entry.GetPlatformId() == 1 && entry.GetEncodingId() == 0 || entry.GetPlatformId() == 3 && entry.GetEncodingId() == 1))
                 {
                     entry.subtable.AddMapping(first, second);
                 }
@@ -261,9 +261,9 @@ internal sealed partial class Header : GlyphTableBase
                     int dataOffset = 0;
                     for (int i = 0; i < list.Length; i++)
                     {
-                        list[i].msb();
-                        writer.WriteUInt16(list[i].mrv());
-                        writer.WriteUInt16(list[i].mrw());
+                        list[i].SerializeSubtable();
+                        writer.WriteUInt16(list[i].GetPlatformId());
+                        writer.WriteUInt16(list[i].GetEncodingId());
                         // The header is 4 bytes, and there are 8 bytes per record. With 2 entries,
                         // the first offset is 20, and the second is 20 plus the first entry's data
                         // length.

@@ -138,7 +138,7 @@ internal static class ImageInspector
                 return ImageInspector.ReadSvgInfo(data);
             default:
                 // Unknown formats get a 100 x 100 size at 96 dpi instead of throwing.
-                return FontFile5.fkh(100, 100, 96.0, 96.0);
+                return FontFile5.FromSize(100, 100, 96.0, 96.0);
         }
     }
     
@@ -558,7 +558,7 @@ internal static class ImageInspector
             BitmapInfoHeader infoHeader = new BitmapInfoHeader();
             infoHeader.Read(binaryReader);
             // Height can be negative for top-down bitmaps, so its absolute value is used.
-            return FontFile5.fkh(infoHeader.width, Math.Abs(infoHeader.height), ImageInspector.PixelsPerMeterToDpi((int)infoHeader.xPixelsPerMeter), ImageInspector.PixelsPerMeterToDpi((int)infoHeader.yPixelsPerMeter));
+            return FontFile5.FromSize(infoHeader.width, Math.Abs(infoHeader.height), ImageInspector.PixelsPerMeterToDpi((int)infoHeader.xPixelsPerMeter), ImageInspector.PixelsPerMeterToDpi((int)infoHeader.yPixelsPerMeter));
         }
         finally
         {
@@ -577,7 +577,7 @@ internal static class ImageInspector
             BinaryReader binaryReader = new BinaryReader(memoryStream);
             ushort width = binaryReader.ReadUInt16();
             ushort height = binaryReader.ReadUInt16();
-            return FontFile5.fkh((int)width, (int)height, 0.0, 0.0);
+            return FontFile5.FromSize((int)width, (int)height, 0.0, 0.0);
         }
         finally
         {
@@ -632,7 +632,7 @@ internal static class ImageInspector
                 // `done` stops the loop there.
                 input.Seek((long)(chunkLength + 4U), SeekOrigin.Current);
             }
-            return FontFile5.fkh(width, height, dpiX, dpiY);
+            return FontFile5.FromSize(width, height, dpiX, dpiY);
         }
         finally
         {
@@ -663,7 +663,7 @@ internal static class ImageInspector
             // Skips the segment length and precision byte; the frame stores height before width.
             memoryStream.Seek(3L, SeekOrigin.Current);
             int height = (int)reader.ReadUInt16();
-            return FontFile5.fkh((int)reader.ReadUInt16(), height, (double)resolution.X, (double)resolution.Y);
+            return FontFile5.FromSize((int)reader.ReadUInt16(), height, (double)resolution.X, (double)resolution.Y);
         }
         finally
         {
@@ -730,7 +730,7 @@ internal static class ImageInspector
     public static FontFile5 ReadSvgInfo(byte[] data)
     {
         TiffReader tiffReader = new TiffReader(data);
-        return FontFile5.fkh(tiffReader.GetWidth(), tiffReader.GetHeight(), tiffReader.GetXResolution(), tiffReader.GetYResolution());
+        return FontFile5.FromSize(tiffReader.GetWidth(), tiffReader.GetHeight(), tiffReader.GetXResolution(), tiffReader.GetYResolution());
     }
     
     public static FontFile5 ReadWmfInfo(byte[] data)
@@ -745,7 +745,7 @@ internal static class ImageInspector
             PlaceableMetafileReader metafileReader = new PlaceableMetafileReader();
             metafileReader.ReadHeader(new BinaryReader(memoryStream));
             RectangleF bounds = metafileReader.GetBounds();
-            FontFile5 info = FontFile5.fkh((int)bounds.Left, (int)bounds.Top, (int)bounds.Right, (int)bounds.Bottom, (double)metafileReader.GetUnitsPerInch(), (double)metafileReader.GetUnitsPerInch());
+            FontFile5 info = FontFile5.FromBounds((int)bounds.Left, (int)bounds.Top, (int)bounds.Right, (int)bounds.Bottom, (double)metafileReader.GetUnitsPerInch(), (double)metafileReader.GetUnitsPerInch());
             // Falls back to GDI+ when the placeable bounds give an empty size.
             return (info.GetPixelWidth() > 0 || info.GetPixelHeight() > 0) ? info : ImageInspector.ReadGdiImageInfo(data);
         }
@@ -758,7 +758,7 @@ internal static class ImageInspector
     private static FontFile5 ReadGdiImageInfo(byte[] data)
     {
         GdiImageInfo imageInfo = new GdiImageInfo(data);
-        return FontFile5.fkh((int)imageInfo.GetSize().Width, (int)imageInfo.GetSize().Height, (double)imageInfo.GetHorizontalResolution(), (double)imageInfo.GetVerticalResolution());
+        return FontFile5.FromSize((int)imageInfo.GetSize().Width, (int)imageInfo.GetSize().Height, (double)imageInfo.GetHorizontalResolution(), (double)imageInfo.GetVerticalResolution());
     }
     
     public static FontFile5 ReadEmfInfo(byte[] data)
@@ -770,7 +770,7 @@ internal static class ImageInspector
             PngHeaderReader headerReader = new PngHeaderReader();
             headerReader.kev(binaryReader);
             Rectangle bounds = headerReader.kev();
-            return FontFile5.fkh(bounds.Left, bounds.Top, bounds.Right, bounds.Bottom, (double)headerReader.rig(), (double)headerReader.rih());
+            return FontFile5.FromBounds(bounds.Left, bounds.Top, bounds.Right, bounds.Bottom, (double)headerReader.rig(), (double)headerReader.rih());
         }
         finally
         {
@@ -793,7 +793,7 @@ internal static class ImageInspector
             // from the vertical one.
             int height = UnitConverter.PointsToRoundedEmu((double) (right - left));
             int width = UnitConverter.PointsToRoundedEmu((double) (bottom - top));
-            return FontFile5.fkh(left, top, right, bottom, height, width);
+            return FontFile5.FromBounds(left, top, right, bottom, height, width);
         }
         finally
         {
@@ -815,16 +815,16 @@ internal static class ImageInspector
             binaryWriter.Write((ushort)39622);
             checksum ^= 39622;
             binaryWriter.Write((short)0);
-            binaryWriter.Write((short)info.qgq());
-            checksum ^= (int)info.qgq();
-            binaryWriter.Write((short)info.fki());
-            checksum ^= info.fki();
-            binaryWriter.Write((short)info.fkj());
-            checksum ^= info.fkj();
-            binaryWriter.Write((short)info.fkk());
-            checksum ^= info.fkk();
-            binaryWriter.Write((short)info.qgr());
-            checksum ^= (int)info.qgr();
+            binaryWriter.Write((short)info.GetLeft());
+            checksum ^= (int)info.GetLeft();
+            binaryWriter.Write((short)info.GetTop());
+            checksum ^= info.GetTop();
+            binaryWriter.Write((short)info.GetRight());
+            checksum ^= info.GetRight();
+            binaryWriter.Write((short)info.GetBottom());
+            checksum ^= info.GetBottom();
+            binaryWriter.Write((short)info.GetDpiX());
+            checksum ^= (int)info.GetDpiX();
             binaryWriter.Write((short)0);
             binaryWriter.Write((short)0);
             binaryWriter.Write((ushort)checksum);
@@ -952,7 +952,7 @@ internal static class ImageInspector
         FontFile5 info = ImageInspector.GetImageInfo(data);
         // Uses the info's resolution pair. A missing axis copies the other one, and if both are
         // missing, 96 dpi is used.
-        SizeF sizeF = new SizeF((float) info.qgr(), (float) info.qgu());
+        SizeF sizeF = new SizeF((float) info.GetDpiX(), (float) info.GetDpiY());
         if ((double)sizeF.Height == 0.0 && (double)sizeF.Width != 0.0)
             sizeF = new SizeF(sizeF.Width, sizeF.Width);
         else if ((double)sizeF.Height != 0.0 && (double)sizeF.Width == 0.0)

@@ -28,7 +28,7 @@ internal sealed class ImageResource : KindedBase
         {
             writer.nmx(StringTable.Lookup(-823310605), brushSettings);
         }
-        SettingsProvider.GetResources().mrn(writer, StringTable.Lookup(-823310623));
+        SettingsProvider.GetResources().WriteReference(writer, StringTable.Lookup(-823310623));
     }
 
     /// <summary>

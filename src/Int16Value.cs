@@ -90,7 +90,7 @@ internal sealed class Int16Value : AtomBase
         {
             case 19:
                 // A boolean source becomes 0 or 1.
-                this.SetValue(Convert.ToByte(((BooleanValue)paramSrc).nki()));
+                this.SetValue(Convert.ToByte(((BooleanValue)paramSrc).GetValue()));
                 break;
             case 10:
                 this.SetValue((short)((BoolAtom)paramSrc).GetValue());

@@ -84,7 +84,7 @@ internal sealed class IntegerValue : AtomBase
         switch (source.GetKind())
         {
             case 19:
-                SetValue(Convert.ToByte(((BooleanValue)source).nki()));
+                SetValue(Convert.ToByte(((BooleanValue)source).GetValue()));
                 break;
             case 10:
                 SetValue((int)((BoolAtom)source).GetValue());

@@ -11,7 +11,7 @@ internal static class JpegEncoder
     /// <summary>
     /// Quality runs from 0 to 100; GDI+'s own JPEG codec is used.
     /// </summary>
-    public static void dqa(Image image, Stream stream, int quality)
+    public static void Encode(Image image, Stream stream, int quality)
     {
         ImageCodecInfo codec = Array.Find(ImageCodecInfo.GetImageEncoders(), c => c.FormatID == ImageFormat.Jpeg.Guid);
         using (EncoderParameters parameters = new EncoderParameters(1))

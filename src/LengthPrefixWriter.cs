@@ -13,16 +13,16 @@ internal sealed class LengthPrefixWriter : ContentWriter2
     /// </summary>
     public void BeginBlock()
     {
-        blockStart = Output().rms().BaseStream.Position;
+        blockStart = Output().GetAlignedWriter().BaseStream.Position;
         Output().Write(new byte[6]);
     }
 
     public void EndBlock(DataChunk chunk)
     {
         // The block length excludes the 6-byte header, and the stream is then returned to its end.
-        int length = (int)(Output().rms().BaseStream.Position - blockStart - 6L);
-        Output().rms().Seek((int)blockStart, SeekOrigin.Begin);
+        int length = (int)(Output().GetAlignedWriter().BaseStream.Position - blockStart - 6L);
+        Output().GetAlignedWriter().Seek((int)blockStart, SeekOrigin.Begin);
         Output().Write(chunk, length);
-        Output().rms().Seek(0, SeekOrigin.End);
+        Output().GetAlignedWriter().Seek(0, SeekOrigin.End);
     }
 }

@@ -64,17 +64,17 @@ internal sealed class LinearPathChecker : ElementVisitor
 	{
 		if (this.pathEntered)
 		{
-			this.pathStart = quad.GetQuad().msx();
+			this.pathStart = quad.GetQuad().GetStartPoint();
 			this.figureStart = this.pathStart;
 		}
 		if (this.figureEntered && !this.pathEntered)
 		{
-			this.figureStart = quad.GetQuad().msx();
+			this.figureStart = quad.GetQuad().GetStartPoint();
 			this.closed &= this.lastPoint.Equals(this.figureStart);
 		}
 		this.pathEntered = false;
 		this.figureEntered = false;
-		this.lastPoint = quad.GetQuad().mta();
+		this.lastPoint = quad.GetQuad().GetEndPoint();
 	}
 
 	/// <summary>

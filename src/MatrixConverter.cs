@@ -5,7 +5,7 @@ using System.Drawing.Drawing2D;
 /// </summary>
 internal static class MatrixConverter
 {
-    public static Matrix erc(AffineMatrix2 matrix)
+    public static Matrix Convert(AffineMatrix2 matrix)
     {
         if (matrix == null)
         {
@@ -14,7 +14,7 @@ internal static class MatrixConverter
         return new Matrix(matrix.GetM11(), matrix.GetM12(), matrix.GetM21(), matrix.GetM22(), matrix.GetOffsetX(), matrix.GetOffsetY());
     }
 
-    public static AffineMatrix2 erc(Matrix matrix)
+    public static AffineMatrix2 Convert(Matrix matrix)
     {
         float[] e = matrix.Elements;
         return new AffineMatrix2(e[0], e[1], e[2], e[3], e[4], e[5]);

@@ -54,7 +54,7 @@ internal sealed class NameTable : FontComponent
 
     public override void WriteTo(ContentWriter writer)
     {
-        writer.cin(this);
+        writer.BeginObject(this);
         writer.BeginDictionary();
         writer.WriteEntry("/Type", "/Pages", false);
         StringBuilder kids = new StringBuilder("[");
@@ -68,16 +68,16 @@ internal sealed class NameTable : FontComponent
         writer.WriteEntry("/Kids", kids.ToString());
         writer.nmx("/Count", pages.Count);
         writer.EndDictionary();
-        writer.pjn();
+        writer.EndObject();
         foreach (PageEntry page in pages)
         {
             page.Content.WriteTo(writer);
-            writer.cin(page.Number);
+            writer.BeginObject(page.Number);
             writer.BeginDictionary();
             writer.WriteEntry("/Type", "/Page", false);
             writer.WriteEntry("/Parent", GetReference());
             writer.WriteEntry("/MediaBox", "[0 0 " + NumberFormatter.FormatNumber(page.Size.Width) + " " + NumberFormatter.FormatNumber(page.Size.Height) + "]");
-            SettingsProvider.GetResources().mrn(writer, "/Resources");
+            SettingsProvider.GetResources().WriteReference(writer, "/Resources");
             writer.WriteEntry("/Contents", page.Content.GetReference());
             if (page.Annotations != null && page.Annotations.GetAnnotations().Count > 0)
             {
@@ -92,7 +92,7 @@ internal sealed class NameTable : FontComponent
                 writer.WriteEntry("/Annots", annotations.ToString());
             }
             writer.EndDictionary();
-            writer.pjn();
+            writer.EndObject();
         }
     }
 

@@ -16,9 +16,9 @@ internal abstract class Node
     /// <summary>
     /// Steps to the next byte; false once the end of the charstring is passed.
     /// </summary>
-    public bool dju()
+    public bool MoveNext()
     {
         djt++;
-        return djt < djs.qsc();
+        return djt < djs.GetLength();
     }
 }

@@ -17,7 +17,7 @@ internal sealed class OutputName : FontComponent
 
     public override void WriteTo(ContentWriter writer)
     {
-        writer.cin(this);
+        writer.BeginObject(this);
         writer.BeginDictionary();
         writer.WriteEntry("/Type", "/Annot", false);
         writer.WriteEntry("/Subtype", "/Widget", false);
@@ -27,6 +27,6 @@ internal sealed class OutputName : FontComponent
         writer.nmx("/F", 132);
         writer.WriteEntry("/P", pageNumber.ToString(CultureInfo.InvariantCulture) + " 0 R");
         writer.EndDictionary();
-        writer.pjn();
+        writer.EndObject();
     }
 }

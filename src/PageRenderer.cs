@@ -641,7 +641,7 @@ internal sealed class PageRenderer : SaveVisitorBase
                 graphics.TranslateTransform(-area.X, -area.Y);
                 if (brush.Transform != null && !brush.Transform.IsIdentity)
                 {
-                    graphics.MultiplyTransform(MatrixConverter.erc(brush.Transform.GetMatrixValues()));
+                    graphics.MultiplyTransform(MatrixConverter.Convert(brush.Transform.GetMatrixValues()));
                 }
                 ellipse.AddEllipse(brush.Center.X - brush.RadiusX, brush.Center.Y - brush.RadiusY, 2f * brush.RadiusX, 2f * brush.RadiusY);
                 using (PathGradientBrush gradient = new PathGradientBrush(ellipse))

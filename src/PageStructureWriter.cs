@@ -54,7 +54,7 @@ internal sealed class PageStructureWriter: FontComponent
 
   private void WriteDescriptor(ContentWriter writer)
   {
-    writer.cin(this);
+    writer.BeginObject(this);
     writer.BeginDictionary();
     writer.WriteEntry(
       StringTable.Lookup(
@@ -112,6 +112,6 @@ internal sealed class PageStructureWriter: FontComponent
         fontFile.GetReference());
     }
     writer.EndDictionary();
-    writer.pjn();
+    writer.EndObject();
   }
 }

@@ -151,7 +151,7 @@ internal sealed class PaintStyle : FontComponent
 
 	public override void WriteTo(ContentWriter writer)
 	{
-		writer.cin(this);
+		writer.BeginObject(this);
 		writer.BeginDictionary();
 
 		if (leftMargin != DefaultMargin)
@@ -213,6 +213,6 @@ internal sealed class PaintStyle : FontComponent
 		}
 
 		writer.EndDictionary();
-		writer.pjn();
+		writer.EndObject();
 	}
 }

@@ -135,7 +135,7 @@ internal sealed class PathPlotter : ElementVisitor
     {
         if (startNewFigure)
         {
-            startPoint = curve.GetQuad().msx();
+            startPoint = curve.GetQuad().GetStartPoint();
             MoveTo(startPoint);
             startNewFigure = false;
         }
@@ -143,9 +143,9 @@ internal sealed class PathPlotter : ElementVisitor
         {
             // When a curve continues an open figure, a line joins the current point to the curve's
             // start.
-            LineTo(curve.GetQuad().msx());
+            LineTo(curve.GetQuad().GetStartPoint());
         }
-        foreach (CurveSegment m in curve.GetQuad().rwa())
+        foreach (CurveSegment m in curve.GetQuad().ToQuadraticSegments())
         {
             CurveTo(m.GetControlPoint(), m.GetEndPoint());
         }

@@ -26,7 +26,7 @@ internal sealed class PathRecorder : ElementVisitor
         transforms.Push(new Matrix());
     }
 
-    public GraphicsPath kyv()
+    public GraphicsPath GetPath()
     {
         return path;
     }
@@ -37,7 +37,7 @@ internal sealed class PathRecorder : ElementVisitor
         Matrix current = transforms.Peek().Clone();
         if ((depth > 1 || applyOwnTransform) && glyphPath.GetTransform() != null)
         {
-            current.Multiply(MatrixConverter.erc(glyphPath.GetTransform()), MatrixOrder.Prepend);
+            current.Multiply(MatrixConverter.Convert(glyphPath.GetTransform()), MatrixOrder.Prepend);
         }
         transforms.Push(current);
         if (depth == 1)
@@ -89,7 +89,7 @@ internal sealed class PathRecorder : ElementVisitor
     public override void Enter(QuadPath quadPath)
     {
         ControlPointSet quad = quadPath.GetQuad();
-        PointF[] points = Map(new PointF[] { quad.msx(), quad.msy(), quad.msz(), quad.mta() });
+        PointF[] points = Map(new PointF[] { quad.GetStartPoint(), quad.GetControlPoint1(), quad.GetControlPoint2(), quad.GetEndPoint() });
         path.AddBezier(points[0], points[1], points[2], points[3]);
         lastPoint = points[3];
     }

@@ -200,9 +200,9 @@ internal sealed class PathStreamCodec
                     if (i == 0)
                     {
                         var n = py;
-                        if (n != l.GetQuad().msx())
+                        if (n != l.GetQuad().GetStartPoint())
                         {
-                            py = l.GetQuad().msx();
+                            py = l.GetQuad().GetStartPoint();
 
                             a.Write(MoveToCmd);
                             a.Write((int)py.X);
@@ -211,10 +211,10 @@ internal sealed class PathStreamCodec
                         }
                     }
 
-                    var p1 = l.GetQuad().msy();
-                    var p2 = l.GetQuad().msz();
+                    var p1 = l.GetQuad().GetControlPoint1();
+                    var p2 = l.GetQuad().GetControlPoint2();
 
-                    py = l.GetQuad().mta();
+                    py = l.GetQuad().GetEndPoint();
 
                     a.Write(CurveToCmd);
                     a.Write((int)p1.X);

@@ -19,7 +19,7 @@ internal sealed class PatternSource : BinaryRecord
     /// <summary>
     /// The coverages of the input glyphs, in order.
     /// </summary>
-    public List<CmapTable2> hwx()
+    public List<CmapTable2> GetInputCoverages()
     {
         return input;
     }
@@ -27,7 +27,7 @@ internal sealed class PatternSource : BinaryRecord
     /// <summary>
     /// The coverages of the glyphs before the input, the nearest first.
     /// </summary>
-    public List<CmapTable2> hwy()
+    public List<CmapTable2> GetBacktrackCoverages()
     {
         return backtrack;
     }
@@ -35,7 +35,7 @@ internal sealed class PatternSource : BinaryRecord
     /// <summary>
     /// The coverages of the glyphs after the input, in order.
     /// </summary>
-    public List<CmapTable2> hwz()
+    public List<CmapTable2> GetLookaheadCoverages()
     {
         return lookahead;
     }
@@ -43,7 +43,7 @@ internal sealed class PatternSource : BinaryRecord
     /// <summary>
     /// The nested lookups: input position and lookup index.
     /// </summary>
-    public Segment2[] qvy()
+    public Segment2[] GetLookupRecords()
     {
         return lookups.ToArray();
     }

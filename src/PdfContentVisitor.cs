@@ -71,7 +71,7 @@ internal sealed class PdfContentVisitor : ElementVisitor
         using (PathRecorder recorder = paths.Pop())
         {
             recorder.Leave(glyphPath);
-            GraphicsPath outline = recorder.kyv();
+            GraphicsPath outline = recorder.GetPath();
             if (outline.PointCount == 0)
                 return;
             bool fill = CanFill(glyphPath.GetFontSource());
@@ -308,7 +308,7 @@ internal sealed class PdfContentVisitor : ElementVisitor
             using (PathRecorder recorder = new PathRecorder())
             {
                 clip.Render(recorder);
-                GraphicsPath path = recorder.kyv();
+                GraphicsPath path = recorder.GetPath();
                 WritePath(path);
                 builder.WriteLine(path.FillMode == FillMode.Alternate ? "W* n" : "W n");
             }

@@ -78,19 +78,19 @@ internal sealed class PdfDocumentWriter
         context.GetResources().WriteTo(writer);
         int infoNumber = WriteInfo();
         int encryptNumber = WriteEncryption();
-        WriteTrailer(catalog.rcy(), infoNumber, encryptNumber);
+        WriteTrailer(catalog.GetObjectNumber(), infoNumber, encryptNumber);
     }
 
     private int WriteInfo()
     {
         int number = context.AllocateNumber();
         string date = "D:" + DateTime.Now.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
-        writer.cin(number);
+        writer.BeginObject(number);
         writer.BeginDictionary();
         writer.WriteEntry("/CreationDate", date, true);
         writer.WriteEntry("/ModDate", date, true);
         writer.EndDictionary();
-        writer.pjn();
+        writer.EndObject();
         return number;
     }
 
@@ -103,7 +103,7 @@ internal sealed class PdfDocumentWriter
         if (security == null)
             return 0;
         int number = context.AllocateNumber();
-        writer.cin(number);
+        writer.BeginObject(number);
         writer.BeginDictionary();
         writer.WriteEntry("/Filter", "/Standard", false);
         writer.nmx("/V", security.GetRevision() == 2 ? 1 : 2);
@@ -113,7 +113,7 @@ internal sealed class PdfDocumentWriter
         writer.WriteEntry("/U", Hex(security.GetUserEntry()));
         writer.nmx("/P", security.GetPermissions());
         writer.EndDictionary();
-        writer.pjn();
+        writer.EndObject();
         return number;
     }
 

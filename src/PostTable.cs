@@ -10,7 +10,7 @@ internal sealed class PostTable : FontComponent
     }
     public override void WriteTo(ContentWriter writer)
     {
-        writer.cin(this);
+        writer.BeginObject(this);
         writer.BeginDictionary();
         if (this.hasFileName)
         {
@@ -19,7 +19,7 @@ internal sealed class PostTable : FontComponent
         writer.WriteEntry(StringTable.Lookup(-823297077), this.BuildNameList());
         this.WriteSection((NumberFormatter)writer, StringTable.Lookup(-823297031));
         writer.EndDictionary();
-        writer.pjn();
+        writer.EndObject();
         // Items are written in sorted key order because the list sorts by display name.
         foreach (RenderableElement item in this.items.Values)
         {
@@ -95,7 +95,7 @@ internal sealed class PostTable : FontComponent
     }
     internal StyledFontBase AddReference(FontInfo info)
     {
-        StyledFontBase font = SettingsProvider.GetResources().nyq(info, true, izz().GetSaveOptions().GetRenderFlags());
+        StyledFontBase font = SettingsProvider.GetResources().nyq(info, true, GetDocumentContext().GetSaveOptions().GetRenderFlags());
         // Fonts are keyed by the same value used in their section entry. Adding a font with the
         // same key replaces the earlier one instead of throwing.
         this.fonts[font.GetName()] = font;

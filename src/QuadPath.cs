@@ -30,10 +30,10 @@ internal sealed class QuadPath : ContentNode, IPatchApplier, ISourceProvider
     public QuadPath(PointF start, PointF control1, PointF control2, PointF end)
     {
         quad = default(ControlPointSet);
-        quad.msx(start);
-        quad.msy(control1);
-        quad.msz(control2);
-        quad.mta(end);
+        quad.SetStartPoint(start);
+        quad.SetControlPoint1(control1);
+        quad.SetControlPoint2(control2);
+        quad.SetEndPoint(end);
     }
 
     public QuadPath(PointF start, PointF control1, PointF control2, PointF end, Color2 mode)
@@ -78,24 +78,24 @@ internal sealed class QuadPath : ContentNode, IPatchApplier, ISourceProvider
     public void Apply(AffineMatrix2 matrix)
     {
         PointF[] points = new PointF[4];
-        points[0] = quad.msx();
-        points[1] = quad.msy();
-        points[2] = quad.msz();
-        points[3] = quad.mta();
+        points[0] = quad.GetStartPoint();
+        points[1] = quad.GetControlPoint1();
+        points[2] = quad.GetControlPoint2();
+        points[3] = quad.GetEndPoint();
         matrix.TransformPointArray(points);
-        quad.msx(points[0]);
-        quad.msy(points[1]);
-        quad.msz(points[2]);
-        quad.mta(points[3]);
+        quad.SetStartPoint(points[0]);
+        quad.SetControlPoint1(points[1]);
+        quad.SetControlPoint2(points[2]);
+        quad.SetEndPoint(points[3]);
     }
 
     public ContentNode GetSource()
     {
         ControlPointSet copy = default(ControlPointSet);
-        copy.msx(new PointF(quad.msx().X, quad.msx().Y));
-        copy.mta(new PointF(quad.mta().X, quad.mta().Y));
-        copy.msy(new PointF(quad.msy().X, quad.msy().Y));
-        copy.msz(new PointF(quad.msz().X, quad.msz().Y));
+        copy.SetStartPoint(new PointF(quad.GetStartPoint().X, quad.GetStartPoint().Y));
+        copy.SetEndPoint(new PointF(quad.GetEndPoint().X, quad.GetEndPoint().Y));
+        copy.SetControlPoint1(new PointF(quad.GetControlPoint1().X, quad.GetControlPoint1().Y));
+        copy.SetControlPoint2(new PointF(quad.GetControlPoint2().X, quad.GetControlPoint2().Y));
         return new QuadPath(copy, mode) { quad = copy };
     }
 

@@ -20,10 +20,10 @@ internal sealed class QuadShapeCodec : ElementSerializer
 	{
 		QuadPath quad = node as QuadPath;
 		writer.Output().Write(StringTable.Lookup(-823215200), quad.GetMode());
-		writer.Output().Write(StringTable.Lookup(-823305207), quad.GetQuad().msx());
-		writer.Output().Write(StringTable.Lookup(-823216045), quad.GetQuad().msy());
-		writer.Output().Write(StringTable.Lookup(-823216001), quad.GetQuad().msz());
-		writer.Output().Write(StringTable.Lookup(-823305160), quad.GetQuad().mta());
+		writer.Output().Write(StringTable.Lookup(-823305207), quad.GetQuad().GetStartPoint());
+		writer.Output().Write(StringTable.Lookup(-823216045), quad.GetQuad().GetControlPoint1());
+		writer.Output().Write(StringTable.Lookup(-823216001), quad.GetQuad().GetControlPoint2());
+		writer.Output().Write(StringTable.Lookup(-823305160), quad.GetQuad().GetEndPoint());
 	}
 
 	/// <summary>
@@ -43,10 +43,10 @@ internal sealed class QuadShapeCodec : ElementSerializer
 			{
 				// All four points are set below, so the constructor's empty points are never kept.
 				ControlPointSet points = new ControlPointSet(PointF.Empty, PointF.Empty, PointF.Empty);
-				points.msx(first);
-				points.msy(second);
-				points.msz(third);
-				points.mta(fourth);
+				points.SetStartPoint(first);
+				points.SetControlPoint1(second);
+				points.SetControlPoint2(third);
+				points.SetEndPoint(fourth);
 				return new QuadPath(points, mode);
 			}
 			return new QuadPath(mode);

@@ -19,8 +19,8 @@ internal sealed partial class RegistryHolder
 		// registry through Instance().GetRegistry().
 		instance = new RegistryHolder();
 		registry = new ResourceCollection();
-		Instance().GetRegistry().drw(StringTable.Lookup(-823263742), KeyTable.PrimaryKeys);
-		Instance().GetRegistry().drw(StringTable.Lookup(-823263695), KeyTable.SecondaryKeys);
+		Instance().GetRegistry().Register(StringTable.Lookup(-823263742), KeyTable.PrimaryKeys);
+		Instance().GetRegistry().Register(StringTable.Lookup(-823263695), KeyTable.SecondaryKeys);
 	}
 
 	/// <summary>

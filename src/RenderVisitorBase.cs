@@ -110,7 +110,7 @@ internal class RenderVisitorBase : ElementVisitor
         using (PathRecorder recorder = paths.Pop())
         {
             recorder.Leave(glyphPath);
-            GraphicsPath outline = recorder.kyv();
+            GraphicsPath outline = recorder.GetPath();
             if (outline.PointCount > 0)
             {
                 if (muf(glyphPath.GetFontSource()))
@@ -135,7 +135,7 @@ internal class RenderVisitorBase : ElementVisitor
                 }
             }
         }
-        mug((IVisitable)glyphPath);
+        RestoreItemState((IVisitable)glyphPath);
     }
 
     public virtual void Visit(BezierSegment segment)
@@ -197,7 +197,7 @@ internal class RenderVisitorBase : ElementVisitor
                 graphics.DrawString(textBlock.GetText(), font, ApplyOpacity(brush), origin, StringFormat.GenericTypographic);
             }
         }
-        mug((IVisitable)textBlock);
+        RestoreItemState((IVisitable)textBlock);
     }
 
     public virtual void Visit(ImageTile tile)
@@ -209,7 +209,7 @@ internal class RenderVisitorBase : ElementVisitor
         states.Push(graphics.Save());
         if (tile.GetTransform() != null)
         {
-            graphics.MultiplyTransform(MatrixConverter.erc(tile.GetTransform()), MatrixOrder.Prepend);
+            graphics.MultiplyTransform(MatrixConverter.Convert(tile.GetTransform()), MatrixOrder.Prepend);
         }
         using (MemoryStream stream = new MemoryStream(tile.GetData()))
         using (Image image = Image.FromStream(stream))
@@ -298,7 +298,7 @@ internal class RenderVisitorBase : ElementVisitor
         }
     }
 
-    protected void mug(IVisitable item)
+    protected void RestoreItemState(IVisitable item)
     {
         graphics.Restore(states.Pop());
     }
@@ -335,14 +335,14 @@ internal class RenderVisitorBase : ElementVisitor
     {
         if (!AffineMatrix2.IsNullOrIdentity(transform))
         {
-            graphics.MultiplyTransform(MatrixConverter.erc(transform), MatrixOrder.Prepend);
+            graphics.MultiplyTransform(MatrixConverter.Convert(transform), MatrixOrder.Prepend);
         }
         if (clip != null)
         {
             using (PathRecorder recorder = new PathRecorder())
             {
                 clip.Render(recorder);
-                graphics.SetClip(recorder.kyv(), CombineMode.Intersect);
+                graphics.SetClip(recorder.GetPath(), CombineMode.Intersect);
             }
         }
     }

@@ -31,7 +31,7 @@ internal abstract class RenderableElement : FontComponent
         this.owner = owner;
         this.bounds = bounds;
         // A field without a name of its own is named after its object number, which is unique.
-        displayName = string.IsNullOrEmpty(name) ? "Field" + rcy().ToString(CultureInfo.InvariantCulture) : name;
+        displayName = string.IsNullOrEmpty(name) ? "Field" + GetObjectNumber().ToString(CultureInfo.InvariantCulture) : name;
     }
 
     internal ParentContext GetOwner()
@@ -73,7 +73,7 @@ internal abstract class RenderableElement : FontComponent
 
     public override void WriteTo(ContentWriter writer)
     {
-        writer.cin(this);
+        writer.BeginObject(this);
         writer.BeginDictionary();
         writer.WriteEntry("/Type", "/Annot", false);
         writer.WriteEntry("/Subtype", "/Widget", false);
@@ -86,7 +86,7 @@ internal abstract class RenderableElement : FontComponent
         writer.nmx("/Ff", GetHiddenFlag());
         WriteBody(writer);
         writer.EndDictionary();
-        writer.pjn();
+        writer.EndObject();
         WriteFooter(writer);
     }
 

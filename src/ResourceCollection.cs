@@ -15,7 +15,7 @@ internal sealed class ResourceCollection
     /// <summary>
     /// Registers a table under a font name; registering the same name again replaces it.
     /// </summary>
-    public void drw(string name, string[] names)
+    public void Register(string name, string[] names)
     {
         CharacterNameMap map = new CharacterNameMap();
         for (int code = 0; code < names.Length; code++)

@@ -54,7 +54,7 @@ internal sealed class ResourceStore : FontComponent
         StyledFontBase font;
         if (!variants.TryGetValue(key, out font))
         {
-            font = StyledFontBase.Create(izz(), info.GetStyle(), info.GetMetrics(), TextRenderState.TRETYPE, flags);
+            font = StyledFontBase.Create(GetDocumentContext(), info.GetStyle(), info.GetMetrics(), TextRenderState.TRETYPE, flags);
             variants.Add(key, font);
         }
         return font;
@@ -81,7 +81,7 @@ internal sealed class ResourceStore : FontComponent
                 {
                     graphics.DrawImage(decoded, new System.Drawing.RectangleF(0f, 0f, width, height), area, System.Drawing.GraphicsUnit.Pixel);
                 }
-                image = PdfImage.Create(izz(), bitmap);
+                image = PdfImage.Create(GetDocumentContext(), bitmap);
             }
         }
         image.SetInterpolate(interpolation == ImageInterpolation.Smooth);
@@ -119,14 +119,14 @@ internal sealed class ResourceStore : FontComponent
     /// <summary>
     /// Writes the key with a reference to this dictionary.
     /// </summary>
-    internal void mrn(NumberFormatter writer, string key)
+    internal void WriteReference(NumberFormatter writer, string key)
     {
         writer.WriteEntry(key, GetReference());
     }
 
     public override void WriteTo(ContentWriter writer)
     {
-        writer.cin(this);
+        writer.BeginObject(this);
         writer.BeginDictionary();
         writer.WriteEntry("/ProcSet", "[/PDF /Text /ImageB /ImageC /ImageI]");
         WriteGroup(writer, "/Font", fonts);
@@ -141,7 +141,7 @@ internal sealed class ResourceStore : FontComponent
             writer.EndDictionary();
         }
         writer.EndDictionary();
-        writer.pjn();
+        writer.EndObject();
         WriteItems(writer, fonts);
         WriteItems(writer, objects);
         WriteItems(writer, patterns);

@@ -142,10 +142,10 @@ internal sealed class ScalingVisitor : ElementVisitor
 		// Builds a fresh value, then assigns it back, because a struct returned by a getter is a
 		// copy.
 		ControlPointSet quad = default(ControlPointSet);
-		quad.msy(this.Scale(element.GetQuad().msy()));
-		quad.msz(this.Scale(element.GetQuad().msz()));
-		quad.mta(this.Scale(element.GetQuad().mta()));
-		quad.msx(this.Scale(element.GetQuad().msx()));
+		quad.SetControlPoint1(this.Scale(element.GetQuad().GetControlPoint1()));
+		quad.SetControlPoint2(this.Scale(element.GetQuad().GetControlPoint2()));
+		quad.SetEndPoint(this.Scale(element.GetQuad().GetEndPoint()));
+		quad.SetStartPoint(this.Scale(element.GetQuad().GetStartPoint()));
 		element.SetQuad(quad);
 	}
 

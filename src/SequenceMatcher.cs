@@ -18,16 +18,16 @@ internal sealed class SequenceMatcher : MatchingPatternBase
 	public override bool TryFind(GlyphRun run, ref int index)
 	{
 		// An empty hwx list never matches.
-		if (pattern.hwx().Count == 0)
+		if (pattern.GetInputCoverages().Count == 0)
 			return false;
-		if (!MatchCondition(run, index, new ItemListPredicate(pattern.hwx()), true))
+		if (!MatchCondition(run, index, new ItemListPredicate(pattern.GetInputCoverages()), true))
 			return false;
-		if (!MatchCondition(run, index - 1, new ItemListPredicate(pattern.hwy()), false))
+		if (!MatchCondition(run, index - 1, new ItemListPredicate(pattern.GetBacktrackCoverages()), false))
 			return false;
-		if (!MatchCondition(run, index + pattern.hwx().Count, new ItemListPredicate(pattern.hwz()), true))
+		if (!MatchCondition(run, index + pattern.GetInputCoverages().Count, new ItemListPredicate(pattern.GetLookaheadCoverages()), true))
 			return false;
 
-		return this.MatchSequence(run, ref index, pattern.hwx().Count, pattern.qvy());
+		return this.MatchSequence(run, ref index, pattern.GetInputCoverages().Count, pattern.GetLookupRecords());
 	}
 
 	/// <summary>

@@ -37,7 +37,7 @@ internal sealed class ShapeRenderer : ContentWriter2
         // solid brush.
         FontSource2 brush = paramVisualBrush.GetFontSource() != null && LinearPathChecker.IsClosedPath(paramVisualBrush) ? paramVisualBrush.GetFontSource() : new BrushSource(Color2.htx);
         FillStyleWriter brushWriter = new FillStyleWriter(this.Context());
-        brushWriter.hbn(brush);
+        brushWriter.WriteFillStyles(brush);
         // With no stroke style set, a default one of width 1.0 is written so that every record
         // carries a stroke.
         StrokeStyle g1 = paramVisualBrush.GetBrush() != null ? paramVisualBrush.GetBrush() : new StrokeStyle(Color2.hty, 1.0f);

@@ -13,7 +13,7 @@ internal sealed class SinglePointCommand : ParseNode
   /// <summary>
   /// Sets the point.
   /// </summary>
-  internal void clp(NameValuePair value)
+  internal void SetPoint(NameValuePair value)
   {
     this.point = value;
   }

@@ -19,7 +19,7 @@ internal sealed class StatusReportWriter : FontComponent
         // means keeping those pairs balanced.
         saver.nmx(GetElementName());
 
-        saver.cin(this);
+        saver.BeginObject(this);
 
         saver.BeginDictionary();
 
@@ -45,7 +45,7 @@ internal sealed class StatusReportWriter : FontComponent
 
 		saver.EndDictionary();
 
-        saver.pjn();
+        saver.EndObject();
 
         // The structure writer's output goes after this entry is closed with pjn.
         this.structureWriter.WriteTo(saver);

@@ -8,7 +8,7 @@ internal sealed class StringNode : ContentNode2
 
 	public override void WriteTo(ContentWriter writer)
 	{
-		this.strings = new StringTable2(this.izz());
+		this.strings = new StringTable2(this.GetDocumentContext());
 		this.strings.SetCount((int) this.GetContent().Length);
 		base.WriteTo(writer);
 		this.strings.WriteTo(writer);

@@ -18,8 +18,8 @@ internal sealed class StringTable2 : FontComponent
 
     public override void WriteTo(ContentWriter writer)
     {
-        writer.cin(this);
+        writer.BeginObject(this);
         writer.Write(count.ToString(CultureInfo.InvariantCulture));
-        writer.pjn();
+        writer.EndObject();
     }
 }

@@ -7,12 +7,12 @@ internal sealed class StyleDefinition
     private readonly CffTopDict top = new CffTopDict();
     private readonly CffPrivateDict privateDict = new CffPrivateDict();
 
-    public CffTopDict igl()
+    public CffTopDict GetTopDict()
     {
         return top;
     }
 
-    public CffPrivateDict qyv()
+    public CffPrivateDict GetPrivateDict()
     {
         return privateDict;
     }

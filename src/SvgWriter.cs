@@ -45,7 +45,7 @@ internal sealed class SvgWriter : ElementVisitor
 	public override void Enter(QuadPath element)
 	{
 		ControlPointSet quad = element.GetQuad();
-		state.Draw(quad.msx(), quad.msy(), quad.msz(), quad.mta());
+		state.Draw(quad.GetStartPoint(), quad.GetControlPoint1(), quad.GetControlPoint2(), quad.GetEndPoint());
 	}
 
 	public override void Enter(LineElement element)

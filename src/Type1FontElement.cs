@@ -37,7 +37,7 @@ internal sealed class Type1FontElement : StyledFontBase
 
     public override void WriteTo(ContentWriter writer)
     {
-        writer.cin(this);
+        writer.BeginObject(this);
         writer.BeginDictionary();
         writer.WriteEntry("/Type", "/Font", false);
         writer.WriteEntry("/Subtype", "/Type1", false);
@@ -48,7 +48,7 @@ internal sealed class Type1FontElement : StyledFontBase
         writer.WriteEntry("/Encoding", "/WinAnsiEncoding", false);
         writer.WriteEntry("/FontDescriptor", descriptor.GetReference());
         writer.EndDictionary();
-        writer.pjn();
+        writer.EndObject();
         descriptor.WriteTo(writer);
     }
 

@@ -61,7 +61,7 @@ internal sealed class Type2CharStringReader : Node
         if (value == 28)
         {
             // 3-bytes integer
-            if (djt + 2 < djs.qsc())
+            if (djt + 2 < djs.GetLength())
             {
                 // Big-endian 16-bit value cast to short so it keeps its sign. For example, 28 255
                 // 156 gives -100.
@@ -80,7 +80,7 @@ internal sealed class Type2CharStringReader : Node
         }
         else if (value <= 250)
         {
-            if (djt + 1 < djs.qsc())
+            if (djt + 1 < djs.GetLength())
             {
                 byte byte1 = djs[++djt];
                 // Two-byte positive form: 247 0 gives 108 and 250 255 gives 1131.
@@ -89,7 +89,7 @@ internal sealed class Type2CharStringReader : Node
         } 
         else if (value <= 254)
         {
-            if (djt + 1 < djs.qsc())
+            if (djt + 1 < djs.GetLength())
             {
                 byte byte1 = djs[++djt];
                 // Two-byte negative form: 251 0 gives -108 and 254 255 gives -1131.
@@ -99,7 +99,7 @@ internal sealed class Type2CharStringReader : Node
         else if (value == 255)
         {
             // 5-bytes integer
-            if (djt + 4 < djs.qsc())
+            if (djt + 4 < djs.GetLength())
             {
                 byte byte1 = djs[++djt];
                 byte byte2 = djs[++djt];
@@ -121,7 +121,7 @@ internal sealed class Type2CharStringReader : Node
     public double ReadFixedPoint()
     {
         // Needs four more bytes after the 255. Otherwise it returns 0 without moving.
-        if (djs[djt] == 255 && djt + 4 < djs.qsc())
+        if (djs[djt] == 255 && djt + 4 < djs.GetLength())
         {
             // Sample: 255 0 1 128 0 equals 1.5 
             byte byte1 = djs[++djt];
@@ -175,7 +175,7 @@ internal sealed class Type2CharStringReader : Node
                 {
                     // Two-byte escape operator. The position moves to the second byte only when
                     // one exists.
-                    if (djt + 1 < djs.qsc())
+                    if (djt + 1 < djs.GetLength())
                     {
                         djt++;
                         int value2 = djs[djt];

@@ -18,7 +18,7 @@ internal sealed class WidthTable : BinaryReaderBase
     /// <summary>
     /// The advance width of a glyph.
     /// </summary>
-    public int mzn(int glyph)
+    public int GetAdvanceWidth(int glyph)
     {
         if (glyph < metricCount)
             return BinaryBuffer.ReadUInt16(4 * glyph);

@@ -38,7 +38,7 @@ internal sealed class XpsElementMap : System.Collections.Generic.IEnumerable<Asp
                 }
                 else if (name == StringTable.Lookup(-823305125) || name == StringTable.Lookup(-823305099) || name == StringTable.Lookup(-823225340) || name == StringTable.Lookup(-823304386) || name == StringTable.Lookup(-823220887))
                 {
-                    item = Aspose.Xps.XpsModel.XpsBrush.ozq(node, this.context);
+                    item = Aspose.Xps.XpsModel.XpsBrush.FromElement(node, this.context);
                 }
                 // Element kinds not recognized here are skipped silently. A key that appears twice
                 // makes Dictionary.Add throw.

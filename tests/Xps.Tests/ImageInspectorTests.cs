@@ -54,8 +54,8 @@ namespace Xps.Tests
             Assert.Equal(7, info.GetPixelWidth());
             Assert.Equal(5, info.GetPixelHeight());
             // The writer stores 3780 pixels per meter.
-            Assert.Equal(96.0, info.qgr(), 1);
-            Assert.Equal(96.0, info.qgu(), 1);
+            Assert.Equal(96.0, info.GetDpiX(), 1);
+            Assert.Equal(96.0, info.GetDpiY(), 1);
         }
 
         [Fact]
@@ -64,7 +64,7 @@ namespace Xps.Tests
             FontFile5 info = ImageInspector.GetImageInfo(MakeImage(ImageFormat.Gif));
             Assert.Equal(7, info.GetPixelWidth());
             Assert.Equal(5, info.GetPixelHeight());
-            Assert.Equal(0.0, info.qgr());
+            Assert.Equal(0.0, info.GetDpiX());
         }
 
         [Fact]
@@ -79,8 +79,8 @@ namespace Xps.Tests
             FontFile5 info = ImageInspector.GetImageInfo(jpeg);
             Assert.Equal(7, info.GetPixelWidth());
             Assert.Equal(5, info.GetPixelHeight());
-            Assert.Equal(150.0, info.qgr());
-            Assert.Equal(200.0, info.qgu());
+            Assert.Equal(150.0, info.GetDpiX());
+            Assert.Equal(200.0, info.GetDpiY());
         }
 
         [Fact]
@@ -97,7 +97,7 @@ namespace Xps.Tests
             FontFile5 info = ImageInspector.GetImageInfo(new byte[64]);
             Assert.Equal(100, info.GetPixelWidth());
             Assert.Equal(100, info.GetPixelHeight());
-            Assert.Equal(96.0, info.qgr());
+            Assert.Equal(96.0, info.GetDpiX());
         }
 
         [Fact]
@@ -111,13 +111,13 @@ namespace Xps.Tests
             disk[0] = 2;
             Assert.Equal(MetafileKind.Wmf, ImageInspector.DetectMetafileKind(disk));
 
-            byte[] placeable = ImageInspector.WrapInPlaceableWmf(wmf, FontFile5.fkh(2, 3, 42, 33, 1440, 1440));
+            byte[] placeable = ImageInspector.WrapInPlaceableWmf(wmf, FontFile5.FromBounds(2, 3, 42, 33, 1440, 1440));
             Assert.Equal(MetafileKind.PlaceableWmf, ImageInspector.DetectMetafileKind(placeable));
             Assert.Equal(ImageFormat2.Wmf, ImageInspector.DetectFormat(placeable));
             FontFile5 info = ImageInspector.GetImageInfo(placeable);
             Assert.Equal(40, info.GetPixelWidth());
             Assert.Equal(30, info.GetPixelHeight());
-            Assert.Equal(1440.0, info.qgr());
+            Assert.Equal(1440.0, info.GetDpiX());
             Assert.Equal(wmf, ImageInspector.StripPlaceableHeader(placeable));
         }
 
@@ -155,12 +155,12 @@ namespace Xps.Tests
             byte[] emf = MakeEmfHeader(new byte[16]);
             Assert.Equal(ImageFormat2.Emf, ImageInspector.DetectFormat(emf));
             FontFile5 info = ImageInspector.GetImageInfo(emf);
-            Assert.Equal(10, info.qgq());
-            Assert.Equal(20, info.fki());
+            Assert.Equal(10, info.GetLeft());
+            Assert.Equal(20, info.GetTop());
             Assert.Equal(100, info.GetPixelWidth());
             Assert.Equal(50, info.GetPixelHeight());
-            Assert.Equal(81.28, info.qgr(), 2);
-            Assert.Equal(81.28, info.qgu(), 2);
+            Assert.Equal(81.28, info.GetDpiX(), 2);
+            Assert.Equal(81.28, info.GetDpiY(), 2);
         }
 
         [Fact]

@@ -26,7 +26,7 @@ namespace Xps.Tests
             content.cah(PageContent);
             MemoryStream stream = new MemoryStream();
             content.WriteTo(new ContentWriter(stream, security));
-            number = content.rcy();
+            number = content.GetObjectNumber();
             byte[] file = stream.ToArray();
             string text = Latin1(file);
             Assert.StartsWith(number + " 0 obj", text);

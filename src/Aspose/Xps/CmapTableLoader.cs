@@ -27,9 +27,9 @@ namespace Aspose.Xps
 
             // A value above 1 is a stream offset to an encoding stored in the font; 0 and 1 select
             // the two predefined encodings handled below.
-            if (font.GetDefaultStyle().igl().com > 1)
+            if (font.GetDefaultStyle().GetTopDict().com > 1)
             {
-                reader.Seek(font.GetDefaultStyle().igl().com);
+                reader.Seek(font.GetDefaultStyle().GetTopDict().com);
                 format = reader.ReadByte();
                 // The high bit flags supplementary entries after the main table, so only the low
                 // seven bits choose the format.
@@ -122,7 +122,7 @@ namespace Aspose.Xps
             }
             else
             {
-                switch (font.GetDefaultStyle().igl().com)
+                switch (font.GetDefaultStyle().GetTopDict().com)
                 {
                     case 0:
                         for (standardCode = 0; standardCode <= 0xff; standardCode++)

@@ -89,32 +89,32 @@ namespace Aspose.Xps
             alpha = System.Math.Sin(delta) * (System.Math.Sqrt(4d + 3d * System.Math.Pow(System.Math.Tan(halfDelta), 2d)) - 1d) / 3d;
             ControlPointSet segment;
             segment = new ControlPointSet();
-            segment.msx(PointAtAngle(start));
-            segment.mta(PointAtAngle(start + sweep));
-            point = segment.msx();
+            segment.SetStartPoint(PointAtAngle(start));
+            segment.SetEndPoint(PointAtAngle(start + sweep));
+            point = segment.GetStartPoint();
             double startX = point.X;
             double startFactorX = alpha;
             radii = GetHalfSize();
             // The first control point lies along the tangent at the start, so its X moves by
             // -sin(eta1) and its Y by +cos(eta1).
             float control1X = (float)(startX - startFactorX * radii.Width * System.Math.Sin(eta1));
-            point = segment.msx();
+            point = segment.GetStartPoint();
             double startY = point.Y;
             double startFactorY = alpha;
             radii = GetHalfSize();
-            segment.msy(new PointF(control1X, (float)(startY + startFactorY * radii.Height * System.Math.Cos(eta1))));
-            point = segment.mta();
+            segment.SetControlPoint1(new PointF(control1X, (float)(startY + startFactorY * radii.Height * System.Math.Cos(eta1))));
+            point = segment.GetEndPoint();
             double endX = point.X;
             double endFactorX = alpha;
             radii = GetHalfSize();
             // The second control point lies back along the tangent at the end, with the signs
             // reversed from the first.
             float control2X = (float)(endX + endFactorX * radii.Width * System.Math.Sin(eta2));
-            point = segment.mta();
+            point = segment.GetEndPoint();
             double endY = point.Y;
             double endFactorY = alpha;
             radii = GetHalfSize();
-            segment.msz(new PointF(control2X, (float)(endY - endFactorY * radii.Height * System.Math.Cos(eta2))));
+            segment.SetControlPoint2(new PointF(control2X, (float)(endY - endFactorY * radii.Height * System.Math.Cos(eta2))));
             return segment;
         }
         private PointF PointAtAngle(double angle)

@@ -132,7 +132,7 @@ namespace Aspose.Xps
             builder.Append('F');
             // Each digit is shifted by 17, turning '0'..'9' into 'A'..'J'; for example 3 becomes
             // 'D', so the prefix holds only letters.
-            string digits = string.Format(StringTable.Lookup(-823307983), rcy());
+            string digits = string.Format(StringTable.Lookup(-823307983), GetObjectNumber());
             for (int index = 0; index < digits.Length; index++)
             {
                 builder.Append((char)(digits[index] + 17));
@@ -143,7 +143,7 @@ namespace Aspose.Xps
 
         private void WriteFontDictionary(ContentWriter writer)
         {
-            writer.cin(this);
+            writer.BeginObject(this);
             writer.BeginDictionary();
             writer.WriteEntry(StringTable.Lookup(-823297371), StringTable.Lookup(-823297037));
             writer.WriteEntry(StringTable.Lookup(-823297955), StringTable.Lookup(-823307996));
@@ -152,7 +152,7 @@ namespace Aspose.Xps
             writer.WriteEntry(StringTable.Lookup(-823307835), string.Format(StringTable.Lookup(-823307790), reportWriter.GetReference()));
             writer.WriteEntry(StringTable.Lookup(-823307802), contentBuilder.GetReference());
             writer.EndDictionary();
-            writer.pjn();
+            writer.EndObject();
         }
 
         private void WriteCMap(ContentWriter writer)

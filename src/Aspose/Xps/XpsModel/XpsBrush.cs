@@ -27,7 +27,7 @@ namespace Aspose.Xps.XpsModel
         /// <summary>
         /// Reads a brush element; a name that is no brush gives null.
         /// </summary>
-        internal static XpsBrush ozq(XmlElement element, DocumentContext2 context)
+        internal static XpsBrush FromElement(XmlElement element, DocumentContext2 context)
         {
             XpsBrush brush;
             string name = element.LocalName;
@@ -56,7 +56,7 @@ namespace Aspose.Xps.XpsModel
             foreach (XmlNode node in property.ChildNodes)
             {
                 if (node is XmlElement)
-                    return ozq((XmlElement)node, context);
+                    return FromElement((XmlElement)node, context);
             }
             return null;
         }
