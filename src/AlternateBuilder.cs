@@ -9,14 +9,14 @@ internal sealed class AlternateBuilder : ChangeTracker
 
     protected override void CreateSubtables()
     {
-        fza = new IPositionFinder[fyy.qbd().Count];
-        for (int i = 0; i < fyy.qbd().Count; i++)
+        fza = new IPositionFinder[fyy.Subtables().Count];
+        for (int i = 0; i < fyy.Subtables().Count; i++)
         {
-            TableSection section = fyy.qbd()[i] as TableSection;
+            TableSection section = fyy.Subtables()[i] as TableSection;
             // The first subtable of another kind aborts the build.
             if (section == null)
             {
-                throw new InvalidTableException(string.Format(StringTable.Lookup(-823277914), fyy.qbb()));
+                throw new InvalidTableException(string.Format(StringTable.Lookup(-823277914), fyy.LookupType()));
             }
             fza[i] = new AlternateFinder(section);
         }

@@ -18,7 +18,7 @@ internal sealed class AlternateFinder : IPositionFinder
     /// </summary>
     public bool TryFind(GlyphRun run, ref int position)
     {
-        int index = section.GetHeader().IndexOf(run.GlyphAt(position).dgo());
+        int index = section.GetHeader().IndexOf(run.GlyphAt(position).GetGlyph());
         if (index == -1)
         {
             return false;

@@ -18,7 +18,7 @@ internal sealed class AppearanceOptions
     /// <summary>
     /// Whether fonts are written whole rather than as subsets.
     /// </summary>
-    public bool rjw()
+    public bool GetWholeFonts()
     {
         return wholeFonts;
     }

@@ -86,7 +86,7 @@ internal sealed class ApsComposer
 
         string documentName = string.Format(StringTable.Lookup(-823203899), 1) + StringTable.Lookup(-823204310);
         TicketOptions document = new TicketOptions(documentName, "application/vnd.ms-package.xps-fixeddocument+xml");
-        package.phy().AddOrReplace(document);
+        package.GetParts().AddOrReplace(document);
         XmlDocument documentXml = CreateRoot("FixedDocument");
         for (int number = 1; number <= pageCount; number++)
         {
@@ -95,11 +95,11 @@ internal sealed class ApsComposer
         documentXml.Save(document.GetStream());
 
         TicketOptions sequence = new TicketOptions(StringTable.Lookup(-823222267), StringTable.Lookup(-823222234));
-        package.phy().AddOrReplace(sequence);
+        package.GetParts().AddOrReplace(sequence);
         XmlDocument sequenceXml = CreateRoot(StringTable.Lookup(-823222041));
         AddSource(sequenceXml, StringTable.Lookup(-823222133), documentName);
         sequenceXml.Save(sequence.GetStream());
-        package.phz().Add(StringTable.Lookup(-823221938), sequence.GetName(), false);
+        package.GetPackageRelationships().Add(StringTable.Lookup(-823221938), sequence.GetName(), false);
     }
 
     private static XmlDocument CreateRoot(string name)

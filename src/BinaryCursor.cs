@@ -25,7 +25,7 @@ internal sealed class BinaryCursor
   /// <summary>
   /// The current read position.
   /// </summary>
-  public int cde()
+  public int GetPosition()
   {
     return position;
   }
@@ -33,7 +33,7 @@ internal sealed class BinaryCursor
   /// <summary>
   /// Moves the read position.
   /// </summary>
-  public void cde(int value)
+  public void SetPosition(int value)
   {
     position = value;
   }
@@ -41,7 +41,7 @@ internal sealed class BinaryCursor
   /// <summary>
   /// Reads one unsigned byte.
   /// </summary>
-  public byte pho()
+  public byte ReadByte()
   {
     if (position >= data.Length)
     {
@@ -53,46 +53,46 @@ internal sealed class BinaryCursor
   /// <summary>
   /// Reads a big-endian unsigned 16-bit value.
   /// </summary>
-  public ushort phm()
+  public ushort ReadUInt16()
   {
-    int high = pho();
-    int low = pho();
+    int high = ReadByte();
+    int low = ReadByte();
     return (ushort)((high << 8) | low);
   }
 
   /// <summary>
   /// Reads a big-endian signed 16-bit value.
   /// </summary>
-  public short phn()
+  public short ReadInt16()
   {
-    return (short)phm();
+    return (short)ReadUInt16();
   }
 
   /// <summary>
   /// Reads a big-endian unsigned 32-bit value.
   /// </summary>
-  public uint phl()
+  public uint ReadUInt32()
   {
-    uint high = phm();
-    uint low = phm();
+    uint high = ReadUInt16();
+    uint low = ReadUInt16();
     return (high << 16) | low;
   }
 
   /// <summary>
   /// Reads a big-endian signed 32-bit value, such as a 16.16 fixed-point number.
   /// </summary>
-  public int cdg()
+  public int ReadInt32()
   {
-    return (int)phl();
+    return (int)ReadUInt32();
   }
 
   /// <summary>
   /// Reads a big-endian signed 64-bit value, such as a date in seconds.
   /// </summary>
-  public long phk()
+  public long ReadInt64()
   {
-    ulong high = phl();
-    ulong low = phl();
+    ulong high = ReadUInt32();
+    ulong low = ReadUInt32();
     return (long)((high << 32) | low);
   }
 }

@@ -21,6 +21,6 @@ internal sealed class BlockTransform
 
 	internal void Transform(byte[] input, byte[] output)
 	{
-		CipherCore.hjb(this.key, this.iv, input, output);
+		CipherCore.Encrypt(this.key, this.iv, input, output);
 	}
 }

@@ -19,7 +19,7 @@ internal sealed class BorderEdge
     /// The paths that draw the side from start to end: a band of the side's width lying to the
     /// right of the direction of travel, which is inside a rectangle walked clockwise.
     /// </summary>
-    public ContentNode[] jdr(PointF start, PointF end)
+    public ContentNode[] BuildPaths(PointF start, PointF end)
     {
         float dx = end.X - start.X;
         float dy = end.Y - start.Y;

@@ -13,27 +13,27 @@ internal sealed class BoundItemsInitializer : TableBuilderBase
     /// </summary>
     protected override void CreateSubtables()
     {
-        this.fza = new IPositionFinder[this.fyy.qbd().Count];
-        for (int i = 0; i < this.fyy.qbd().Count; i++)
+        this.fza = new IPositionFinder[this.fyy.Subtables().Count];
+        for (int i = 0; i < this.fyy.Subtables().Count; i++)
         {
             // Only version 2 is accepted. The message tells callers to treat the font as having no
             // sequential hardcoded text.
-            if (this.fyy.qbd()[i].GetKind() != 2)
+            if (this.fyy.Subtables()[i].GetKind() != 2)
             {
                 throw new CorruptDataException(string.Format("{0} table has unsupported subtable version {1} - assuming font has no sequential hardcoded text", new object[]
                 {
-                    this.fyy.qbb(),
-                    this.fyy.qbd()[i].GetKind()
+                    this.fyy.LookupType(),
+                    this.fyy.Subtables()[i].GetKind()
                 }));
             }
             // The cast goes through object, so a non-EntryRecord gives null here and leads to the
             // type error below.
-            EntryRecord entry = (object)this.fyy.qbd()[i] as EntryRecord;
+            EntryRecord entry = (object)this.fyy.Subtables()[i] as EntryRecord;
             if (entry == null)
             {
                 throw new InvalidTableException(string.Format("{0} table has incorrect subtable type", new object[]
                 {
-                    this.fyy.qbb()
+                    this.fyy.LookupType()
                 }));
             }
             this.fza[i] = new EntryBinding(entry, this.fyy, this.fyz, this.finderFactory);

@@ -270,7 +270,7 @@ internal class CffFont : FontFile3
 
         int start;
         int length;
-        charStrings.GetCharStrings().enu(index, out start, out length);
+        charStrings.GetCharStrings().GetItemRange(index, out start, out length);
 
         // The processor always uses the default style's data, even when the glyph uses an
         // alternate style.

@@ -49,7 +49,7 @@ internal abstract class ChangeTracker : IExtendedFinder
         int position = 0;
         while (position < run.GlyphCount())
         {
-            if (BinaryHelpers.EvaluateCondition(run.GlyphAt(position).dgo(), run.Font().Gdef(), fyy, fyy.qbc()))
+            if (BinaryHelpers.EvaluateCondition(run.GlyphAt(position).GetGlyph(), run.Font().Gdef(), fyy, fyy.LookupFlags()))
             {
                 position++;
                 continue;

@@ -52,7 +52,7 @@ internal sealed class CharacterCodeEncoder
     /// The code of the character, recorded for output: 0 or -1 (see the constructor) when the font
     /// has no glyph for it.
     /// </summary>
-    public int mvg(char character)
+    public int EncodeCharacter(char character)
     {
         int code;
         if (codes.TryGetValue(character, out code))
@@ -143,7 +143,7 @@ internal sealed class CharacterCodeEncoder
     /// the face knows no glyph indices to choose them by. includeTables adds the character map and
     /// the glyph names to a subset.
     /// </summary>
-    public void mvg(Stream output, bool includeTables, bool wholeFile)
+    public void WriteFont(Stream output, bool includeTables, bool wholeFile)
     {
         new TrueTypeFont().WriteSubset(font, codes, glyphCodes, output, includeTables, wholeFile || !indexed);
     }

@@ -22,7 +22,7 @@ internal sealed class ChildNode : IPositionFinder
     /// </summary>
     public bool TryFind(GlyphRun run, ref int position)
     {
-        int index = table.GetHeader().IndexOf(run.GlyphAt(position).dgo());
+        int index = table.GetHeader().IndexOf(run.GlyphAt(position).GetGlyph());
         if (index == -1)
         {
             return false;
@@ -59,11 +59,11 @@ internal sealed class ChildNode : IPositionFinder
         int next = position + 1;
         foreach (ushort component in components)
         {
-            while (next < run.GlyphCount() && BinaryHelpers.EvaluateCondition(run.GlyphAt(next).dgo(), run.Font().Gdef(), options, options.qbc()))
+            while (next < run.GlyphCount() && BinaryHelpers.EvaluateCondition(run.GlyphAt(next).GetGlyph(), run.Font().Gdef(), options, options.LookupFlags()))
             {
                 next++;
             }
-            if (next >= run.GlyphCount() || !run.GlyphAt(next).dgo().Equals(new CodePointRange(component)))
+            if (next >= run.GlyphCount() || !run.GlyphAt(next).GetGlyph().Equals(new CodePointRange(component)))
             {
                 return null;
             }

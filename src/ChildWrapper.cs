@@ -21,7 +21,7 @@ internal sealed class ChildWrapper : IPositionFinder
     /// </summary>
     public bool TryFind(GlyphRun run, ref int position)
     {
-        int index = section.GetHeader().IndexOf(run.GlyphAt(position).dgo());
+        int index = section.GetHeader().IndexOf(run.GlyphAt(position).GetGlyph());
         if (index == -1)
         {
             return false;

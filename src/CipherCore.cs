@@ -9,7 +9,7 @@ internal static class CipherCore
     /// Encrypts input into output, which must be as long; the input length must be a whole number
     /// of 16-byte blocks.
     /// </summary>
-    public static void hjb(byte[] key, byte[] iv, byte[] input, byte[] output)
+    public static void Encrypt(byte[] key, byte[] iv, byte[] input, byte[] output)
     {
         using (Aes aes = Aes.Create())
         {

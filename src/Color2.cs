@@ -297,7 +297,7 @@ internal sealed class Color2
     /// <summary>
     /// True when the colour is fully opaque.
     /// </summary>
-    public bool qvg()
+    public bool IsOpaque()
     {
         return alpha == 255;
     }
@@ -316,7 +316,7 @@ internal sealed class Color2
     /// Composites <paramref name="foreground"/> over <paramref name="background"/> by their alphas
     /// (source-over).
     /// </summary>
-    public static Color2 hua(Color2 foreground, Color2 background)
+    public static Color2 CompositeOver(Color2 foreground, Color2 background)
     {
         double fa = foreground.alpha / 255d;
         double ba = background.alpha / 255d;

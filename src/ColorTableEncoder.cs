@@ -23,12 +23,12 @@ internal sealed class ColorTableEncoder
 		WidthTable widths = (WidthTable)table.FindGlyph(CodePointIds.Hmtx);
 		Metadata metadata = (Metadata)table.FindGlyph(CodePointIds.Maxp);
 		int unitsPerEm = ((HeadTable)table.FindGlyph(CodePointIds.Head)).GetUnitsPerEm();
-		int recordCount = samples.lfc();
+		int recordCount = samples.GetRecordCount();
 		int columnCount = metadata.ReadValueAt4();
 		BitPacker packer = new BitPacker();
 		for (int i = 0; i < recordCount; i++)
 		{
-			int size = samples.lfb(i);
+			int size = samples.GetPixelSize(i);
 			for (int j = 0; j < columnCount; j++)
 			{
 				// Expected value, rounded, in 26.6 fixed point: size times width over units per
@@ -38,7 +38,7 @@ internal sealed class ColorTableEncoder
 				int expected = ((64 * size * widths.GetAdvanceWidth(j) + unitsPerEm / 2) / unitsPerEm + 32) / 64;
 				// Only the difference from the expected value is packed, so values that match the
 				// width exactly store as zero.
-				int value = samples.lfb(i, j) - expected;
+				int value = samples.GetGlyphWidth(i, j) - expected;
 				packer.WriteValue(value);
 			}
 		}
@@ -50,11 +50,11 @@ internal sealed class ColorTableEncoder
 		BigEndianWriter writer = BigEndianWriter.nzm(array.Length + HeaderSize + EntrySize * recordCount);
 		writer.WriteUInt16(0, 0);
 		writer.WriteUInt16(2, recordCount);
-		writer.WriteUInt32(4, (long)samples.lfd());
+		writer.WriteUInt32(4, (long)samples.GetRecordSize());
 		for (int k = 0; k < recordCount; k++)
 		{
-			writer.WriteByte(HeaderSize + EntrySize * k, (byte)samples.lfb(k));
-			writer.WriteByte(HeaderSize + EntrySize * k + 1, (byte)samples.lfc(k));
+			writer.WriteByte(HeaderSize + EntrySize * k, (byte)samples.GetPixelSize(k));
+			writer.WriteByte(HeaderSize + EntrySize * k + 1, (byte)samples.GetMaxWidth(k));
 		}
 		writer.WriteBytes(HeaderSize + EntrySize * recordCount, array, 0, array.Length);
 		return writer;

@@ -20,8 +20,8 @@ internal sealed class CommandQueue
     }
     public Container ReadNextCommand()
     {
-        Container container = this.source.iwh();
-        TileSplitter splitter = this.source.rav();
+        Container container = this.source.CreatePageContainer();
+        TileSplitter splitter = this.source.GetSplitter();
         // Queued elements are moved into the container while the splitter accepts them. The first
         // one it rejects stays queued for the next call.
         while (this.pending.Count > 0 && splitter.TrySplit(container, this.pending.Peek()))

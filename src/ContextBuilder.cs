@@ -13,10 +13,10 @@ internal sealed class ContextBuilder : ChangeTracker
 
     protected override void CreateSubtables()
     {
-        fza = new IPositionFinder[fyy.qbd().Count];
-        for (int i = 0; i < fyy.qbd().Count; i++)
+        fza = new IPositionFinder[fyy.Subtables().Count];
+        for (int i = 0; i < fyy.Subtables().Count; i++)
         {
-            ShapeElement subtable = fyy.qbd()[i];
+            ShapeElement subtable = fyy.Subtables()[i];
             switch (subtable.GetKind())
             {
                 case 1:
@@ -28,7 +28,7 @@ internal sealed class ContextBuilder : ChangeTracker
                     break;
                 default:
                     // Any other format aborts the whole build.
-                    throw new CorruptDataException(string.Format(StringTable.Lookup(-823277702), fyy.qbb(), subtable.GetKind()));
+                    throw new CorruptDataException(string.Format(StringTable.Lookup(-823277702), fyy.LookupType(), subtable.GetKind()));
             }
         }
     }
@@ -41,7 +41,7 @@ internal sealed class ContextBuilder : ChangeTracker
         T typed = subtable as T;
         if (typed == null)
         {
-            throw new InvalidTableException(string.Format(StringTable.Lookup(-823277914), fyy.qbb()));
+            throw new InvalidTableException(string.Format(StringTable.Lookup(-823277914), fyy.LookupType()));
         }
         return typed;
     }

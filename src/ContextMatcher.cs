@@ -17,7 +17,7 @@ internal sealed class ContextMatcher : MatchingPatternBase
     /// </summary>
     public override bool TryFind(GlyphRun run, ref int index)
     {
-        CodePoint first = run.GlyphAt(index).dgo();
+        CodePoint first = run.GlyphAt(index).GetGlyph();
         int coverageIndex = subtable.GetCoverage().IndexOf(first);
         if (coverageIndex == -1)
         {

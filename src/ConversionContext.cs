@@ -46,7 +46,7 @@ internal sealed class ConversionContext
     /// Collects the selected page of the selected document: it takes the next page number of the
     /// package, and the file resources it uses are noted.
     /// </summary>
-    internal void mgf()
+    internal void CollectCurrentPage()
     {
         if (collected)
         {
@@ -68,7 +68,7 @@ internal sealed class ConversionContext
     /// <summary>
     /// Ends the collection: from here on the collected pages are written.
     /// </summary>
-    internal void mgg()
+    internal void EndCollection()
     {
         collected = true;
     }
@@ -94,7 +94,7 @@ internal sealed class ConversionContext
     /// <summary>
     /// Adds the part of the page being written to the package, named as its document lists it.
     /// </summary>
-    internal void mgh()
+    internal void AddPagePart()
     {
         if (page == null)
         {
@@ -102,7 +102,7 @@ internal sealed class ConversionContext
         }
 
         part = new TicketOptions(GetPartName(page), StringTable.Lookup(-823304955));
-        package.phy().AddOrReplace(part);
+        package.GetParts().AddOrReplace(part);
     }
 
     /// <summary>
@@ -124,7 +124,7 @@ internal sealed class ConversionContext
 
         XpsFileResource resource;
         fileResources.TryGetValue(name, out resource);
-        if (package.phy().Find(name) == null)
+        if (package.GetParts().Find(name) == null)
         {
             Stream content = resource != null ? resource.GetContent() : null;
             TicketOptions sourcePart = content == null ? documentContext.GetPackagePart(resourceName) : null;
@@ -145,7 +145,7 @@ internal sealed class ConversionContext
             content.Position = position;
             copy.Position = 0;
             string contentType = resource != null ? resource.GetContentType() : sourcePart.GetContentType();
-            package.phy().AddOrReplace(new TicketOptions(name, contentType, copy));
+            package.GetParts().AddOrReplace(new TicketOptions(name, contentType, copy));
         }
 
         string relationshipType = resource != null ? resource.GetRelationshipType() : null;
@@ -155,7 +155,7 @@ internal sealed class ConversionContext
     /// <summary>
     /// Ends the page being written; its part stays available for its ticket relationship.
     /// </summary>
-    internal void mgg(PageDocument pageDocument)
+    internal void EndPage(PageDocument pageDocument)
     {
         if (!ReferenceEquals(pageDocument, page))
         {
@@ -192,7 +192,7 @@ internal sealed class ConversionContext
     /// <summary>
     /// Ends the save: the state of the save is cleared, so the next save collects afresh.
     /// </summary>
-    internal void mgi()
+    internal void Reset()
     {
         pages.Clear();
         numbers.Clear();

@@ -25,12 +25,12 @@ internal sealed class DocumentContext
     /// <summary>
     /// A new empty page-sized container.
     /// </summary>
-    public Container iwh()
+    public Container CreatePageContainer()
     {
         return new Container(pageSize, pageMargins, this);
     }
 
-    public TileSplitter rav()
+    public TileSplitter GetSplitter()
     {
         return splitter;
     }
@@ -38,7 +38,7 @@ internal sealed class DocumentContext
     /// <summary>
     /// The items still to place.
     /// </summary>
-    public CommandQueue ray()
+    public CommandQueue GetQueue()
     {
         return queue;
     }

@@ -86,7 +86,7 @@ internal sealed class DocumentEntry : PageBase
         path = directory + StringTable.Lookup(-823204310);
         context.DocumentEntry(new KeyValuePair<int, DocumentEntry>(context.DocumentEntry().Key + 1, this));
         TicketOptions part = new TicketOptions(path, DocumentContentType);
-        package.phy().AddOrReplace(part);
+        package.GetParts().AddOrReplace(part);
         WriteTicket(context, package, part);
 
         XmlDocument document = new XmlDocument();

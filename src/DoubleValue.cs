@@ -77,7 +77,7 @@ internal sealed class DoubleValue : AtomBase
 			this.SetNumber((double) ((DateAtom) source).GetValue());
 			break;
 		case 5:
-			this.SetNumber((double) ((SizeAtom) source).hyy());
+			this.SetNumber((double) ((SizeAtom) source).GetValue());
 			break;
 		default:
 			throw new ArgumentOutOfRangeException();

@@ -12,7 +12,7 @@ internal sealed class ElementRenderer : RenderVisitorBase
         }
         this.muf((IVisitable)textBlock);
         Brush brush = this.muf(textBlock.GetStartNode()) ? BrushCloner.CreateBrush(textBlock.GetStartNode(), true) : null;
-        Pen pen = textBlock.GetEndNode() != null && this.muf(textBlock.GetEndNode().GetBrush()) ? PenFactory.ggp(textBlock.GetEndNode()) : null;
+        Pen pen = textBlock.GetEndNode() != null && this.muf(textBlock.GetEndNode().GetBrush()) ? PenFactory.CreatePen(textBlock.GetEndNode()) : null;
         // Bold is emulated by stroking the glyphs. Without a pen, the fill brush is stroked at 0.4
         // + 0.01 × rrt(), e.g. 0.6 for rrt() = 20. An existing pen grows by 0.01 × rrt(), e.g.
         // 0.2. Nothing changes when neither brush nor pen exists.

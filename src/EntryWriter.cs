@@ -45,7 +45,7 @@ internal sealed class EntryWriter : ContentWriter2
 		ObjectWriter writer = new ObjectWriter(Context());
 		foreach (Descriptor item in entries)
 		{
-			writer.osc(item);
+			writer.WritePlaceObject(item);
 		}
 		this.Output().Write(DataChunk.Terminator, 0);
 		this.Output().Write(DataChunk.None, 0);

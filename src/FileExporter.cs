@@ -33,7 +33,7 @@ internal sealed class FileExporter : ImageLoader
             string value2 = Path.Combine(destinationFolder, Path.GetFileName(item.Key));
             using (FileStream fileStream = new FileStream(value2, FileMode.Create))
             {
-                value.mvg(fileStream, true, false);
+                value.WriteFont(fileStream, true, false);
             }
         }
         foreach (ResourceEntry3 value4 in rrk().Values)

@@ -7,7 +7,7 @@ internal sealed class FloatValue : AtomBase
 {
     private float value;
 
-    public float dtc()
+    public float GetValue()
     {
         return value;
     }
@@ -19,7 +19,7 @@ internal sealed class FloatValue : AtomBase
 
     public override object GetBoxedValue()
     {
-        return dtc();
+        return GetValue();
     }
 
     public override void SetBoxedValue(object boxed)

@@ -40,7 +40,7 @@ internal sealed class FontReaderFactory : IFinderFactory, IWriterFactory
     {
         // The index must be within the lookup list; the subtable type code chooses the reader.
         LayoutOptions entry = fontFile.Gpos().GetStore()[index];
-        switch (entry.qbb())
+        switch (entry.LookupType())
         {
             case 1:
                 return new HandlerArrayBinder(entry, state);
@@ -54,14 +54,14 @@ internal sealed class FontReaderFactory : IFinderFactory, IWriterFactory
                 return new BoundItemsInitializer(entry, state, this);
             default:
                 // An unknown type code is treated as a damaged font and reports the code.
-                throw new CorruptDataException(string.Format(StringTable.Lookup(-823276922), entry.qbb()));
+                throw new CorruptDataException(string.Format(StringTable.Lookup(-823276922), entry.LookupType()));
         }
     }
 
     private IExtendedFinder CreateSecondFinder(int index, LayoutState state)
     {
         LayoutOptions entry = fontFile.Gsub().GetStore()[index];
-        switch (entry.qbb())
+        switch (entry.LookupType())
         {
             case 1:
                 return new ChildItemsBuilder(entry, state);
@@ -76,7 +76,7 @@ internal sealed class FontReaderFactory : IFinderFactory, IWriterFactory
             case 6:
                 return new ChainContextBuilder(entry, state, this);
             default:
-                throw new CorruptDataException(string.Format(StringTable.Lookup(-823276922), entry.qbb()));
+                throw new CorruptDataException(string.Format(StringTable.Lookup(-823276922), entry.LookupType()));
         }
     }
 }

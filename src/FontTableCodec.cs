@@ -129,54 +129,54 @@ internal sealed partial class FontTableCodec {
  private FontTableCodec.GlyphRecord[] ReadGlyphs(int count) {
   FontTableCodec.GlyphRecord[] glyphs = new FontTableCodec.GlyphRecord[count];
   for (int index = 0; index < count; index++) {
-   short contourCount = glyphReader.phn();
+   short contourCount = glyphReader.ReadInt16();
    if (contourCount >= 0) {
     glyphs[index] = ReadSimpleGlyph(contourCount);
    } else {
     glyphs[index] = ReadCompositeGlyph();
    }
   }
-  if (glyphReader.cde() != glyphReader.GetLength()) {
+  if (glyphReader.GetPosition() != glyphReader.GetLength()) {
    throw new System.InvalidOperationException(StringTable.Lookup(-823267469));
   }
-  if (pushReader.cde() != pushReader.GetLength()) {
+  if (pushReader.GetPosition() != pushReader.GetLength()) {
    throw new System.InvalidOperationException(StringTable.Lookup(-823267574));
   }
-  if (instructionReader.cde() != instructionReader.GetLength()) {
+  if (instructionReader.GetPosition() != instructionReader.GetLength()) {
    throw new System.InvalidOperationException(StringTable.Lookup(-823267368));
   }
-  glyphReader.cde(0);
-  pushReader.cde(0);
-  instructionReader.cde(0);
+  glyphReader.SetPosition(0);
+  pushReader.SetPosition(0);
+  instructionReader.SetPosition(0);
   return glyphs;
  }
 
  private FontTableCodec.CompositeGlyph ReadCompositeGlyph() {
   FontTableCodec.CompositeGlyph glyph = new FontTableCodec.CompositeGlyph();
-  glyph.MinX = glyphReader.phn();
-  glyph.MinY = glyphReader.phn();
-  glyph.MaxX = glyphReader.phn();
-  glyph.MaxY = glyphReader.phn();
-  int start = glyphReader.cde();
+  glyph.MinX = glyphReader.ReadInt16();
+  glyph.MinY = glyphReader.ReadInt16();
+  glyph.MaxX = glyphReader.ReadInt16();
+  glyph.MaxY = glyphReader.ReadInt16();
+  int start = glyphReader.GetPosition();
   ushort flags;
   do {
    glyph.ComponentCount++;
-   flags = glyphReader.phm();
-   glyphReader.cde(glyphReader.cde() + 2);
+   flags = glyphReader.ReadUInt16();
+   glyphReader.SetPosition(glyphReader.GetPosition() + 2);
    if ((flags & 1) == 1) {
-    glyphReader.cde(glyphReader.cde() + 4);
+    glyphReader.SetPosition(glyphReader.GetPosition() + 4);
    } else {
-    glyphReader.cde(glyphReader.cde() + 2);
+    glyphReader.SetPosition(glyphReader.GetPosition() + 2);
    }
    if ((flags & 8) == 8) {
-    glyphReader.cde(glyphReader.cde() + 2);
+    glyphReader.SetPosition(glyphReader.GetPosition() + 2);
    } else if ((flags & 64) == 64) {
-    glyphReader.cde(glyphReader.cde() + 4);
+    glyphReader.SetPosition(glyphReader.GetPosition() + 4);
    } else if ((flags & 128) == 128) {
-    glyphReader.cde(glyphReader.cde() + 8);
+    glyphReader.SetPosition(glyphReader.GetPosition() + 8);
    }
   } while ((flags & 32) == 32);
-  glyph.Payload = new byte[glyphReader.cde() - start];
+  glyph.Payload = new byte[glyphReader.GetPosition() - start];
   System.Buffer.BlockCopy(glyphData, start, glyph.Payload, 0, glyph.Payload.Length);
   if ((flags & 256) == 256) {
    ReadInstructions(glyph);
@@ -193,11 +193,11 @@ internal sealed partial class FontTableCodec {
   max.Y = -32768;
   bool hasBounds = false;
   if (contourCount == 32767) {
-   contourCount = glyphReader.phn();
-   min.X = glyphReader.phn();
-   min.Y = glyphReader.phn();
-   max.X = glyphReader.phn();
-   max.Y = glyphReader.phn();
+   contourCount = glyphReader.ReadInt16();
+   min.X = glyphReader.ReadInt16();
+   min.Y = glyphReader.ReadInt16();
+   max.X = glyphReader.ReadInt16();
+   max.Y = glyphReader.ReadInt16();
    hasBounds = true;
   }
   FontTableCodec.SimpleGlyph glyph = new FontTableCodec.SimpleGlyph();
@@ -216,7 +216,7 @@ internal sealed partial class FontTableCodec {
   glyph.YDeltas = new short[pointCount];
   byte[] flags = new byte[pointCount];
   for (int point = 0; point < pointCount; point++) {
-   flags[point] = glyphReader.pho();
+   flags[point] = glyphReader.ReadByte();
   }
   FontTableCodec.DeltaPair current = default(FontTableCodec.DeltaPair);
   for (int point = 0; point < pointCount; point++) {
@@ -264,12 +264,12 @@ internal sealed partial class FontTableCodec {
     hints[index] = pushes[index];
    }
    for (; index < hints.Length; index++) {
-    hints[index] = instructionReader.pho();
+    hints[index] = instructionReader.ReadByte();
    }
   } else {
    hints = new byte[codeSize];
    for (int index = 0; index < codeSize; index++) {
-    hints[index] = instructionReader.pho();
+    hints[index] = instructionReader.ReadByte();
    }
   }
   glyph.Hints = hints;
@@ -335,16 +335,16 @@ internal sealed partial class FontTableCodec {
   short[] values = new short[count];
   int index = 0;
   while (index < count) {
-   if (pushReader.cde() >= pushData.Length) {
+   if (pushReader.GetPosition() >= pushData.Length) {
     throw new System.InvalidOperationException();
    }
-   byte code = pushData[pushReader.cde()];
+   byte code = pushData[pushReader.GetPosition()];
    if (code == 251) {
     if (index < 2 || index + 3 > count) {
      throw new System.InvalidOperationException();
     }
     short repeated = values[index - 2];
-    pushReader.cde(pushReader.cde() + 1);
+    pushReader.SetPosition(pushReader.GetPosition() + 1);
     values[index++] = repeated;
     values[index++] = Read255Short(pushReader);
     values[index++] = repeated;
@@ -353,7 +353,7 @@ internal sealed partial class FontTableCodec {
      throw new System.InvalidOperationException();
     }
     short repeated = values[index - 2];
-    pushReader.cde(pushReader.cde() + 1);
+    pushReader.SetPosition(pushReader.GetPosition() + 1);
     values[index++] = repeated;
     values[index++] = Read255Short(pushReader);
     values[index++] = repeated;
@@ -376,7 +376,7 @@ internal sealed partial class FontTableCodec {
   int data = 0;
   for (int index = 0; index < byteCount; index++) {
    data <<= 8;
-   data |= glyphReader.pho();
+   data |= glyphReader.ReadByte();
   }
   int deltaX = data >> (byteCount * 8 - descriptor.XBits);
   deltaX &= (1 << descriptor.XBits) - 1;
@@ -395,15 +395,15 @@ internal sealed partial class FontTableCodec {
 
  private static ushort Read255UShort(BinaryCursor reader) {
   ushort value = 0;
-  byte code = reader.pho();
+  byte code = reader.ReadByte();
   if (code == 253) {
-   value = reader.pho();
+   value = reader.ReadByte();
    value <<= 8;
-   value |= reader.pho();
+   value |= reader.ReadByte();
   } else if (code == 255) {
-   value = (ushort)(reader.pho() + 253);
+   value = (ushort)(reader.ReadByte() + 253);
   } else if (code == 254) {
-   value = (ushort)(reader.pho() + 506);
+   value = (ushort)(reader.ReadByte() + 506);
   } else {
    value = code;
   }
@@ -411,20 +411,20 @@ internal sealed partial class FontTableCodec {
  }
 
  private static short Read255Short(BinaryCursor reader) {
-  byte code = reader.pho();
+  byte code = reader.ReadByte();
   short value;
   if (code == 253) {
-   value = (short)(ushort)((ushort)(reader.pho() << 8) | reader.pho());
+   value = (short)(ushort)((ushort)(reader.ReadByte() << 8) | reader.ReadByte());
   } else {
    sbyte sign = 1;
    if (code == 250) {
     sign = -1;
-    code = reader.pho();
+    code = reader.ReadByte();
    }
    if (code == 255) {
-    value = (short)(reader.pho() + 250);
+    value = (short)(reader.ReadByte() + 250);
    } else if (code == 254) {
-    value = (short)(reader.pho() + 500);
+    value = (short)(reader.ReadByte() + 500);
    } else {
     value = code;
    }

@@ -18,7 +18,7 @@ internal sealed class GlyphChainMatcher : MatchingPatternBase
     /// </summary>
     public override bool TryFind(GlyphRun run, ref int index)
     {
-        int coverageIndex = subtable.GetCoverage().IndexOf(run.GlyphAt(index).dgo());
+        int coverageIndex = subtable.GetCoverage().IndexOf(run.GlyphAt(index).GetGlyph());
         if (coverageIndex == -1)
         {
             return false;

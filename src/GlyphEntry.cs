@@ -18,7 +18,7 @@ internal sealed class GlyphEntry
         this.cluster = cluster;
     }
 
-    public CodePoint dgo()
+    public CodePoint GetGlyph()
     {
         return glyph;
     }
@@ -26,7 +26,7 @@ internal sealed class GlyphEntry
     /// <summary>
     /// The adjustments are kept by reference, so positioning lookups add to them in place.
     /// </summary>
-    public Margins ppa()
+    public Margins GetAdjustments()
     {
         return margins;
     }

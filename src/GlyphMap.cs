@@ -40,9 +40,9 @@ internal sealed class GlyphMap
             {
                 // qbj decides which of the two mappings, epc or epd, supplies the substitute
                 // character.
-                if (SymbolCharMapper.qbj(character))
+                if (SymbolCharMapper.IsSymbolCode(character))
                 {
-                    char d = SymbolCharMapper.epc(character);
+                    char d = SymbolCharMapper.FromSymbolCode(character);
                     if (glyphs.ContainsKey(d))
                     {
                         return glyphs[d];
@@ -51,7 +51,7 @@ internal sealed class GlyphMap
                 }
                 else
                 {
-                    char c= SymbolCharMapper.epd(character);
+                    char c= SymbolCharMapper.ToSymbolCode(character);
                     if (glyphs.ContainsKey(c))
                     {
                         return glyphs[c];

@@ -433,7 +433,7 @@ internal sealed class GlyphPathBuilder : IGlyphCommand
         int index = (int)Stack().Pop() + bias;
         int start;
         int length;
-        subrs.enu(index, out start, out length);
+        subrs.GetItemRange(index, out start, out length);
         processor.Accept(new GlyphRange(subrs.GetData(), start, length));
     }
 

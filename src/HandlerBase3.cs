@@ -18,7 +18,7 @@ internal abstract class HandlerBase3 : MatchingPatternBase
     /// </summary>
     public override bool TryFind(GlyphRun run, ref int index)
     {
-        CodePoint first = run.GlyphAt(index).dgo();
+        CodePoint first = run.GlyphAt(index).GetGlyph();
         if (record.GetCoverage().IndexOf(first) == -1)
         {
             return false;

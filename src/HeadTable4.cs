@@ -87,51 +87,51 @@ internal sealed class HeadTable4 : ByteBackedFontTable
     BinaryCursor reader = new BinaryCursor(tableData);
 
     // Table version number
-    this.Version = reader.cdg(); // Fixed
+    this.Version = reader.ReadInt32(); // Fixed
     if (this.Version != 0x00010000)
     {
       throw new System.InvalidOperationException(string.Format(StringTable.Lookup(-823267405), this.Version, 0x00010000));
     }
     // Revision for font.
-    this.FontRevision = reader.cdg(); // Fixed
+    this.FontRevision = reader.ReadInt32(); // Fixed
     // Check sum adjustment
     this.SetChecksumAdjustment(0);
-    reader.cde(reader.cde() + 4);
+    reader.SetPosition(reader.GetPosition() + 4);
     // Magic number. Must be 0x5F0F3CF5
-    this.MagicNumber = reader.phl();
+    this.MagicNumber = reader.ReadUInt32();
     if (this.MagicNumber != 0x5F0F3CF5)
     {
         throw new System.InvalidOperationException(string.Format(StringTable.Lookup(-823268248), this.MagicNumber, 0x5F0F3CF5));
     }
     // Flags
-    this.flags = reader.phm();
+    this.flags = reader.ReadUInt16();
     // Units per em.
-    this.UnitsPerEm = reader.phm();
+    this.UnitsPerEm = reader.ReadUInt16();
 
     // Created
-    this.Created = reader.phk(); // Long
+    this.Created = reader.ReadInt64(); // Long
     // Modified
-    this.Modified = reader.phk(); // Long
+    this.Modified = reader.ReadInt64(); // Long
     // Minimum x for all glyph bounding boxes
-    this.xMin = reader.phn(); // SShort
+    this.xMin = reader.ReadInt16(); // SShort
     // Minimum y for all glyph bounding boxes
-    this.yMin = reader.phn(); // SShort
+    this.yMin = reader.ReadInt16(); // SShort
     // Maximum x for all glyph bounding boxes
-    this.xMax = reader.phn(); // SShort
+    this.xMax = reader.ReadInt16(); // SShort
     // Maximum y for all glyph bounding boxes
-    this.yMax = reader.phn(); // SShort
+    this.yMax = reader.ReadInt16(); // SShort
     // Macintosh specific
-    this.MacStyle = reader.phm();
+    this.MacStyle = reader.ReadUInt16();
     // Smallest readable size in pixels
-    this.LowestRecPpem = reader.phm();
+    this.LowestRecPpem = reader.ReadUInt16();
     // Direction hints (See the head table documentation in the OpenType specification).
-    this.FontDirectionHint = reader.phn();
+    this.FontDirectionHint = reader.ReadInt16();
     // Index to loc format
-    this.indexToLocFormat = reader.phn();
+    this.indexToLocFormat = reader.ReadInt16();
     // Glyph data format
-    this.GlyphDataFormat = reader.phn();
+    this.GlyphDataFormat = reader.ReadInt16();
 
-    if (tableData.Length != reader.cde())
+    if (tableData.Length != reader.GetPosition())
     {
       throw new System.InvalidOperationException(StringTable.Lookup(-823268315));
     }

@@ -768,9 +768,9 @@ internal static class ImageInspector
         {
             BinaryReader binaryReader = new BinaryReader(memoryStream);
             PngHeaderReader headerReader = new PngHeaderReader();
-            headerReader.kev(binaryReader);
-            Rectangle bounds = headerReader.kev();
-            return FontFile5.FromBounds(bounds.Left, bounds.Top, bounds.Right, bounds.Bottom, (double)headerReader.rig(), (double)headerReader.rih());
+            headerReader.Read(binaryReader);
+            Rectangle bounds = headerReader.GetBounds();
+            return FontFile5.FromBounds(bounds.Left, bounds.Top, bounds.Right, bounds.Bottom, (double)headerReader.GetHorizontalDpi(), (double)headerReader.GetVerticalDpi());
         }
         finally
         {

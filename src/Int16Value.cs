@@ -108,7 +108,7 @@ internal sealed class Int16Value : AtomBase
                 this.SetValue((short)((DecimalValue)paramSrc).GetValue());
                 break;
             case 22:
-                this.SetValue(Convert.ToInt16(((FloatValue)paramSrc).dtc()));
+                this.SetValue(Convert.ToInt16(((FloatValue)paramSrc).GetValue()));
                 break;
             case 20:
                 this.SetValue((short)((CharValue)paramSrc).GetValue());
@@ -129,7 +129,7 @@ internal sealed class Int16Value : AtomBase
                 this.SetValue((short)(int)((NativeIntValue)paramSrc).Value());
                 break;
             case 5:
-                this.SetValue(Convert.ToInt16(((SizeAtom)paramSrc).hyy()));
+                this.SetValue(Convert.ToInt16(((SizeAtom)paramSrc).GetValue()));
                 break;
             default:
                 throw new ArgumentOutOfRangeException();

@@ -105,10 +105,10 @@ internal sealed class IntegerValue : AtomBase
                 SetValue(Convert.ToInt32(((DecimalValue)source).GetValue()));
                 break;
             case 22:
-                SetValue(Convert.ToInt32((object)((FloatValue)(object)source).dtc()));
+                SetValue(Convert.ToInt32((object)((FloatValue)(object)source).GetValue()));
                 break;
             case 5:
-                SetValue(Convert.ToInt32(((SizeAtom)source).hyy()));
+                SetValue(Convert.ToInt32(((SizeAtom)source).GetValue()));
                 break;
             case 15:
                 SetValue((int)((NativeIntValue)source).Value());

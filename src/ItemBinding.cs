@@ -21,14 +21,14 @@ internal sealed class ItemBinding : IPositionFinder
     /// </summary>
     public bool TryFind(GlyphRun run, ref int position)
     {
-        int markIndex = source.GetMarkCoverage().IndexOf(run.GlyphAt(position).dgo());
+        int markIndex = source.GetMarkCoverage().IndexOf(run.GlyphAt(position).GetGlyph());
         if (markIndex == -1)
         {
             return false;
         }
 
         int previous = position - 1;
-        while (previous >= 0 && BinaryHelpers.EvaluateCondition(run.GlyphAt(previous).dgo(), run.Font().Gdef(), options, options.qbc()))
+        while (previous >= 0 && BinaryHelpers.EvaluateCondition(run.GlyphAt(previous).GetGlyph(), run.Font().Gdef(), options, options.LookupFlags()))
         {
             previous--;
         }
@@ -37,7 +37,7 @@ internal sealed class ItemBinding : IPositionFinder
             return false;
         }
 
-        int baseIndex = source.GetBaseCoverage().IndexOf(run.GlyphAt(previous).dgo());
+        int baseIndex = source.GetBaseCoverage().IndexOf(run.GlyphAt(previous).GetGlyph());
         if (baseIndex == -1)
         {
             return false;
@@ -55,7 +55,7 @@ internal sealed class ItemBinding : IPositionFinder
         int markY;
         BinaryHelpers.ComputeOffsets(baseAnchor, run, out baseX, out baseY);
         BinaryHelpers.ComputeOffsets(source.GetMarkAnchor(markIndex), run, out markX, out markY);
-        Margins margins = run.GlyphAt(position).ppa();
+        Margins margins = run.GlyphAt(position).GetAdjustments();
         margins.SetBottom(margins.GetBottom() + baseX - markX);
         margins.SetGapA(margins.GetGapA() + baseY - markY);
         position++;

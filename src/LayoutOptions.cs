@@ -24,17 +24,17 @@ internal sealed class LayoutOptions
     /// <summary>
     /// The lookup type code; the finder factories choose the reader by it.
     /// </summary>
-    public int qbb()
+    public int LookupType()
     {
         return lookupType;
     }
 
-    public PackedFlags qbc()
+    public PackedFlags LookupFlags()
     {
         return flags;
     }
 
-    public List<ShapeElement> qbd()
+    public List<ShapeElement> Subtables()
     {
         return subtables;
     }

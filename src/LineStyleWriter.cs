@@ -10,7 +10,7 @@ internal sealed class LineStyleWriter : ContentWriter2
     {
     }
 
-    public void ljm(StrokeStyle pen)
+    public void WriteLineStyles(StrokeStyle pen)
     {
         ChunkStreamWriter output = Output();
         output.Write(1);

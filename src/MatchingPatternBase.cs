@@ -27,7 +27,7 @@ internal abstract class MatchingPatternBase : IPositionFinder
         int num2 = 0;
         while (num < length && offset < context.GlyphCount())
         {
-            while (BinaryHelpers.EvaluateCondition(context.GlyphAt(offset).dgo(), context.Font().Gdef(), this.context, this.context.qbc()))
+            while (BinaryHelpers.EvaluateCondition(context.GlyphAt(offset).GetGlyph(), context.Font().Gdef(), this.context, this.context.LookupFlags()))
             {
                 offset = offset + 1;
                 // Reaching the end while skipping ends the match early, still with true.
@@ -65,7 +65,7 @@ internal abstract class MatchingPatternBase : IPositionFinder
             return false;
         for (int i = 0; i < glyphIndices.Length; i++)
         {
-            CodePoint codePoint = (forward ? context.Glyphs()[begin + i] : context.Glyphs()[begin - i]).dgo();
+            CodePoint codePoint = (forward ? context.Glyphs()[begin + i] : context.Glyphs()[begin - i]).GetGlyph();
             int num = font.Map(codePoint);
             if (glyphIndices[i] != num)
             {
@@ -83,7 +83,7 @@ internal abstract class MatchingPatternBase : IPositionFinder
         }
         for (int i = 0; i < glyphIndices.Length; i++)
         {
-            CodePoint codePoint = (forward ? context.Glyphs()[begin + i] : context.Glyphs()[begin - i]).dgo();
+            CodePoint codePoint = (forward ? context.Glyphs()[begin + i] : context.Glyphs()[begin - i]).GetGlyph();
             // Compares raw code points with the pattern instead of glyph indices.
             CodePoint expected = new CodePointRange(glyphIndices[i]);
             if (codePoint != expected)
@@ -112,7 +112,7 @@ internal abstract class MatchingPatternBase : IPositionFinder
         }
         for (int i = 0; i < glyphIndices.Length; i++)
         {
-            while (BinaryHelpers.EvaluateCondition(context.GlyphAt(num).dgo(), context.Font().Gdef(), contextSettings, rulebook))
+            while (BinaryHelpers.EvaluateCondition(context.GlyphAt(num).GetGlyph(), context.Font().Gdef(), contextSettings, rulebook))
             {
                 if (!addedToStack)
                     addedToStack = true;
@@ -123,7 +123,7 @@ internal abstract class MatchingPatternBase : IPositionFinder
                 if (IsPastEnd(context, num, forward))
                     return false;
             }
-            if (context.GlyphAt(num).dgo() != new CodePointRange(glyphIndices[i]))
+            if (context.GlyphAt(num).GetGlyph() != new CodePointRange(glyphIndices[i]))
             {
                 return false;
             }
@@ -169,7 +169,7 @@ internal abstract class MatchingPatternBase : IPositionFinder
         }
         for (int i = 0; i < sequence.Length(); i++)
         {
-            CodePoint arg = (forward ? context.Glyphs()[begin + i] : context.Glyphs()[begin - i]).dgo();
+            CodePoint arg = (forward ? context.Glyphs()[begin + i] : context.Glyphs()[begin - i]).GetGlyph();
             if (!sequence.Accepts(i, arg))
             {
                 return false;

@@ -10,32 +10,32 @@ internal sealed class ModelCodec {
 
 	public static byte[] Reserialize(byte[] a) {
 		BinaryCursor cursor = new BinaryCursor(a);
-		ushort version = cursor.phm();
-		ushort channelCount = cursor.phm();
-		ushort segmentCount = cursor.phm();
+		ushort version = cursor.ReadUInt16();
+		ushort channelCount = cursor.ReadUInt16();
+		ushort segmentCount = cursor.ReadUInt16();
 		ModelCodec.SegmentInfo[] segments = new ModelCodec.SegmentInfo[(int)segmentCount];
 		for (int i = 0; i < segmentCount; i++) {
 			segments[i] = default(ModelCodec.SegmentInfo);
-			segments[i].factorA = cursor.pho();
-			segments[i].factorB = cursor.pho();
-			segments[i].factorC = cursor.pho();
-			segments[i].factorD = cursor.pho();
+			segments[i].factorA = cursor.ReadByte();
+			segments[i].factorB = cursor.ReadByte();
+			segments[i].factorC = cursor.ReadByte();
+			segments[i].factorD = cursor.ReadByte();
 		}
 
 		ushort[] segmentValues = new ushort[(int)segmentCount];
 		for (int i = 0; i < segmentCount; i++) {
-			segmentValues[i] = cursor.phm();
+			segmentValues[i] = cursor.ReadUInt16();
 		}
 
 		ModelCodec.ChannelData[] channels = new ModelCodec.ChannelData[(int)channelCount];
 		BitReader bits = new BitReader(a, true);
 		for (int c = 0; c < channelCount; c++) {
 			ModelCodec.ChannelData channel = new ModelCodec.ChannelData();
-			channel.pointCount = cursor.phm();
+			channel.pointCount = cursor.ReadUInt16();
 			channels[c] = channel;
-			short scaleX = cursor.phn();
-			short scaleY = cursor.phn();
-			bits.SetBytePosition(cursor.cde());
+			short scaleX = cursor.ReadInt16();
+			short scaleY = cursor.ReadInt16();
+			bits.SetBytePosition(cursor.GetPosition());
 			channel.points = new ModelCodec.SegmentPoint[(int)channel.pointCount];
 			// The first point index is coded as a delta from 8, and each later one as a delta from
 			// the previous index plus one.
@@ -66,11 +66,11 @@ internal sealed class ModelCodec {
 
 			// Moves the byte cursor to where the bit reader stopped, so the next channel header is
 			// read after this channel's packed bits.
-			cursor.cde(bits.GetBytePosition());
+			cursor.SetPosition(bits.GetBytePosition());
 		}
 
 		// The whole input must be used up. Trailing bytes are treated as corrupt input.
-		if (cursor.cde() != a.Length) {
+		if (cursor.GetPosition() != a.Length) {
 			throw new InvalidOperationException(StringTable.Lookup(-823266902));
 		}
 

@@ -79,7 +79,7 @@ internal sealed class NativeIntValue : AtomBase
                 this.Value((nint)(long)((DateAtom)source).GetValue());
                 break;
             case 5:
-                this.Value((nint)((SizeAtom)source).hyy());
+                this.Value((nint)((SizeAtom)source).GetValue());
                 break;
             case 21:
                 this.Value((nint)(long)((IntegerAtom)source).GetValue());
@@ -87,7 +87,7 @@ internal sealed class NativeIntValue : AtomBase
             case 22:
                 // Convert.ToInt64 rounds to the nearest integer and throws on values it cannot
                 // convert.
-                this.Value(new IntPtr(System.Convert.ToInt64(((FloatValue)source).dtc())));
+                this.Value(new IntPtr(System.Convert.ToInt64(((FloatValue)source).GetValue())));
                 break;
             case 12:
                 // A double is truncated toward zero by the long cast.

@@ -32,7 +32,7 @@ internal sealed class ObjectHandler : IPositionFinder
   public bool TryFind(GlyphRun run, ref int index)
   {
     // Try to find a final position for the first glyph of the sequence
-    if (!this.style.GetPosition().ContainsCodePoint(run.GlyphAt(index).dgo()))
+    if (!this.style.GetPosition().ContainsCodePoint(run.GlyphAt(index).GetGlyph()))
     {
       return false;
     }
@@ -43,7 +43,7 @@ internal sealed class ObjectHandler : IPositionFinder
       return false;
     }
 
-    BinaryHelpers.AccumulateOffsets(this.style.GetStyleRef(), run.GlyphAt(index).ppa(), run);
+    BinaryHelpers.AccumulateOffsets(this.style.GetStyleRef(), run.GlyphAt(index).GetAdjustments(), run);
     index = index + 1;
     return true;
   }

@@ -17,7 +17,7 @@ internal sealed class ObjectWriter : ContentWriter2
     /// The entry's level is its depth and its code the id of the object placed there. A hidden
     /// entry carries a visibility byte of 0; a shown one has no visibility field and stays visible.
     /// </summary>
-    public void osc(Descriptor entry)
+    public void WritePlaceObject(Descriptor entry)
     {
         bool hasMatrix = entry.Owner() != null;
         bool hasName = !string.IsNullOrEmpty(entry.Label());

@@ -38,29 +38,29 @@ internal sealed class Os2Table2 : ByteBackedFontTable
     : base(ByteBackedTableTag.ert, tableData)
   {
     BinaryCursor reader = new BinaryCursor(tableData);
-    this.Version = reader.cdg();
+    this.Version = reader.ReadInt32();
     if (this.Version != 0x00005000 && this.Version != 0x00010000)
     {
       throw new System.InvalidOperationException(string.Format(StringTable.Lookup(-823267842), this.Version, 0x00005000, 0x00010000));
     }
-    this.XAvgCharWidth = reader.phm();
+    this.XAvgCharWidth = reader.ReadUInt16();
     if (this.Version == 0x00010000)
     {
-      this.UsWeightClass = reader.phm();
-      this.UsWidthClass = reader.phm();
-      this.FsType = reader.phm();
-      this.YSubscriptXSize = reader.phm();
-      this.YSubscriptYSize = reader.phm();
-      this.YSubscriptXOffset = reader.phm();
-      this.YSubscriptYOffset = reader.phm();
-      this.YSuperscriptXSize = reader.phm();
-      this.YSuperscriptYSize = reader.phm();
-      this.YSuperscriptXOffset = reader.phm();
-      this.strikeoutSize = reader.phm();
-      this.strikeoutPosition = reader.phm();
-      this.YSuperscriptYOffset = reader.phm();
+      this.UsWeightClass = reader.ReadUInt16();
+      this.UsWidthClass = reader.ReadUInt16();
+      this.FsType = reader.ReadUInt16();
+      this.YSubscriptXSize = reader.ReadUInt16();
+      this.YSubscriptYSize = reader.ReadUInt16();
+      this.YSubscriptXOffset = reader.ReadUInt16();
+      this.YSubscriptYOffset = reader.ReadUInt16();
+      this.YSuperscriptXSize = reader.ReadUInt16();
+      this.YSuperscriptYSize = reader.ReadUInt16();
+      this.YSuperscriptXOffset = reader.ReadUInt16();
+      this.strikeoutSize = reader.ReadUInt16();
+      this.strikeoutPosition = reader.ReadUInt16();
+      this.YSuperscriptYOffset = reader.ReadUInt16();
     }
-    if (tableData.Length != reader.cde())
+    if (tableData.Length != reader.GetPosition())
     {
       throw new System.InvalidOperationException(StringTable.Lookup(-823267929));
     }

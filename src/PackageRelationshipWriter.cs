@@ -9,7 +9,7 @@ internal static class PackageRelationshipWriter
     internal static void AddDocumentSequenceRelationship(PackageSource package, bool external)
     {
         TicketOptions sequence = null;
-        foreach (TicketOptions part in package.phy())
+        foreach (TicketOptions part in package.GetParts())
         {
             if (part.GetName().TrimStart('/') == StringTable.Lookup(-823222267).TrimStart('/'))
             {
@@ -22,11 +22,11 @@ internal static class PackageRelationshipWriter
             throw new System.InvalidOperationException("The package has no fixed document sequence part.");
         }
 
-        if (package.phz().FindByType(StringTable.Lookup(-823221938)) != null)
+        if (package.GetPackageRelationships().FindByType(StringTable.Lookup(-823221938)) != null)
         {
             return;
         }
 
-        package.phz().Add(StringTable.Lookup(-823221938), sequence.GetName(), external);
+        package.GetPackageRelationships().Add(StringTable.Lookup(-823221938), sequence.GetName(), external);
     }
 }

@@ -135,7 +135,7 @@ internal sealed class PackageSource
     /// <summary>
     /// The parts of the package.
     /// </summary>
-    internal PackageParts phy()
+    internal PackageParts GetParts()
     {
         return parts;
     }
@@ -143,7 +143,7 @@ internal sealed class PackageSource
     /// <summary>
     /// The relationships of the package itself.
     /// </summary>
-    internal PartRelationships phz()
+    internal PartRelationships GetPackageRelationships()
     {
         return relationships;
     }

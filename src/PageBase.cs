@@ -137,7 +137,7 @@ internal abstract class PageBase
         {
             TicketOptions ticketPart = new TicketOptions(name, TicketContentType);
             ticket.Save(ticketPart.GetStream());
-            package.phy().AddOrReplace(ticketPart);
+            package.GetParts().AddOrReplace(ticketPart);
             SavePrintTicket(ticket);
         }
 

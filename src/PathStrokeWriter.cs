@@ -99,7 +99,7 @@ internal sealed class PathStrokeWriter
         // instead of being written with its alpha.
         if (this.context.IsEnabled() && brush.GetColor().qvf() < byte.MaxValue)
         {
-            color = Color2.hua(color, new Color2(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue));
+            color = Color2.CompositeOver(color, new Color2(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue));
         }
         this.context.GetStateWriter().SetColorWithAlpha(color, flag, this.builder);
     }

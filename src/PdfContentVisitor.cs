@@ -249,7 +249,7 @@ internal sealed class PdfContentVisitor : ElementVisitor
     {
         if (style == null)
             return false;
-        using (Pen pen = PenFactory.ggp(style))
+        using (Pen pen = PenFactory.CreatePen(style))
         {
             return pen != null && pen.PenType == PenType.SolidColor && ScaleAlpha(pen.Color).GetAlpha() > 0;
         }
@@ -276,7 +276,7 @@ internal sealed class PdfContentVisitor : ElementVisitor
     /// </summary>
     private void SetStroke(StrokeStyle style)
     {
-        using (Pen pen = PenFactory.ggp(style))
+        using (Pen pen = PenFactory.CreatePen(style))
         {
             state.SetColorWithAlpha(ScaleAlpha(pen.Color), true, builder);
             state.SetLineWidth(pen.Width, builder);

@@ -9,7 +9,7 @@ internal static class PenFactory
     /// <summary>
     /// A style whose brush gives no GDI+ brush gives null.
     /// </summary>
-    public static Pen ggp(StrokeStyle style)
+    public static Pen CreatePen(StrokeStyle style)
     {
         Brush brush = BrushCloner.CreateBrush(style.GetBrush(), true);
         if (brush == null)

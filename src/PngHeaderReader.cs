@@ -13,7 +13,7 @@ internal sealed class PngHeaderReader
     private int deviceMillimetresX;
     private int deviceMillimetresY;
 
-    public void kev(BinaryReader reader)
+    public void Read(BinaryReader reader)
     {
         // Record type and size.
         reader.ReadUInt32();
@@ -38,7 +38,7 @@ internal sealed class PngHeaderReader
         deviceMillimetresY = reader.ReadInt32();
     }
 
-    public Rectangle kev()
+    public Rectangle GetBounds()
     {
         return bounds;
     }
@@ -47,12 +47,12 @@ internal sealed class PngHeaderReader
     /// Horizontal resolution of the reference device in dpi, or 0 when its width in millimetres is
     /// 0.
     /// </summary>
-    public float rig()
+    public float GetHorizontalDpi()
     {
         return ToDpi(devicePixelsX, deviceMillimetresX);
     }
 
-    public float rih()
+    public float GetVerticalDpi()
     {
         return ToDpi(devicePixelsY, deviceMillimetresY);
     }

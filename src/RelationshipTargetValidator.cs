@@ -11,8 +11,8 @@ internal static class RelationshipTargetValidator
     /// </summary>
     internal static void Validate(PackageSource package, bool allowExternal)
     {
-        Check(package, package.phz(), allowExternal);
-        foreach (TicketOptions part in package.phy())
+        Check(package, package.GetPackageRelationships(), allowExternal);
+        foreach (TicketOptions part in package.GetParts())
         {
             Check(package, part.GetRelationships(), allowExternal);
         }
@@ -42,7 +42,7 @@ internal static class RelationshipTargetValidator
     private static bool Holds(PackageSource package, string target)
     {
         string name = DashArrayFormatter.Normalize(target).TrimStart('/');
-        foreach (TicketOptions part in package.phy())
+        foreach (TicketOptions part in package.GetParts())
         {
             if (string.Equals(DashArrayFormatter.Normalize(part.GetName()).TrimStart('/'), name, StringComparison.OrdinalIgnoreCase))
             {

@@ -125,7 +125,7 @@ internal class RenderVisitorBase : ElementVisitor
                 }
                 if (glyphPath.GetBrush() != null && muf(glyphPath.GetBrush().GetBrush()))
                 {
-                    using (Pen pen = PenFactory.ggp(glyphPath.GetBrush()))
+                    using (Pen pen = PenFactory.CreatePen(glyphPath.GetBrush()))
                     {
                         if (pen != null)
                         {

@@ -11,7 +11,7 @@ internal static class ResourceBuilder
     internal static TicketOptions CreateFontPart(CharacterCodeEncoder encoder, string name, bool wholeFont)
     {
         TicketOptions part = new TicketOptions(name, "font");
-        encoder.mvg(part.GetStream(), true, wholeFont);
+        encoder.WriteFont(part.GetStream(), true, wholeFont);
         return part;
     }
 }

@@ -75,7 +75,7 @@ internal sealed class RowData
     /// Where item index starts in the data and how many bytes it holds. Offsets count from 1, so
     /// item 0 with offsets 1 and 5 starts at 0 and holds 4 bytes.
     /// </summary>
-    public void enu(int index, out int itemStart, out int length)
+    public void GetItemRange(int index, out int itemStart, out int length)
     {
         itemStart = offsets[index] - 1;
         length = offsets[index + 1] - offsets[index];

@@ -13,7 +13,7 @@ internal sealed class SampleTable : BinaryReaderBase
     /// <summary>
     /// The number of device records (numRecords at byte 2).
     /// </summary>
-    public int lfc()
+    public int GetRecordCount()
     {
         return BinaryBuffer.ReadUInt16(2);
     }
@@ -21,7 +21,7 @@ internal sealed class SampleTable : BinaryReaderBase
     /// <summary>
     /// The size of one device record in bytes (sizeDeviceRecord at byte 4).
     /// </summary>
-    public int lfd()
+    public int GetRecordSize()
     {
         return BinaryBuffer.ReadUInt32AsInt(4);
     }
@@ -29,7 +29,7 @@ internal sealed class SampleTable : BinaryReaderBase
     /// <summary>
     /// The pixel size of a device record.
     /// </summary>
-    public int lfb(int record)
+    public int GetPixelSize(int record)
     {
         return BinaryBuffer.ReadByte(RecordStart(record));
     }
@@ -37,7 +37,7 @@ internal sealed class SampleTable : BinaryReaderBase
     /// <summary>
     /// The largest width of a device record.
     /// </summary>
-    public int lfc(int record)
+    public int GetMaxWidth(int record)
     {
         return BinaryBuffer.ReadByte(RecordStart(record) + 1);
     }
@@ -45,13 +45,13 @@ internal sealed class SampleTable : BinaryReaderBase
     /// <summary>
     /// The width in pixels of a glyph in a device record.
     /// </summary>
-    public int lfb(int record, int glyph)
+    public int GetGlyphWidth(int record, int glyph)
     {
         return BinaryBuffer.ReadByte(RecordStart(record) + 2 + glyph);
     }
 
     private int RecordStart(int record)
     {
-        return HeaderSize + record * lfd();
+        return HeaderSize + record * GetRecordSize();
     }
 }

@@ -37,12 +37,12 @@ internal sealed class SectionExporter : ImageLoader
         // added first, then one part per image entry.
         foreach (KeyValuePair<string, CharacterCodeEncoder> pair in rri())
         {
-            host.phy().AddOrReplace(ResourceBuilder.CreateFontPart(pair.Value, pair.Key, options.rjw()));
+            host.GetParts().AddOrReplace(ResourceBuilder.CreateFontPart(pair.Value, pair.Key, options.GetWholeFonts()));
         }
         foreach (ResourceEntry3 entry in rrk().Values)
         {
             TicketOptions part = CreatePart(entry);
-            host.phy().AddOrReplace(part);
+            host.GetParts().AddOrReplace(part);
         }
     }
 
@@ -51,7 +51,7 @@ internal sealed class SectionExporter : ImageLoader
         // The index forms the part name, so reusing an index yields a second part with the same
         // name.
         TicketOptions section = new TicketOptions(string.Format(StringTable.Lookup(-823304856), index), StringTable.Lookup(-823304955));
-        host.phy().AddOrReplace(section);
+        host.GetParts().AddOrReplace(section);
         // Exports made after this point register with this section until the next call.
         currentSection = section;
     }

@@ -42,7 +42,7 @@ internal sealed class ShapeRenderer : ContentWriter2
         // carries a stroke.
         StrokeStyle g1 = paramVisualBrush.GetBrush() != null ? paramVisualBrush.GetBrush() : new StrokeStyle(Color2.hty, 1.0f);
         LineStyleWriter strokeWriter = new LineStyleWriter(this.Context());
-        strokeWriter.ljm(g1);
+        strokeWriter.WriteLineStyles(g1);
         this.Output().WriteValue(1, 4, false);
         this.Output().WriteValue(1, 4, false);
         PathTarget f = new PathTarget(this.Context());

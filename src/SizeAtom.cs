@@ -7,7 +7,7 @@ internal sealed class SizeAtom : AtomBase
 {
     private ulong value;
 
-    public ulong hyy()
+    public ulong GetValue()
     {
         return value;
     }
@@ -19,7 +19,7 @@ internal sealed class SizeAtom : AtomBase
 
     public override object GetBoxedValue()
     {
-        return hyy();
+        return GetValue();
     }
 
     public override void SetBoxedValue(object boxed)

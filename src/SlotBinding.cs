@@ -21,14 +21,14 @@ internal sealed class SlotBinding : IPositionFinder
     /// </summary>
     public bool TryFind(GlyphRun run, ref int position)
     {
-        CodePoint first = run.GlyphAt(position).dgo();
+        CodePoint first = run.GlyphAt(position).GetGlyph();
         if (descriptor.GetCoverage().IndexOf(first) == -1)
         {
             return false;
         }
 
         int next = position + 1;
-        while (next < run.GlyphCount() && BinaryHelpers.EvaluateCondition(run.GlyphAt(next).dgo(), run.Font().Gdef(), options, options.qbc()))
+        while (next < run.GlyphCount() && BinaryHelpers.EvaluateCondition(run.GlyphAt(next).GetGlyph(), run.Font().Gdef(), options, options.LookupFlags()))
         {
             next++;
         }
@@ -38,15 +38,15 @@ internal sealed class SlotBinding : IPositionFinder
         }
 
         int firstClass = descriptor.GetFirstClasses().Map(first);
-        int secondClass = descriptor.GetSecondClasses().Map(run.GlyphAt(next).dgo());
+        int secondClass = descriptor.GetSecondClasses().Map(run.GlyphAt(next).GetGlyph());
         if (firstClass >= descriptor.GetFirstCount() || secondClass >= descriptor.GetSecondCount())
         {
             return false;
         }
 
         BxwPair pair = descriptor.GetPair(firstClass, secondClass);
-        BinaryHelpers.AccumulateOffsets(pair.GetFirst(), run.GlyphAt(position).ppa(), run);
-        BinaryHelpers.AccumulateOffsets(pair.GetSecond(), run.GlyphAt(next).ppa(), run);
+        BinaryHelpers.AccumulateOffsets(pair.GetFirst(), run.GlyphAt(position).GetAdjustments(), run);
+        BinaryHelpers.AccumulateOffsets(pair.GetSecond(), run.GlyphAt(next).GetAdjustments(), run);
         position = descriptor.GetSecondFormat() != 0 ? next + 1 : next;
         return true;
     }

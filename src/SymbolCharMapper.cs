@@ -7,7 +7,7 @@ internal static class SymbolCharMapper
     /// <summary>
     /// True for a code in the symbol range U+F000 to U+F0FF.
     /// </summary>
-    public static bool qbj(char character)
+    public static bool IsSymbolCode(char character)
     {
         return character >= '\uF000' && character <= '\uF0FF';
     }
@@ -15,7 +15,7 @@ internal static class SymbolCharMapper
     /// <summary>
     /// The one-byte character a symbol-range code stands for: U+F041 gives 'A'.
     /// </summary>
-    public static char epc(char character)
+    public static char FromSymbolCode(char character)
     {
         return (char)(character - 0xF000);
     }
@@ -24,7 +24,7 @@ internal static class SymbolCharMapper
     /// The symbol-range code of a one-byte character: 'A' gives U+F041. Characters above U+00FF
     /// have none and are returned unchanged.
     /// </summary>
-    public static char epd(char character)
+    public static char ToSymbolCode(char character)
     {
         if (character > '\u00FF')
         {

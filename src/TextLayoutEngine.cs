@@ -59,14 +59,14 @@ internal sealed class TextLayoutEngine : TextWrapperBase
     /// <param name="width">The width.</param>
     public override string FitText(TextLine label, float width)
     {
-        string text = label.sjg();
+        string text = label.GetText();
         // Average character width of the line. An empty line divides by zero here.
-        float continuationItemLabelWidth = ((ImageElementBase)label).cvm().Width / label.sjg().Length;
+        float continuationItemLabelWidth = ((ImageElementBase)label).cvm().Width / label.GetText().Length;
         // The loop stops half a character short of width so that the widened line does not
         // overshoot.
         float num = width - (continuationItemLabelWidth / 2.0f);
         int j = 0;
-        while ((MeasureText(text, label.sjf()).Width < num) && (j != -1))
+        while ((MeasureText(text, label.GetFont()).Width < num) && (j != -1))
         {
             j = text.IndexOf(' ', j);
             if ((j != -1) && (j < text.Length))

@@ -31,12 +31,12 @@ internal sealed class TextLine : ImageElementBase
         return new ContentNode[] { new TextBlock2(font, color, Color2.hty, Location, text, Size, 0f) };
     }
 
-    public FontInfo sjf()
+    public FontInfo GetFont()
     {
         return font;
     }
 
-    public string sjg()
+    public string GetText()
     {
         return text;
     }

@@ -53,15 +53,15 @@ internal sealed class TileSplitter {
 	/// </summary>
 	protected void ReorderNodes(ImageElementBase[] a) {
 		List<Element2> b = new List<Element2>();
-		b.Add(this.GetContext().ray().Dequeue());
+		b.Add(this.GetContext().GetQueue().Dequeue());
 		b.Add((Element2) a[0]);
 		b.Add((Element2) a[1]);
-		while (!this.GetContext().ray().IsEmpty()) {
-			b.Add(this.GetContext().ray().Dequeue());
+		while (!this.GetContext().GetQueue().IsEmpty()) {
+			b.Add(this.GetContext().GetQueue().Dequeue());
 		}
 
 		foreach (Element2 i in b) {
-			this.GetContext().ray().Enqueue(i);
+			this.GetContext().GetQueue().Enqueue(i);
 		}
 	}
 

@@ -448,7 +448,7 @@ internal static class UnitConverter
 
     public static Color2 NormalizeColorTriple(Color2 value)
     {
-        if (!value.qvg())
+        if (!value.IsOpaque())
             return new Color2(value.hub(), value.huc(), value.hud());
         return value;
     }

@@ -44,7 +44,7 @@ internal sealed class XpsElementMap : System.Collections.Generic.IEnumerable<Asp
                 // makes Dictionary.Add throw.
                 if (item != null)
                 {
-                    item.pan(key);
+                    item.SetKey(key);
                     this.elements.Add(key, item);
                 }
             }

@@ -30,7 +30,7 @@ internal sealed class XpsSaveWriter : SaveVisitorBase
 
   internal override void EndSave()
   {
-    this.context.mgi();
+    this.context.Reset();
     PackageRelationshipWriter.AddDocumentSequenceRelationship(this.resources, false);
     RelationshipTargetValidator.Validate(this.resources, false);
   }
@@ -47,14 +47,14 @@ internal sealed class XpsSaveWriter : SaveVisitorBase
   internal override void VisitEnter(PageDocument a)
   {
     this.context.mgf(a);
-    this.context.mgh();
+    this.context.AddPagePart();
     this.writer = new XpsMarkupWriter(this.context);
     this.writer.WriteDocumentStart(a);
   }
 
   internal override void VisitExit(PageDocument a)
   {
-    this.context.mgg(a);
+    this.context.EndPage(a);
     a.WriteTicket(this.document.GetContext(), this.resources, this.context.rtx());
     this.writer.FinishDocument(a);
   }
@@ -241,7 +241,7 @@ internal sealed class XpsSaveWriter : SaveVisitorBase
         this.cfv().RegisterCurrentPage(ElementOptions.Resources);
         this.cfv().RegisterCurrentPage(ElementOptions.Content);
 
-        this.context.mgf();
+        this.context.CollectCurrentPage();
         pageCount++;
         if (!this.cfv().IsDocInfoInited() && pageCount > 4)
           break;
@@ -250,7 +250,7 @@ internal sealed class XpsSaveWriter : SaveVisitorBase
       }
     }
     
-    this.context.mgg();
+    this.context.EndCollection();
   }
 
   private void SerializeBrushResources(Aspose.Xps.XpsModel.XpsBrush brush)

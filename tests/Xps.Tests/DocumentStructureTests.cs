@@ -56,14 +56,14 @@ namespace Xps.Tests
             sequence.Save(context, package);
             // What the page writer adds: the start relationship and a part for each page listed,
             // whose ticket is written as the page is finished.
-            package.phz().Add(StringTable.Lookup(-823221938), StringTable.Lookup(-823222267), false);
+            package.GetPackageRelationships().Add(StringTable.Lookup(-823221938), StringTable.Lookup(-823222267), false);
             List<TicketOptions> pageParts = new List<TicketOptions>();
             for (int number = 1; number <= 2; number++)
             {
                 PageDocument page = sequence.GetPages()[number - 1].GetPages()[0];
                 TicketOptions part = new TicketOptions(string.Format(StringTable.Lookup(-823304856), number), StringTable.Lookup(-823304955));
                 new System.Xml.XmlDocument { InnerXml = "<FixedPage/>" }.Save(part.GetStream());
-                package.phy().AddOrReplace(part);
+                package.GetParts().AddOrReplace(part);
                 context.DocumentEntry(new KeyValuePair<int, DocumentEntry>(number, sequence.GetPages()[number - 1]));
                 context.PageEntry(new KeyValuePair<int, PageDocument>(number, page));
                 page.WriteTicket(context, package, part);

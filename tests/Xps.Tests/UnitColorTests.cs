@@ -84,7 +84,7 @@ namespace Xps.Tests
         public void HuaCompositesOverBackground()
         {
             // Half-transparent red over opaque white gives opaque pink.
-            Color2 result = Color2.hua(new Color2(128, 255, 0, 0), new Color2(255, 255, 255, 255));
+            Color2 result = Color2.CompositeOver(new Color2(128, 255, 0, 0), new Color2(255, 255, 255, 255));
             Assert.Equal(new Color2(255, 255, 127, 127), result);
         }
 

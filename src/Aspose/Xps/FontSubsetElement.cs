@@ -22,7 +22,7 @@ namespace Aspose.Xps
             // The third argument is true only for non-outlined fonts under PDF 1.5 compliance.
             encoder = new CharacterCodeEncoder(fontMetrics, IsOutlined(), !IsOutlined() && context.GetSaveOptions().GetCompliance() == Aspose.Rendering.Pdf.PdfComplianceCore.Pdf15);
             // Encodes 'A' ahead of any text so the subset always holds at least one code.
-            encoder.mvg('A');
+            encoder.EncodeCharacter('A');
         }
 
         internal bool ScanText(string text, NumberFormatter formatter)
@@ -34,7 +34,7 @@ namespace Aspose.Xps
                 char character = text[index];
                 // A negative code means the character cannot be encoded and writes nothing; code 0
                 // is written but still counts as missing.
-                int code = encoder.mvg(character);
+                int code = encoder.EncodeCharacter(character);
                 if (code >= 0)
                 {
                     formatter.nmx(code);
@@ -56,7 +56,7 @@ namespace Aspose.Xps
             for (int index = 0; index < text.Length; index++)
             {
                 char character = text[index];
-                int code = encoder.mvg(character);
+                int code = encoder.EncodeCharacter(character);
 
                 if (code >= 0)
                 {
@@ -85,7 +85,7 @@ namespace Aspose.Xps
 
         public override void WriteData(Stream stream)
         {
-            encoder.mvg(stream, false, IsOutlined());
+            encoder.WriteFont(stream, false, IsOutlined());
         }
 
         /// <summary>

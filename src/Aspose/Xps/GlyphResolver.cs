@@ -19,7 +19,7 @@ namespace Aspose.Xps
         /// </summary>
         public bool TryFind(GlyphRun run, ref int position)
         {
-            int index = fontFile.GetCoverage().IndexOf(run.GlyphAt(position).dgo());
+            int index = fontFile.GetCoverage().IndexOf(run.GlyphAt(position).GetGlyph());
             if (index == -1)
             {
                 return false;

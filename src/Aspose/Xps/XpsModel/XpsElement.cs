@@ -107,7 +107,7 @@ namespace Aspose.Xps.XpsModel
         /// <summary>
         /// Sets the resource key the element is stored under in a resource dictionary.
         /// </summary>
-        internal void pan(string resourceKey)
+        internal void SetKey(string resourceKey)
         {
             key = resourceKey;
         }
@@ -124,7 +124,7 @@ namespace Aspose.Xps.XpsModel
         {
             XmlAttribute keyAttribute = element.Attributes[StringTable.Lookup(-823205530)];
             if (keyAttribute != null)
-                pan(keyAttribute.Value);
+                SetKey(keyAttribute.Value);
         }
 
         /// <summary>
