@@ -131,7 +131,7 @@ internal sealed class ApsComposer
             {
                 graphics.SmoothingMode = SmoothingMode.AntiAlias;
                 graphics.Clear(Color.White);
-                new ElementRenderer().muf(page, graphics);
+                new ElementRenderer().Render(page, graphics);
             }
             using (MemoryStream stream = new MemoryStream())
             {

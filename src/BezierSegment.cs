@@ -110,7 +110,7 @@ internal sealed class BezierSegment : ShapeContainer
     /// <summary>
     /// An open figure through the points.
     /// </summary>
-    public static BezierSegment hnm(PointF[] points)
+    public static BezierSegment FromPoints(PointF[] points)
     {
         return FromPoints(points, false);
     }
@@ -118,7 +118,7 @@ internal sealed class BezierSegment : ShapeContainer
     /// <summary>
     /// Appends the arc as cubic curves of at most 45 degrees each.
     /// </summary>
-    public void hnm(Aspose.Xps.EllipseArc arc)
+    public void AddArc(Aspose.Xps.EllipseArc arc)
     {
         foreach (ControlPointSet segment in arc.DefaultSegments())
         {

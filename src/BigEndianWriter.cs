@@ -14,7 +14,7 @@ internal sealed class BigEndianWriter : ByteSource
   /// <summary>
   /// A zero-filled writer of the given size.
   /// </summary>
-  public static BigEndianWriter nzm(int size)
+  public static BigEndianWriter Allocate(int size)
   {
     return new BigEndianWriter(new byte[size], 0, size);
   }
@@ -22,7 +22,7 @@ internal sealed class BigEndianWriter : ByteSource
   /// <summary>
   /// A writer over the given bytes, without copying them.
   /// </summary>
-  public static BigEndianWriter nzm(byte[] bytes)
+  public static BigEndianWriter Wrap(byte[] bytes)
   {
     return new BigEndianWriter(bytes, 0, bytes.Length);
   }
@@ -31,7 +31,7 @@ internal sealed class BigEndianWriter : ByteSource
   /// Fills the writer from the reader's stream, from the start, until the writer is full or the
   /// stream ends; returns the number of bytes read.
   /// </summary>
-  public int nzm(StreamReader reader)
+  public int FillFrom(StreamReader reader)
   {
     int total = 0;
     while (total < length)

@@ -84,7 +84,7 @@ internal sealed class BitmapCanvas : IDisposable
     /// <summary>
     /// The format given by its ImageFormat2 number.
     /// </summary>
-    public void kha(Stream stream, int target)
+    public void SaveWithFormatCode(Stream stream, int target)
     {
         Save(stream, (ImageFormat2)target);
     }
@@ -92,7 +92,7 @@ internal sealed class BitmapCanvas : IDisposable
     /// <summary>
     /// Scans the alpha of the pixels; see AlphaScan.Scan for the two flags.
     /// </summary>
-    public AlphaScan kha(bool stopAtFirst, bool skipFullyTransparent)
+    public AlphaScan ScanAlpha(bool stopAtFirst, bool skipFullyTransparent)
     {
         return AlphaScan.Scan(bitmap, stopAtFirst, skipFullyTransparent);
     }

@@ -32,14 +32,14 @@ internal sealed class BoundsFrame : RenderableElement
         }
         // The appearance dictionary maps the unchecked and checked names to their stream
         // references. Both streams are always listed, whatever the state.
-        writer.nmx(StringTable.Lookup(-823297686));
+        writer.WriteToken(StringTable.Lookup(-823297686));
         writer.BeginDictionary();
-        writer.nmx(StringTable.Lookup(-823297170));
+        writer.WriteToken(StringTable.Lookup(-823297170));
         writer.BeginDictionary();
-        writer.nmx(StringTable.Lookup(-823297665));
-        writer.nmx(uncheckedAppearance.GetReference());
-        writer.nmx(StringTable.Lookup(-823297680));
-        writer.nmx(checkedAppearance.GetReference());
+        writer.WriteToken(StringTable.Lookup(-823297665));
+        writer.WriteToken(uncheckedAppearance.GetReference());
+        writer.WriteToken(StringTable.Lookup(-823297680));
+        writer.WriteToken(checkedAppearance.GetReference());
         writer.EndDictionary();
         writer.EndDictionary();
         writer.WriteEntry(StringTable.Lookup(-823297764), isChecked ? StringTable.Lookup(-823297680) : StringTable.Lookup(-823297665));

@@ -7,7 +7,7 @@ internal static class BrushPatterns
     /// <summary>
     /// A pattern that paints the brush over the page being written.
     /// </summary>
-    internal static RasterBrushPattern nyq(this ResourceStore resources, FontSource2 source)
+    internal static RasterBrushPattern CreateBrushPattern(this ResourceStore resources, FontSource2 source)
     {
         DocumentContext3 context = resources.GetDocumentContext();
         return new RasterBrushPattern(context, source, context.GetPageSize());

@@ -16,7 +16,7 @@ internal abstract class ByteBackedFontTable
     /// <summary>
     /// Writes a 32-bit value at the offset, high byte first.
     /// </summary>
-    protected void efs(int offset, uint value)
+    protected void WriteUInt32(int offset, uint value)
     {
         data[offset] = (byte)(value >> 24);
         data[offset + 1] = (byte)(value >> 16);
@@ -27,7 +27,7 @@ internal abstract class ByteBackedFontTable
     /// <summary>
     /// Writes a 16-bit value at the offset, high byte first.
     /// </summary>
-    protected void efs(int offset, ushort value)
+    protected void WriteUInt16(int offset, ushort value)
     {
         data[offset] = (byte)(value >> 8);
         data[offset + 1] = (byte)value;
@@ -36,8 +36,8 @@ internal abstract class ByteBackedFontTable
     /// <summary>
     /// Writes a signed 16-bit value at the offset, high byte first.
     /// </summary>
-    protected void efs(int offset, short value)
+    protected void WriteInt16(int offset, short value)
     {
-        efs(offset, (ushort)value);
+        WriteUInt16(offset, (ushort)value);
     }
 }

@@ -259,7 +259,7 @@ internal class CffFont : FontFile3
         // falls back to the default style.
         if (alternateStyles != null && alternateStyles.Length != 0)
         {
-            byte styleIndex = GetCharStringIndex().GetFdSelect().mhe(index);
+            byte styleIndex = GetCharStringIndex().GetFdSelect().GetFontDictIndex(index);
             if (styleIndex < alternateStyles.Length)
             {
                 style = alternateStyles[styleIndex];

@@ -265,8 +265,8 @@ internal sealed class CharMapTable
         /// </summary>
         internal static TableBuilder Read(FontTableEncoder encoder, StreamReader reader)
         {
-            BigEndianWriter bytes = BigEndianWriter.nzm((int)reader.BaseStream.Length);
-            bytes.nzm(reader);
+            BigEndianWriter bytes = BigEndianWriter.Allocate((int)reader.BaseStream.Length);
+            bytes.FillFrom(reader);
             return Read(encoder, bytes, 0);
         }
 

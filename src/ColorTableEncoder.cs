@@ -47,7 +47,7 @@ internal sealed class ColorTableEncoder
 		packer.Flush();
 		byte[] array = packer.ToByteArray();
 		// Layout: an 8-byte header, then two bytes per record, then the packed bytes.
-		BigEndianWriter writer = BigEndianWriter.nzm(array.Length + HeaderSize + EntrySize * recordCount);
+		BigEndianWriter writer = BigEndianWriter.Allocate(array.Length + HeaderSize + EntrySize * recordCount);
 		writer.WriteUInt16(0, 0);
 		writer.WriteUInt16(2, recordCount);
 		writer.WriteUInt32(4, (long)samples.GetRecordSize());

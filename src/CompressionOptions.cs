@@ -38,20 +38,20 @@ internal sealed class CompressionOptions : FilterDescriptor
 		// Parameters are written only for a real format, and each only when it was explicitly set.
 		if (this.format != CompressionFormat.None)
 		{
-			writer.nmx(StringTable.Lookup(-823312219));
+			writer.WriteToken(StringTable.Lookup(-823312219));
 			writer.BeginDictionary();
-			writer.nmx(StringTable.Lookup(-823312042), (int)this.format);
+			writer.WriteIntEntry(StringTable.Lookup(-823312042), (int)this.format);
 			if (this.windowBitsSet)
 			{
-				writer.nmx(StringTable.Lookup(-823312063), this.windowBits);
+				writer.WriteIntEntry(StringTable.Lookup(-823312063), this.windowBits);
 			}
 			if (this.memoryLevelSet)
 			{
-				writer.nmx(StringTable.Lookup(-823312164), this.memoryLevel);
+				writer.WriteIntEntry(StringTable.Lookup(-823312164), this.memoryLevel);
 			}
 			if (this.chunkBitsSet)
 			{
-				writer.nmx(StringTable.Lookup(-823312009), this.chunkBits);
+				writer.WriteIntEntry(StringTable.Lookup(-823312009), this.chunkBits);
 			}
 			writer.EndDictionary();
 		}

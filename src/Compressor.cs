@@ -50,7 +50,7 @@ internal sealed class Compressor
 
     private static BinaryReaderBase CreateTable(int tag, byte[] bytes)
     {
-        BigEndianWriter data = BigEndianWriter.nzm(bytes);
+        BigEndianWriter data = BigEndianWriter.Wrap(bytes);
         return new BinaryReaderBase(new FontDataSource(tag, 0L, 0, bytes.Length), data);
     }
 

@@ -27,11 +27,11 @@ internal sealed class ConfigParser
   /// </summary>
   private void ParseCommands()
   {
-    result.SetWidth(reader.hiu(StringTable.Lookup(-823288177), -1d));
+    result.SetWidth(reader.GetDoubleAttribute(StringTable.Lookup(-823288177), -1d));
 
-    result.SetHeight(reader.hiu(StringTable.Lookup(-823288313), -1d));
+    result.SetHeight(reader.GetDoubleAttribute(StringTable.Lookup(-823288313), -1d));
 
-    result.SetStroked(reader.hiu(StringTable.Lookup(-823302960), true));
+    result.SetStroked(reader.GetBooleanAttribute(StringTable.Lookup(-823302960), true));
 
     result.SetFillRule(ParseFillRule());
 
@@ -74,7 +74,7 @@ internal sealed class ConfigParser
   /// <returns></returns>
   private ValueKind ParseFillRule()
   {
-    string b = this.reader.hiu(StringTable.Lookup(-823302986), string.Empty);
+    string b = this.reader.GetStringAttribute(StringTable.Lookup(-823302986), string.Empty);
     if (b == StringTable.Lookup(-823302997))
     {
       return ValueKind.dqq;
@@ -171,10 +171,10 @@ internal sealed class ConfigParser
   {
     ArcCommand rectangle = new ArcCommand();
 
-    rectangle.SetFirst(new PathCoordinate(this.reader.hiu(StringTable.Lookup(-823302891), string.Empty)));
-    rectangle.SetSecond(new PathCoordinate(this.reader.hiu(StringTable.Lookup(-823302900), string.Empty)));
-    rectangle.SetFirst(new PathAngle(this.reader.hiu(StringTable.Lookup(-823302905), string.Empty)));
-    rectangle.SetSecond(new PathAngle(this.reader.hiu(StringTable.Lookup(-823302853), string.Empty)));
+    rectangle.SetFirst(new PathCoordinate(this.reader.GetStringAttribute(StringTable.Lookup(-823302891), string.Empty)));
+    rectangle.SetSecond(new PathCoordinate(this.reader.GetStringAttribute(StringTable.Lookup(-823302900), string.Empty)));
+    rectangle.SetFirst(new PathAngle(this.reader.GetStringAttribute(StringTable.Lookup(-823302905), string.Empty)));
+    rectangle.SetSecond(new PathAngle(this.reader.GetStringAttribute(StringTable.Lookup(-823302853), string.Empty)));
 
     return rectangle;
   }
@@ -222,8 +222,8 @@ internal sealed class ConfigParser
       throw new System.InvalidOperationException(StringTable.Lookup(-823302865));
     }
 
-    string x = this.reader.hiu(StringTable.Lookup(-823288305), string.Empty);
-    string y = this.reader.hiu(StringTable.Lookup(-823288297), string.Empty);
+    string x = this.reader.GetStringAttribute(StringTable.Lookup(-823288305), string.Empty);
+    string y = this.reader.GetStringAttribute(StringTable.Lookup(-823288297), string.Empty);
 
     return new NameValuePair(x, y);
   }

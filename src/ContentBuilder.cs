@@ -36,7 +36,7 @@ internal sealed class ContentBuilder : CommandSink, IDisposable
         texts.Clear();
     }
 
-    public override void euu(XmlTextReader element)
+    public override void StartElement(XmlTextReader element)
     {
         string name = element.Name;
         if (name == StringTable.Lookup(-823215220))
@@ -68,7 +68,7 @@ internal sealed class ContentBuilder : CommandSink, IDisposable
         texts.Push(new StringBuilder());
     }
 
-    public override void euu(string text)
+    public override void AddText(string text)
     {
         if (texts.Count != 0)
         {

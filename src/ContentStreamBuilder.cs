@@ -41,7 +41,7 @@ internal class ContentStreamBuilder : FontComponent
     /// <summary>
     /// Writes text as it is.
     /// </summary>
-    internal void cah(string text)
+    internal void Write(string text)
     {
         byte[] bytes = NumberFormatter.ToBytes(text);
         data.Write(bytes, 0, bytes.Length);
@@ -50,15 +50,15 @@ internal class ContentStreamBuilder : FontComponent
     /// <summary>
     /// Writes a character code as four hexadecimal digits.
     /// </summary>
-    internal void cah(int code)
+    internal void WriteHexCode(int code)
     {
-        cah(code.ToString("X4", CultureInfo.InvariantCulture));
+        Write(code.ToString("X4", CultureInfo.InvariantCulture));
     }
 
     /// <summary>
     /// Writes the numbers as an array.
     /// </summary>
-    internal void cah(float[] values)
+    internal void WriteArray(float[] values)
     {
         StringBuilder builder = new StringBuilder("[");
         for (int i = 0; i < values.Length; i++)
@@ -68,20 +68,20 @@ internal class ContentStreamBuilder : FontComponent
             builder.Append(NumberFormatter.FormatNumber(values[i]));
         }
         builder.Append(']');
-        cah(builder.ToString());
+        Write(builder.ToString());
     }
 
     internal void WriteFormat(string format, string first)
     {
-        cah(string.Format(CultureInfo.InvariantCulture, format, first));
+        Write(string.Format(CultureInfo.InvariantCulture, format, first));
     }
 
-    internal void cah(string format, string first, string second)
+    internal void WriteFormat(string format, string first, string second)
     {
-        cah(string.Format(CultureInfo.InvariantCulture, format, first, second));
+        Write(string.Format(CultureInfo.InvariantCulture, format, first, second));
     }
 
-    internal void cah(byte[] buffer, int offset, int count)
+    internal void Write(byte[] buffer, int offset, int count)
     {
         data.Write(buffer, offset, count);
     }
@@ -91,7 +91,7 @@ internal class ContentStreamBuilder : FontComponent
     /// </summary>
     internal void WriteLine(string line)
     {
-        cah(line);
+        Write(line);
         data.WriteByte((byte)'\n');
     }
 
@@ -110,7 +110,7 @@ internal class ContentStreamBuilder : FontComponent
     /// </summary>
     internal void WriteToken(string token)
     {
-        cah(token);
+        Write(token);
         data.WriteByte((byte)' ');
     }
 
@@ -146,7 +146,7 @@ internal class ContentStreamBuilder : FontComponent
     /// </summary>
     internal virtual void WriteParameters(ContentWriter writer)
     {
-        writer.nmx("/DL", (int)data.Length);
+        writer.WriteIntEntry("/DL", (int)data.Length);
     }
 
     /// <summary>
@@ -162,7 +162,7 @@ internal class ContentStreamBuilder : FontComponent
         WriteParameters(writer);
         if (filter != null)
             filter.WriteOptions(writer);
-        writer.nmx("/Length", encoded.Length);
+        writer.WriteIntEntry("/Length", encoded.Length);
         writer.EndDictionary();
         writer.WriteStreamBody(encoded);
         writer.EndObject();

@@ -76,7 +76,7 @@ internal sealed class ConversionContext
     /// <summary>
     /// Starts writing the page: the save position moves to it, so its ticket is named after it.
     /// </summary>
-    internal void mgf(PageDocument pageDocument)
+    internal void BeginPage(PageDocument pageDocument)
     {
         int number;
         if (!numbers.TryGetValue(pageDocument, out number))
@@ -109,7 +109,7 @@ internal sealed class ConversionContext
     /// Relates the page being written to the file resource of the part name, copying the resource
     /// into the package the first time. A resource with no part name is not put out.
     /// </summary>
-    internal void mgf(string resourceName)
+    internal void AddPageResource(string resourceName)
     {
         if (string.IsNullOrEmpty(resourceName) || part == null)
         {

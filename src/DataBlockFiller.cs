@@ -15,7 +15,7 @@ internal sealed class DataBlockFiller
     public void FillBlock(TableSink sink)
     {
         this.reader.Seek(this.font.GetDefaultStyle().GetTopDict().cpd);
-        sink.mhe(this.reader.ReadByte());
+        sink.SetFormat(this.reader.ReadByte());
         int size = 0;
         byte format = sink.GetFormat();
         switch (format)
@@ -32,7 +32,7 @@ internal sealed class DataBlockFiller
                 break;
             }
         }
-        sink.mhe(new byte[size]);
+        sink.SetData(new byte[size]);
         for (int i = 0; i < sink.GetData().Length; i++)
         {
             sink.GetData()[i] = this.reader.ReadByte();

@@ -14,12 +14,12 @@ internal abstract class ElementHandler
     /// <summary>
     /// An element starts; the reader stands on it, its attributes readable.
     /// </summary>
-    public abstract void euu(XmlTextReader reader);
+    public abstract void StartElement(XmlTextReader reader);
 
     /// <summary>
     /// Text or whitespace inside the current element.
     /// </summary>
-    public abstract void euu(string text);
+    public abstract void AddText(string text);
 
     /// <summary>
     /// The document element ends.

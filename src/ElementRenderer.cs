@@ -10,9 +10,9 @@ internal sealed class ElementRenderer : RenderVisitorBase
         {
             return;
         }
-        this.muf((IVisitable)textBlock);
-        Brush brush = this.muf(textBlock.GetStartNode()) ? BrushCloner.CreateBrush(textBlock.GetStartNode(), true) : null;
-        Pen pen = textBlock.GetEndNode() != null && this.muf(textBlock.GetEndNode().GetBrush()) ? PenFactory.CreatePen(textBlock.GetEndNode()) : null;
+        this.SaveItemState((IVisitable)textBlock);
+        Brush brush = this.HasInk(textBlock.GetStartNode()) ? BrushCloner.CreateBrush(textBlock.GetStartNode(), true) : null;
+        Pen pen = textBlock.GetEndNode() != null && this.HasInk(textBlock.GetEndNode().GetBrush()) ? PenFactory.CreatePen(textBlock.GetEndNode()) : null;
         // Bold is emulated by stroking the glyphs. Without a pen, the fill brush is stroked at 0.4
         // + 0.01 × rrt(), e.g. 0.6 for rrt() = 20. An existing pen grows by 0.01 × rrt(), e.g.
         // 0.2. Nothing changes when neither brush nor pen exists.
@@ -35,11 +35,11 @@ internal sealed class ElementRenderer : RenderVisitorBase
             // fill.
             if (brush != null)
             {
-                this.muf(brush, recorder.GetPath());
+                this.FillPath(brush, recorder.GetPath());
             }
             if (pen != null)
             {
-                this.muf(pen, recorder.GetPath());
+                this.StrokePath(pen, recorder.GetPath());
             }
         }
         this.RestoreItemState((IVisitable)textBlock);

@@ -16,27 +16,27 @@ internal class ElementWriter
     {
     }
 
-    public void cxe(bool value)
+    public void SetFlipHorizontal(bool value)
     {
         firstFlag = value;
     }
 
-    public void cxi(bool value)
+    public void SetFlipVertical(bool value)
     {
         secondFlag = value;
     }
 
-    public void cxe(Angle value)
+    public void SetAngle(Angle value)
     {
         angle = value;
     }
 
-    public void cxe(double value)
+    public void SetOffsetX(double value)
     {
         primaryX = value;
     }
 
-    public void cxi(double value)
+    public void SetOffsetY(double value)
     {
         primaryY = value;
     }

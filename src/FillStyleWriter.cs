@@ -107,7 +107,7 @@ internal sealed class FillStyleWriter : ContentWriter2
         {
             WriteFieldPair(rotate0, rotate1);
         }
-        WriteFieldPair(ImageStreamHelper.dpp(matrix.GetOffsetX()), ImageStreamHelper.dpp(matrix.GetOffsetY()));
+        WriteFieldPair(ImageStreamHelper.RoundToInt(matrix.GetOffsetX()), ImageStreamHelper.RoundToInt(matrix.GetOffsetY()));
         Output().Align();
     }
 
@@ -121,6 +121,6 @@ internal sealed class FillStyleWriter : ContentWriter2
 
     private static int ToFixed(float value)
     {
-        return ImageStreamHelper.dpp(value * 65536.0);
+        return ImageStreamHelper.RoundToInt(value * 65536.0);
     }
 }

@@ -172,7 +172,7 @@ internal sealed class FlatteningVisitor : RenderVisitorBase
 				{
 					if (!Image.IsAlphaPixelFormat(canvas.GetBitmap().PixelFormat))
 						return false;
-					return canvas.kha(false, false).HasTransparency();
+					return canvas.ScanAlpha(false, false).HasTransparency();
 				}
 			default:
 				return false;
@@ -191,7 +191,7 @@ internal sealed class FlatteningVisitor : RenderVisitorBase
 		{
 			if (!Image.IsAlphaPixelFormat(source.GetBitmap().PixelFormat))
 				return;
-			if (!source.kha(false, false).HasTransparency())
+			if (!source.ScanAlpha(false, false).HasTransparency())
 				return;
 
 			targetPath = path;
@@ -205,7 +205,7 @@ internal sealed class FlatteningVisitor : RenderVisitorBase
 			using (Bitmap pageBitmap = new Bitmap(page.GetWidthPixels(), page.GetHeightPixels()))
 			using (Graphics pageGraphics = Graphics.FromImage(pageBitmap))
 			{
-				muf(page, pageGraphics);
+				Render(page, pageGraphics);
 				// The transform left by rendering is cleared, so later drawing on this surface
 				// uses plain point units.
 				pageGraphics.ResetTransform();
@@ -338,12 +338,12 @@ internal sealed class FlatteningVisitor : RenderVisitorBase
 			// channel.
 			pageGraphics.FillRectangle(Brushes.White, new Rectangle(Point.Empty, pageBitmap.Size));
 			targetPath = path;
-			muf(page, pageGraphics);
+			Render(page, pageGraphics);
 			// The first pass leaves the stop flag set. Clearing it and dropping the target lets
 			// the second pass render the path in full.
 			stopped = false;
 			targetPath = null;
-			muf(path, pageGraphics);
+			Render(path, pageGraphics);
 
 			Matrix toPixels = new Matrix();
 			// 1.3333334 is 4/3, which converts points to pixels at 96 DPI; the 0.75 below converts
@@ -410,7 +410,7 @@ internal sealed class FlatteningVisitor : RenderVisitorBase
 		using (Bitmap pageBitmap = new Bitmap(page.GetWidthPixels(), page.GetHeightPixels()))
 		using (Graphics pageGraphics = Graphics.FromImage(pageBitmap))
 		{
-			muf(page, pageGraphics);
+			Render(page, pageGraphics);
 			// Taking the larger of image and page size in each direction keeps the crop canvas at
 			// least as large as the page.
 			int width = UnitConverter.PointsToRoundedPixels((double)Math.Max(image.GetSize().Width, page.GetWidth()));
@@ -453,7 +453,7 @@ internal sealed class FlatteningVisitor : RenderVisitorBase
 						// The new tile keeps the original's other properties; only the pixel data
 						// changes.
 						ImageTile result = new ImageTile(image.GetLocation(), image.GetSize(), stream.ToArray(), image.GetCrop(), image.GetTransform());
-						result.hjs(image.GetLink());
+						result.SetLink(image.GetLink());
 						return result;
 					}
 				}

@@ -117,8 +117,8 @@ internal sealed class FontTableEncoder
   /// </summary>
   private CharMapTable.TableBuilder[] ReadMultipleRecords(System.IO.StreamReader reader)
   {
-    BigEndianWriter bytes = BigEndianWriter.nzm((int)reader.BaseStream.Length);
-    bytes.nzm(reader);
+    BigEndianWriter bytes = BigEndianWriter.Allocate((int)reader.BaseStream.Length);
+    bytes.FillFrom(reader);
     return ReadMultipleRecordsFromBytes(bytes);
   }
 
@@ -139,7 +139,7 @@ internal sealed class FontTableEncoder
   /// </summary>
   public CharMapTable[] ReadAllFromBytes(byte[] buffer)
   {
-    BigEndianWriter bytes = BigEndianWriter.nzm(buffer);
+    BigEndianWriter bytes = BigEndianWriter.Wrap(buffer);
 
     if (HasMultipleRecords(bytes))
     {
@@ -154,7 +154,7 @@ internal sealed class FontTableEncoder
   /// </summary>
   public CharMapTable.TableBuilder[] ReadRecordsFromBytes(byte[] buffer)
   {
-    BigEndianWriter bytes = BigEndianWriter.nzm(buffer);
+    BigEndianWriter bytes = BigEndianWriter.Wrap(buffer);
 
     if (HasMultipleRecords(bytes))
     {

@@ -31,7 +31,7 @@ internal sealed class FontTableWriter : FontComponent
     /// <summary>Writes the component and its tables.</summary>
     public override void WriteTo(ContentWriter a)
     {
-        a.nmx(GetElementName());
+        a.WriteToken(GetElementName());
         // Registration happens before any content is written.
         a.BeginObject(this);
         a.BeginDictionary();
@@ -71,7 +71,7 @@ internal sealed class FontTableWriter : FontComponent
             a.WriteEntry(StringTable.Lookup(-823296295), locaTable.GetReference());
             a.WriteEntry(StringTable.Lookup(-823296311), StringTable.Lookup(-823263954));
 
-            a.nmx(StringTable.Lookup(-823263962));
+            a.WriteToken(StringTable.Lookup(-823263962));
             a.BeginDictionary();
             a.WriteEntry(StringTable.Lookup(-823297371), StringTable.Lookup(-823296268));
             a.WriteEntry(StringTable.Lookup(-823296288), StringTable.Lookup(-823296364), true);
@@ -79,7 +79,7 @@ internal sealed class FontTableWriter : FontComponent
             a.WriteEntry(StringTable.Lookup(-823296337), StringTable.Lookup(-823296178), true);
             a.WriteEntry(StringTable.Lookup(-823296131), glyphTable.GetReference());
             a.EndDictionary();
-            a.nmx(StringTable.Lookup(-823263753));
+            a.WriteToken(StringTable.Lookup(-823263753));
         }
 
         // The referenced tables are written only after the main element is closed and flushed.

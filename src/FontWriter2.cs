@@ -200,6 +200,6 @@ internal sealed class FontWriter2
 
 	private static BigEndianWriter CreateWriter(int size)
 	{
-		return BigEndianWriter.nzm(size);
+		return BigEndianWriter.Allocate(size);
 	}
 }

@@ -72,7 +72,7 @@ internal abstract class GlyphRecord
         /// </summary>
         protected HandleOwnerBase(int size)
         {
-            writeData = BigEndianWriter.nzm(size);
+            writeData = BigEndianWriter.Allocate(size);
         }
 
         /// <summary>
@@ -95,7 +95,7 @@ internal abstract class GlyphRecord
                 {
                     readData.ReadBytes(0, bytes, 0, bytes.Length);
                 }
-                writeData = BigEndianWriter.nzm(bytes);
+                writeData = BigEndianWriter.Wrap(bytes);
             }
             return writeData;
         }

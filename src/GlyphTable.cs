@@ -11,12 +11,12 @@ internal sealed class GlyphTable : ContentStreamBuilder
     internal GlyphTable(DocumentContext3 context) : base(context)
     {
         byte[] profile = BuildProfile();
-        cah(profile, 0, profile.Length);
+        Write(profile, 0, profile.Length);
     }
 
     internal override void WriteParameters(ContentWriter writer)
     {
-        writer.nmx("/N", 3);
+        writer.WriteIntEntry("/N", 3);
     }
 
     private static byte[] BuildProfile()

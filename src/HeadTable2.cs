@@ -70,7 +70,7 @@ internal sealed class HeadTable2 : FontComponent
             writer.WriteEntry("/First", Reference(top[0].Number));
             writer.WriteEntry("/Last", Reference(top[top.Count - 1].Number));
         }
-        writer.nmx("/Count", CountVisible(top));
+        writer.WriteIntEntry("/Count", CountVisible(top));
         writer.EndDictionary();
         writer.EndObject();
         WriteLevel(writer, top, GetObjectNumber());
@@ -109,7 +109,7 @@ internal sealed class HeadTable2 : FontComponent
             {
                 writer.WriteEntry("/First", Reference(item.Children[0].Number));
                 writer.WriteEntry("/Last", Reference(item.Children[item.Children.Count - 1].Number));
-                writer.nmx("/Count", IsOpen(item) ? CountVisible(item.Children) : -item.Children.Count);
+                writer.WriteIntEntry("/Count", IsOpen(item) ? CountVisible(item.Children) : -item.Children.Count);
             }
             writer.WriteEntry("/Dest", "[" + Reference(item.PageNumber) + " /XYZ 0 " + NumberFormatter.FormatNumber(item.Top) + " 0]");
             writer.EndDictionary();

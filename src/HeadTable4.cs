@@ -149,7 +149,7 @@ internal sealed class HeadTable4 : ByteBackedFontTable
   /// </summary>
   public void SetChecksumAdjustment(uint value)
   {
-    this.efs(8, value); // Offset
+    this.WriteUInt32(8, value); // Offset
     this.checksumAdjustment = value;
   }
 
@@ -187,7 +187,7 @@ internal sealed class HeadTable4 : ByteBackedFontTable
   /// </summary>
   public void SetFlags(ushort value)
   {
-    this.efs(16, value); // Offset
+    this.WriteUInt16(16, value); // Offset
     this.flags = value;
   }
 
@@ -203,7 +203,7 @@ internal sealed class HeadTable4 : ByteBackedFontTable
   /// </summary>
   public void SetXMin(short value)
   {
-    this.efs(36, value); // Offset
+    this.WriteInt16(36, value); // Offset
     this.xMin = value;
   }
 
@@ -219,7 +219,7 @@ internal sealed class HeadTable4 : ByteBackedFontTable
   /// </summary>
   public void SetYMin(short value)
   {
-    this.efs(38, value); // Offset
+    this.WriteInt16(38, value); // Offset
     this.yMin = value;
   }
 
@@ -235,7 +235,7 @@ internal sealed class HeadTable4 : ByteBackedFontTable
   /// </summary>
   public void SetXMax(short value)
   {
-    this.efs(40, value); // Offset
+    this.WriteInt16(40, value); // Offset
     this.xMax = value;
   }
 
@@ -251,7 +251,7 @@ internal sealed class HeadTable4 : ByteBackedFontTable
   /// </summary>
   public void SetYMax(short value)
   {
-    this.efs(42, value); // Offset
+    this.WriteInt16(42, value); // Offset
     this.yMax = value;
   }
 
@@ -267,7 +267,7 @@ internal sealed class HeadTable4 : ByteBackedFontTable
   /// </summary>
   public void SetIndexToLocFormat(short value)
   {
-    this.efs(50, value); // Offset
+    this.WriteInt16(50, value); // Offset
     this.indexToLocFormat = value;
   }
 

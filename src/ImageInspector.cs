@@ -905,7 +905,7 @@ internal static class ImageInspector
         binaryWriter.Write((ushort)0);
         binaryWriter.Write(dib);
         // Pads to a word boundary when the DIB length is odd, to match the rounded-up record size.
-        if (ImageStreamHelper.dpp((long)dib.Length))
+        if (ImageStreamHelper.IsOdd((long)dib.Length))
             binaryWriter.Write((byte)0);
         binaryWriter.Write(4U);
         binaryWriter.Write((ushort)295);

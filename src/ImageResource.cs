@@ -21,12 +21,12 @@ internal sealed class ImageResource : KindedBase
         base.WriteParameters(writer);
         writer.WriteEntry(StringTable.Lookup(-823297371), StringTable.Lookup(-823310806));
         writer.WriteEntry(StringTable.Lookup(-823297955), StringTable.Lookup(-823310629));
-        writer.nmx(StringTable.Lookup(-823310641), 1);
-        writer.nmx(StringTable.Lookup(-823310593), bounds);
+        writer.WriteIntEntry(StringTable.Lookup(-823310641), 1);
+        writer.WriteRectangleEntry(StringTable.Lookup(-823310593), bounds);
         // The brush settings attribute is written only when it has been set.
         if (brushSettings != null)
         {
-            writer.nmx(StringTable.Lookup(-823310605), brushSettings);
+            writer.WriteMatrixEntry(StringTable.Lookup(-823310605), brushSettings);
         }
         SettingsProvider.GetResources().WriteReference(writer, StringTable.Lookup(-823310623));
     }
@@ -38,7 +38,7 @@ internal sealed class ImageResource : KindedBase
     public override void WriteTo(ContentWriter saver)
     {
         byte[] buffer = imageStream.GetBuffer();
-        cah(buffer, 0, (int)imageStream.Length);
+        Write(buffer, 0, (int)imageStream.Length);
         base.WriteTo(saver);
     }
 

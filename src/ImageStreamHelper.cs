@@ -107,7 +107,7 @@ internal static class ImageStreamHelper
     /// <summary>
     /// Rounds to the nearest integer, halves away from zero: 2.5 gives 3 and -2.5 gives -3.
     /// </summary>
-    public static int dpp(double value)
+    public static int RoundToInt(double value)
     {
         return (int)Math.Round(value, MidpointRounding.AwayFromZero);
     }
@@ -115,7 +115,7 @@ internal static class ImageStreamHelper
     /// <summary>
     /// True for an odd value.
     /// </summary>
-    public static bool dpp(long value)
+    public static bool IsOdd(long value)
     {
         return (value & 1L) != 0L;
     }

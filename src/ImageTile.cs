@@ -39,7 +39,7 @@ internal sealed class ImageTile : ContentNode
         return location;
     }
 
-    public void hjs(PointF value)
+    public void SetLocation(PointF value)
     {
         location = value;
     }
@@ -50,7 +50,7 @@ internal sealed class ImageTile : ContentNode
         return size;
     }
 
-    public void hjs(SizeF value)
+    public void SetSize(SizeF value)
     {
         size = value;
     }
@@ -78,7 +78,7 @@ internal sealed class ImageTile : ContentNode
         return link;
     }
 
-    public void hjs(ClipRegion value)
+    public void SetLink(ClipRegion value)
     {
         link = value;
     }

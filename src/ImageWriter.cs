@@ -44,7 +44,7 @@ internal static class ImageWriter
             graphics.TextRenderingHint = options.TextRenderingHint;
             graphics.InterpolationMode = options.InterpolationMode;
             graphics.Clear(Color.White);
-            new ElementRenderer().muf(page, graphics);
+            new ElementRenderer().Render(page, graphics);
         }
         return bitmap;
     }

@@ -14,7 +14,7 @@ internal sealed class LineStyleWriter : ContentWriter2
     {
         ChunkStreamWriter output = Output();
         output.Write(1);
-        output.WriteValue(ImageStreamHelper.dpp(pen.GetWidth()));
+        output.WriteValue(ImageStreamHelper.RoundToInt(pen.GetWidth()));
         bool hasFill = pen.GetBrush().GetFont() != BrushType.Solid;
         int join = GetJoinStyle(pen.GetLineJoin());
         output.WriteValue(GetCapStyle(pen.GetStartCap()), 2, false);
@@ -31,7 +31,7 @@ internal sealed class LineStyleWriter : ContentWriter2
         if (join == 2)
         {
             // The miter limit is an 8.8 fixed-point value.
-            output.WriteValue(ImageStreamHelper.dpp(pen.GetMiterLimit() * 256.0));
+            output.WriteValue(ImageStreamHelper.RoundToInt(pen.GetMiterLimit() * 256.0));
         }
         if (hasFill)
         {

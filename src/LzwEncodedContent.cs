@@ -17,7 +17,7 @@ internal sealed class LzwEncodedContent : ContentStreamBuilder
 	public override void WriteTo(ContentWriter writer)
 	{
 		// The whole buffer is queued before the base class writes the stream.
-		cah(data, 0, data.Length);
+		Write(data, 0, data.Length);
 		base.WriteTo(writer);
 	}
 
@@ -25,10 +25,10 @@ internal sealed class LzwEncodedContent : ContentStreamBuilder
 	{
 		writer.WriteEntry(StringTable.Lookup(-823297371), StringTable.Lookup(-823310806));
 		writer.WriteEntry(StringTable.Lookup(-823297955), StringTable.Lookup(-823311304));
-		writer.nmx(StringTable.Lookup(-823311313), width);
-		writer.nmx(StringTable.Lookup(-823311326), height);
+		writer.WriteIntEntry(StringTable.Lookup(-823311313), width);
+		writer.WriteIntEntry(StringTable.Lookup(-823311326), height);
 		writer.WriteEntry(StringTable.Lookup(-823311164), StringTable.Lookup(-823308176));
-		writer.nmx(StringTable.Lookup(-823312009), 8);
+		writer.WriteIntEntry(StringTable.Lookup(-823312009), 8);
 	}
 
 	internal override FilterDescriptor CreateFilter()

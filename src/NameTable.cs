@@ -66,7 +66,7 @@ internal sealed class NameTable : FontComponent
         }
         kids.Append(']');
         writer.WriteEntry("/Kids", kids.ToString());
-        writer.nmx("/Count", pages.Count);
+        writer.WriteIntEntry("/Count", pages.Count);
         writer.EndDictionary();
         writer.EndObject();
         foreach (PageEntry page in pages)

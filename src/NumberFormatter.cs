@@ -89,7 +89,7 @@ internal class NumberFormatter
     /// <summary>
     /// Writes one token (a key or a value) followed by a space.
     /// </summary>
-    internal void nmx(string token)
+    internal void WriteToken(string token)
     {
         Write(token);
         WriteSpace();
@@ -98,22 +98,22 @@ internal class NumberFormatter
     /// <summary>
     /// Writes a character code as four hexadecimal digits, the form used inside a hex string.
     /// </summary>
-    internal void nmx(int code)
+    internal void WriteHexCode(int code)
     {
         Write(code.ToString("X4", CultureInfo.InvariantCulture));
     }
 
-    internal void nmx(string key, int value)
+    internal void WriteIntEntry(string key, int value)
     {
         WriteEntry(key, value.ToString(CultureInfo.InvariantCulture));
     }
 
-    internal void nmx(string key, float value)
+    internal void WriteNumberEntry(string key, float value)
     {
         WriteEntry(key, FormatNumber(value));
     }
 
-    internal void nmx(string key, bool value)
+    internal void WriteBoolEntry(string key, bool value)
     {
         WriteEntry(key, value ? "true" : "false");
     }
@@ -137,12 +137,12 @@ internal class NumberFormatter
     /// <summary>
     /// Writes the key with the rectangle as [left top right bottom].
     /// </summary>
-    internal void nmx(string key, RectangleF rectangle)
+    internal void WriteRectangleEntry(string key, RectangleF rectangle)
     {
         WriteEntry(key, FormatRectangle(rectangle));
     }
 
-    internal void nmx(string key, AffineMatrix2 matrix)
+    internal void WriteMatrixEntry(string key, AffineMatrix2 matrix)
     {
         WriteEntry(key, "[" + FormatMatrix(matrix) + "]");
     }

@@ -80,7 +80,7 @@ internal sealed class Os2Table2 : ByteBackedFontTable
   /// <returns></returns>
   public void SetStrikeoutSize(ushort value)
   {
-    this.efs(26, value); // Offset
+    this.WriteUInt16(26, value); // Offset
     this.strikeoutSize = value;
   }
 
@@ -99,7 +99,7 @@ internal sealed class Os2Table2 : ByteBackedFontTable
   /// <returns></returns>
   public void SetStrikeoutPosition(ushort value)
   {
-    this.efs(28, value); // Offset
+    this.WriteUInt16(28, value); // Offset
     this.strikeoutPosition = value;
   }
 }

@@ -24,7 +24,7 @@ internal sealed class OutputName : FontComponent
         writer.WriteEntry("/FT", "/Sig", false);
         writer.WriteEntry("/T", name, true);
         writer.WriteEntry("/Rect", "[0 0 0 0]");
-        writer.nmx("/F", 132);
+        writer.WriteIntEntry("/F", 132);
         writer.WriteEntry("/P", pageNumber.ToString(CultureInfo.InvariantCulture) + " 0 R");
         writer.EndDictionary();
         writer.EndObject();

@@ -723,7 +723,7 @@ internal sealed class PageRenderer : SaveVisitorBase
             using (Graphics graphics = Graphics.FromImage(bitmap))
             {
                 graphics.SmoothingMode = SmoothingMode.HighQuality;
-                new ElementRenderer().muf(scene, graphics);
+                new ElementRenderer().Render(scene, graphics);
             }
             bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
             // The bitmap's pixels are viewbox units, so its viewbox maps from the origin.

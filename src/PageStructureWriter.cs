@@ -68,31 +68,31 @@ internal sealed class PageStructureWriter: FontComponent
         StringTable.Lookup(
           -823297049),
         font.GetDisplayName()));
-    writer.nmx(
+    writer.WriteIntEntry(
       StringTable.Lookup(
         -823311984),
       80);
-    writer.nmx(
+    writer.WriteIntEntry(
       StringTable.Lookup(
         -823311993),
       font.GetAscent());
-    writer.nmx(
+    writer.WriteIntEntry(
       StringTable.Lookup(
         -823311948),
       font.GetDescent());
-    writer.nmx(
+    writer.WriteIntEntry(
       StringTable.Lookup(
         -823311958),
       font.GetLeading());
-    writer.nmx(
+    writer.WriteIntEntry(
       StringTable.Lookup(
         -823310763),
       font.GetStyleFlags());
-    writer.nmx(
+    writer.WriteNumberEntry(
       StringTable.Lookup(
         -823310776),
       font.GetRatio());
-    writer.nmx(
+    writer.WriteRectangleEntry(
       StringTable.Lookup(
         -823310731),
       font.GetBounds());

@@ -184,32 +184,32 @@ internal sealed class PaintStyle : FontComponent
 		// Flags are written only when true, so false is the implied value when reading.
 		if (showCaption)
 		{
-			writer.nmx(StringTable.Lookup(-823307200), showCaption);
+			writer.WriteBoolEntry(StringTable.Lookup(-823307200), showCaption);
 		}
 
 		if (showFrame)
 		{
-			writer.nmx(StringTable.Lookup(-823307159), showFrame);
+			writer.WriteBoolEntry(StringTable.Lookup(-823307159), showFrame);
 		}
 
 		if (showLabel)
 		{
-			writer.nmx(StringTable.Lookup(-823307243), showLabel);
+			writer.WriteBoolEntry(StringTable.Lookup(-823307243), showLabel);
 		}
 
 		if (showGrid)
 		{
-			writer.nmx(StringTable.Lookup(-823307260), showGrid);
+			writer.WriteBoolEntry(StringTable.Lookup(-823307260), showGrid);
 		}
 
 		if (showShadow)
 		{
-			writer.nmx(StringTable.Lookup(-823307216), showShadow);
+			writer.WriteBoolEntry(StringTable.Lookup(-823307216), showShadow);
 		}
 
 		if (showBorder)
 		{
-			writer.nmx(StringTable.Lookup(-823307043), showBorder);
+			writer.WriteBoolEntry(StringTable.Lookup(-823307043), showBorder);
 		}
 
 		writer.EndDictionary();

@@ -45,7 +45,7 @@ internal sealed class PathPlotter : ElementVisitor
     {
         // Only the figure start uses absolute coordinates. Later segments are deltas from the
         // point the target tracks.
-        target.MoveTo(ImageStreamHelper.dpp(newPt.X), ImageStreamHelper.dpp(newPt.Y));
+        target.MoveTo(ImageStreamHelper.RoundToInt(newPt.X), ImageStreamHelper.RoundToInt(newPt.Y));
     }
 
     /// <summary>
@@ -54,8 +54,8 @@ internal sealed class PathPlotter : ElementVisitor
     /// <param name="newPt">End point.</param>
     private void LineTo(PointF newPt)
     {
-        int newXDelta = ImageStreamHelper.dpp(newPt.X) - target.GetCurrentX();
-        int newYDelta = ImageStreamHelper.dpp(newPt.Y) - target.GetCurrentY();
+        int newXDelta = ImageStreamHelper.RoundToInt(newPt.X) - target.GetCurrentX();
+        int newYDelta = ImageStreamHelper.RoundToInt(newPt.Y) - target.GetCurrentY();
         // A segment that rounds to zero length in integer units is dropped.
         if ((newXDelta == 0) && (newYDelta == 0))
             return; // skipping zero-length segments
@@ -71,12 +71,12 @@ internal sealed class PathPlotter : ElementVisitor
     private void CurveTo(PointF lastPt, PointF newPt)
     {
         // convert points to integer system
-        int lastX = ImageStreamHelper.dpp(lastPt.X);
-        int lastY = ImageStreamHelper.dpp(lastPt.Y);
+        int lastX = ImageStreamHelper.RoundToInt(lastPt.X);
+        int lastY = ImageStreamHelper.RoundToInt(lastPt.Y);
 
         // get point deltas
-        int newXDelta = ImageStreamHelper.dpp(newPt.X) - lastX;
-        int newYDelta = ImageStreamHelper.dpp(newPt.Y) - lastY;
+        int newXDelta = ImageStreamHelper.RoundToInt(newPt.X) - lastX;
+        int newYDelta = ImageStreamHelper.RoundToInt(newPt.Y) - lastY;
 
         // adding segment
         target.WriteCurvedEdge(lastX - target.GetCurrentX(), lastY - target.GetCurrentY(), newXDelta, newYDelta);
@@ -90,8 +90,8 @@ internal sealed class PathPlotter : ElementVisitor
         // Closing adds a line back to the figure start, even when the current point already sits
         // there.
         target.WriteStraightEdge(
-            ImageStreamHelper.dpp(startPoint.X) - target.GetCurrentX(),
-            ImageStreamHelper.dpp(startPoint.Y) - target.GetCurrentY());
+            ImageStreamHelper.RoundToInt(startPoint.X) - target.GetCurrentX(),
+            ImageStreamHelper.RoundToInt(startPoint.Y) - target.GetCurrentY());
     }
 
     public override void Enter(BezierSegment mo)

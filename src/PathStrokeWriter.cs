@@ -70,10 +70,10 @@ internal sealed class PathStrokeWriter
 
     private static void WriteDashPattern(float[] afValues, float num, ContentStreamBuilder page)
     {
-        page.cah(afValues);
-        page.cah(StringTable.Lookup(-823263954));
-        page.cah(NumberFormatter.FormatNumber(num));
-        page.cah(StringTable.Lookup(-823310405));
+        page.WriteArray(afValues);
+        page.Write(StringTable.Lookup(-823263954));
+        page.Write(NumberFormatter.FormatNumber(num));
+        page.Write(StringTable.Lookup(-823310405));
     }
 
     /// <summary>
@@ -87,7 +87,7 @@ internal sealed class PathStrokeWriter
             WriteSolidFill((BrushSource)source, flag);
             return;
         }
-        RasterBrushPattern patternBrush = this.resources.nyq(source);
+        RasterBrushPattern patternBrush = this.resources.CreateBrushPattern(source);
         this.context.GetStateWriter().SetPaintColor(PaintColor.GetPattern(), flag, this.builder);
         this.builder.WriteLineFormat(StringTable.Lookup(-823310568), patternBrush.GetResourceName(), flag ? StringTable.Lookup(-823310425) : StringTable.Lookup(-823310419));
     }
@@ -117,7 +117,7 @@ internal sealed class PathStrokeWriter
         else
             valMatrix = new AffineMatrix2(baseRect.Width, 0f, 0f, baseRect.Height, baseRect.X, baseRect.Y);
         this.context.GetStateWriter().ApplyTransform(valMatrix, this.builder);
-        NamedPdfImage imageBrush = this.resources.nyq(imageData, imageFormat, interpolationMode);
+        NamedPdfImage imageBrush = this.resources.AddImage(imageData, imageFormat, interpolationMode);
         this.builder.WriteLineFormat(StringTable.Lookup(-823311271), imageBrush.GetResourceName());
         this.context.GetStateWriter().RestoreState(this.builder);
     }
@@ -215,7 +215,7 @@ internal sealed class PathStrokeWriter
         float num1 = System.Math.Max(a.GetWidth(), 1f);
         for (int index = 0; index < b.Length; ++index)
         {
-            if (ImageStreamHelper.dpp((long)index))
+            if (ImageStreamHelper.IsOdd((long)index))
             {
                 float num2 = b[index];
                 if (c)

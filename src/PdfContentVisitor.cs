@@ -129,7 +129,7 @@ internal sealed class PdfContentVisitor : ElementVisitor
         FontInfo info = textBlock.GetContainer();
         if (info == null || info.GetSize() < 0.1f || string.IsNullOrEmpty(textBlock.GetText()) || !CanFill(textBlock.GetStartNode()))
             return;
-        StyledFontBase font = context.GetResources().nyq(info, false, context.GetSaveOptions().GetRenderFlags());
+        StyledFontBase font = context.GetResources().GetFont(info, false, context.GetSaveOptions().GetRenderFlags());
         Aspose.Xps.FontSubsetElement subset = font as Aspose.Xps.FontSubsetElement;
         if (subset == null)
             return;
@@ -140,7 +140,7 @@ internal sealed class PdfContentVisitor : ElementVisitor
         state.SetFontAndSize(font, info.GetSize(), builder);
         PointF origin = textBlock.GetLocation();
         builder.WriteLine("1 0 0 -1 " + Point(origin) + " Tm");
-        builder.cah("<");
+        builder.Write("<");
         subset.ScanText(textBlock.GetText(), new NumberFormatter(builder.GetStream()));
         builder.WriteLine("> Tj");
         builder.WriteLine("ET");
@@ -288,7 +288,7 @@ internal sealed class PdfContentVisitor : ElementVisitor
                 float unit = System.Math.Max(pen.Width, 1f);
                 for (int i = 0; i < pattern.Length; i++)
                     pattern[i] *= unit;
-                builder.cah(pattern);
+                builder.WriteArray(pattern);
                 builder.WriteLine(" " + NumberFormatter.FormatNumber(pen.DashOffset * unit) + " d");
             }
         }

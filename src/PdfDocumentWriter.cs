@@ -106,12 +106,12 @@ internal sealed class PdfDocumentWriter
         writer.BeginObject(number);
         writer.BeginDictionary();
         writer.WriteEntry("/Filter", "/Standard", false);
-        writer.nmx("/V", security.GetRevision() == 2 ? 1 : 2);
-        writer.nmx("/R", security.GetRevision());
-        writer.nmx("/Length", security.GetKeyBits());
+        writer.WriteIntEntry("/V", security.GetRevision() == 2 ? 1 : 2);
+        writer.WriteIntEntry("/R", security.GetRevision());
+        writer.WriteIntEntry("/Length", security.GetKeyBits());
         writer.WriteEntry("/O", Hex(security.GetOwnerEntry()));
         writer.WriteEntry("/U", Hex(security.GetUserEntry()));
-        writer.nmx("/P", security.GetPermissions());
+        writer.WriteIntEntry("/P", security.GetPermissions());
         writer.EndDictionary();
         writer.EndObject();
         return number;
@@ -142,7 +142,7 @@ internal sealed class PdfDocumentWriter
         writer.Write("trailer");
         writer.WriteLine();
         writer.BeginDictionary();
-        writer.nmx("/Size", size);
+        writer.WriteIntEntry("/Size", size);
         writer.WriteEntry("/Root", Reference(catalogNumber));
         writer.WriteEntry("/Info", Reference(infoNumber));
         if (encryptNumber != 0)

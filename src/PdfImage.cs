@@ -54,7 +54,7 @@ internal sealed class PdfImage : ContentStreamBuilder
         if (hasAlpha)
         {
             mask = new PdfImage(context, width, height, false, true, null);
-            mask.cah(alpha, 0, alpha.Length);
+            mask.Write(alpha, 0, alpha.Length);
         }
         bool jpeg = options.GetImageCompression() == PdfImageCompressionCore.Jpeg && options.GetImageEncoding() != null && options.GetImageEncoding().GetJpegCodec() != null;
         PdfImage image = new PdfImage(context, width, height, jpeg, false, mask);
@@ -71,12 +71,12 @@ internal sealed class PdfImage : ContentStreamBuilder
                 ImageEncodingSettings settings = options.GetImageEncoding();
                 opaque.Save(encoded, settings.GetJpegCodec(), settings.GetJpegParameters(options.GetJpegQuality()));
                 byte[] bytes = encoded.ToArray();
-                image.cah(bytes, 0, bytes.Length);
+                image.Write(bytes, 0, bytes.Length);
             }
         }
         else
         {
-            image.cah(rgb, 0, rgb.Length);
+            image.Write(rgb, 0, rgb.Length);
         }
         return image;
     }
@@ -104,14 +104,14 @@ internal sealed class PdfImage : ContentStreamBuilder
     {
         writer.WriteEntry("/Type", "/XObject", false);
         writer.WriteEntry("/Subtype", "/Image", false);
-        writer.nmx("/Width", width);
-        writer.nmx("/Height", height);
+        writer.WriteIntEntry("/Width", width);
+        writer.WriteIntEntry("/Height", height);
         writer.WriteEntry("/ColorSpace", isMask ? "/DeviceGray" : "/DeviceRGB", false);
-        writer.nmx("/BitsPerComponent", 8);
+        writer.WriteIntEntry("/BitsPerComponent", 8);
         if (softMask != null)
             writer.WriteEntry("/SMask", softMask.GetReference());
         if (interpolate)
-            writer.nmx("/Interpolate", true);
+            writer.WriteBoolEntry("/Interpolate", true);
     }
 
     public override void WriteTo(ContentWriter writer)

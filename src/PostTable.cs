@@ -14,7 +14,7 @@ internal sealed class PostTable : FontComponent
         writer.BeginDictionary();
         if (this.hasFileName)
         {
-            writer.nmx(StringTable.Lookup(-823297061), 2);
+            writer.WriteIntEntry(StringTable.Lookup(-823297061), 2);
         }
         writer.WriteEntry(StringTable.Lookup(-823297077), this.BuildNameList());
         this.WriteSection((NumberFormatter)writer, StringTable.Lookup(-823297031));
@@ -36,9 +36,9 @@ internal sealed class PostTable : FontComponent
         {
             return;
         }
-        formatter.nmx(name);
+        formatter.WriteToken(name);
         formatter.BeginDictionary();
-        formatter.nmx(StringTable.Lookup(-823297037));
+        formatter.WriteToken(StringTable.Lookup(-823297037));
         formatter.BeginDictionary();
         foreach (StyledFontBase font in this.fonts.Values)
         {
@@ -95,7 +95,7 @@ internal sealed class PostTable : FontComponent
     }
     internal StyledFontBase AddReference(FontInfo info)
     {
-        StyledFontBase font = SettingsProvider.GetResources().nyq(info, true, GetDocumentContext().GetSaveOptions().GetRenderFlags());
+        StyledFontBase font = SettingsProvider.GetResources().GetFont(info, true, GetDocumentContext().GetSaveOptions().GetRenderFlags());
         // Fonts are keyed by the same value used in their section entry. Adding a font with the
         // same key replaces the earlier one instead of throwing.
         this.fonts[font.GetName()] = font;

@@ -47,9 +47,9 @@ internal sealed class RasterBrushPattern : ContentStreamBuilder
         string width = NumberFormatter.FormatNumber(size.Width);
         string height = NumberFormatter.FormatNumber(size.Height);
         writer.WriteEntry("/Type", "/Pattern", false);
-        writer.nmx("/PatternType", 1);
-        writer.nmx("/PaintType", 1);
-        writer.nmx("/TilingType", 1);
+        writer.WriteIntEntry("/PatternType", 1);
+        writer.WriteIntEntry("/PaintType", 1);
+        writer.WriteIntEntry("/TilingType", 1);
         writer.WriteEntry("/BBox", "[0 0 " + width + " " + height + "]");
         writer.WriteEntry("/XStep", width);
         writer.WriteEntry("/YStep", height);

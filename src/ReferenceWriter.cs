@@ -9,7 +9,7 @@ internal sealed class ReferenceWriter : Exporter {
 	/// decides the output.
 	/// </summary>
 	public override void Write(NumberFormatter a) {
-		a.nmx(StringTable.Lookup(-823297358));
+		a.WriteToken(StringTable.Lookup(-823297358));
 		a.BeginDictionary();
 		a.WriteEntry(StringTable.Lookup(-823297371), StringTable.Lookup(-823297191));
 		a.WriteEntry(StringTable.Lookup(-823297201), StringTable.Lookup(-823297210));

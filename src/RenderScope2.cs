@@ -26,13 +26,13 @@ internal sealed class RenderScope2 : RenderState
     }
 
     /// <summary>Sets the pen that lines and curves are drawn with.</summary>
-    public void dsl(Pen value)
+    public void SetPen(Pen value)
     {
         pen = value;
     }
 
     /// <summary>Sets the tag the picture is wrapped in when its parent writes it.</summary>
-    public void dsl(string value)
+    public void SetTag(string value)
     {
         tag = value;
     }

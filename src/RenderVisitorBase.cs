@@ -36,7 +36,7 @@ internal class RenderVisitorBase : ElementVisitor
     /// <summary>
     /// Renders a node, usually a page, onto the surface.
     /// </summary>
-    public void muf(ContentNode node, Graphics target)
+    public void Render(ContentNode node, Graphics target)
     {
         graphics = target;
         node.Render(this);
@@ -96,7 +96,7 @@ internal class RenderVisitorBase : ElementVisitor
     #region Paths
     public virtual void Visit(GlyphPath glyphPath)
     {
-        muf((IVisitable)glyphPath);
+        SaveItemState((IVisitable)glyphPath);
         // Figures are collected in the path's own coordinates; the transform is on the surface.
         paths.Push(new PathRecorder(false));
         paths.Peek().Enter(glyphPath);
@@ -113,23 +113,23 @@ internal class RenderVisitorBase : ElementVisitor
             GraphicsPath outline = recorder.GetPath();
             if (outline.PointCount > 0)
             {
-                if (muf(glyphPath.GetFontSource()))
+                if (HasInk(glyphPath.GetFontSource()))
                 {
                     using (Brush brush = BrushCloner.CreateBrush(glyphPath.GetFontSource(), true))
                     {
                         if (brush != null)
                         {
-                            muf(brush, outline);
+                            FillPath(brush, outline);
                         }
                     }
                 }
-                if (glyphPath.GetBrush() != null && muf(glyphPath.GetBrush().GetBrush()))
+                if (glyphPath.GetBrush() != null && HasInk(glyphPath.GetBrush().GetBrush()))
                 {
                     using (Pen pen = PenFactory.CreatePen(glyphPath.GetBrush()))
                     {
                         if (pen != null)
                         {
-                            muf(pen, outline);
+                            StrokePath(pen, outline);
                         }
                     }
                 }
@@ -183,11 +183,11 @@ internal class RenderVisitorBase : ElementVisitor
     public virtual void Render(TextBlock2 textBlock)
     {
         FontInfo info = textBlock.GetContainer();
-        if (info.GetSize() < 0.1f || !muf(textBlock.GetStartNode()))
+        if (info.GetSize() < 0.1f || !HasInk(textBlock.GetStartNode()))
         {
             return;
         }
-        muf((IVisitable)textBlock);
+        SaveItemState((IVisitable)textBlock);
         using (Brush brush = BrushCloner.CreateBrush(textBlock.GetStartNode(), true))
         using (Font font = new Font(info.GetFamilyName(), info.GetSize(), info.GetStyle(), GraphicsUnit.Point))
         {
@@ -282,7 +282,7 @@ internal class RenderVisitorBase : ElementVisitor
     /// Opens the drawing state of a path or text run: its transform, then its clip path.
     /// Paired with mug.
     /// </summary>
-    protected void muf(IVisitable item)
+    protected void SaveItemState(IVisitable item)
     {
         states.Push(graphics.Save());
         GlyphPath path = item as GlyphPath;
@@ -306,7 +306,7 @@ internal class RenderVisitorBase : ElementVisitor
     /// <summary>
     /// True when the fill gives ink: it exists, and a solid colour is not fully transparent.
     /// </summary>
-    protected bool muf(FontSource2 source)
+    protected bool HasInk(FontSource2 source)
     {
         if (source == null || opacities.Peek() <= 0f)
         {
@@ -316,12 +316,12 @@ internal class RenderVisitorBase : ElementVisitor
         return solid == null || solid.GetColor().GetAlpha() > 0;
     }
 
-    protected void muf(Brush brush, GraphicsPath path)
+    protected void FillPath(Brush brush, GraphicsPath path)
     {
         graphics.FillPath(ApplyOpacity(brush), path);
     }
 
-    protected void muf(Pen pen, GraphicsPath path)
+    protected void StrokePath(Pen pen, GraphicsPath path)
     {
         float opacity = opacities.Peek();
         if (opacity < 1f && pen.PenType == PenType.SolidColor)

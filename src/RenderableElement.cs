@@ -78,12 +78,12 @@ internal abstract class RenderableElement : FontComponent
         writer.WriteEntry("/Type", "/Annot", false);
         writer.WriteEntry("/Subtype", "/Widget", false);
         RectangleF rectangle = RectangleF.FromLTRB(bounds.Left, owner.GetHeight() - bounds.Bottom, bounds.Right, owner.GetHeight() - bounds.Top);
-        writer.nmx("/Rect", rectangle);
+        writer.WriteRectangleEntry("/Rect", rectangle);
         // Print flag: the field is printed with the page.
-        writer.nmx("/F", 4);
+        writer.WriteIntEntry("/F", 4);
         writer.WriteEntry("/T", displayName, true);
         writer.WriteEntry("/FT", GetContentType() == LevelKind.Choice ? "/Ch" : GetContentType() == LevelKind.None ? "/Btn" : "/Tx", false);
-        writer.nmx("/Ff", GetHiddenFlag());
+        writer.WriteIntEntry("/Ff", GetHiddenFlag());
         WriteBody(writer);
         writer.EndDictionary();
         writer.EndObject();
@@ -95,7 +95,7 @@ internal abstract class RenderableElement : FontComponent
     /// </summary>
     protected string DescribeElement(FontInfo font, Color2 color)
     {
-        StyledFontBase resource = SettingsProvider.GetResources().nyq(font, true, SettingsProvider.GetSaveOptions().GetRenderFlags());
+        StyledFontBase resource = SettingsProvider.GetResources().GetFont(font, true, SettingsProvider.GetSaveOptions().GetRenderFlags());
         return resource.GetName() + " " + NumberFormatter.FormatNumber(font.GetSize()) + " Tf " + NumberFormatter.FormatColor(color) + " rg";
     }
 
@@ -104,7 +104,7 @@ internal abstract class RenderableElement : FontComponent
     /// </summary>
     protected StyledFontBase WriteReference(NumberFormatter formatter, FontInfo font)
     {
-        StyledFontBase resource = SettingsProvider.GetResources().nyq(font, true, SettingsProvider.GetSaveOptions().GetRenderFlags());
+        StyledFontBase resource = SettingsProvider.GetResources().GetFont(font, true, SettingsProvider.GetSaveOptions().GetRenderFlags());
         formatter.Write(resource.GetName() + " " + NumberFormatter.FormatNumber(font.GetSize()) + " Tf\n");
         return resource;
     }

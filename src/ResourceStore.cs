@@ -40,7 +40,7 @@ internal sealed class ResourceStore : FontComponent
     /// The embedded TrueType font for a text font, made on first use: one per face, style and
     /// flags. A whole font (for form fields, whose text may change) is embedded without subsetting.
     /// </summary>
-    internal StyledFontBase nyq(FontInfo info, bool wholeFont, RenderFlags flags)
+    internal StyledFontBase GetFont(FontInfo info, bool wholeFont, RenderFlags flags)
     {
         if (wholeFont)
             flags |= RenderFlags.Outlined;
@@ -64,7 +64,7 @@ internal sealed class ResourceStore : FontComponent
     /// An image object for encoded image bytes, cropped to the source rectangle when one is given,
     /// and smoothed when scaled if the mode asks for it.
     /// </summary>
-    internal NamedPdfImage nyq(byte[] data, ImageData source, ImageInterpolation interpolation)
+    internal NamedPdfImage AddImage(byte[] data, ImageData source, ImageInterpolation interpolation)
     {
         PdfImage image;
         using (System.IO.MemoryStream stream = new System.IO.MemoryStream(data))
@@ -134,7 +134,7 @@ internal sealed class ResourceStore : FontComponent
         WriteGroup(writer, "/Pattern", patterns);
         if (stateEntries.Count > 0)
         {
-            writer.nmx("/ExtGState");
+            writer.WriteToken("/ExtGState");
             writer.BeginDictionary();
             foreach (ShadingPattern entry in stateEntries)
                 entry.WriteTo(writer);
@@ -151,7 +151,7 @@ internal sealed class ResourceStore : FontComponent
     {
         if (list.Count == 0)
             return;
-        writer.nmx(key);
+        writer.WriteToken(key);
         writer.BeginDictionary();
         foreach (KeyValuePair<string, FontComponent> pair in list)
             writer.WriteEntry(pair.Key, pair.Value.GetReference());

@@ -154,10 +154,10 @@ internal sealed class ScalingVisitor : ElementVisitor
 	{
 		if (element.GetLink() != null)
 		{
-			element.hjs(this.Scale(element.GetLink()));
+			element.SetLink(this.Scale(element.GetLink()));
 		}
-		element.hjs(this.Scale(element.GetLocation()));
-		element.hjs(this.Scale(element.GetSize()));
+		element.SetLocation(this.Scale(element.GetLocation()));
+		element.SetSize(this.Scale(element.GetSize()));
 	}
 
 	

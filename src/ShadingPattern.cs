@@ -37,11 +37,11 @@ internal sealed class ShadingPattern
     /// </summary>
     internal void WriteTo(NumberFormatter writer)
     {
-        writer.nmx(name);
+        writer.WriteToken(name);
         writer.BeginDictionary();
         writer.WriteEntry("/Type", "/ExtGState", false);
-        writer.nmx("/ca", fillAlpha);
-        writer.nmx("/CA", strokeAlpha);
+        writer.WriteNumberEntry("/ca", fillAlpha);
+        writer.WriteNumberEntry("/CA", strokeAlpha);
         writer.EndDictionary();
     }
 }

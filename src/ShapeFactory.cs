@@ -31,7 +31,7 @@ internal sealed class ShapeFactory
     internal static GlyphPath CreateSimplePath(PointF[] points)
     {
         GlyphPath path = new GlyphPath();
-        BezierSegment figure = BezierSegment.hnm(points);
+        BezierSegment figure = BezierSegment.FromPoints(points);
         path.AddChild(figure);
         return path;
     }
@@ -47,7 +47,7 @@ internal sealed class ShapeFactory
         path.AddChild(figure);
         ArcBuilder arcBuilder = new ArcBuilder();
         EllipseArc arc = arcBuilder.CreateArc(bounds, start, end);
-        figure.hnm(arc);
+        figure.AddArc(arc);
         return path;
     }
 
@@ -57,7 +57,7 @@ internal sealed class ShapeFactory
         BezierSegment figure = new BezierSegment();
         path.AddChild(figure);
         EllipseArc arc = new EllipseArc(bounds, (double)startAngle, (double)sweepAngle);
-        figure.hnm(arc);
+        figure.AddArc(arc);
         return path;
     }
 
@@ -67,7 +67,7 @@ internal sealed class ShapeFactory
         BezierSegment figure = new BezierSegment();
         path.AddChild(figure);
         EllipseArc arc = new EllipseArc(bounds);
-        figure.hnm(arc);
+        figure.AddArc(arc);
         return path;
     }
 
@@ -82,7 +82,7 @@ internal sealed class ShapeFactory
         path.AddChild(figure);
         ArcBuilder arcBuilder = new ArcBuilder();
         EllipseArc arc = arcBuilder.CreateArc(bounds, start, end, ArcMode.Clockwise);
-        figure.hnm(arc);
+        figure.AddArc(arc);
         Polyline line2 = new Polyline();
         line2.GetPoints().Add(arc.GetCenter());
         line2.GetPoints().Add(arc.StartPoint());
@@ -96,7 +96,7 @@ internal sealed class ShapeFactory
         BezierSegment figure = new BezierSegment();
         path.AddChild(figure);
         EllipseArc arc = new EllipseArc(bounds, (double)startAngle, (double)sweepAngle);
-        figure.hnm(arc);
+        figure.AddArc(arc);
         Polyline line = new Polyline();
         line.GetPoints().Add(arc.GetCenter());
         line.GetPoints().Add(arc.StartPoint());
@@ -115,7 +115,7 @@ internal sealed class ShapeFactory
         path.AddChild(figure);
         ArcBuilder arcBuilder = new ArcBuilder();
         EllipseArc arc = arcBuilder.CreateArc(bounds, start, end, ArcMode.Clockwise);
-        figure.hnm(arc);
+        figure.AddArc(arc);
         Polyline line = new Polyline();
         line.GetPoints().Add(arc.StartPoint());
         figure.AddChild(line);
@@ -143,7 +143,7 @@ internal sealed class ShapeFactory
 
         ArcBuilder arcBuilder = new ArcBuilder();
         EllipseArc arc1 = arcBuilder.CreateArc(new RectangleF(a.Right - b.Width, a.Top, b.Width, b.Height), new PointF(a.Right - sizeF.Width, a.Top), new PointF(a.Right, a.Top + sizeF.Height));
-        figure.hnm(arc1);
+        figure.AddArc(arc1);
 
         // Each line after the first adds only its end point, relying on the figure to continue
         // from where the previous arc stopped.
@@ -152,21 +152,21 @@ internal sealed class ShapeFactory
         figure.AddChild(line2);
 
         EllipseArc arc2 = arcBuilder.CreateArc(new RectangleF(a.Right - b.Width, a.Bottom - b.Height, b.Width, b.Height), new PointF(a.Right, a.Bottom - sizeF.Height), new PointF(a.Right - sizeF.Width, a.Bottom));
-        figure.hnm(arc2);
+        figure.AddArc(arc2);
 
         Polyline line3 = new Polyline();
         line3.GetPoints().Add(new PointF(a.Left + sizeF.Width, a.Bottom));
         figure.AddChild(line3);
 
         EllipseArc arc3 = arcBuilder.CreateArc(new RectangleF(a.Left, a.Bottom - b.Height, b.Width, b.Height), new PointF(a.Left + sizeF.Width, a.Bottom), new PointF(a.Left, a.Bottom - sizeF.Height));
-        figure.hnm(arc3);
+        figure.AddArc(arc3);
 
         Polyline line4 = new Polyline();
         line4.GetPoints().Add(new PointF(a.Left, a.Top + sizeF.Height));
         figure.AddChild(line4);
 
         EllipseArc arc4 = arcBuilder.CreateArc(new RectangleF(a.Left, a.Top, b.Width, b.Height), new PointF(a.Left, a.Top + sizeF.Height), new PointF(a.Left + sizeF.Width, a.Top));
-        figure.hnm(arc4);
+        figure.AddArc(arc4);
 
         return path;
     }

@@ -26,8 +26,8 @@ internal sealed class ShapeRenderer : ContentWriter2
         RectangleF rect = new BoundsCalculator().CalculateBounds(paramVisualBrush);
         // The same bounds are written twice, and the second write is kept so the record layout is
         // unchanged.
-        this.Output().Write(ImageStreamHelper.dpp((double)rect.Left), ImageStreamHelper.dpp((double)rect.Right), ImageStreamHelper.dpp((double)rect.Top), ImageStreamHelper.dpp((double)rect.Bottom));
-        this.Output().Write(ImageStreamHelper.dpp((double)rect.Left), ImageStreamHelper.dpp((double)rect.Right), ImageStreamHelper.dpp((double)rect.Top), ImageStreamHelper.dpp((double)rect.Bottom));
+        this.Output().Write(ImageStreamHelper.RoundToInt((double)rect.Left), ImageStreamHelper.RoundToInt((double)rect.Right), ImageStreamHelper.RoundToInt((double)rect.Top), ImageStreamHelper.RoundToInt((double)rect.Bottom));
+        this.Output().Write(ImageStreamHelper.RoundToInt((double)rect.Left), ImageStreamHelper.RoundToInt((double)rect.Right), ImageStreamHelper.RoundToInt((double)rect.Top), ImageStreamHelper.RoundToInt((double)rect.Bottom));
         this.Output().WriteValue(0, 5, false);
         this.Output().WriteValue(0, 1, false);
         this.Output().WriteValue(0, 1, false);

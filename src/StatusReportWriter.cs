@@ -17,7 +17,7 @@ internal sealed class StatusReportWriter : FontComponent
 	{
         // The writes nest. Each nna opens a level that a later nnb closes, so adding an entry
         // means keeping those pairs balanced.
-        saver.nmx(GetElementName());
+        saver.WriteToken(GetElementName());
 
         saver.BeginObject(this);
 
@@ -31,15 +31,15 @@ internal sealed class StatusReportWriter : FontComponent
 
         // Widths use a scale of 1000, which matches the 0x3e8 passed to BuildWidthsArray; the two
         // must stay equal.
-        saver.nmx(StringTable.kup(-823296033), 1000);
+        saver.WriteIntEntry(StringTable.kup(-823296033), 1000);
 	    saver.WriteEntry(StringTable.kup(-823296047), this.subset.BuildWidthsArray(0x3e8));
-        saver.nmx(StringTable.kup(-823296056));
+        saver.WriteToken(StringTable.kup(-823296056));
 
         saver.BeginDictionary();
 
         saver.WriteEntry(StringTable.kup(-823296010), StringTable.kup(-823296026), true);
         saver.WriteEntry(StringTable.kup(-823296105), StringTable.kup(-823296121), true);
-        saver.nmx(StringTable.kup(-823296069), 0);
+        saver.WriteIntEntry(StringTable.kup(-823296069), 0);
 
         saver.EndDictionary();
 

@@ -37,7 +37,7 @@ internal static class StreamDecoder
                 canvas.Save(stream, canvas.GetFormat());
                 break;
             default:
-                canvas.kha(stream, format);
+                canvas.SaveWithFormatCode(stream, format);
                 break;
         }
         return ImageStreamHelper.ReadAllBytes(stream);

@@ -81,14 +81,14 @@ internal sealed class SvgWriter : ElementVisitor
 		if (element.GetBrush() != null)
 		{
 			FontSource2 source = element.GetBrush().GetBrush();
-			(state as RenderScope2).dsl(new Pen(((BrushSource)source).GetColor().ToColor()));
+			(state as RenderScope2).SetPen(new Pen(((BrushSource)source).GetColor().ToColor()));
 		}
 	}
 
 	public override void Enter(AppearanceStream element)
 	{
 		state = new RenderScope2(state);
-		(state as RenderScope2).dsl((element.GetLink() == null) ? string.Empty : element.GetLink().GetTarget());
+		(state as RenderScope2).SetTag((element.GetLink() == null) ? string.Empty : element.GetLink().GetTarget());
 	}
 
 	public override void Leave(AppearanceStream element)

@@ -12,7 +12,7 @@ internal sealed class TableSink
         return format;
     }
 
-    public void mhe(byte value)
+    public void SetFormat(byte value)
     {
         format = value;
     }
@@ -22,7 +22,7 @@ internal sealed class TableSink
         return data;
     }
 
-    public void mhe(byte[] value)
+    public void SetData(byte[] value)
     {
         data = value;
     }
@@ -32,7 +32,7 @@ internal sealed class TableSink
     /// ranges of a 16-bit first glyph and a dictionary byte, closed by a 16-bit sentinel glyph.
     /// A glyph the table does not cover selects dictionary 0.
     /// </summary>
-    public byte mhe(int glyph)
+    public byte GetFontDictIndex(int glyph)
     {
         switch (format)
         {

@@ -42,7 +42,7 @@ internal sealed class TextFieldElement : RenderableElement
     {
         writer.WriteEntry("/V", text, true);
         writer.WriteEntry("/DA", DescribeElement(font, color), true);
-        writer.nmx("/AP");
+        writer.WriteToken("/AP");
         writer.BeginDictionary();
         writer.WriteEntry("/N", appearance.GetReference());
         writer.EndDictionary();

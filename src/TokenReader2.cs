@@ -98,7 +98,7 @@ internal sealed class TokenReader2
   /// </summary>
   /// <param name="name">Attribute name.</param>
   /// <param name="defaultValue">Value when the attribute is missing.</param>
-  internal double hiu(string name, double defaultValue)
+  internal double GetDoubleAttribute(string name, double defaultValue)
   {
     string text = this.reader.GetAttribute(name);
     return text == null ? defaultValue : XmlConvert.ToDouble(text);
@@ -109,7 +109,7 @@ internal sealed class TokenReader2
   /// </summary>
   /// <param name="name">Attribute name.</param>
   /// <param name="defaultValue">Value when the attribute is missing.</param>
-  internal bool hiu(string name, bool defaultValue)
+  internal bool GetBooleanAttribute(string name, bool defaultValue)
   {
     string text = this.reader.GetAttribute(name);
     return text == null ? defaultValue : XmlConvert.ToBoolean(text);
@@ -120,7 +120,7 @@ internal sealed class TokenReader2
   /// </summary>
   /// <param name="name">Attribute name.</param>
   /// <param name="defaultValue">Value when the attribute is missing.</param>
-  internal string hiu(string name, string defaultValue)
+  internal string GetStringAttribute(string name, string defaultValue)
   {
     string text = this.reader.GetAttribute(name);
     return text ?? defaultValue;

@@ -42,8 +42,8 @@ internal sealed class Type1FontElement : StyledFontBase
         writer.WriteEntry("/Type", "/Font", false);
         writer.WriteEntry("/Subtype", "/Type1", false);
         writer.WriteEntry("/BaseFont", "/" + displayName, false);
-        writer.nmx("/FirstChar", FirstCode);
-        writer.nmx("/LastChar", LastCode);
+        writer.WriteIntEntry("/FirstChar", FirstCode);
+        writer.WriteIntEntry("/LastChar", LastCode);
         writer.WriteEntry("/Widths", BuildWidths());
         writer.WriteEntry("/Encoding", "/WinAnsiEncoding", false);
         writer.WriteEntry("/FontDescriptor", descriptor.GetReference());

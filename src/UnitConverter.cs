@@ -24,12 +24,12 @@ internal static class UnitConverter
 
     public static int PointsToRoundedPixels(double value)
     {
-        return ImageStreamHelper.dpp(PointsToDefaultPixels(value));
+        return ImageStreamHelper.RoundToInt(PointsToDefaultPixels(value));
     }
 
     public static int PointsToRoundedPixelsAt(double value, double dpi)
     {
-        return ImageStreamHelper.dpp(PointsToPixels(value, dpi));
+        return ImageStreamHelper.RoundToInt(PointsToPixels(value, dpi));
     }
 
     /// <summary>
@@ -66,7 +66,7 @@ internal static class UnitConverter
 
     public static int CentimetresToRoundedUnits(double value)
     {
-        return ImageStreamHelper.dpp(ScaleToCentimetres(value));
+        return ImageStreamHelper.RoundToInt(ScaleToCentimetres(value));
     }
 
     public static double CentimetresToScale(double value)
@@ -104,12 +104,12 @@ internal static class UnitConverter
     /// </summary>
     public static int ToRoundedTwipsAt(double value, double dpi)
     {
-        return ImageStreamHelper.dpp(value / dpi * 1440d);
+        return ImageStreamHelper.RoundToInt(value / dpi * 1440d);
     }
 
     public static int ScaleRoundedValue(double value, double dpi, double scale)
     {
-        return ImageStreamHelper.dpp(value * scale / dpi);
+        return ImageStreamHelper.RoundToInt(value * scale / dpi);
     }
 
     public static double InchesToPoints(double value)
@@ -136,12 +136,12 @@ internal static class UnitConverter
     public static int CentimetresToRoundedTwips(double value)
     {
         // One centimetre is 1440 / 2.54 twips, about 56.69.
-        return ImageStreamHelper.dpp(value * 56.69291338582678);
+        return ImageStreamHelper.RoundToInt(value * 56.69291338582678);
     }
 
     public static int MillimetresToRoundedPixels(double value)
     {
-        return ImageStreamHelper.dpp(MillimetresToPixels(value));
+        return ImageStreamHelper.RoundToInt(MillimetresToPixels(value));
     }
 
     public static double MillimetresToPixels(double value)
@@ -173,7 +173,7 @@ internal static class UnitConverter
 
     public static int HundredthInchToRoundedPixels(int value)
     {
-        return ImageStreamHelper.dpp(value * 240d / 100d);
+        return ImageStreamHelper.RoundToInt(value * 240d / 100d);
     }
 
     public static double PointsToPicas(double value)
@@ -183,7 +183,7 @@ internal static class UnitConverter
 
     public static int HalfPointsToRoundedPixels(double value)
     {
-        return ImageStreamHelper.dpp(value * 2d);
+        return ImageStreamHelper.RoundToInt(value * 2d);
     }
 
     public static double HalfPointsToPoints(int value)
@@ -193,7 +193,7 @@ internal static class UnitConverter
 
     public static int EighthsToRoundedPoints(double value)
     {
-        return ImageStreamHelper.dpp(value * 8d);
+        return ImageStreamHelper.RoundToInt(value * 8d);
     }
 
     public static double EighthsToPoints(int value)
@@ -203,12 +203,12 @@ internal static class UnitConverter
 
     public static int TwentyFifthsToRounded(int value)
     {
-        return ImageStreamHelper.dpp(value * 2.5);
+        return ImageStreamHelper.RoundToInt(value * 2.5);
     }
 
     public static int PointsToRoundedTwentieths(double value)
     {
-        return ImageStreamHelper.dpp(value * 20d);
+        return ImageStreamHelper.RoundToInt(value * 20d);
     }
 
     public static double TwentiethsToPoints(int value)
@@ -241,18 +241,18 @@ internal static class UnitConverter
 
     public static int InchesToRoundedTwips(double value)
     {
-        return ImageStreamHelper.dpp(value * 1440d);
+        return ImageStreamHelper.RoundToInt(value * 1440d);
     }
 
     public static int EmuToRoundedTwips(int value)
     {
         // An emu is 1/635 of a twip, because a point holds 12700 emu and 20 twips.
-        return ImageStreamHelper.dpp(value / 635d);
+        return ImageStreamHelper.RoundToInt(value / 635d);
     }
 
     public static int TwipsToRoundedEmu(int value)
     {
-        return ImageStreamHelper.dpp(value * 635d);
+        return ImageStreamHelper.RoundToInt(value * 635d);
     }
 
     /// <summary>
@@ -261,7 +261,7 @@ internal static class UnitConverter
     public static int PointsToRoundedEmu(double value)
     {
         // One point is 12700 emu, so 1.5 points give 19050.
-        return ImageStreamHelper.dpp(value * 12700d);
+        return ImageStreamHelper.RoundToInt(value * 12700d);
     }
 
     public static RectangleF PointsRectToRoundedEmu(RectangleF value)
@@ -366,7 +366,7 @@ internal static class UnitConverter
     {
         // The value is divided by 72000, that is 72 points per inch times 1000; 72000 at 96 dpi
         // gives 96.
-        return ImageStreamHelper.dpp(dpi * value / 72000d);
+        return ImageStreamHelper.RoundToInt(dpi * value / 72000d);
     }
 
     public static int ScaledDefaultRounded(int value)
@@ -376,7 +376,7 @@ internal static class UnitConverter
 
     public static int ThousandthsRounded(double value)
     {
-        return ImageStreamHelper.dpp(value * 1000d);
+        return ImageStreamHelper.RoundToInt(value * 1000d);
     }
 
     public static float ThousandthsToFloat(int value)
@@ -396,7 +396,7 @@ internal static class UnitConverter
 
     public static int ScaleByFiveHundredRounded(double value)
     {
-        return ImageStreamHelper.dpp(value * 500d);
+        return ImageStreamHelper.RoundToInt(value * 500d);
     }
 
     public static float FiveHundredthsToFloat(int value)
@@ -467,7 +467,7 @@ internal static class UnitConverter
         else if (value < -32768.99998474121)
             value = -32768.99998474121;
         // This gives a 16.16 fixed-point number; 1.5 becomes 98304.
-        return ImageStreamHelper.dpp(value * 65536d);
+        return ImageStreamHelper.RoundToInt(value * 65536d);
     }
 
     public static double SixtyThousandthsToAngle(double value)

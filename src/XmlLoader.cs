@@ -108,7 +108,7 @@ internal sealed class XmlLoader {
 						if (name == StringTable.Lookup(-823215206)) {
 							this.handler.StartDocument();
 						} else {
-							this.handler.euu(a);
+							this.handler.StartElement(a);
 						}
 
 						// A self-closing element has no end node of its own, so it is run again as
@@ -135,7 +135,7 @@ internal sealed class XmlLoader {
 
 						break;
 					case XmlNodeType.Text:
-						this.handler.euu(a.Value);
+						this.handler.AddText(a.Value);
 						// Checks whether reading the text moved the reader onto an element. If so,
 						// that node is handled in the same loop step so it is not lost.
 						if (a.NodeType == XmlNodeType.Element || a.NodeType == XmlNodeType.EndElement) {
@@ -145,7 +145,7 @@ internal sealed class XmlLoader {
 
 						break;
 					case XmlNodeType.Whitespace:
-						this.handler.euu(a.Value);
+						this.handler.AddText(a.Value);
 						break;
 					}
 				}

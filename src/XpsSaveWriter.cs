@@ -46,7 +46,7 @@ internal sealed class XpsSaveWriter : SaveVisitorBase
 
   internal override void VisitEnter(PageDocument a)
   {
-    this.context.mgf(a);
+    this.context.BeginPage(a);
     this.context.AddPagePart();
     this.writer = new XpsMarkupWriter(this.context);
     this.writer.WriteDocumentStart(a);
@@ -104,7 +104,7 @@ internal sealed class XpsSaveWriter : SaveVisitorBase
   internal override void VisitExitGlyphs(Aspose.Xps.XpsModel.XpsGlyphs glyphs)
   {
     this.writer.FinishGlyphs(glyphs);
-    this.context.mgf(glyphs.GetFontUri());
+    this.context.AddPageResource(glyphs.GetFontUri());
     SerializeBrushResources(glyphs.Fill);
     SerializeBrushResources(glyphs.OpacityMask);
   }
@@ -263,7 +263,7 @@ internal sealed class XpsSaveWriter : SaveVisitorBase
     // Serialize an image
     if (brush is Aspose.Xps.XpsModel.XpsImageBrush)
     {
-      this.context.mgf(((Aspose.Xps.XpsModel.XpsImageBrush)brush).ImageSource);
+      this.context.AddPageResource(((Aspose.Xps.XpsModel.XpsImageBrush)brush).ImageSource);
     }
 
     // Serialize icc profiles
@@ -279,7 +279,7 @@ internal sealed class XpsSaveWriter : SaveVisitorBase
       {
         if (gs.Color is Aspose.Xps.XpsModel.XpsIccBasedColor)
         {
-          this.context.mgf(((Aspose.Xps.XpsModel.XpsIccBasedColor)gs.Color).GetProfilePath());
+          this.context.AddPageResource(((Aspose.Xps.XpsModel.XpsIccBasedColor)gs.Color).GetProfilePath());
         }
       }
     }
@@ -289,7 +289,7 @@ internal sealed class XpsSaveWriter : SaveVisitorBase
       Aspose.Xps.XpsModel.XpsSolidColorBrush solidBrush = (Aspose.Xps.XpsModel.XpsSolidColorBrush)brush;
       if (solidBrush.Color is Aspose.Xps.XpsModel.XpsIccBasedColor)
       {
-        this.context.mgf(((Aspose.Xps.XpsModel.XpsIccBasedColor)solidBrush.Color).GetProfilePath());
+        this.context.AddPageResource(((Aspose.Xps.XpsModel.XpsIccBasedColor)solidBrush.Color).GetProfilePath());
       }
     }
   }

@@ -23,7 +23,7 @@ namespace Xps.Tests
         {
             DocumentContext3 context = new DocumentContext3(options.ToNativeOptions());
             ContentStreamBuilder content = new ContentStreamBuilder(context);
-            content.cah(PageContent);
+            content.Write(PageContent);
             MemoryStream stream = new MemoryStream();
             content.WriteTo(new ContentWriter(stream, security));
             number = content.GetObjectNumber();

@@ -64,14 +64,14 @@ namespace Aspose.Xps
                 if (name == StringTable.Lookup(-823298130))
                 {
                     // Missing attributes default to 0.
-                    element.SetChildOffsetX(reader.hiu(StringTable.Lookup(-823298986), 0d));
-                    element.SetChildOffsetY(reader.hiu(StringTable.Lookup(-823298999), 0d));
+                    element.SetChildOffsetX(reader.GetDoubleAttribute(StringTable.Lookup(-823298986), 0d));
+                    element.SetChildOffsetY(reader.GetDoubleAttribute(StringTable.Lookup(-823298999), 0d));
                     continue;
                 }
                 if (name == StringTable.Lookup(-823298142))
                 {
-                    element.SetChildExtentX(reader.hiu(StringTable.Lookup(-823288305), 0d));
-                    element.SetChildExtentY(reader.hiu(StringTable.Lookup(-823288297), 0d));
+                    element.SetChildExtentX(reader.GetDoubleAttribute(StringTable.Lookup(-823288305), 0d));
+                    element.SetChildExtentY(reader.GetDoubleAttribute(StringTable.Lookup(-823288297), 0d));
                     continue;
                 }
 
@@ -107,22 +107,22 @@ namespace Aspose.Xps
 
         private void ReadAttributes(ElementWriter element)
         {
-            element.cxe(reader.hiu(StringTable.Lookup(-823299008), false));
-            element.cxi(reader.hiu(StringTable.Lookup(-823298956), false));
+            element.SetFlipHorizontal(reader.GetBooleanAttribute(StringTable.Lookup(-823299008), false));
+            element.SetFlipVertical(reader.GetBooleanAttribute(StringTable.Lookup(-823298956), false));
             // Replaces the first setting of cxe with the angle attribute, which defaults to 0.
-            element.cxe(Angle.Create(reader.hiu(StringTable.Lookup(-823301504), 0d)));
+            element.SetAngle(Angle.Create(reader.GetDoubleAttribute(StringTable.Lookup(-823301504), 0d)));
         }
 
         private void ReadSecondaryValues(ElementWriter element)
         {
-            element.SetExtentX(reader.hiu(StringTable.Lookup(-823288305), 0d));
-            element.SetExtentY(reader.hiu(StringTable.Lookup(-823288297), 0d));
+            element.SetExtentX(reader.GetDoubleAttribute(StringTable.Lookup(-823288305), 0d));
+            element.SetExtentY(reader.GetDoubleAttribute(StringTable.Lookup(-823288297), 0d));
         }
 
         private void ReadPrimaryValues(ElementWriter element)
         {
-            element.cxe(reader.hiu(StringTable.Lookup(-823298986), 0d));
-            element.cxi(reader.hiu(StringTable.Lookup(-823298999), 0d));
+            element.SetOffsetX(reader.GetDoubleAttribute(StringTable.Lookup(-823298986), 0d));
+            element.SetOffsetY(reader.GetDoubleAttribute(StringTable.Lookup(-823298999), 0d));
         }
     }
 }

@@ -37,7 +37,7 @@ namespace Aspose.Xps
                 int code = encoder.EncodeCharacter(character);
                 if (code >= 0)
                 {
-                    formatter.nmx(code);
+                    formatter.WriteHexCode(code);
                 }
 
                 if (code <= 0)
@@ -60,8 +60,8 @@ namespace Aspose.Xps
 
                 if (code >= 0)
                 {
-                    builder.cah(StringTable.Lookup(-823263761));
-                    builder.cah(code);
+                    builder.Write(StringTable.Lookup(-823263761));
+                    builder.WriteHexCode(code);
                     builder.WriteToken(StringTable.Lookup(-823263769));
 
                     if (adjustments != null)
@@ -190,7 +190,7 @@ namespace Aspose.Xps
             {
                 int code = codeMap.GetKeyAt(index);
                 int character = (int)codeMap.GetValueAt(index);
-                contentBuilder.cah(StringTable.Lookup(-823306494), NumberFormatter2.FormatHex(code), NumberFormatter2.FormatHex(character));
+                contentBuilder.WriteFormat(StringTable.Lookup(-823306494), NumberFormatter2.FormatHex(code), NumberFormatter2.FormatHex(character));
             }
 
             contentBuilder.WriteLine(StringTable.Lookup(-823306451));

@@ -49,8 +49,8 @@ namespace Aspose.Xps
             writer.WriteEntry(StringTable.Lookup(-823297569), this.DescribeElement(font, color), false);
             writer.Write(StringTable.Lookup(-823297686));
             writer.BeginDictionary();
-            writer.nmx(StringTable.Lookup(-823297170));
-            writer.nmx(appearance.GetReference());
+            writer.WriteToken(StringTable.Lookup(-823297170));
+            writer.WriteToken(appearance.GetReference());
             writer.EndDictionary();
         }
         protected override void WriteFooter(ContentWriter writer)
