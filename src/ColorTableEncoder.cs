@@ -42,7 +42,7 @@ internal sealed class ColorTableEncoder
 				packer.WriteValue(value);
 			}
 		}
-		// Called once after all values so the packer can finish its last partial unit before phh
+		// Called once after all values so the packer can finish its last partial unit before ToByteArray
 		// returns the bytes.
 		packer.Flush();
 		byte[] array = packer.ToByteArray();

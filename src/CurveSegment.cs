@@ -1,8 +1,8 @@
 using System.Drawing;
 
 /// <summary>
-/// A quadratic curve piece that continues from the previous point: its control point (jvi) and its
-/// end point (jvj).
+/// A quadratic curve piece that continues from the previous point: its control point (GetControlPoint) and its
+/// end point (GetEndPoint).
 /// </summary>
 internal struct CurveSegment
 {

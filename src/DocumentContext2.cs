@@ -138,7 +138,7 @@ internal sealed class DocumentContext2
 
     /// <summary>
     /// Registers the selected page with all its elements in the group of its element registry,
-    /// for the page writer to find; ixh forgets these registrations.
+    /// for the page writer to find; ClearRegisteredPages forgets these registrations.
     /// </summary>
     internal void RegisterCurrentPage(ElementOptions group)
     {
@@ -151,7 +151,7 @@ internal sealed class DocumentContext2
     }
 
     /// <summary>
-    /// Ends a save: empties the content and resource groups of the pages registered with ixc.
+    /// Ends a save: empties the content and resource groups of the pages registered with RegisterCurrentPage.
     /// </summary>
     internal void ClearRegisteredPages()
     {

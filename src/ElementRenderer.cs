@@ -4,8 +4,8 @@ internal sealed class ElementRenderer : RenderVisitorBase
 {
     public override void Render(TextBlock2 textBlock)
     {
-        // Tiny text returns before the first muf call, so the muf/mug pair around drawing stays
-        // balanced.
+        // Tiny text returns before the first SaveItemState call, so the SaveItemState and
+        // RestoreItemState pair around drawing stays balanced.
         if (textBlock.GetContainer().GetSize() < 0.1f)
         {
             return;

@@ -38,7 +38,7 @@ internal sealed class GlyphMap
             }
             else if (substituteChars)
             {
-                // qbj decides which of the two mappings, epc or epd, supplies the substitute
+                // IsSymbolCode decides which of the two mappings, FromSymbolCode or ToSymbolCode, supplies the substitute
                 // character.
                 if (SymbolCharMapper.IsSymbolCode(character))
                 {

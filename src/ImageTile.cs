@@ -3,7 +3,7 @@ using System.Drawing;
 
 /// <summary>
 /// A raster image placed on the page: encoded bytes drawn into the rectangle at qui() of size
-/// quj(), with an optional source crop (qun), link area (quo) and transform (qup).
+/// quj(), with an optional source crop (GetCrop), link area (GetLink) and transform (GetTransform).
 /// </summary>
 [Serializable]
 internal sealed class ImageTile : ContentNode

@@ -67,7 +67,7 @@ internal sealed class Instruction : ErrorBase
 
 
     /// <summary>
-    /// Range keeps no label, so GetLabel returns null for it. The name also goes to jkn, besides
+    /// Range keeps no label, so GetLabel returns null for it. The name also goes to AddArgument, besides
     /// passing to the base constructor.
     /// </summary>
     internal static Instruction CreateRange(string name, Operand operand, long start, long end)
@@ -76,8 +76,8 @@ internal sealed class Instruction : ErrorBase
         instruction.AddArgument(name);
         instruction.AddArgument(operand);
         instruction.AddArgument(start);
-        // The end goes through jko, unlike the start and the other values, which all go through
-        // jkn.
+        // The end goes through SetRangeEnd, unlike the start and the other values, which all go through
+        // AddArgument.
         instruction.SetRangeEnd(end);
         return instruction;
     }

@@ -12,7 +12,7 @@ internal sealed class Metadata : BinaryReaderBase
     }
 
     /// <summary>
-    /// Offset 0 uses mle, while every other field uses mkz. The next read starts at 4.
+    /// Offset 0 uses ReadInt32, while every other field uses ReadUInt16. The next read starts at 4.
     /// </summary>
     public int ReadValueAt0()
     {

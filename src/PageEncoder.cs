@@ -21,7 +21,7 @@ internal sealed class PageEncoder
 		for (i = 0; i < rows.GetCount(); i++)
 		{
 			int index, i2;
-			rows.enu(i, out index, out i2);
+			rows.GetItemRange(i, out index, out i2);
 			Type1CharStringProcessor generator = new Type1CharStringProcessor();
 			// A fresh generator and builder per row keeps output from one row out of the next.
 			bay builder = new bay(generator, new ct(), true);
@@ -32,14 +32,14 @@ internal sealed class PageEncoder
 			// contents after Close.
 			builder.hec().Seek(0, SeekOrigin.Begin);
 			builder.hec().Close();
-			items.mtj(builder.hec().ToArray());
+			items.AddItem(builder.hec().ToArray());
 		}
 
 		byte[] result;
 		using (MemoryStream stream = new MemoryStream())
 		{
 			// All rows are written as one record starting at index 0.
-			new RecordWriter(new BigEndianWriter2(stream)).WriteRecord(items.mtj(), 0);
+			new RecordWriter(new BigEndianWriter2(stream)).WriteRecord(items.Build(), 0);
 			stream.Close();
 			result = stream.ToArray();
 		}

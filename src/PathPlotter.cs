@@ -1,8 +1,8 @@
 using System.Drawing;
 
 /// <summary>
-/// Turns outline visits into target path commands. Coordinates go through dpp, and the target
-/// tracks the current point.
+/// Turns outline visits into target path commands. Coordinates go through
+/// ImageStreamHelper.RoundToInt, and the target tracks the current point.
 /// </summary>
 internal sealed class PathPlotter : ElementVisitor
 {

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 
 /// <summary>
-/// Collects the figures of a scene path into one GDI+ path (kyv). Nested paths are mapped through
+/// Collects the figures of a scene path into one GDI+ path (GetPath). Nested paths are mapped through
 /// their transforms, so the result is in the coordinates of the outermost path's parent when
 /// applyOwnTransform is set, and in the outermost path's own coordinates otherwise.
 /// </summary>

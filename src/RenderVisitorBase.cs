@@ -280,7 +280,7 @@ internal class RenderVisitorBase : ElementVisitor
     #region Drawing helpers
     /// <summary>
     /// Opens the drawing state of a path or text run: its transform, then its clip path.
-    /// Paired with mug.
+    /// Paired with RestoreItemState.
     /// </summary>
     protected void SaveItemState(IVisitable item)
     {

@@ -1,6 +1,6 @@
 /// <summary>
 /// A pair of 16-bit values read from a rule: the input position a nested lookup applies at (nak)
-/// and the index of that lookup (nal).
+/// and the index of that lookup (GetLookupIndex).
 /// </summary>
 internal sealed class Segment2
 {

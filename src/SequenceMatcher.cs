@@ -11,13 +11,13 @@ internal sealed class SequenceMatcher : MatchingPatternBase
 	}
 
 	/// <summary>
-	/// Matches only if the hwx list matches at index, the hwy list matches at index - 1, and the
-	/// hwz list matches right after the hwx items. For index 5 with 3 hwx items, hwz is checked
+	/// Matches only if the GetInputCoverages list matches at index, the GetBacktrackCoverages list matches at index - 1, and the
+	/// GetLookaheadCoverages list matches right after the GetInputCoverages items. For index 5 with 3 GetInputCoverages items, GetLookaheadCoverages is checked
 	/// from 8. Any failed check returns false before MatchSequence runs.
 	/// </summary>
 	public override bool TryFind(GlyphRun run, ref int index)
 	{
-		// An empty hwx list never matches.
+		// An empty GetInputCoverages list never matches.
 		if (pattern.GetInputCoverages().Count == 0)
 			return false;
 		if (!MatchCondition(run, index, new ItemListPredicate(pattern.GetInputCoverages()), true))

@@ -15,7 +15,7 @@ internal sealed class StatusReportWriter : FontComponent
 
 	public override void WriteTo(ContentWriter saver)
 	{
-        // The writes nest. Each nna opens a level that a later nnb closes, so adding an entry
+        // The writes nest. Each BeginDictionary opens a level that a later EndDictionary closes, so adding an entry
         // means keeping those pairs balanced.
         saver.WriteToken(GetElementName());
 
@@ -47,7 +47,7 @@ internal sealed class StatusReportWriter : FontComponent
 
         saver.EndObject();
 
-        // The structure writer's output goes after this entry is closed with pjn.
+        // The structure writer's output goes after this entry is closed with EndObject.
         this.structureWriter.WriteTo(saver);
 	}
 

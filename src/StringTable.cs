@@ -8,7 +8,7 @@ using System.Text;
 
 internal static class StringTable
 {
-    // Ids used as format strings by their callers (string.Format, AppendFormat, WriteFormat, cah),
+    // Ids used as format strings by their callers (string.Format, AppendFormat, WriteFormat),
     // with the number of arguments they pass; read from the call sites once. A format string
     // that a caller joins from two ids gets its hole in the later one (-823203907).
     private static readonly Dictionary<int, int> FormatHoles = new Dictionary<int, int>

@@ -1,6 +1,6 @@
 /// <summary>
 /// Reads a font of one kind from the description of its source files. Each kind has its own
-/// loader; hvt picks it.
+/// loader; GetLoader picks it.
 /// </summary>
 internal abstract class StyleLoaderBase
 {

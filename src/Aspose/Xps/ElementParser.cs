@@ -109,7 +109,6 @@ namespace Aspose.Xps
         {
             element.SetFlipHorizontal(reader.GetBooleanAttribute(StringTable.Lookup(-823299008), false));
             element.SetFlipVertical(reader.GetBooleanAttribute(StringTable.Lookup(-823298956), false));
-            // Replaces the first setting of cxe with the angle attribute, which defaults to 0.
             element.SetAngle(Angle.Create(reader.GetDoubleAttribute(StringTable.Lookup(-823301504), 0d)));
         }
 

@@ -24,7 +24,7 @@ abstract class ResourceWrapperBase : GlyphRecord
 	}
 
 	/// <summary>
-	/// source.csw runs before any base constructor, so a null source throws NullReferenceException;
+	/// source.Slice runs before any base constructor, so a null source throws NullReferenceException;
 	/// the wrapper gets no handle.
 	/// </summary>
 	protected ResourceWrapperBase(ByteSource source, int offset, int length) : this(source.Slice(offset, length))
