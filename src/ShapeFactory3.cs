@@ -43,7 +43,7 @@ internal sealed class ShapeFactory3
 		List<ContentNode> scenes = new List<ContentNode>();
 
 		// Skipped when the stroke colour is missing or equals Color2.hty.
-		if (brush != null && brush.dir != Color2.hty  && brush.dir != null) {
+		if (brush != null && brush.dir != Color2.Transparent  && brush.dir != null) {
 			GlyphPath shape = GlyphPath.CreateFromRectangle(new System.Drawing.RectangleF(glyphRun.GetLocation(), glyphRun.cvm()));
 			shape.SetFontSource( new BrushSource (brush.dir) );
 			StateContainer scene = new StateContainer();

@@ -40,7 +40,7 @@ internal sealed class ShapeRenderer : ContentWriter2
         brushWriter.WriteFillStyles(brush);
         // With no stroke style set, a default one of width 1.0 is written so that every record
         // carries a stroke.
-        StrokeStyle g1 = paramVisualBrush.GetBrush() != null ? paramVisualBrush.GetBrush() : new StrokeStyle(Color2.hty, 1.0f);
+        StrokeStyle g1 = paramVisualBrush.GetBrush() != null ? paramVisualBrush.GetBrush() : new StrokeStyle(Color2.Transparent, 1.0f);
         LineStyleWriter strokeWriter = new LineStyleWriter(this.Context());
         strokeWriter.WriteLineStyles(g1);
         this.Output().WriteValue(1, 4, false);

@@ -29,6 +29,6 @@ internal sealed class StyleResolverContext : IRunColorResolver
   /// <param name="transform"></param>
   public Color2 ResolveParentStyle(RunProperties transform)
   {
-      return transform.GetOutline().GetFill() != null ? transform.GetOutline().GetFill().ResolveFor(context) : Color2.hty;
+      return transform.GetOutline().GetFill() != null ? transform.GetOutline().GetFill().ResolveFor(context) : Color2.Transparent;
   }
 }

@@ -28,7 +28,7 @@ internal sealed class TextLine : ImageElementBase
     /// </summary>
     public override ContentNode[] Parts()
     {
-        return new ContentNode[] { new TextBlock2(font, color, Color2.hty, Location, text, Size, 0f) };
+        return new ContentNode[] { new TextBlock2(font, color, Color2.Transparent, Location, text, Size, 0f) };
     }
 
     public FontInfo GetFont()

@@ -91,9 +91,9 @@ namespace Xps.Tests
         [Fact]
         public void NamedColoursFollowTheWebColourTable()
         {
-            Assert.Equal(new Color2(unchecked((int)0xFFF0F8FF)), Color2.hon);
-            Assert.Equal(new Color2(unchecked((int)0xFF9ACD32)), Color2.htw);
-            Assert.Equal(0, Color2.hty.qvf());
+            Assert.Equal(new Color2(unchecked((int)0xFFF0F8FF)), Color2.AliceBlue);
+            Assert.Equal(new Color2(unchecked((int)0xFF9ACD32)), Color2.YellowGreen);
+            Assert.Equal(0, Color2.Transparent.qvf());
         }
     }
 }
