@@ -115,7 +115,7 @@ internal sealed class CompoundFile
 		}
 		else
 		{
-			this.header.Offset = 4294967294u;
+			this.header.Offset = SectorTable.EndOfChain;
 		}
 		this.header.Checksum = this.WriteStream((Stream) this.entries.ToPaddedStream(), true);
 		this.fat.Write();
@@ -170,7 +170,7 @@ internal sealed class CompoundFile
 		sectorCount = 0;
 		if (data.Length == 0L)
 		{
-			return 4294967294u;
+			return SectorTable.EndOfChain;
 		}
 		bool regular = this.header.IsBeyond(data.Length) | forceRegular;
 		WordBuffer table = regular ? this.fat : this.miniFat;
@@ -185,7 +185,7 @@ internal sealed class CompoundFile
 		{
 			table.AddWord(firstSector + sector);
 		}
-		table.AddWord(4294967294u);
+		table.AddWord(SectorTable.EndOfChain);
 		return firstSector;
 	}
 
@@ -202,7 +202,7 @@ internal sealed class CompoundFile
 		uint sector = this.header.Checksum;
 		int sectorLimit = this.fat.GetWordCount();
 		int visitedSectors = 0;
-		while (sector != 4294967294u)
+		while (sector != SectorTable.EndOfChain)
 		{
 			if (sector >= (uint) sectorLimit || ++visitedSectors > sectorLimit)
 			{
@@ -242,7 +242,7 @@ internal sealed class CompoundFile
 		int read = 0;
 		long position = source.Position;
 		uint sector;
-		for (sector = startSector; sector != 4294967294u && sector != uint.MaxValue; sector = table[sector])
+		for (sector = startSector; sector != SectorTable.EndOfChain && sector != uint.MaxValue; sector = table[sector])
 		{
 			long offset = SectorMath.SectorToOffset(sector, useFat);
 			if (position != offset)

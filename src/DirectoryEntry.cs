@@ -39,7 +39,7 @@ internal sealed class DirectoryEntry
         this.name = name;
         this.kind = isRoot ? EntryKind.Root : EntryKind.Storage;
         this.classId = classId;
-        this.startSector = isRoot ? 4294967294u : 0u;
+        this.startSector = isRoot ? SectorTable.EndOfChain : 0u;
     }
 
     public DirectoryEntry(string name, EntryKind kind, long size)

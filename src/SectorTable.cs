@@ -10,7 +10,7 @@ using System.IO;
 internal sealed class SectorTable : WordBuffer
 {
     private const uint FreeSector = uint.MaxValue;
-    private const uint EndOfChain = 4294967294u;
+    internal const uint EndOfChain = 4294967294u;
     private const uint TableSector = 4294967293u;
     private const uint ListSector = 4294967292u;
     private const int HeaderListOffset = 76;
