@@ -9,16 +9,16 @@ internal sealed class AlternateBuilder : ChangeTracker
 
     protected override void CreateSubtables()
     {
-        fza = new IPositionFinder[fyy.Subtables().Count];
-        for (int i = 0; i < fyy.Subtables().Count; i++)
+        subtableFinders = new IPositionFinder[lookup.Subtables().Count];
+        for (int i = 0; i < lookup.Subtables().Count; i++)
         {
-            TableSection section = fyy.Subtables()[i] as TableSection;
+            TableSection section = lookup.Subtables()[i] as TableSection;
             // The first subtable of another kind aborts the build.
             if (section == null)
             {
-                throw new InvalidTableException(string.Format(StringTable.Lookup(-823277914), fyy.LookupType()));
+                throw new InvalidTableException(string.Format(StringTable.Lookup(-823277914), lookup.LookupType()));
             }
-            fza[i] = new AlternateFinder(section);
+            subtableFinders[i] = new AlternateFinder(section);
         }
     }
 }

@@ -8,12 +8,12 @@ internal sealed class AsciiTextWriter : ReadCheckedBase
     #region Constructors and Destructors
     public AsciiTextWriter(DataBlock a, ReadCheckedBase b) : base(a, b)
     {
-        dtl = new[]
+        endMarkers = new[]
         {
             Encoding.ASCII.GetBytes(StringTable.Lookup(-823288717)),
             Encoding.ASCII.GetBytes(StringTable.Lookup(-823272908))
         };
-        dtk = new[]
+        startKeywords = new[]
         {
             Encoding.ASCII.GetBytes(StringTable.Lookup(-823274112)),
             Encoding.ASCII.GetBytes(StringTable.Lookup(-823263778)),
@@ -50,7 +50,7 @@ internal sealed class AsciiTextWriter : ReadCheckedBase
     {
         // a indexes the byte table; one character is added per byte.
         buffer.Append(Encoding.ASCII.GetString(new[]
-        {dtn[a]}));
+        {data[a]}));
         base.Accept(a);
     }
 

@@ -17,8 +17,8 @@ internal sealed class AsciiTextWriter2 : ReadCheckedBase
 
     public AsciiTextWriter2(DataBlock block, ReadCheckedBase parent) : base(block, parent)
     {
-        dtl = new byte[][] { Encoding.ASCII.GetBytes(StringTable.Lookup(-823272728)) };
-        dtk = new byte[][]
+        endMarkers = new byte[][] { Encoding.ASCII.GetBytes(StringTable.Lookup(-823272728)) };
+        startKeywords = new byte[][]
         {
             Encoding.ASCII.GetBytes(StringTable.Lookup(-823274112)),
             Encoding.ASCII.GetBytes(StringTable.Lookup(-823263778)),
@@ -48,7 +48,7 @@ internal sealed class AsciiTextWriter2 : ReadCheckedBase
     protected override void Accept(int index)
     {
         // Each byte is decoded on its own; bytes above 127 become '?' under ASCII decoding.
-        builder.Append(Encoding.ASCII.GetString(new byte[] { dtn[index] }));
+        builder.Append(Encoding.ASCII.GetString(new byte[] { data[index] }));
         base.Accept(index);
     }
 

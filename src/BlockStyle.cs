@@ -6,7 +6,7 @@ internal sealed class BlockStyle
     /// <summary>
     /// The border, or null for none.
     /// </summary>
-    public RectBorder dis;
+    public RectBorder Border;
 
     /// <summary>
     /// The fill colour; null or transparent fills nothing.
@@ -15,7 +15,7 @@ internal sealed class BlockStyle
 
     public BlockStyle(RectBorder border, Color2 fill)
     {
-        this.dis = border;
+        this.Border = border;
         this.dir = fill;
     }
 }

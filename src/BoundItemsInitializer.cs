@@ -13,30 +13,30 @@ internal sealed class BoundItemsInitializer : TableBuilderBase
     /// </summary>
     protected override void CreateSubtables()
     {
-        this.fza = new IPositionFinder[this.fyy.Subtables().Count];
-        for (int i = 0; i < this.fyy.Subtables().Count; i++)
+        this.subtableFinders = new IPositionFinder[this.lookup.Subtables().Count];
+        for (int i = 0; i < this.lookup.Subtables().Count; i++)
         {
             // Only version 2 is accepted. The message tells callers to treat the font as having no
             // sequential hardcoded text.
-            if (this.fyy.Subtables()[i].GetKind() != 2)
+            if (this.lookup.Subtables()[i].GetKind() != 2)
             {
                 throw new CorruptDataException(string.Format("{0} table has unsupported subtable version {1} - assuming font has no sequential hardcoded text", new object[]
                 {
-                    this.fyy.LookupType(),
-                    this.fyy.Subtables()[i].GetKind()
+                    this.lookup.LookupType(),
+                    this.lookup.Subtables()[i].GetKind()
                 }));
             }
             // The cast goes through object, so a non-EntryRecord gives null here and leads to the
             // type error below.
-            EntryRecord entry = (object)this.fyy.Subtables()[i] as EntryRecord;
+            EntryRecord entry = (object)this.lookup.Subtables()[i] as EntryRecord;
             if (entry == null)
             {
                 throw new InvalidTableException(string.Format("{0} table has incorrect subtable type", new object[]
                 {
-                    this.fyy.LookupType()
+                    this.lookup.LookupType()
                 }));
             }
-            this.fza[i] = new EntryBinding(entry, this.fyy, this.fyz, this.finderFactory);
+            this.subtableFinders[i] = new EntryBinding(entry, this.lookup, this.tableKind, this.finderFactory);
         }
     }
 }

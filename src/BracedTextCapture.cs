@@ -14,8 +14,8 @@ internal sealed class BracedTextCapture : IOperator
     public BracedTextCapture(IOperator parent, byte[] buf) : base(parent, buf)
     {
         SetEndRequired(true);
-        dtl = new byte[1][] { Encoding.ASCII.GetBytes(StringTable.Lookup(-823263938)) };
-        dtk = new byte[1][] { Encoding.ASCII.GetBytes(StringTable.Lookup(-823263946)) };
+        endMarkers = new byte[1][] { Encoding.ASCII.GetBytes(StringTable.Lookup(-823263938)) };
+        startKeywords = new byte[1][] { Encoding.ASCII.GetBytes(StringTable.Lookup(-823263946)) };
         buffer = new StringBuilder();
     }
 
@@ -45,7 +45,7 @@ internal sealed class BracedTextCapture : IOperator
     {
         pos = -1;
         byte[] array = GetEndMarkers()[0];
-        if (ByteHelper.MatchesAt(dtn, i, array) && depth == 0)
+        if (ByteHelper.MatchesAt(data, i, array) && depth == 0)
         {
             pos = i;
             return array;
@@ -59,15 +59,15 @@ internal sealed class BracedTextCapture : IOperator
     /// </summary>
     protected override void Accept(int i)
     {
-        if (dtn[i] == 123)
+        if (data[i] == 123)
         {
             depth++;
         }
-        else if (dtn[i] == 125)
+        else if (data[i] == 125)
         {
             depth--;
         }
-        buffer.Append(Encoding.ASCII.GetString(new byte[1] { dtn[i] }));
+        buffer.Append(Encoding.ASCII.GetString(new byte[1] { data[i] }));
         base.Accept(i);
     }
 

@@ -11,7 +11,7 @@ internal sealed class BytesOperator : ReadCheckedBase
 
     public BytesOperator(DataBlock block, ReadCheckedBase parent) : base(block, parent)
     {
-        dtk = new byte[1][] { new byte[1] { 47 } };
+        startKeywords = new byte[1][] { new byte[1] { 47 } };
     }
 
     public byte[] GetBytes()
@@ -28,7 +28,7 @@ internal sealed class BytesOperator : ReadCheckedBase
 
     protected override byte[] FindMatch(int index, out int position)
     {
-        if (IsTokenEnd(dtn[index]))
+        if (IsTokenEnd(data[index]))
         {
             position = index;
             return new byte[0];
@@ -39,7 +39,7 @@ internal sealed class BytesOperator : ReadCheckedBase
 
     protected override void Accept(int index)
     {
-        bytes.Add(dtn[index]);
+        bytes.Add(data[index]);
         base.Accept(index);
     }
 

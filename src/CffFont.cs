@@ -158,7 +158,7 @@ internal class CffFont : FontFile3
 
     public bool HasCompactFlag()
     {
-        return GetDefaultStyle().GetTopDict().cns;
+        return GetDefaultStyle().GetTopDict().IsCidKeyed;
     }
 
     /// <summary>
@@ -266,7 +266,7 @@ internal class CffFont : FontFile3
             }
         }
 
-        width = style.GetPrivateDict().gdu;
+        width = style.GetPrivateDict().DefaultWidth;
 
         int start;
         int length;
@@ -274,7 +274,7 @@ internal class CffFont : FontFile3
 
         // The processor always uses the default style's data, even when the glyph uses an
         // alternate style.
-        FieldProcessor processor = new FieldProcessor(GetDefaultStyle().GetTopDict().coe);
+        FieldProcessor processor = new FieldProcessor(GetDefaultStyle().GetTopDict().CharStringType);
         LayerItem result = new LayerItem();
         GlyphPathBuilder builder = new GlyphPathBuilder(processor, this, style, result);
         processor.SetContext(builder);

@@ -6,7 +6,7 @@ internal sealed class CffPrivateDict
     /// <summary>
     /// Advance width of a glyph whose charstring gives none.
     /// </summary>
-    public double gdu;
+    public double DefaultWidth;
 
     /// <summary>
     /// The width a charstring's leading width operand is added to.

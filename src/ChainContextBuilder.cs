@@ -13,24 +13,24 @@ internal sealed class ChainContextBuilder : ChangeTracker
 
     protected override void CreateSubtables()
     {
-        fza = new IPositionFinder[fyy.Subtables().Count];
-        for (int i = 0; i < fyy.Subtables().Count; i++)
+        subtableFinders = new IPositionFinder[lookup.Subtables().Count];
+        for (int i = 0; i < lookup.Subtables().Count; i++)
         {
-            ShapeElement subtable = fyy.Subtables()[i];
+            ShapeElement subtable = lookup.Subtables()[i];
             switch (subtable.GetKind())
             {
                 case 1:
-                    fza[i] = new GlyphChainMatcher(Expect<GlyphChainSubtable>(subtable), fyy, fyz, factory);
+                    subtableFinders[i] = new GlyphChainMatcher(Expect<GlyphChainSubtable>(subtable), lookup, tableKind, factory);
                     break;
                 case 2:
-                    fza[i] = new EntryBinding(Expect<EntryRecord>(subtable), fyy, fyz, factory);
+                    subtableFinders[i] = new EntryBinding(Expect<EntryRecord>(subtable), lookup, tableKind, factory);
                     break;
                 case 3:
-                    fza[i] = new SequenceMatcher(Expect<CoverageChainSubtable>(subtable).GetPattern(), fyy, fyz, factory);
+                    subtableFinders[i] = new SequenceMatcher(Expect<CoverageChainSubtable>(subtable).GetPattern(), lookup, tableKind, factory);
                     break;
                 default:
                     // Any other format aborts the whole build.
-                    throw new CorruptDataException(string.Format(StringTable.Lookup(-823277702), fyy.LookupType(), subtable.GetKind()));
+                    throw new CorruptDataException(string.Format(StringTable.Lookup(-823277702), lookup.LookupType(), subtable.GetKind()));
             }
         }
     }
@@ -43,7 +43,7 @@ internal sealed class ChainContextBuilder : ChangeTracker
         T typed = subtable as T;
         if (typed == null)
         {
-            throw new InvalidTableException(string.Format(StringTable.Lookup(-823277914), fyy.LookupType()));
+            throw new InvalidTableException(string.Format(StringTable.Lookup(-823277914), lookup.LookupType()));
         }
         return typed;
     }

@@ -4,26 +4,26 @@
 /// </summary>
 internal abstract class ChangeTracker : IExtendedFinder
 {
-    protected LayoutOptions fyy;
-    protected LayoutState fyz;
-    protected IPositionFinder[] fza;
+    protected LayoutOptions lookup;
+    protected LayoutState tableKind;
+    protected IPositionFinder[] subtableFinders;
 
     internal ChangeTracker(LayoutOptions options, LayoutState state)
     {
-        fyy = options;
-        fyz = state;
+        lookup = options;
+        tableKind = state;
     }
 
     /// <summary>
-    /// Fills fza with one finder per subtable, at the subtable's index.
+    /// Fills subtableFinders with one finder per subtable, at the subtable's index.
     /// </summary>
     protected abstract void CreateSubtables();
 
     private IPositionFinder[] Finders()
     {
-        if (fza == null)
+        if (subtableFinders == null)
             CreateSubtables();
-        return fza;
+        return subtableFinders;
     }
 
     /// <summary>
@@ -49,7 +49,7 @@ internal abstract class ChangeTracker : IExtendedFinder
         int position = 0;
         while (position < run.GlyphCount())
         {
-            if (BinaryHelpers.EvaluateCondition(run.GlyphAt(position).GetGlyph(), run.Font().Gdef(), fyy, fyy.LookupFlags()))
+            if (BinaryHelpers.EvaluateCondition(run.GlyphAt(position).GetGlyph(), run.Font().Gdef(), lookup, lookup.LookupFlags()))
             {
                 position++;
                 continue;

@@ -5,7 +5,7 @@ internal sealed class CharStringReader : Node
     }
     public FieldKind PeekTokenKind()
     {
-        if ((int)this.djs[this.djt] <= 31)
+        if ((int)this.charString[this.position] <= 31)
         {
             return FieldKind.Operator;
         }
@@ -18,7 +18,7 @@ internal sealed class CharStringReader : Node
     /// </summary>
     public int ReadNumber()
     {
-        byte first = this.djs[this.djt];
+        byte first = this.charString[this.position];
         if ((int)first <= 31)
         {
             throw new ParseException(StringTable.Lookup(-823269457));
@@ -29,32 +29,32 @@ internal sealed class CharStringReader : Node
         }
         if ((int)first <= 250)
         {
-            if (this.djt + 1 < this.djs.GetLength())
+            if (this.position + 1 < this.charString.GetLength())
             {
-                this.djt++;
-                int second = (int)this.djs[this.djt];
+                this.position++;
+                int second = (int)this.charString[this.position];
                 return ((int)first - 247) * 256 + second + 108;
             }
         }
         else if ((int)first <= 254)
         {
-            if (this.djt + 1 < this.djs.GetLength())
+            if (this.position + 1 < this.charString.GetLength())
             {
-                this.djt++;
-                int second = (int)this.djs[this.djt];
+                this.position++;
+                int second = (int)this.charString[this.position];
                 return -(((int)first - 251) * 256) - second - 108;
             }
         }
-        else if (this.djt + 4 < this.djs.GetLength())
+        else if (this.position + 4 < this.charString.GetLength())
         {
-            this.djt++;
-            byte byte1 = this.djs[this.djt];
-            this.djt++;
-            int byte2 = (int)this.djs[this.djt];
-            this.djt++;
-            int byte3 = (int)this.djs[this.djt];
-            this.djt++;
-            int byte4 = (int)this.djs[this.djt];
+            this.position++;
+            byte byte1 = this.charString[this.position];
+            this.position++;
+            int byte2 = (int)this.charString[this.position];
+            this.position++;
+            int byte3 = (int)this.charString[this.position];
+            this.position++;
+            int byte4 = (int)this.charString[this.position];
             return (int)byte1 << 24 | byte2 << 16 | byte3 << 8 | byte4;
         }
         // Returns 0 when the bytes needed by a multi-byte operand run past the data. In that case
@@ -67,7 +67,7 @@ internal sealed class CharStringReader : Node
     }
     public string ReadOperator()
     {
-        byte code = this.djs[this.djt];
+        byte code = this.charString[this.position];
         if ((int)code > 31)
         {
             throw new ParseException(StringTable.Lookup(-823269457));
@@ -159,10 +159,10 @@ internal sealed class CharStringReader : Node
             // codes.
             case 12:
             {
-                if (this.djt + 1 < this.djs.GetLength())
+                if (this.position + 1 < this.charString.GetLength())
                 {
-                    this.djt++;
-                    int escapeCode = (int)this.djs[this.djt];
+                    this.position++;
+                    int escapeCode = (int)this.charString[this.position];
                     switch (escapeCode)
                     {
                         case 0:

@@ -177,8 +177,8 @@ internal sealed class CharStringWriter
             int type = paramGeometry.GetComponentFlags(i);
             this.WriteShort(type);
             // Only the last component's flag is kept, so the trailing data is written only when
-            // the final component has the oqa bit set.
-            hasBezier = (type & CompositeSegment.oqa) != 0;
+            // the final component has the HasInstructions bit set.
+            hasBezier = (type & CompositeSegment.HasInstructions) != 0;
 
             this.WriteShort(paramGeometry.GetComponentGlyphIndex(i));
 

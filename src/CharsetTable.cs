@@ -96,7 +96,7 @@ internal sealed class CharsetTable : CharMapBase2, ICharMap
             NameIndexMap result = new NameIndexMap();
             for (int code = 0; code < 256; code++)
             {
-                string name = Mapping().ksd[code] != 0 ? NameOf(Mapping().ksd[code]) : null;
+                string name = Mapping().NameIds[code] != 0 ? NameOf(Mapping().NameIds[code]) : null;
                 if (name != null && !result.HasKey(name))
                 {
                     result.AddEntry(name, code);
@@ -142,9 +142,9 @@ internal sealed class CharsetTable : CharMapBase2, ICharMap
     {
         if (c > 0xff)
         {
-            return CodePointRange.ljd;
+            return CodePointRange.MissingGlyph;
         }
-        return new CodePointRange(Mapping().ksc[c]);
+        return new CodePointRange(Mapping().GlyphIndexes[c]);
     }
 
     /// <summary>
@@ -164,7 +164,7 @@ internal sealed class CharsetTable : CharMapBase2, ICharMap
         {
             throw new ArgumentOutOfRangeException(nameof(c));
         }
-        Mapping().ksc[c] = index;
+        Mapping().GlyphIndexes[c] = index;
     }
 
     /// <summary>
@@ -177,7 +177,7 @@ internal sealed class CharsetTable : CharMapBase2, ICharMap
         {
             for (int code = 0; code < 256; code++)
             {
-                if (Mapping().ksc[code] == range.ljf())
+                if (Mapping().GlyphIndexes[code] == range.ljf())
                 {
                     return (char)code;
                 }
@@ -201,6 +201,6 @@ internal sealed class CharsetTable : CharMapBase2, ICharMap
                 return new CodePointRange(GetGlyphsByName()[name]);
             }
         }
-        return CodePointRange.ljd;
+        return CodePointRange.MissingGlyph;
     }
 }

@@ -6,7 +6,7 @@ internal sealed class CodePointRange : CodePoint
     /// <summary>
     /// Glyph 0, the font's missing-glyph symbol.
     /// </summary>
-    public static readonly CodePointRange ljd = new CodePointRange(0);
+    public static readonly CodePointRange MissingGlyph = new CodePointRange(0);
 
     private readonly int value;
 

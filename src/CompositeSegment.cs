@@ -41,7 +41,7 @@ internal sealed class CompositeSegment : Segment3
     /// <summary>
     /// Flag, read from the last component: instructions follow the component records.
     /// </summary>
-    public const int oqa = 0x0100;
+    public const int HasInstructions = 0x0100;
 
     private readonly List<int> componentStarts = new List<int>();
 
@@ -77,7 +77,7 @@ internal sealed class CompositeSegment : Segment3
                 position += TransformSize(flags);
             }
             int end = position;
-            if ((flags & oqa) == oqa)
+            if ((flags & HasInstructions) == HasInstructions)
             {
                 instructionLength = BinaryBuffer.ReadUInt16(position);
                 instructionsStart = position + 2;

@@ -13,22 +13,22 @@ internal sealed class ContextBuilder : ChangeTracker
 
     protected override void CreateSubtables()
     {
-        fza = new IPositionFinder[fyy.Subtables().Count];
-        for (int i = 0; i < fyy.Subtables().Count; i++)
+        subtableFinders = new IPositionFinder[lookup.Subtables().Count];
+        for (int i = 0; i < lookup.Subtables().Count; i++)
         {
-            ShapeElement subtable = fyy.Subtables()[i];
+            ShapeElement subtable = lookup.Subtables()[i];
             switch (subtable.GetKind())
             {
                 case 1:
                 case 2:
-                    fza[i] = new ContextMatcher(Expect<ContextSubtable>(subtable), fyy, fyz, factory);
+                    subtableFinders[i] = new ContextMatcher(Expect<ContextSubtable>(subtable), lookup, tableKind, factory);
                     break;
                 case 3:
-                    fza[i] = new CoverageContextMatcher(Expect<CoverageContextSubtable>(subtable), fyy, fyz, factory);
+                    subtableFinders[i] = new CoverageContextMatcher(Expect<CoverageContextSubtable>(subtable), lookup, tableKind, factory);
                     break;
                 default:
                     // Any other format aborts the whole build.
-                    throw new CorruptDataException(string.Format(StringTable.Lookup(-823277702), fyy.LookupType(), subtable.GetKind()));
+                    throw new CorruptDataException(string.Format(StringTable.Lookup(-823277702), lookup.LookupType(), subtable.GetKind()));
             }
         }
     }
@@ -41,7 +41,7 @@ internal sealed class ContextBuilder : ChangeTracker
         T typed = subtable as T;
         if (typed == null)
         {
-            throw new InvalidTableException(string.Format(StringTable.Lookup(-823277914), fyy.LookupType()));
+            throw new InvalidTableException(string.Format(StringTable.Lookup(-823277914), lookup.LookupType()));
         }
         return typed;
     }

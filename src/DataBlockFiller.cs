@@ -14,7 +14,7 @@ internal sealed class DataBlockFiller
     /// </summary>
     public void FillBlock(TableSink sink)
     {
-        this.reader.Seek(this.font.GetDefaultStyle().GetTopDict().cpd);
+        this.reader.Seek(this.font.GetDefaultStyle().GetTopDict().FdSelectOffset);
         sink.SetFormat(this.reader.ReadByte());
         int size = 0;
         byte format = sink.GetFormat();

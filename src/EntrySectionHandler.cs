@@ -40,8 +40,8 @@ internal sealed class EntrySectionHandler : ReadCheckedBase
     protected override byte[] ReadToken(int position, out int length)
     {
         length = 0;
-        bool lineStart = position == 0 || dtn[position - 1] == 10 || dtn[position - 1] == 13;
-        if (lineStart && position < dtn.Length && !IsSpace(dtn[position]))
+        bool lineStart = position == 0 || data[position - 1] == 10 || data[position - 1] == 13;
+        if (lineStart && position < data.Length && !IsSpace(data[position]))
         {
             return new byte[0];
         }
@@ -50,7 +50,7 @@ internal sealed class EntrySectionHandler : ReadCheckedBase
 
     protected override byte[] FindMatch(int index, out int position)
     {
-        if (dtn[index] == 10 || dtn[index] == 13)
+        if (data[index] == 10 || data[index] == 13)
         {
             position = index;
             return new byte[0];
@@ -61,7 +61,7 @@ internal sealed class EntrySectionHandler : ReadCheckedBase
 
     protected override void Accept(int index)
     {
-        line.Append((char)dtn[index]);
+        line.Append((char)data[index]);
         base.Accept(index);
     }
 

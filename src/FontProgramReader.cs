@@ -102,7 +102,7 @@ internal abstract class FontProgramReader : ReadCheckedBase
 
     protected override void Accept(int index)
     {
-        byte b = dtn[index];
+        byte b = data[index];
         if (binaryRemaining > 0)
         {
             binary.Add(b);

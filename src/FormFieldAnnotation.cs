@@ -23,8 +23,8 @@ internal sealed class FormFieldAnnotation : ReadCheckedBase
         });
 
         // The footer markers are encoded as ASCII byte arrays, so they are compared as raw bytes.
-        dtl = new byte[][] { System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823274053)) };
-        dtk = new byte[][] { System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823274080)) };
+        endMarkers = new byte[][] { System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823274053)) };
+        startKeywords = new byte[][] { System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823274080)) };
     }
 
     public byte[] GetContentBytes()

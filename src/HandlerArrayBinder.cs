@@ -8,22 +8,22 @@ internal sealed class HandlerArrayBinder : TableBuilderBase
 	protected override void CreateSubtables()
 	{
 		// Slot i holds the handler for entry i, so an empty table yields an empty array.
-		fza = new IPositionFinder[fyy.Subtables().Count];
-		for (int i = 0; i < fyy.Subtables().Count; i++)
+		subtableFinders = new IPositionFinder[lookup.Subtables().Count];
+		for (int i = 0; i < lookup.Subtables().Count; i++)
 		{
-			if (fyy.Subtables()[i].GetKind() == 1)
+			if (lookup.Subtables()[i].GetKind() == 1)
 			{
-				StyleRecord record = fyy.Subtables()[i] as StyleRecord;
+				StyleRecord record = lookup.Subtables()[i] as StyleRecord;
 				if (record == null)
 				{
-					throw new InvalidTableException(string.Format(StringTable.Lookup(-823277914), fyy.LookupType()));
+					throw new InvalidTableException(string.Format(StringTable.Lookup(-823277914), lookup.LookupType()));
 				}
-				fza[i] = new ObjectHandler(record, fyy);
+				subtableFinders[i] = new ObjectHandler(record, lookup);
 			}
 			else
 			{
 				// Any kind other than 1 aborts the whole build.
-				throw new CorruptDataException(string.Format(StringTable.Lookup(-823277702), fyy.LookupType(), fyy.Subtables()[i].GetKind()));
+				throw new CorruptDataException(string.Format(StringTable.Lookup(-823277702), lookup.LookupType(), lookup.Subtables()[i].GetKind()));
 			}
 		}
 	}

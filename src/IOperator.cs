@@ -12,18 +12,18 @@ internal abstract class IOperator
     private bool endRequired;
 
     /// <summary>The buffer being scanned, shared with the parent and the child operators.</summary>
-    protected byte[] dtn;
+    protected byte[] data;
 
     /// <summary>The markers that close a section.</summary>
-    protected byte[][] dtl = new byte[0][];
+    protected byte[][] endMarkers = new byte[0][];
 
     /// <summary>The keywords that open a section.</summary>
-    protected byte[][] dtk = new byte[0][];
+    protected byte[][] startKeywords = new byte[0][];
 
     protected IOperator(IOperator parent, byte[] buffer)
     {
         this.parent = parent;
-        dtn = buffer;
+        data = buffer;
     }
 
     public IOperator GetParent()
@@ -45,7 +45,7 @@ internal abstract class IOperator
 
     protected byte[][] GetEndMarkers()
     {
-        return dtl;
+        return endMarkers;
     }
 
     /// <summary>
@@ -87,9 +87,9 @@ internal abstract class IOperator
     /// </summary>
     protected virtual byte[] ReadToken(int position, out int length)
     {
-        foreach (byte[] keyword in dtk)
+        foreach (byte[] keyword in startKeywords)
         {
-            if (ByteHelper.MatchesAt(dtn, position, keyword))
+            if (ByteHelper.MatchesAt(data, position, keyword))
             {
                 length = keyword.Length;
                 return keyword;
@@ -106,7 +106,7 @@ internal abstract class IOperator
     {
         foreach (byte[] marker in GetEndMarkers())
         {
-            if (ByteHelper.MatchesAt(dtn, index, marker))
+            if (ByteHelper.MatchesAt(data, index, marker))
             {
                 position = index;
                 return marker;
@@ -135,7 +135,7 @@ internal abstract class IOperator
     {
         Reset();
         int i = start;
-        while (i < dtn.Length)
+        while (i < data.Length)
         {
             int markerPosition;
             byte[] marker = FindMatch(i, out markerPosition);

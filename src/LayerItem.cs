@@ -15,7 +15,7 @@ internal class LayerItem : ICloneable
 
 		private CodePoint codePoint;
 
-		public static LayerItem.ItemStyle Default = new LayerItem.ItemStyle(null, CodePointRange.ljd, null);
+		public static LayerItem.ItemStyle Default = new LayerItem.ItemStyle(null, CodePointRange.MissingGlyph, null);
 
 		public ItemStyle(FontFace fontFace, CodePoint codePoint, byte[] data)
 		{

@@ -17,7 +17,7 @@ internal sealed class LayerNode : FontProgramReader
     /// </summary>
     public void Parse()
     {
-        start = IsSegmented(dtn) ? 6 : 0;
+        start = IsSegmented(data) ? 6 : 0;
         int length;
         ReadChecked(start, out length);
     }
@@ -32,17 +32,17 @@ internal sealed class LayerNode : FontProgramReader
 
     public override void Reset()
     {
-        end = dtn.Length;
-        if (IsSegmented(dtn))
+        end = data.Length;
+        if (IsSegmented(data))
         {
-            end = System.Math.Min(dtn.Length, 6 + (dtn[2] | dtn[3] << 8 | dtn[4] << 16 | dtn[5] << 24));
+            end = System.Math.Min(data.Length, 6 + (data[2] | data[3] << 8 | data[4] << 16 | data[5] << 24));
         }
         base.Reset();
     }
 
     protected override byte[] FindMatch(int index, out int position)
     {
-        if (index >= end || (!IsSegmented(dtn) && IsHexLine(index)))
+        if (index >= end || (!IsSegmented(data) && IsHexLine(index)))
         {
             end = index;
             position = index;
@@ -65,14 +65,14 @@ internal sealed class LayerNode : FontProgramReader
     /// </summary>
     private bool IsHexLine(int index)
     {
-        if (index == 0 || (dtn[index - 1] != 10 && dtn[index - 1] != 13))
+        if (index == 0 || (data[index - 1] != 10 && data[index - 1] != 13))
         {
             return false;
         }
         int count = 0;
-        for (int i = index; i < dtn.Length && dtn[i] != 10 && dtn[i] != 13; i++)
+        for (int i = index; i < data.Length && data[i] != 10 && data[i] != 13; i++)
         {
-            if (!StyleCollection.IsHexDigit(dtn[i]))
+            if (!StyleCollection.IsHexDigit(data[i]))
             {
                 return false;
             }

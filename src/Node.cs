@@ -4,13 +4,13 @@
 /// </summary>
 internal abstract class Node
 {
-    protected GlyphRange djs;
-    protected int djt;
+    protected GlyphRange charString;
+    protected int position;
 
     protected Node(GlyphRange data)
     {
-        djs = data;
-        djt = -1;
+        charString = data;
+        position = -1;
     }
 
     /// <summary>
@@ -18,7 +18,7 @@ internal abstract class Node
     /// </summary>
     public bool MoveNext()
     {
-        djt++;
-        return djt < djs.GetLength();
+        position++;
+        return position < charString.GetLength();
     }
 }

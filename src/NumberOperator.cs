@@ -33,20 +33,20 @@ internal sealed class NumberOperator : IOperator
     protected override byte[] ReadToken(int position, out int length)
     {
         length = 0;
-        if (position > 0 && !IsTokenEnd(dtn[position - 1]))
+        if (position > 0 && !IsTokenEnd(data[position - 1]))
         {
             return null;
         }
         int i = position;
-        if (i < dtn.Length && (dtn[i] == 43 || dtn[i] == 45))
+        if (i < data.Length && (data[i] == 43 || data[i] == 45))
         {
             i++;
         }
-        if (i < dtn.Length && dtn[i] == 46)
+        if (i < data.Length && data[i] == 46)
         {
             i++;
         }
-        if (i < dtn.Length && dtn[i] >= 48 && dtn[i] <= 57)
+        if (i < data.Length && data[i] >= 48 && data[i] <= 57)
         {
             return new byte[0];
         }
@@ -55,7 +55,7 @@ internal sealed class NumberOperator : IOperator
 
     protected override byte[] FindMatch(int index, out int position)
     {
-        if (IsTokenEnd(dtn[index]))
+        if (IsTokenEnd(data[index]))
         {
             position = index;
             return new byte[0];
@@ -66,7 +66,7 @@ internal sealed class NumberOperator : IOperator
 
     protected override void Accept(int index)
     {
-        buffer.Append((char)dtn[index]);
+        buffer.Append((char)data[index]);
         base.Accept(index);
     }
 

@@ -14,8 +14,8 @@ internal abstract class SectionHandlerBase : ReadCheckedBase
 
     protected SectionHandlerBase(DataBlock block, ReadCheckedBase parent, string keyword) : base(block, parent)
     {
-        dtk = new byte[][] { Encoding.ASCII.GetBytes(keyword) };
-        dtl = dtk;
+        startKeywords = new byte[][] { Encoding.ASCII.GetBytes(keyword) };
+        endMarkers = startKeywords;
         SetOperators(new IOperator[0]);
     }
 
@@ -42,7 +42,7 @@ internal abstract class SectionHandlerBase : ReadCheckedBase
 
     protected override byte[] ReadToken(int position, out int length)
     {
-        if (!IsLineStart(dtn, position))
+        if (!IsLineStart(data, position))
         {
             length = 0;
             return null;
@@ -52,7 +52,7 @@ internal abstract class SectionHandlerBase : ReadCheckedBase
 
     protected override byte[] FindMatch(int index, out int position)
     {
-        if (!IsLineStart(dtn, index))
+        if (!IsLineStart(data, index))
         {
             position = -1;
             return null;
@@ -62,7 +62,7 @@ internal abstract class SectionHandlerBase : ReadCheckedBase
 
     protected override void Accept(int index)
     {
-        byte b = dtn[index];
+        byte b = data[index];
         if (b == 10 || b == 13)
         {
             EndLine();

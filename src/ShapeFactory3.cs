@@ -27,9 +27,9 @@ internal sealed class ShapeFactory3
 	    BlockStyle brush = glyphRun.GetStyle();
 
 	    // Produces nothing when the run has no brush or the brush has no fill source.
-	    if (brush != null && brush.dis != null) {
+	    if (brush != null && brush.Border != null) {
 	        scenes.AddRange(
-	            brush.dis.BuildPaths((ImageElementBase) glyphRun)
+	            brush.Border.BuildPaths((ImageElementBase) glyphRun)
 	            );
 	    }
 	    return scenes.ToArray();

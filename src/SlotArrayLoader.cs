@@ -6,23 +6,23 @@ internal sealed class SlotArrayLoader : TableBuilderBase
 
 	protected override void CreateSubtables()
 	{
-		fza = new IPositionFinder[fyy.Subtables().Count];
-		for (int i = 0; i < fyy.Subtables().Count; i++)
+		subtableFinders = new IPositionFinder[lookup.Subtables().Count];
+		for (int i = 0; i < lookup.Subtables().Count; i++)
 		{
 			// Only kind 2 is accepted; any other kind aborts the whole load.
-			if (fyy.Subtables()[i].GetKind() == 2)
+			if (lookup.Subtables()[i].GetKind() == 2)
 			{
-				RecordDescriptor descriptor = fyy.Subtables()[i] as RecordDescriptor;
+				RecordDescriptor descriptor = lookup.Subtables()[i] as RecordDescriptor;
 				// Kind 2 entries must also be RecordDescriptor instances.
 				if (descriptor == null)
 				{
-					throw new InvalidTableException(string.Format(StringTable.Lookup(-823277914), fyy.LookupType()));
+					throw new InvalidTableException(string.Format(StringTable.Lookup(-823277914), lookup.LookupType()));
 				}
-				fza[i] = new SlotBinding(descriptor, fyy);
+				subtableFinders[i] = new SlotBinding(descriptor, lookup);
 			}
 			else
 			{
-				throw new CorruptDataException(string.Format(StringTable.Lookup(-823277702), fyy.LookupType(), fyy.Subtables()[i].GetKind()));
+				throw new CorruptDataException(string.Format(StringTable.Lookup(-823277702), lookup.LookupType(), lookup.Subtables()[i].GetKind()));
 			}
 		}
 	}

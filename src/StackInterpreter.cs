@@ -4,8 +4,8 @@ internal sealed class StackInterpreter : ReadCheckedBase, IInterpreter {
  private System.Collections.Generic.Stack<double> operandStack;
 
  public StackInterpreter(DataBlock block, ReadCheckedBase parent) : base(block, parent) {
-  dtl = new byte[][]{System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823269511))};
-  dtk = new byte[][]{System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823272521)), System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823272530)), System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823272543)), System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823273381)), System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823273395)), System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823273402)), System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823269700))};
+  endMarkers = new byte[][]{System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823269511))};
+  startKeywords = new byte[][]{System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823272521)), System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823272530)), System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823272543)), System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823273381)), System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823273395)), System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823273402)), System.Text.Encoding.ASCII.GetBytes(StringTable.Lookup(-823269700))};
   SetOperators(new IOperator[]{new NumberOperator(this, block.GetData()), new TextOperator(this, block.GetData()), new BytesOperator(block, this)});
  }
 
@@ -39,7 +39,7 @@ internal sealed class StackInterpreter : ReadCheckedBase, IInterpreter {
  }
 
  protected override void Accept(int index) {
-  consumedBytes.Add(dtn[index]);
+  consumedBytes.Add(data[index]);
   base.Accept(index);
  }
 

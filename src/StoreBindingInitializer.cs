@@ -3,16 +3,16 @@ internal sealed class StoreBindingInitializer : TableBuilderBase {
 
     protected override void CreateSubtables() {
         // Each binding sits at the same index as its item.
-        fza = new IPositionFinder[fyy.Subtables().Count];
+        subtableFinders = new IPositionFinder[lookup.Subtables().Count];
 
-        for (int index = 0; index < fyy.Subtables().Count; index++) {
-            ItemSource source = fyy.Subtables()[index] as ItemSource;
+        for (int index = 0; index < lookup.Subtables().Count; index++) {
+            ItemSource source = lookup.Subtables()[index] as ItemSource;
 
             // Null entries also fail the 'as' cast, so they throw too.
             if (null == source)
-                throw new InvalidTableException(string.Format(StringTable.Lookup(-823277914), fyy.LookupType()));
+                throw new InvalidTableException(string.Format(StringTable.Lookup(-823277914), lookup.LookupType()));
 
-            fza[index] = new ItemBinding(source, fyy);
+            subtableFinders[index] = new ItemBinding(source, lookup);
         }
     }
 }

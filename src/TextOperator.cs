@@ -15,8 +15,8 @@ internal sealed class TextOperator : IOperator
 
     public TextOperator(IOperator parent, byte[] buffer) : base(parent, buffer)
     {
-        dtk = new byte[1][] { new byte[1] { 40 } };
-        dtl = new byte[1][] { new byte[1] { 41 } };
+        startKeywords = new byte[1][] { new byte[1] { 40 } };
+        endMarkers = new byte[1][] { new byte[1] { 41 } };
     }
 
     public string GetText()
@@ -40,7 +40,7 @@ internal sealed class TextOperator : IOperator
     /// </summary>
     protected override byte[] FindMatch(int index, out int position)
     {
-        bool octalGoesOn = octalDigits > 0 && dtn[index] >= 48 && dtn[index] <= 55;
+        bool octalGoesOn = octalDigits > 0 && data[index] >= 48 && data[index] <= 55;
         if (!escaped && !octalGoesOn && depth == 0)
         {
             return base.FindMatch(index, out position);
@@ -51,7 +51,7 @@ internal sealed class TextOperator : IOperator
 
     protected override void Accept(int index)
     {
-        byte b = dtn[index];
+        byte b = data[index];
         if (octalDigits > 0)
         {
             if (b >= 48 && b <= 55 && octalDigits < 3)

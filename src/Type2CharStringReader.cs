@@ -29,7 +29,7 @@ internal sealed class Type2CharStringReader : Node
     /// </summary>
     public FieldKind PeekTokenKind()
     {
-        byte value = djs[djt];
+        byte value = charString[position];
         if (value == 28 || (value >= 32 && value < 255))
             return FieldKind.Integer;
         if (value == 255)
@@ -46,7 +46,7 @@ internal sealed class Type2CharStringReader : Node
 
     public int PeekByte()
     {
-        return djs[djt];
+        return charString[position];
     }
 
     /// <summary>
@@ -57,16 +57,16 @@ internal sealed class Type2CharStringReader : Node
     {
         // Consumes the operand bytes after the first one, leaving the position on the last byte
         // read. The caller must step past it.
-        byte value = djs[djt];
+        byte value = charString[position];
         if (value == 28)
         {
             // 3-bytes integer
-            if (djt + 2 < djs.GetLength())
+            if (position + 2 < charString.GetLength())
             {
                 // Big-endian 16-bit value cast to short so it keeps its sign. For example, 28 255
                 // 156 gives -100.
-                byte byte1 = djs[++djt];
-                byte byte2 = djs[++djt];
+                byte byte1 = charString[++position];
+                byte byte2 = charString[++position];
                 // Truncated input falls through to the final return of 0, with the position left
                 // unchanged.
                 return (short)(byte1 << 8 | byte2);
@@ -80,18 +80,18 @@ internal sealed class Type2CharStringReader : Node
         }
         else if (value <= 250)
         {
-            if (djt + 1 < djs.GetLength())
+            if (position + 1 < charString.GetLength())
             {
-                byte byte1 = djs[++djt];
+                byte byte1 = charString[++position];
                 // Two-byte positive form: 247 0 gives 108 and 250 255 gives 1131.
                 return (value - 247) * 256 + byte1 + 108;
             }
         } 
         else if (value <= 254)
         {
-            if (djt + 1 < djs.GetLength())
+            if (position + 1 < charString.GetLength())
             {
-                byte byte1 = djs[++djt];
+                byte byte1 = charString[++position];
                 // Two-byte negative form: 251 0 gives -108 and 254 255 gives -1131.
                 return -((value - 251) * 256) - byte1 - 108;
             }
@@ -99,12 +99,12 @@ internal sealed class Type2CharStringReader : Node
         else if (value == 255)
         {
             // 5-bytes integer
-            if (djt + 4 < djs.GetLength())
+            if (position + 4 < charString.GetLength())
             {
-                byte byte1 = djs[++djt];
-                byte byte2 = djs[++djt];
-                byte byte3 = djs[++djt];
-                byte byte4 = djs[++djt];
+                byte byte1 = charString[++position];
+                byte byte2 = charString[++position];
+                byte byte3 = charString[++position];
+                byte byte4 = charString[++position];
                 // Plain 32-bit big-endian integer, with no fixed point scaling on this path.
                 return byte1 << 24 | byte2 << 16 | byte3 << 8 | byte4;
             }
@@ -121,13 +121,13 @@ internal sealed class Type2CharStringReader : Node
     public double ReadFixedPoint()
     {
         // Needs four more bytes after the 255. Otherwise it returns 0 without moving.
-        if (djs[djt] == 255 && djt + 4 < djs.GetLength())
+        if (charString[position] == 255 && position + 4 < charString.GetLength())
         {
             // Sample: 255 0 1 128 0 equals 1.5 
-            byte byte1 = djs[++djt];
-            byte byte2 = djs[++djt];
-            byte byte3 = djs[++djt];
-            byte byte4 = djs[++djt];
+            byte byte1 = charString[++position];
+            byte byte2 = charString[++position];
+            byte byte3 = charString[++position];
+            byte byte4 = charString[++position];
             // The high 16 bits are signed, so 255 255 255 0 0 gives -1.0.
             short integralPart = (short)(byte1 << 8 | byte2);
             int fractionalPart = byte3 << 8 | byte4;
@@ -143,7 +143,7 @@ internal sealed class Type2CharStringReader : Node
     /// <returns>Operator name</returns>
     public string ReadOperatorName()
     {
-        byte value = djs[djt];
+        byte value = charString[position];
 
         // According to CFF: "To obtain a long one-byte operator, 1212 (decimal) is 
         // prepended to the operator. Certain operators have no meaning in Type 2 charstrings
@@ -175,10 +175,10 @@ internal sealed class Type2CharStringReader : Node
                 {
                     // Two-byte escape operator. The position moves to the second byte only when
                     // one exists.
-                    if (djt + 1 < djs.GetLength())
+                    if (position + 1 < charString.GetLength())
                     {
-                        djt++;
-                        int value2 = djs[djt];
+                        position++;
+                        int value2 = charString[position];
                         switch (value2)
                         {
                             case 3:

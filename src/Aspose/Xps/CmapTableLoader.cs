@@ -27,9 +27,9 @@ namespace Aspose.Xps
 
             // A value above 1 is a stream offset to an encoding stored in the font; 0 and 1 select
             // the two predefined encodings handled below.
-            if (font.GetDefaultStyle().GetTopDict().com > 1)
+            if (font.GetDefaultStyle().GetTopDict().Encoding > 1)
             {
-                reader.Seek(font.GetDefaultStyle().GetTopDict().com);
+                reader.Seek(font.GetDefaultStyle().GetTopDict().Encoding);
                 format = reader.ReadByte();
                 // The high bit flags supplementary entries after the main table, so only the low
                 // seven bits choose the format.
@@ -51,8 +51,8 @@ namespace Aspose.Xps
                                 // supplement.
                                 if (glyphIndex < glyphCount)
                                 {
-                                    mapping.ksc[codeByte] = glyphIndex;
-                                    mapping.ksd[codeByte] = font.GetCharStringIndex().GetCharset().GetIdsByGlyph()[glyphIndex];
+                                    mapping.GlyphIndexes[codeByte] = glyphIndex;
+                                    mapping.NameIds[codeByte] = font.GetCharStringIndex().GetCharset().GetIdsByGlyph()[glyphIndex];
                                 }
                             }
 
@@ -78,8 +78,8 @@ namespace Aspose.Xps
                                     // glyph counter still advances.
                                     if (code <= 0xff && rangeGlyph < glyphCount)
                                     {
-                                        mapping.ksc[code] = rangeGlyph;
-                                        mapping.ksd[code] = font.GetCharStringIndex().GetCharset().GetIdsByGlyph()[rangeGlyph];
+                                        mapping.GlyphIndexes[code] = rangeGlyph;
+                                        mapping.NameIds[code] = font.GetCharStringIndex().GetCharset().GetIdsByGlyph()[rangeGlyph];
                                     }
 
                                     // Advances even for skipped codes so later codes keep their
@@ -100,16 +100,16 @@ namespace Aspose.Xps
                     {
                         supplementCode = reader.ReadByte();
                         sid = reader.ReadUInt16();
-                        // The string id is stored even if no glyph carries it, in which case ksc
+                        // The string id is stored even if no glyph carries it, in which case GlyphIndexes
                         // keeps its earlier value.
-                        mapping.ksd[supplementCode] = sid;
+                        mapping.NameIds[supplementCode] = sid;
 
                         // Linear search from glyph 0; the first glyph whose name id matches wins.
                         for (searchIndex = 0; searchIndex < glyphCount; searchIndex++)
                         {
                             if (font.GetCharStringIndex().GetCharset().GetIdsByGlyph()[searchIndex] == sid)
                             {
-                                mapping.ksc[supplementCode] = searchIndex;
+                                mapping.GlyphIndexes[supplementCode] = searchIndex;
                                 break;
                             }
                         }
@@ -122,19 +122,19 @@ namespace Aspose.Xps
             }
             else
             {
-                switch (font.GetDefaultStyle().GetTopDict().com)
+                switch (font.GetDefaultStyle().GetTopDict().Encoding)
                 {
                     case 0:
                         for (standardCode = 0; standardCode <= 0xff; standardCode++)
                         {
-                            mapping.ksd[standardCode] = EncodingRegistry.GetInstance().GetStandardEncoding().GetStringId((byte)standardCode);
+                            mapping.NameIds[standardCode] = EncodingRegistry.GetInstance().GetStandardEncoding().GetStringId((byte)standardCode);
                         }
 
                         break;
                     case 1:
                         for (expertCode = 0; expertCode <= 0xff; expertCode++)
                         {
-                            mapping.ksd[expertCode] = EncodingRegistry.GetInstance().GetExpertEncoding().GetStringId((byte)expertCode);
+                            mapping.NameIds[expertCode] = EncodingRegistry.GetInstance().GetExpertEncoding().GetStringId((byte)expertCode);
                         }
 
                         break;
@@ -144,15 +144,15 @@ namespace Aspose.Xps
                 // Id 0 is treated as unmapped and skipped.
                 for (code = 0; code <= 0xff; code++)
                 {
-                    if (mapping.ksd[code] != 0)
+                    if (mapping.NameIds[code] != 0)
                     {
                         found = false;
                         // Starts at 1, so glyph 0 can never be chosen here.
                         for (candidate = 1; candidate < glyphCount; candidate++)
                         {
-                            if (font.GetCharStringIndex().GetCharset().GetIdsByGlyph()[candidate] == mapping.ksd[code])
+                            if (font.GetCharStringIndex().GetCharset().GetIdsByGlyph()[candidate] == mapping.NameIds[code])
                             {
-                                mapping.ksc[code] = candidate;
+                                mapping.GlyphIndexes[code] = candidate;
                                 found = true;
                                 break;
                             }
@@ -162,8 +162,8 @@ namespace Aspose.Xps
                         // refers to a glyph that does not exist.
                         if (!found)
                         {
-                            mapping.ksc[code] = 0;
-                            mapping.ksd[code] = 0;
+                            mapping.GlyphIndexes[code] = 0;
+                            mapping.NameIds[code] = 0;
                         }
                     }
                 }
