@@ -164,9 +164,14 @@ internal class GlyfTable : GlyphTableBase, IGlyphLoader
             {
                 advance = Font().Hmtx().Records().Get(0).Advance;
 
-                if (Font().Hmtx().Bearings().Length != 0)
+                // Glyph 0 has the record's bearing; each later glyph has its own in the bearing list.
+                if (index == 0)
                 {
-                    bearing = Font().Hmtx().Bearings()[0];
+                    bearing = Font().Hmtx().Records().Get(0).Bearing;
+                }
+                else if (index - 1 < Font().Hmtx().Bearings().Length)
+                {
+                    bearing = Font().Hmtx().Bearings()[index - 1];
                 }
             }
             else if (index <= Font().Hmtx().Records().Count() - 1)
@@ -919,6 +924,20 @@ internal class GlyfTable : GlyphTableBase, IGlyphLoader
                     firstKey = firstKeys.Current;
                 }
 
+                // A glyph index held by both is taken from the second, and the first's is passed.
+                while (hasFirst && firstKey == secondKeys.Current)
+                {
+                    if (firstKeys.MoveNext())
+                    {
+                        firstKey = firstKeys.Current;
+                    }
+                    else
+                    {
+                        hasFirst = false;
+                        firstKey = int.MaxValue;
+                    }
+                }
+
                 while (secondKeys.Current < firstKey)
                 {
                     EncodeEntry(second[secondKeys.Current], out data, out added);
@@ -973,6 +992,8 @@ internal class GlyfTable : GlyphTableBase, IGlyphLoader
         var offsets = Font().Loca().Offsets().Values();
         offsets.Clear();
         Font().Loca().Offsets().SetLength(0);
+        // The first glyph starts at offset 0.
+        Font().Loca().Offsets().Add(0u);
         Font().Hhea().SetModified(true);
         var header = Font().Hhea();
         header.SetMetricCount(0);
@@ -1064,17 +1085,18 @@ internal class GlyfTable : GlyphTableBase, IGlyphLoader
             return false;
         }
 
-        Stream firstStream = first.Info().Content().OpenStream();
-        Stream secondStream = second.Info().Content().OpenStream();
-
-        if (!firstStream.CanRead || !secondStream.CanRead || !firstStream.CanSeek || !secondStream.CanSeek)
+        using (Stream firstStream = first.Info().Content().OpenStream())
+        using (Stream secondStream = second.Info().Content().OpenStream())
         {
-            return false;
-        }
+            if (!firstStream.CanRead || !secondStream.CanRead || !firstStream.CanSeek || !secondStream.CanSeek)
+            {
+                return false;
+            }
 
-        if (firstStream.Length != secondStream.Length)
-        {
-            return false;
+            if (firstStream.Length != secondStream.Length)
+            {
+                return false;
+            }
         }
 
         if (!object.Equals(first.File().GetPostScriptName(), second.File().GetPostScriptName()))
