@@ -99,16 +99,16 @@ internal sealed partial class HintInterpreter {
                     WriteControlValuePixels();
                     break;
                 case Opcode.Round1:
-                    Round(1);
+                    Round(0);
                     break;
                 case Opcode.Round2:
-                    Round(2);
+                    Round(1);
                     break;
                 case Opcode.Round3:
-                    Round(3);
+                    Round(2);
                     break;
                 case Opcode.Round4:
-                    Round(4);
+                    Round(3);
                     break;
                 case Opcode.WriteControlValueFunits:
                     WriteControlValueFunits();
@@ -257,7 +257,7 @@ internal sealed partial class HintInterpreter {
         State.Stack.Push(State.Storage[location]);
     }
     private void MeasurePixelsPerEm() {
-        State.Stack.Push((int)(fontFace.File().Head().UnitsPerEm() * 64u));
+        State.Stack.Push((int)fontFace.File().Head().UnitsPerEm());
     }
     private void LessThan() {
         int right = (int)State.Stack.Pop();
@@ -404,7 +404,7 @@ internal sealed partial class HintInterpreter {
     private void PushNWords() {
         byte count = instructions[position++];
         for (; count > 0 && position <= instructions.GetEnd() - 2; count--) {
-            State.Stack.Push((instructions[position++] << 8) + instructions[position++]);
+            State.Stack.Push((short)((instructions[position++] << 8) + instructions[position++]));
         }
     }
     private void PushBytes(int count) {
@@ -414,7 +414,7 @@ internal sealed partial class HintInterpreter {
     }
     private void PushWords(int count) {
         for (int remaining = (count + 1) * 2; remaining > 0 && position <= instructions.GetEnd(); remaining -= 2) {
-            State.Stack.Push((instructions[position++] << 8) + instructions[position++]);
+            State.Stack.Push((short)((instructions[position++] << 8) + instructions[position++]));
         }
     }
     private void SetScanType() {
@@ -576,7 +576,7 @@ internal sealed partial class HintInterpreter {
     private void SetCoordinateFromStack() {
         double value = State.Stack.Pop();
         int point = (int)State.Stack.Pop();
-        double projected = State.Projector.Project(State.ZonePointer2.Original().X[point], State.ZonePointer2.Original().Y[point]);
+        double projected = State.Projector.Project(State.ZonePointer2.Current().X[point], State.ZonePointer2.Current().Y[point]);
         State.Mover.Move(State.ZonePointer2.Current(), point, value / 64d - projected);
     }
     private void InterpolatePoints() {
@@ -795,6 +795,7 @@ internal sealed partial class HintInterpreter {
         double x = State.Stack.Pop();
         State.ProjectionVector.Set(x, y);
         State.DualProjectionVector.Set(x, y);
+        State.Projector = new AngledVector(State.ProjectionVector);
     }
     private static void InterpolateRange(int axis, AccumulatorBuffer original, AccumulatorBuffer current, int firstReference, int secondReference, int from, int to) {
         double originalFirst = axis == 1 ? original.X[firstReference] : original.Y[firstReference];
