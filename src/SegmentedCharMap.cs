@@ -34,13 +34,13 @@ internal sealed class SegmentedCharMap : CharMapBase
             segments[index].SegmentLength = reader.ReadUInt16();
             segments[index].IdDelta = reader.ReadInt16();
             segments[index].IdRangeOffset = reader.ReadUInt16();
-            segments[index].GlyphOffset = reader.GetStream().Position;
-            // IdRangeOffset counts bytes from the position just after that field, which is why
+            segments[index].GlyphOffset = reader.GetStream().Position - 2;
+            // IdRangeOffset counts bytes from that field itself, two bytes back, which is why
             // GlyphOffset records that position.
-            long start = reader.GetStream().Position + segments[index].IdRangeOffset;
+            long start = segments[index].GlyphOffset + segments[index].IdRangeOffset;
             // Each segment covers SegmentLength 16-bit entries. For example, with offset 10 and
-            // length 3 the range spans 6 bytes, from position+10 to position+16.
-            long end = reader.GetStream().Position + segments[index].IdRangeOffset + segments[index].SegmentLength * 2;
+            // length 3 the range spans 6 bytes, from GlyphOffset+10 to GlyphOffset+16.
+            long end = segments[index].GlyphOffset + segments[index].IdRangeOffset + segments[index].SegmentLength * 2;
             if (start < glyphArrayStart) glyphArrayStart = start;
             if (end > glyphArrayEnd) glyphArrayEnd = end;
         }
@@ -102,15 +102,12 @@ internal sealed class SegmentedCharMap : CharMapBase
             if (glyphPosition < 0 || glyphPosition >= glyphIndexArray.Length)
                 return 0;
             int glyph = glyphIndexArray[glyphPosition];
-            // The stored value is decremented before the check, so a stored 1 yields glyph 0 and
-            // is returned without IdDelta.
-            glyph--;
+            // A stored 0 is glyph 0 and is returned without IdDelta.
             if (glyph != 0)
             {
                 glyph += segment.IdDelta;
-                // Keeps the result within 16 bits, although a negative sum stays negative because
-                // C# % keeps the sign.
-                glyph %= 65536;
+                // Keeps the result within 16 bits, so a negative sum wraps as well.
+                glyph &= 0xFFFF;
             }
             return glyph;
         }
