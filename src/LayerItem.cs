@@ -209,8 +209,8 @@ internal class LayerItem : ICloneable
 			{
 				if (minY == -1.7976931348623157E+308)
 				{
-					// MinY takes Bottom, not Top, of the envelope.
-					minY = Envelope().Bottom;
+					// Top holds the envelope's smallest y.
+					minY = Envelope().Top;
 				}
 			}
 			finally
