@@ -257,10 +257,9 @@ internal sealed class ShapeFactory
         SegmentKind flagType = SegmentKind.Start;
         for (int i = 0; i < a.Length; ++i)
         {
-            if (b[i] == SegmentKind.Start)
-                list = new List<PointF>();
             // On a kind change the finished run is flushed and the new run starts from the
-            // previous point, so consecutive runs share their joining point.
+            // previous point, so consecutive runs share their joining point. A Start point then
+            // opens a run of its own.
             if (flagType != SegmentKind.Start && flagType != b[i])
             {
                 FlushSegment(figure, list, flagType);
@@ -268,6 +267,8 @@ internal sealed class ShapeFactory
                 if (i > 0)
                     list.Add(a[i - 1]);
             }
+            if (b[i] == SegmentKind.Start)
+                list = new List<PointF>();
             if (list != null)
                 list.Add(a[i]);
             flagType = b[i];
