@@ -8,13 +8,13 @@ internal sealed class XyzColorConverter : ColorTransformBase
     private InverseCurve[] curves = new InverseCurve[3];
 
     /// <summary>
-    /// The profile's data colour space must be XYZ. In the reverse direction the curves are
+    /// The profile's connection space must be XYZ. In the reverse direction the curves are
     /// inverted and the matrix is inverted in place, so BuildTransform must run exactly once per
     /// instance.
     /// </summary>
     public override void BuildTransform()
     {
-        if (GetProfile().GetHeader().DataColorSpace != ColorDataType.XyzData)
+        if (GetProfile().GetHeader().ConnectionSpace != ColorDataType.XyzData)
         {
             throw new ProcessingException2();
         }
