@@ -43,6 +43,11 @@ internal sealed class FontTableWriter : FontComponent
         if (!headerTable.IsDefault())
             a.WriteEntry(StringTable.Lookup(-823296389), StringTable.Lookup(-823296405));
 
+        // A Justify weight class sets alignment on the CFF table, creating it if needed, before the
+        // CFF reference is written.
+        if (GetWeightClass() == AlignmentKind.Justify)
+            GetCffTable().SetHasAlignment(true);
+
         if (cffTable != null)
             a.WriteEntry(StringTable.Lookup(-823296492), cffTable.GetReference());
 
@@ -54,11 +59,6 @@ internal sealed class FontTableWriter : FontComponent
             // The same key as the non-default header value is written here too, so both may be
             // present.
             a.WriteEntry(StringTable.Lookup(-823296389), EnumLabels.GetLabel(weightClass));
-            // A Justify weight class sets alignment on the CFF table, creating it if needed; this
-            // happens after the CFF reference check above, so that reference is not written for a
-            // table created here.
-            if (GetWeightClass() == AlignmentKind.Justify)
-                GetCffTable().SetHasAlignment(true);
         }
 
         // HasPostTable is checked instead of calling GetPostTable, which would create an empty
