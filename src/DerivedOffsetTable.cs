@@ -43,7 +43,8 @@ internal sealed class DerivedOffsetTable : LocaOffsetTable, xq, aup, aim
 
     private void CheckState()
     {
-        // Double-checked lock: the flag is cleared only after the table is fully rebuilt.
+        // Double-checked lock: the flag is cleared only after the table is fully rebuilt, and a
+        // change notification waits for the rebuild, so it is not lost.
         if (cacheInvalid)
         {
             lock (cacheCheckSync)
@@ -75,16 +76,25 @@ internal sealed class DerivedOffsetTable : LocaOffsetTable, xq, aup, aim
 
     void aim.hyz(object source, FontChangeEventArgs change)
     {
-        cacheInvalid = true;
+        lock (cacheCheckSync)
+        {
+            cacheInvalid = true;
+        }
     }
 
     void aup.keb(object source)
     {
-        cacheInvalid = true;
+        lock (cacheCheckSync)
+        {
+            cacheInvalid = true;
+        }
     }
 
     void xq.fxq(object source, FontChangeEventArgs change)
     {
-        cacheInvalid = true;
+        lock (cacheCheckSync)
+        {
+            cacheInvalid = true;
+        }
     }
 }
