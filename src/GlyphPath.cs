@@ -164,6 +164,8 @@ internal sealed class GlyphPath : ShapeContainer, IVisitable
 		float scale = (float) font.GetSize() / 20480f;
 		if (brush != null && !brush.GetWidth().Equals(1f))
 		{
+			// The caller's brush is left as it is.
+			brush = brush.Clone();
 			brush.SetWidth(brush.GetWidth() / scale);
 		}
 		FontMetrics2 metrics = font.GetMetrics();

@@ -35,6 +35,14 @@ internal sealed class StrokeStyle
         this.width = width;
     }
 
+    /// <summary>
+    /// A copy with the same settings, sharing the brush and the arrays.
+    /// </summary>
+    public StrokeStyle Clone()
+    {
+        return (StrokeStyle)MemberwiseClone();
+    }
+
     public FontSource2 GetBrush()
     {
         return brush;
