@@ -540,9 +540,7 @@ internal sealed class ByteBufferStream : StreamBase, System.IDisposable
             this.position = this.length;
             throw new System.Exception();
         }
-        // Reads four bytes with byte k at weight 16, k+1 at 0, k+2 at 8 and k+3 at 24, so bytes 01
-        // 02 03 04 give 0x04010302. This order is neither plain little-endian nor big-endian, and
-        // every producer of these values must match it.
-        return (int)this.buffer[end - 2] | (int)this.buffer[end - 4] << 16 | (int)this.buffer[end - 3] << 8 | (int)this.buffer[end - 1] << 24;
+        // Reads four bytes little-endian, so bytes 01 02 03 04 give 0x04030201.
+        return (int)this.buffer[end - 4] | (int)this.buffer[end - 3] << 8 | (int)this.buffer[end - 2] << 16 | (int)this.buffer[end - 1] << 24;
     }
 }
