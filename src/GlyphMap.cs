@@ -95,8 +95,8 @@ internal sealed class GlyphMap
     }
 
     /// <summary>
-    /// Matches on Width(), not on a glyph id, and returns the first match in dictionary order; when
-    /// several glyphs share a width, any of them may be returned.
+    /// Matches on Width(), which holds the glyph id that the character maps to, and returns the
+    /// first match in dictionary order.
     /// </summary>
     public GlyphMetrics2 FindGlyphByCode(int index) {
         foreach (GlyphMetrics2 glyphIndex in glyphs.Values) {

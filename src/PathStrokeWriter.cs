@@ -206,9 +206,9 @@ internal sealed class PathStrokeWriter
     }
 
     /// <summary>
-    /// Even entries (dashes) grow by one and odd entries (gaps) shrink by one when c is set; then
-    /// all are scaled by the line width, never less than 1. E.g. dash 3, gap 1 at width 2 with caps
-    /// gives 8 and 0.
+    /// Even entries (dashes) shrink by one and odd entries (gaps) grow by one when c is set, as the
+    /// caps lengthen each dash; then all are scaled by the line width, never less than 1. E.g. dash
+    /// 3, gap 1 at width 2 with caps gives 4 and 4.
     /// </summary>
     private static void ScaleDashPattern(StrokeStyle a, float[] b, bool c)
     {
