@@ -482,7 +482,8 @@ internal sealed partial class HintInterpreter {
     }
     private void Round(int compensationIndex) {
         double value = State.Stack.Pop();
-        int rounded = RoundValue(value, State.EngineCompensation[compensationIndex]);
+        // The value is in 64ths of a pixel, and is rounded in whole pixels.
+        int rounded = RoundValue(value / 64d, State.EngineCompensation[compensationIndex]) * 64;
         State.Stack.Push(rounded);
     }
     private void WriteControlValuePixels() {
@@ -526,9 +527,10 @@ internal sealed partial class HintInterpreter {
             State.Projector = new AngledVector(State.ProjectionVector);
             return;
         case 1:
+            // Turned a quarter counter-clockwise.
             double previousX = dx;
-            dx = dy;
-            dy = -previousX;
+            dx = -dy;
+            dy = previousX;
             State.ProjectionVector.Set(dx, dy);
             State.DualProjectionVector.Set(dx, dy);
             State.Projector = new AngledVector(State.ProjectionVector);
