@@ -62,9 +62,10 @@ internal sealed class PathStrokeWriter
                 val1 = GetDashCapCode(a);
                 context.GetStateWriter().SetLineCapStyle(val1, builder);
             }
-            // When the caps are round or square, dashes are lengthened and gaps shortened to make
-            // room for the cap extending past each dash end.
-            WriteDashPattern(GetDashPattern(a, num1 != 0 || val1 != 0), a.GetDashOffset(), builder);
+            // When the caps are round or square, dashes are shortened and gaps lengthened to make
+            // room for the cap extending past each dash end. The offset, like the dashes, is in
+            // line widths.
+            WriteDashPattern(GetDashPattern(a, num1 != 0 || val1 != 0), a.GetDashOffset() * System.Math.Max(a.GetWidth(), 1f), builder);
         }
     }
 
@@ -206,9 +207,9 @@ internal sealed class PathStrokeWriter
     }
 
     /// <summary>
-    /// Even entries (dashes) shrink by one and odd entries (gaps) grow by one when c is set, as the
-    /// caps lengthen each dash; then all are scaled by the line width, never less than 1. E.g. dash
-    /// 3, gap 1 at width 2 with caps gives 4 and 4.
+    /// Even entries (dashes) shrink by one, never below 0, and odd entries (gaps) grow by one when c
+    /// is set, as the caps lengthen each dash; then all are scaled by the line width, never less
+    /// than 1. E.g. dash 3, gap 1 at width 2 with caps gives 4 and 4.
     /// </summary>
     private static void ScaleDashPattern(StrokeStyle a, float[] b, bool c)
     {
@@ -227,7 +228,8 @@ internal sealed class PathStrokeWriter
                 float num2 = b[index];
                 if (c)
                     --num2;
-                b[index] = num2 * num1;
+                // A dash shorter than the caps becomes a dot, not a negative length.
+                b[index] = System.Math.Max(num2, 0f) * num1;
             }
         }
     }
